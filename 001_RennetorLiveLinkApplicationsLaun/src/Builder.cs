@@ -1,0 +1,30 @@
+using Rennetor.LiveLink.ApplicationsLaunching.Interfaces;
+
+namespace Rennetor.LiveLink.ApplicationsLaunching
+{
+    /// <summary>
+    /// Creates a new DialogService on every call, so DialogOwner set on one instance never carries
+    /// over to another.
+    /// </summary>
+    class Builder : IBuilder
+    {
+        public ILocalization CreateLocalization()
+        {
+            // The static override, when set, is shared by all builders, so every localization
+            // request returns that one instance.
+            if (ApplicationsUtil.OverrideForLocalization != null)
+            {
+                return ApplicationsUtil.OverrideForLocalization;
+            }
+
+            ILocalization loc = new Localization();
+            return loc;
+        }
+
+        public IDialogService CreateDialogService()
+        {
+            IDialogService ds = new DialogService();
+            return ds;
+        }
+    }
+}

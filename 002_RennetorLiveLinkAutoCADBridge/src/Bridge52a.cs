@@ -1,0 +1,40 @@
+using Rennetor.LiveLink.AutoCAD.Bridge;
+using Rennetor.LiveLink.AutoCAD.Interfaces;
+
+namespace Rennetor.LiveLink.AutoCAD.Bridge
+{
+    /// <summary>
+    /// Serves release 5.2a; its address ends in "52a", not "52", so it does not collide with the
+    /// 5.2 bridge.
+    /// </summary>
+    [System.ComponentModel.Composition.PartMetadata("RennetorVersion", "5.2a")]
+    [System.ComponentModel.Composition.PartMetadata("Bridge", "5.2a")]
+    public class Bridge52a : BridgeOperations
+    {
+        private readonly bool ExposeMetaData;
+        private readonly string EndPoint = "llacad";
+        private readonly string BaseAddress = "net.pipe://pipe/com.rennetor.bidirectional.llacad.52a";
+
+        [System.ComponentModel.Composition.ImportingConstructor]
+        public Bridge52a(ITransactionManager transactionManager,
+                        IStateManager    stateManager)
+            : base(transactionManager, stateManager)
+        {
+            StartBridge();
+        }
+
+        public override void StartBridge()
+        {
+            // Guards against starting a second service host if the bridge is started again.
+            if (this.IsRennetorBridgeOpen)
+            {
+                return;
+            }
+
+            base.StartBidirectionalService(BaseAddress, EndPoint, ExposeMetaData, "");
+
+            this.IsRennetorBridgeOpen = true;
+            base.RegisterEvents();
+        }
+    }
+}

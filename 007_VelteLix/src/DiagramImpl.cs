@@ -1,0 +1,28 @@
+// auto-generated class, do not edit
+// revision 5c638de5d80b2a4b259531f7f41b892449afbe7f
+
+using System;
+using VelteLix.Engine;
+
+namespace VelteLix {
+  public class DiagramImpl : PropFeatureImpl, Diagram {
+    internal DiagramImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {
+    }
+    
+    public DiagramFeature create(string tag, string oper) {
+      return (DiagramFeature) APIEngine.RunMethod(this, "create", (Object) 0, (Object) tag, (Object) 0, (Object) oper);
+    }
+    
+    public DiagramFeatureList feature() {
+      return (DiagramFeatureList) APIEngine.RunMethod(this, "feature");
+    }
+    
+    public DiagramFeature feature(string tag) {
+      return (DiagramFeature) APIEngine.RunMethod(this, "feature", (Object) 0, (Object) tag);
+    }
+    
+    public View view() {
+      return (View) APIEngine.RunMethod(this, "view");
+    }
+  }
+}

@@ -1,0 +1,50 @@
+using VelteLix.Engine;
+
+namespace VelteLix
+{
+		/// <summary>
+		/// Export list wrapper; the create overloads differ only in how many string arguments
+		/// follow the tag, each sent with code 0.
+		/// </summary>
+		public class ExportFeatureListImpl : PropFeatureListImpl<PropFeature>, ExportFeatureList
+		{
+			
+			internal ExportFeatureListImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation)
+			{
+			}
+			
+			public ExportFeature create(string tag, string oper)
+			{
+                return (ExportFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, oper);
+			}
+			
+
+			public ExportFeature create(string tag, string plotGroupTag, string exportType)
+			{
+                // Argument order on the wire is tag, plot group tag, export type; the engine
+                // matches by position.
+                return (ExportFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, plotGroupTag, 0, exportType);
+			}
+			
+
+			public ExportFeature create(string tag, string plotGroupTag, string plotName, string exportType)
+			{
+                // The plot name goes between the plot group tag and the export type.
+                return (ExportFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, plotGroupTag, 0, plotName, 0, exportType);
+			}
+			
+
+			public void run()
+			{
+                APIEngine.RunMethod(this, "run");
+			}
+			
+
+			public void move(string tag, int newPosition)
+			{
+                // The position is an int, so it is sent with type code 5, not the string code 0.
+                APIEngine.RunMethod(this, "move", 0, tag, 5, newPosition);
+			}
+			
+		}
+}

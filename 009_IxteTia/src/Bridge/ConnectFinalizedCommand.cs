@@ -1,0 +1,7 @@
+namespace IxteTia.Bridge
+{
+    public class ConnectFinalizedCommand : MainWindowCommand
+    {
+        public ConnectFinalizedCommand(MainWindow mainWindow) : base(mainWindow, CommandType.ConnectFinalized) { }
+    }
+}

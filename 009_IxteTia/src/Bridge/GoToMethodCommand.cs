@@ -1,0 +1,11 @@
+namespace IxteTia.Bridge
+{
+	public class GoToMethodCommand : MainWindowCommand
+	{
+		public GoToMethodCommand(MainWindow mainWindow, string src, int pos) : base(mainWindow, CommandType.GoToMethodCommand)
+        {
+            AddParameter("SourceCode", src);
+            AddParameter("Position", pos);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Rennetor.Command;
+
+namespace IxteTia.Bridge
+{
+    public class MethodEditorUndoStackCommand : MainWindowCommand
+    {
+        public MethodEditorUndoStackCommand(MainWindow mainWindow, string viewTag, bool canUndo, bool canRedo)
+            : base(mainWindow, CommandType.MethodEditorUndoCommand)
+        {
+            AddParameter("ViewTag", viewTag);
+            AddParameter("CanUndo", canUndo);
+            AddParameter("CanRedo", canRedo);
+        }
+    }
+}

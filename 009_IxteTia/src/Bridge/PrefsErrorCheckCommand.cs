@@ -1,0 +1,7 @@
+namespace IxteTia.Bridge
+{
+    class PrefsErrorCheckCommand : Rennetor.Command.BridgeCommand
+    {
+        public PrefsErrorCheckCommand() : base(Rennetor.Command.BridgeCommand.CommandType.PrefsErrorCheckCommand) { }
+    }
+}

@@ -1,0 +1,26 @@
+using Rennetor.Command;
+
+namespace IxteTia.Bridge
+{
+	/// <summary>
+	/// For WHEELMOVED the button argument holds the wheel delta and is sent as Delta.
+	/// </summary>
+	public class WidgetMouseCommand : MainWindowCommand
+	{
+		public WidgetMouseCommand(MainWindow mainWindow, string tag, string viewTag, string mouseEvent, int button, int modifiers) : base(mainWindow, CommandType.WIDGETMOUSE)
+		{
+			AddParameter("Tag", tag);
+			AddParameter("View", viewTag);
+			AddParameter("Event", mouseEvent);
+			if(mouseEvent == "WHEELMOVED")
+			{
+				AddParameter("Delta", button);
+			}
+			else
+			{
+				AddParameter("Button", button);
+			}
+			AddParameter("Modifiers", modifiers);
+		}
+	}
+}

@@ -1,0 +1,53 @@
+using System;
+using System.Runtime.InteropServices;
+
+
+namespace cstextrenderer
+{
+public class ManagedTextRenderer : IDisposable
+{
+	readonly NativeTextRenderer m_textRenderer;
+
+	//whether to make the bounding boxes of texts visible.
+	public static void setShowBoundingBoxes (
+		[MarshalAs(UnmanagedType.U1)] bool flag_)
+	{
+		Module1.fltxtSetShowBoundingBoxes(flag_);
+	}
+
+	private void gm()
+	{
+		m_textRenderer.reset();
+	}
+
+	public static int getNumberOfFontFamilies ()
+	{
+		return Module1.fltxtGetNumberOfFontFamilies();
+	}
+
+	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+	protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool p)
+	{
+		// With false nothing is released.
+		if (p)
+		{
+			// The finally disposes the native renderer even when reset throws, so its resources
+			// are not left held.
+			try
+			{
+				gm();
+			}
+			finally
+			{
+				m_textRenderer.Dispose();
+			}
+		}
+	}
+
+	public void Dispose()
+	{
+		Dispose(true);
+		GC.SuppressFinalize(this);
+	}
+}
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text;
+using Rennetor.LiveLink.Excel.Core.Interfaces;
+using VelteLix;
+
+namespace Rennetor.LiveLink.Excel.Core
+{
+	/// <summary>
+	/// Resolves which solutions belong to a dataset and, for parametric sweeps, one "name = value"
+	/// string per solution.
+	/// </summary>
+	public class ParamSweepInfo : IParamSweepInfo
+	{
+		private readonly IRennetorModelService _RennetorModelService;
+
+		public string Dataset
+		{
+			get;
+			set;
+		}
+
+		public string[] ParamStrings
+		{
+			get;
+			set;
+		}
+
+		public string[] Sol
+		{
+			get;
+			set;
+		}
+
+		public ParamSweepInfo(IRennetorModelService rennetorModelService)
+		{
+			if (rennetorModelService == null)
+			{
+				throw new ArgumentNullException("rennetorModelService");
+			}
+			this._RennetorModelService = rennetorModelService;
+			this.Dataset = string.Empty;
+		}
+
+		/// <summary>
+		/// Finds parametric batch jobs whose first feature's psol equals the dataset's solution and
+		/// takes that feature's sol list. If several match, the last one wins.
+		/// </summary>
+		public void GetSweepInfo(string dataset)
+		{
+			this.Dataset = dataset;
+			string type = ((PropFeature)this._RennetorModelService.Model.result().dataset(dataset)).getString("solution");
+			string item = this._RennetorModelService.Model.sol(type).getType();
+			Debug.WriteLine(string.Format("type: {0}", item));
+			string[] strArrays = null;
+			string[] strArrays1 = this._RennetorModelService.Model.batch().tags();
+			this.Sol = null;
+			string[] strArrays2 = strArrays1;
+			for (int i = 0; i < (int)strArrays2.Length; i++)
+			{
+				string str = strArrays2[i];
+				if (!(((PropFeature)this._RennetorModelService.Model.batch(str)).getType() != "Parametric"))
+				{
+					strArrays = ((ModelEntityList<PropFeature>)this._RennetorModelService.Model.batch(str).feature()).tags();
+					if ((int)strArrays.Length != 0 && ((PropFeature)this._RennetorModelService.Model.batch(str).feature(strArrays[0])).hasProperty("psol"))
+					{
+						string str1 = ((PropFeature)this._RennetorModelService.Model.batch(str).feature(strArrays[0])).getString("psol");
+						if (str1 == type)
+						{
+							this.Sol = ((PropFeature)this._RennetorModelService.Model.batch(str).feature(strArrays[0])).getStringArray("sol");
+						}
+					}
+				}
+			}
+			// Without a matching sweep, Sol falls back to the dataset's own solution and
+			// ParamStrings stays null.
+			this.ParamStrings = null;
+			if (this.Sol != null)
+			{
+				List<string> strs = new List<string>();
+				string[] sol = this.Sol;
+				for (int j = 0; j < (int)sol.Length; j++)
+				{
+					string str2 = sol[j];
+					SolverSequence solverSequence = this._RennetorModelService.Model.sol(str2);
+					string[] paramNames = solverSequence.getParamNames();
+					double[] paramVals = solverSequence.getParamVals();
+					StringBuilder stringBuilder = new StringBuilder();
+					for (int k = 0; k < (int)paramNames.Length; k++)
+					{
+						// Assumes paramVals has at least as many entries as paramNames. Values use
+						// the current culture, e.g. "p = 1.5 q = 2".
+						stringBuilder.Append(string.Format("{0} = {1} ", paramNames[k], paramVals[k]));
+					}
+					strs.Add(stringBuilder.ToString().Trim());
+				}
+				this.ParamStrings = strs.ToArray();
+				return;
+			}
+			this.Sol = new string[] { type };
+		}
+	}
+}
