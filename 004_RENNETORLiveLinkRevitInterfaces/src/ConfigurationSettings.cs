@@ -230,6 +230,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
             newSettings.MassSynchronization.MassElements = massElements;
 
             newSettings.ViewSynchronization = new ViewSynchronizationImplementer();
+            newSettings.ViewSynchronization.SelectedView.Clear();
             newSettings.ViewSynchronization.SynchronizeView = settings.ViewSynchronization.SynchronizeView;
 
             foreach (var view in settings.ViewSynchronization.SelectedView)

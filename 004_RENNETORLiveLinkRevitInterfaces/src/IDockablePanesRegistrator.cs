@@ -1,0 +1,6 @@
+namespace RENNETOR.LiveLink.Revit.Interfaces
+{
+    public interface IDockablePanesRegistrator
+    {
+    }
+}
