@@ -94,5 +94,13 @@ namespace RallaVik
         {
             return GetProperty("cs.migration") ?? "auto";
         }
+
+        /// <summary>
+        /// The full version number of this release, major, minor, maintenance and build.
+        /// </summary>
+        public static string GetFullVersionNumberString()
+        {
+            return "5.3.0.316";
+        }
     }
 }
