@@ -11,7 +11,10 @@ namespace mgdeventapi
 		MGD_EdgePart								= 2,
 		MGD_FacePart								= 3,
 		MGD_SubdomainPart							= 4,
-		MGD_AllParts								= 5
+		MGD_AllParts								= 5,
+		// The names 008 uses.
+		MGD_POINT_ID = MGD_PointPart, MGD_EDGE_ID = MGD_EdgePart, MGD_BOUNDARY_ID = MGD_FacePart,
+		MGD_DOMAIN_ID = MGD_SubdomainPart, MGD_ALL_OBJECTS = MGD_AllParts
 	}
 	
 	/// <summary>
@@ -28,7 +31,10 @@ namespace mgdeventapi
 		MGD_PickPoint			=	5,
 		MGD_PickPlot			=	6,
 		MGD_PickOverlay			=	7,
-		MGD_PickDiagramEntity	=	8
+		MGD_PickDiagramEntity	=	8,
+		// The names 008 uses.
+		MGD_PICK_POINT = MGD_PickPoint, MGD_PICK_EDGE = MGD_PickEdge, MGD_PICK_SURFACE = MGD_PickBoundary,
+		MGD_PICK_SOLID = MGD_PickSubdomain
 	}
 	
 	/// <summary>
@@ -49,7 +55,9 @@ namespace mgdeventapi
 		/// Keep this as the last member, because its integer equals the count of the members before
 		/// it.
 		/// </summary>
-		MGD_MarkFeatureLastNr		
+		MGD_MarkFeatureLastNr		,
+		// The name 008 uses for the marks of picking, which it never forwards (another name of 0).
+		MGD_MARK_TYPE_PICK = MGD_MarkTypeUndefined
 	}
 	
 	/// <summary>
@@ -86,7 +94,9 @@ namespace mgdeventapi
 		MGD_UNDEFINED_MOUSE_MANAGER_ACTION						= 0,
 		MGD_MOUSEBEHAVIOR_ADD									= 1,
 		MGD_MOUSEBEHAVIOR_REMOVE								= 2,
-		MGD_MOUSEBEHAVIOR_MODIFY								= 3
+		MGD_MOUSEBEHAVIOR_MODIFY								= 3,
+		// The names 008 uses.
+		MGD_ADD_MANAGER = MGD_MOUSEBEHAVIOR_ADD, MGD_REMOVE_MANAGER = MGD_MOUSEBEHAVIOR_REMOVE
 	}
 	
 	/// <summary>
@@ -118,7 +128,9 @@ namespace mgdeventapi
 	public enum MgdEventOverlayBoolType
 	{
 		MGD_UNDEFINED_TYPE										= 0,
-		MGD_ShowPhysicsMarkers									= 1
+		MGD_ShowPhysicsMarkers									= 1,
+		// The name 008 uses.
+		MGD_GEOMOVERLAY_SYMBOLRENDERING = MGD_ShowPhysicsMarkers
 	}
 	
 	/// <summary>
@@ -153,7 +165,27 @@ namespace mgdeventapi
 		MGD_EVT_PICK_PARAMETERS									= 23,
 		MGD_EVT_MOUSE_MANAGER									= 24,
 		MGD_EVT_RENDER_MASK										= 25,
-		MGD_EVT_UNDEFINED										= 26
+		MGD_RENDER_SCENE										= 26,
+		MGD_SET_DIM_PICKING_POINT								= 27,
+		MGD_SET_DIM_PICKING_EDGE								= 28,
+		MGD_SET_DIM_PICKING_SURFACE								= 29,
+		MGD_SET_AUTO_HIGHLIGHT_POINT							= 30,
+		MGD_SET_AUTO_HIGHLIGHT_EDGE								= 31,
+		MGD_SET_AUTO_HIGHLIGHT_SURFACE							= 32,
+		MGD_SET_AUTO_HIGHLIGHT_SOLID							= 33,
+		MGD_EVT_UNDEFINED										= 34,
+		// The names 008 uses; points and edges both come as draw data.
+		MGD_CREATE_SCENE = MGD_EVT_CREATE_SCENE, MGD_DESTROY_SCENE = MGD_EVT_DESTROY_SCENE,
+		MGD_CONNECT_SCENE = MGD_EVT_CONNECT_SCENE, MGD_CLEAR_SCENE = MGD_EVT_SCENE_ACTION,
+		MGD_DRAW_MESH = MGD_EVT_MESH_DATA, MGD_DRAW_GEOMETRY = MGD_EVT_GEOM_DATA,
+		MGD_ADD_POINTS = MGD_EVT_DRAW_DATA, MGD_ADD_EDGES = MGD_EVT_DRAW_DATA,
+		MGD_GEOMOVERLAYBOOLEAN = MGD_EVT_GEOM_OVERLAY_BOOL, MGD_MARK_PARTS = MGD_EVT_MARK_PARTS,
+		MGD_SET_PICK_TARGET = MGD_EVT_PICK_PARAMETERS, MGD_MOUSEMANAGER_ADD = MGD_EVT_MOUSE_MANAGER,
+		MGD_SET_RENDER_MASK = MGD_EVT_RENDER_MASK,
+		// The names 017 uses.
+		NewPlot = MGD_EVT_CREATE_PLOT, RemovePlot = MGD_EVT_REMOVE_PLOT, SceneAction = MGD_EVT_SCENE_ACTION,
+		FillPlots = MGD_EVT_FILL_PLOT, FillPlotsInteractive = MGD_EVT_FILL_PLOT_INTERACTIVE,
+		SetPlotStyle = MGD_EVT_PLOT_STYLE, SetPlotGroupStyle = MGD_EVT_PLOTGROUP_STYLE
 	};
 	
 	
@@ -199,7 +231,10 @@ namespace mgdeventapi
 		MGD_PlotStyle_String		= 5,
 		MGD_PlotStyle_StringArray	= 6,
 		MGD_PlotStyle_Void			= 7,
-		MGD_PlotStyle_Undefined		= 8
+		MGD_PlotStyle_Undefined		= 8,
+		// The plot-style groups 017 names.
+		AllColorTables = 9, ArrowElements = 10, Contour = 11, DbNone = 12, IsoSlice = 13,
+		ParticleProperties = 14, Surface = 15, Volume = 16, WireFrame = 17
 	}
 	
 	
@@ -296,11 +331,14 @@ namespace mgdeventapi
 		MGD_TARGET_SCENE		= 1,
 		MGD_TARGET_CANVAS		= 2,
 		MGD_TARGET_GLOBAL		= 3,
-		MGD_TARGET_STATUS		= 4
+		MGD_TARGET_STATUS		= 4,
+		MGD_MOUSEMANAGER_EVENT	= 5,
+		// The names 008 uses.
+		MGD_SCENE_EVENT = MGD_TARGET_SCENE, MGD_CANVAS_EVENT = MGD_TARGET_CANVAS
 		}
 	
 	/// <summary>
-	/// MGD_SCENE_UNDEFINED is the highest value, so any valid scene type is below 13.
+	/// MGD_SCENE_UNDEFINED is the highest value, so any valid scene type is below 15.
 	/// </summary>
 	public enum MgdSceneType
 	{
@@ -317,7 +355,11 @@ namespace mgdeventapi
 		MGD_SCENE_POST_3D			= 10,		//for post scene in 3d
 		MGD_SCENE_DIAGRAM			= 11,		//for diagram scene
 		MGD_SCENE_WORKPLANE			= 12,		//for work plane scene
-		MGD_SCENE_UNDEFINED			= 13		//for undefined scene
+		MGD_MESH_EVENT				= 13,		//for mesh scene
+		MGD_GEOMETRICENTITYMODE_EVENT	= 14,	//for geometric entity mode scene
+		MGD_SCENE_UNDEFINED			= 15,		//for undefined scene
+		// The names 008 uses.
+		MGD_GEOMETRY_EVENT = MGD_SCENE_GEOM_3D, MGD_SOLVING_EVENT = MGD_SCENE_POST_3D
 	}
 	
 	/// <summary>
@@ -331,7 +373,11 @@ namespace mgdeventapi
 		MGD_FOCUS_DRAW_ON_WORKPLANE		= 3,
 		MGD_STOP_FOCUS_DRAW_ON_WORKPLANE= 4,
 		MGD_SCENE_ACTION_CLEAR_PROJECTION = 5,
-		MGD_SCENE_ACTION_UNDEFINED		= 6
+		Collect							= 6,
+		Delete							= 7,
+		MGD_SCENE_ACTION_UNDEFINED		= 8,
+		// The name 017 uses.
+		Clear = MGD_SCENE_ACTION_CLEAR_SCENE
 	}
 	
 	

@@ -33,7 +33,7 @@ namespace Cadcontext
         public CadRenderEventThread(string name)
             : base(name)
         {
-            exceptionHanlder = this.exceptionHanlder;
+            exceptionHanlder = new RendererExceptionLogger();
         }
 
         /// <summary>

@@ -17,6 +17,15 @@ namespace cscontext3d
         private readonly NativeContext3dMessage m_message;
 
         /// <summary>
+        /// Takes ownership of the given native message.
+        /// </summary>
+        internal unsafe ManagedContext3dMessage(caldafen.Context3dMessagePtr* message_)
+            : base(ManagedLocalRendererMessageType.Context3dMessage)
+        {
+            m_message = new NativeContext3dMessage(message_);
+        }
+
+        /// <summary>
         /// Lets corrupted-state exceptions raised by native code reach this method instead of
         /// bypassing it.
         /// </summary>
@@ -55,6 +64,15 @@ namespace cscontext3d
     {
         private readonly NativeExceptionMessage m_message;
 
+        /// <summary>
+        /// Takes ownership of the given native message.
+        /// </summary>
+        internal unsafe ManagedExceptionMessage(caldafen.ExceptionMessagePtr* message_)
+            : base(ManagedLocalRendererMessageType.ExceptionMessage)
+        {
+            m_message = new NativeExceptionMessage(message_);
+        }
+
         private void doOnDispose()
         {
         }
@@ -92,6 +110,15 @@ namespace cscontext3d
     public class ManagedStatusBarDataMessage : ManagedLocalRendererMessage, IDisposable
     {
         private readonly NativeStatusBarDataMessage m_message;
+
+        /// <summary>
+        /// Takes ownership of the given native message.
+        /// </summary>
+        internal unsafe ManagedStatusBarDataMessage(caldafen.StatusBarDataMessagePtr* message_)
+            : base(ManagedLocalRendererMessageType.StatusBarDataMessage)
+        {
+            m_message = new NativeStatusBarDataMessage(message_);
+        }
 
         private void doOnDispose()
         {

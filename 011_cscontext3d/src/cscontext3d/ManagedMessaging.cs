@@ -147,6 +147,51 @@ namespace cscontext3d
     {
         private readonly NativeThreadHandle m_thread;
 
+        /// <summary>
+        /// Creates the native thread object under the given name; it is attached to no thread
+        /// and not interrupted.
+        /// </summary>
+        public unsafe ManagedThread(string name_)
+        {
+            IntPtr name = Marshal.StringToHGlobalAnsi(name_);
+            try
+            {
+                m_thread = new NativeThreadHandle(Module1.AttachableThread_create((sbyte*)name));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(name);
+            }
+        }
+
+        /// <summary>
+        /// Attaches the calling thread to the native thread object, so native code running on it
+        /// sees its interrupt flag.
+        /// </summary>
+        public unsafe void attachThread()
+        {
+            Module1.AttachableThread_attach(m_thread.GetPointer());
+        }
+
+        public unsafe void detachThread()
+        {
+            Module1.AttachableThread_detach(m_thread.GetPointer());
+        }
+
+        /// <summary>
+        /// Sets the native interrupt flag; the flag stays set.
+        /// </summary>
+        public unsafe void interrupt()
+        {
+            Module1.AttachableThread_interrupt(m_thread.GetPointer());
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool isInterrupted()
+        {
+            return Module1.AttachableThread_isInterrupted(m_thread.GetPointer());
+        }
+
         public void Detach()
         {
         }

@@ -14,6 +14,18 @@ namespace cscontext3d
         /// Owned native pointer. It is set to null after release, so a second release does nothing.
         /// </summary>
         private unsafe caldafen.MouseEventPtr* m_mouseEvent;
+
+        /// <summary>
+        /// Creates the native mouse event of the given type, with the keyboard modifiers as their
+        /// native bit mask, at the given position, with the button and the wheel delta.
+        /// </summary>
+        public unsafe ManagedMouseEvent(ManagedMouseEventType eventType_, ManagedKeyBoardModifier modifier_,
+            int x_, int y_, int button_, int delta_)
+        {
+            MouseEventType type;
+            m_mouseEvent = Module1.MouseEvent_create(getMouseEventType(&type, eventType_),
+                getKeyBoardModifier(modifier_), x_, y_, button_, delta_);
+        }
         
         private unsafe void doOnDispose()
         {

@@ -1,0 +1,9 @@
+namespace MineLia
+{
+    /// <summary>
+    /// Holds the definitions of the main window's perspectives.
+    /// </summary>
+    public interface IPerspectiveDefinitionContainer
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace cscontext3d
+{
+    public partial class ManagedRendererEventClientPort
+    {
+        private void doOnDispose()
+        {
+        }
+    }
+}
