@@ -135,6 +135,14 @@ namespace Tests.MineLia
         }
 
         [Fact]
+        public unsafe void InitContextPointsTheErrorLogAtANonEmptyTarget()
+        {
+            Assert.True(CadContext3D.initContext("cad.log"));
+            Assert.True(CadContext3D.initContext(""));
+            Assert.Equal("cad.log", new string(Module1.ErrorLog_getInstance()->target));
+        }
+
+        [Fact]
         public void SceneTypesMarksAndFaultsFollowTheListenersRules()
         {
             var callback = new Callback();

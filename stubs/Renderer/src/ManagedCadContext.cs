@@ -1,3 +1,4 @@
+// Stand-in for the native CAD-hosted renderer context (see the class comment).
 using System;
 
 namespace cscadcontext3d
@@ -9,8 +10,6 @@ namespace cscadcontext3d
     /// </summary>
     public class ManagedCadContext : IDisposable
     {
-        private static bool initialized;
-
         private string desktopTag;
         private string canvasTag;
         private int dpi;
@@ -18,8 +17,7 @@ namespace cscadcontext3d
         /// <summary>Initializes the native library once; true when it is ready.</summary>
         public static bool init()
         {
-            initialized = true;
-            return initialized;
+            return true;
         }
 
         /// <summary>Points the renderer's error log at the given target.</summary>

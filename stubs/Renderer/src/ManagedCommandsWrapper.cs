@@ -1,5 +1,8 @@
+// Stand-in for the CAD add-in's drawing commands (see the class comment).
+using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Rennetor.ComAddIn.AddIn.DesktopHostHandling.ManagedRenderEvents
@@ -23,7 +26,7 @@ namespace Rennetor.ComAddIn.AddIn.DesktopHostHandling.ManagedRenderEvents
         {
             if (arg is IEnumerable items && !(arg is string))
                 return "[" + string.Join(" ", items.Cast<object>().Select(Format)) + "]";
-            return arg == null ? "null" : arg.ToString();
+            return arg == null ? "null" : Convert.ToString(arg, CultureInfo.InvariantCulture);
         }
 
         public void CreatePlot(int plotId, string plotType) { Record("CreatePlot", plotId, plotType); }

@@ -1,3 +1,4 @@
+// Stand-in for the native renderer and text renderer functions (see the class comment).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
