@@ -1,0 +1,10 @@
+using System;
+
+namespace Rennetor.LiveLink.AutoCAD.Interfaces
+{
+    /// <summary>Tells the bridge that AutoCAD closes.</summary>
+    public interface IStateManager
+    {
+        event EventHandler ExternalModelProgramClose;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Rennetor.LiveLink.AutoCAD.Dwg
+{
+    public interface IDwgUnitResolver
+    {
+        /// <returns>the active drawing's length unit, or "undefined"</returns>
+        string GetAutoCadLinearUnit();
+    }
+}
