@@ -10,7 +10,9 @@ namespace Rennetor.Bidirectional.Base
     /// <summary>
     /// Base of a CAD link's request service: a CAD link answers the requests, and this class
     /// hosts it as the named-pipe service the simulation side calls, keeping the last error,
-    /// details and warnings of a request for the simulation side to read.
+    /// details and warnings of a request for the simulation side to read. (No namespace
+    /// Rennetor.BidirectionalBase may exist: code in a Rennetor.* namespace that names this class
+    /// without its namespace would find that namespace instead.)
     /// </summary>
     public abstract class BidirectionalBase : IBidirectionalService
     {
