@@ -26,6 +26,9 @@ namespace Tests.ApplicationsLaunching
         public ApplicationsUtilTests()
         {
             Assert.NotNull(TestInstall.Root);
+            // Mono's file dialog starts from what an earlier run left in its settings (a folder
+            // that may be gone, typed names), and then refuses the typed path with a message box.
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
             string bin = Path.Combine(_install, "bin", "win64");
             Directory.CreateDirectory(bin);
             Directory.CreateDirectory(_empty);
