@@ -1,0 +1,108 @@
+using System;
+using Rennetor.Command;
+using Rennetor.Logging;
+using Util;
+
+namespace Rennetor.Communication
+{
+    /// <summary>
+    /// What every command manager holds: who the client is, and the handlers that hear of the
+    /// server's answers, commands and errors.
+    /// </summary>
+    public abstract class BridgeCommandManager : IBridgeCommandManager, IDisposable
+    {
+        protected readonly ICommandAnswerHandler[] answerHandlers;
+        protected readonly IClientBlocker clientBlocker;
+        protected readonly ICommunicationErrorHandler errorHandler;
+
+        public ClientType ClientType { get; protected set; }
+
+        public CsServerLocator Server { get; set; }
+
+        public string Username { get; set; }
+
+        public string PasswordHash { get; set; }
+
+        protected BridgeCommandManager(ICommandAnswerHandler[] answerHandlers, IClientBlocker clientBlocker, ICommunicationErrorHandler errorHandler)
+        {
+            this.answerHandlers = answerHandlers ?? new ICommandAnswerHandler[0];
+            this.clientBlocker = clientBlocker;
+            this.errorHandler = errorHandler;
+        }
+
+        public abstract CommandAnswer RunAndWait(BridgeCommand command);
+
+        public abstract void Run(BridgeCommand command);
+
+        public abstract void CloseConnection();
+
+        public abstract bool IsServerLocked();
+
+        public void Dispose()
+        {
+            CloseConnection();
+        }
+
+        /// <summary>
+        /// Tells the handlers what the answer to a command they waited for holds beyond its result:
+        /// an expired licence, a refusal, a locked server, the connection's first answer.
+        /// </summary>
+        protected CommandAnswer HandleAnswer(BridgeCommand command, CommandAnswer answer)
+        {
+            if (answer.LicenseExpired != null)
+            {
+                errorHandler.HandleLicenseExpired(answer.LicenseExpired);
+            }
+            if (answer.Error != null)
+            {
+                errorHandler.HandleCommandAnswerException(command, new RallaVik.CsException(answer.Error));
+            }
+            foreach (ICommandAnswerHandler handler in answerHandlers)
+            {
+                if (answer.ServerAnswer() == ServerAnswerType.Locked)
+                {
+                    handler.HandleServerLocked(errorHandler, command, answer.ServerLockedInfo, true);
+                }
+                if (command.Type == BridgeCommand.CommandType.CONNECT)
+                {
+                    handler.HandleConnection(answer);
+                }
+            }
+            return answer;
+        }
+
+        /// <summary>
+        /// Hands what the server sends on its own, or an answer nobody waits for, to the handlers.
+        /// A handler's failure goes to the handlers as a low priority error, since no caller waits.
+        /// </summary>
+        protected void HandleUnrequested(CommandAnswer answer, bool serverCommand)
+        {
+            try
+            {
+                foreach (ICommandAnswerHandler handler in answerHandlers)
+                {
+                    if (!serverCommand)
+                    {
+                        handler.QueueAnswer(answer);
+                    }
+                    else if (answer.Conflicts != null)
+                    {
+                        handler.HandleConflict(answer.Conflicts);
+                    }
+                    else
+                    {
+                        handler.HandleServerCommand(answer);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(ex.Message);
+                foreach (ICommandAnswerHandler handler in answerHandlers)
+                {
+                    handler.HandleLowPriorityError(null, ex);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Rennetor.Command;
+using Rennetor.Communication;
+using Rennetor.NData;
+
+namespace Tests.Communication
+{
+    /// <summary>
+    /// Runs the simulation server stand-in (stubs/Server, built with the solution) on a free
+    /// localhost port with one user, "alice" with password "secret", until disposed.
+    /// </summary>
+    sealed class ServerStandIn : IDisposable
+    {
+        private readonly Process process;
+        private readonly string settingsFile = Path.GetTempFileName();
+
+        public int Port { get; private set; }
+
+        public ServerStandIn()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            File.WriteAllText(settingsFile, "{\"users\": {\"alice\": \"secret\"}, \"preferences\": {}}");
+            // tests/bin/<configuration>/net48/ -> stubs/Server/bin/<configuration>/net10.0/
+            DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+            string server = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
+            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            // The stand-in writes one line once it listens.
+            process.StandardOutput.ReadLine();
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+            File.Delete(settingsFile);
+        }
+    }
+
+    /// <summary>
+    /// Records what the error handler hears, as a client that goes on after errors does.
+    /// </summary>
+    sealed class RecordingErrorHandler : ICommunicationErrorHandler
+    {
+        public readonly List<Exception> CommunicationErrors = new List<Exception>();
+        public readonly List<Exception> Refusals = new List<Exception>();
+
+        public void HandleLicenseExpired(string url) { }
+
+        public void HandleCommunicationException(Exception ex)
+        {
+            lock (CommunicationErrors)
+            {
+                CommunicationErrors.Add(ex);
+            }
+        }
+
+        public void HandleCommandAnswerException(BridgeCommand command, Exception ex)
+        {
+            Refusals.Add(ex);
+        }
+    }
+
+    /// <summary>
+    /// An API call as the model API sends it: its arguments as (type code, value) pairs in one
+    /// attachment.
+    /// </summary>
+    sealed class ApiCall : BridgeCommand
+    {
+        private readonly byte[] arguments;
+        private bool sent;
+
+        public ApiCall(CommandType type, string method, params object[] codesAndValues)
+            : base(type)
+        {
+            AddParameter("Method", method);
+            MemoryStream stream = new MemoryStream();
+            stream.WriteByte(1);
+            Rennetor.CommunicationUtil.DataTypeSerializer.writeInt(stream, codesAndValues.Length / 2);
+            for (int i = 0; i < codesAndValues.Length; i += 2)
+            {
+                stream.WriteByte(1);
+                Rennetor.CommunicationUtil.DataTypeSerializer.writeInt(stream, (int)codesAndValues[i]);
+                stream.WriteByte(Rennetor.CommunicationUtil.DataTypeSerializer.DATA_SET);
+                Rennetor.CommunicationUtil.DataTypeSerializer.writeString(stream, (string)codesAndValues[i + 1]);
+            }
+            arguments = stream.ToArray();
+            AddAttachment("Arguments");
+        }
+
+        public ApiCall On(NAPIReturnValue entity)
+        {
+            AddParameter("ModelID", entity.ModelID);
+            AddParameter("ObjectID", entity.ObjectID);
+            return this;
+        }
+
+        public override byte[] GetAttachmentBlock(string tag, int blockSize)
+        {
+            byte[] block = sent ? new byte[0] : arguments;
+            sent = true;
+            return block;
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using RallaVik;
+using Rennetor.Command;
+using Rennetor.Communication;
+using Rennetor.CommunicationUtil;
+using Rennetor.NData;
+using Util;
+using Xunit;
+
+namespace Tests.Communication
+{
+    public class WebSocketBridgeCommandManagerTests : IDisposable
+    {
+        private readonly ServerStandIn server = new ServerStandIn();
+        private readonly RecordingErrorHandler errors = new RecordingErrorHandler();
+        private readonly string prefsDir = Path.Combine(Path.GetTempPath(), "rennetor-prefs-" + Guid.NewGuid().ToString("N"));
+        private readonly WebSocketBridgeCommandManager manager;
+
+        public WebSocketBridgeCommandManagerTests()
+        {
+            SystemUtil.SetProperty("cs.prefsdir", prefsDir);
+            manager = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[] { new CommonCommandAnswerHandler(new FileManager(null), null) }, null, errors);
+        }
+
+        public void Dispose()
+        {
+            manager.Dispose();
+            server.Dispose();
+            SystemUtil.ClearProperty("cs.prefsdir");
+            if (Directory.Exists(prefsDir))
+                Directory.Delete(prefsDir, true);
+        }
+
+        /// <summary>
+        /// The model API's connect sequence; the answers of the steps after signing in.
+        /// </summary>
+        private List<CommandAnswer> Connect(string password)
+        {
+            CsServerLocator locator = CsServerLocator.of("localhost", server.Port, false);
+            manager.NewClient(locator, ClientType.NORMAL, null, null, null);
+            manager.Server = locator;
+            manager.Username = "alice";
+            manager.PasswordHash = new string(SecurityUtil.Encrypt(password.ToCharArray()));
+            manager.RunAndWait(new ConnectCommand());
+            manager.RunAndWait(AutenticateCommandBase.create(manager, null, null));
+            var answers = new List<CommandAnswer>();
+            answers.Add(manager.RunAndWait(new InitializeSystemPropertiesCommand()));
+            answers.Add(manager.RunAndWait(new InitializePreferencesCommand()));
+            var history = new List<string>();
+            var nameAndPassword = new List<string>();
+            ConnectionPreferences.setConnectionPreferences(history, nameAndPassword, locator);
+            answers.Add(manager.RunAndWait(new BasicInitializeCommand(BridgeCommand.CommandType.INITIALIZE, false, history.ToArray(), nameAndPassword.ToArray())));
+            answers.Add(manager.RunAndWait(new BasicPostInitializeCommand(BridgeCommand.CommandType.POST_INITIALIZE)));
+            answers.Add(manager.RunAndWait(new APIConnectFinalizedCommand()));
+            return answers;
+        }
+
+        [Fact]
+        public void ConnectsAndSignsInInTheModelApisOrder()
+        {
+            foreach (CommandAnswer answer in Connect("secret"))
+                Assert.Null(answer.Error);
+            Assert.True(manager.IsConnected);
+            Assert.Empty(errors.CommunicationErrors);
+            Assert.Empty(errors.Refusals);
+
+            var stored = ConnectionPreferences.GetConnectionPreferences();
+            Assert.Equal("localhost", stored.HostName);
+            Assert.Equal(server.Port.ToString(), stored.UnEncryptedPort);
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefused()
+        {
+            List<CommandAnswer> answers = Connect("wrong");
+
+            Assert.Equal("Invalid_username_or_password", Assert.Single(errors.Refusals, e => e.Message != "Not_authenticated").Message);
+            Assert.All(answers, answer => Assert.Equal("Not_authenticated", answer.Error));
+        }
+
+        [Fact]
+        public void AnswersComeFromWhatWasSentBefore()
+        {
+            Connect("secret");
+            NAPIReturnValue model = manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_UTIL_CALL, "create", 0, "m1")).APIReturnValue;
+            Assert.Equal("com.rennetor.model.ModelImpl", model.ClassName);
+            Assert.Equal(new[] { "m1" }, Read(manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_UTIL_CALL, "tags")), DataTypeSerializer.readStringArray));
+
+            manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "set", 0, "name", 0, "value1").On(model));
+            Assert.Equal("value1", Read(manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "getString", 0, "name").On(model)), DataTypeSerializer.readString));
+
+            // An object created in a list, then listed item by item.
+            NAPIReturnValue list = manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "geom").On(model)).APIReturnValue;
+            NAPIReturnValue created = manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "create", 0, "geom1").On(list)).APIReturnValue;
+            NAPIReturnValue first = Item(list, 1, 0).APIReturnValue;
+            Assert.Equal(created.ObjectID, first.ObjectID);
+            Assert.Equal("com.rennetor.model.GeomImpl", first.ClassName);
+            Assert.Null(Read(Item(list, 1, 1), DataTypeSerializer.readInt));
+            Assert.Equal(1, Read(Item(list, 0, 0), DataTypeSerializer.readInt));
+        }
+
+        [Fact]
+        public void TheErrorHandlerHearsWhenTheServerIsGone()
+        {
+            Connect("secret");
+            server.Dispose();
+
+            for (int i = 0; i < 50 && errors.CommunicationErrors.Count == 0; i++)
+                Thread.Sleep(100);
+            Assert.IsType<CsException>(Assert.Single(errors.CommunicationErrors));
+            Assert.False(manager.IsConnected);
+            Assert.Null(manager.RunAndWait(new SavePreferencesCommand()));
+            Assert.Equal(2, errors.CommunicationErrors.Count);
+        }
+
+        private CommandAnswer Item(NAPIReturnValue list, int origSize, int item)
+        {
+            BridgeCommand loop = new BridgeCommand(BridgeCommand.CommandType.LOOP);
+            loop.AddParameter("ModelID", list.ModelID);
+            loop.AddParameter("ObjectID", list.ObjectID);
+            loop.AddParameter("OrigSize", origSize);
+            loop.AddParameter("Item", item);
+            return manager.RunAndWait(loop);
+        }
+
+        /// <summary>
+        /// A returned value as the model API reads it: the type code, the set marker, the value.
+        /// </summary>
+        private static object Read<T>(CommandAnswer answer, Func<Stream, T> read)
+        {
+            byte[] value = answer.APIReturnValue.Value;
+            if (value.Length == 1 && value[0] == DataTypeSerializer.DATA_NULL)
+                return null;
+            MemoryStream stream = new MemoryStream(value);
+            DataTypeSerializer.readInt(stream);
+            stream.ReadByte();
+            return read(stream);
+        }
+    }
+}
