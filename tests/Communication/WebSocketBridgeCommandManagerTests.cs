@@ -37,13 +37,22 @@ namespace Tests.Communication
         /// <summary>
         /// The model API's connect sequence; the answers of the steps after signing in.
         /// </summary>
-        private List<CommandAnswer> Connect(string password)
+        private List<CommandAnswer> Connect(string password, ClientType clientType = ClientType.NORMAL)
         {
             CsServerLocator locator = CsServerLocator.of("localhost", server.Port, false);
-            manager.NewClient(locator, ClientType.NORMAL, null, null, null);
+            manager.NewClient(locator, clientType, null, null, null);
             manager.Server = locator;
             manager.Username = "alice";
             manager.PasswordHash = new string(SecurityUtil.Encrypt(password.ToCharArray()));
+            if (clientType == ClientType.DESKTOP)
+            {
+                // A desktop client first has an application session started, then moves there.
+                manager.RunAndWait(new ConnectCommand());
+                manager.RunAndWait(AutenticateCommandBase.create(manager, null, null));
+                manager.handleServiceAnswer(manager.RunAndWait(new ServiceCommand(null, new int[] { 80 })));
+                var session = Rennetor.Communication.Util.JSONConverter.fromJSON(manager.NewClient(locator, ClientType.DESKTOP, "new=VELTELIX|VELTELIX Client"));
+                manager.ReInitDesktopServerConnection(((List<object>)session["uris"]).ConvertAll(uri => (string)uri).ToArray(), clientType, null);
+            }
             manager.RunAndWait(new ConnectCommand());
             manager.RunAndWait(AutenticateCommandBase.create(manager, null, null));
             var answers = new List<CommandAnswer>();
@@ -70,6 +79,16 @@ namespace Tests.Communication
             var stored = ConnectionPreferences.GetConnectionPreferences();
             Assert.Equal("localhost", stored.HostName);
             Assert.Equal(server.Port.ToString(), stored.UnEncryptedPort);
+        }
+
+        [Fact]
+        public void ADesktopClientSignsInAgainInItsNewSession()
+        {
+            foreach (CommandAnswer answer in Connect("secret", ClientType.DESKTOP))
+                Assert.Null(answer.Error);
+            Assert.Equal("alice", manager.SessionInfo["user"]);
+            Assert.Empty(errors.CommunicationErrors);
+            Assert.Empty(errors.Refusals);
         }
 
         [Fact]
