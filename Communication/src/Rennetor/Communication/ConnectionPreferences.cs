@@ -89,7 +89,7 @@ namespace Rennetor.Communication
             {
                 lines.Add("unencryptedport=" + preferences.UnEncryptedPort);
             }
-            lines.AddRange(preferences.History.Select(server_ => "history=" + server_));
+            lines.AddRange(preferences.History.Select(item => "history=" + item));
             Directory.CreateDirectory(Path.GetDirectoryName(FileName));
             File.WriteAllLines(FileName, lines);
 
