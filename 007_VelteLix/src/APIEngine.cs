@@ -169,8 +169,8 @@
               // Strip out the name part, return just the class name.
               String className = value.ClassName.Substring(indexName + 1);
 
-              // Strip out the package part, (com.rennetor.model.physics) and extract just the namespace (physics).
-              String packageName = value.ClassName.Substring(0, indexName - 1);
+              // Strip out the package part with its last dot, (com.rennetor.model.physics.) and extract just the namespace (physics).
+              String packageName = value.ClassName.Substring(0, indexName + 1);
               String dotPackageName = ".";
               // Server package names map to the matching client namespace. Any other package maps
               // to the root VelteLix namespace.

@@ -12,7 +12,8 @@ namespace Tests.Communication
 {
     /// <summary>
     /// Runs the simulation server stand-in (stubs/Server, built with the solution) on a free
-    /// localhost port with one user, "alice" with password "secret", until disposed.
+    /// localhost port with one user, "alice" with password "secret", until disposed. It answers
+    /// with the types that the model API (VelteLix.dll beside the tests) declares.
     /// </summary>
     sealed class ServerStandIn : IDisposable
     {
@@ -20,6 +21,11 @@ namespace Tests.Communication
         private readonly string settingsFile = Path.GetTempFileName();
 
         public int Port { get; private set; }
+
+        public string SettingsFile
+        {
+            get { return settingsFile; }
+        }
 
         public ServerStandIn()
         {
@@ -31,7 +37,7 @@ namespace Tests.Communication
             // tests/bin/<configuration>/net48/ -> stubs/Server/bin/<configuration>/net10.0/
             DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
             string server = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
-            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\"")
+            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\" \"" + Path.Combine(output.FullName, "VelteLix.dll") + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true

@@ -116,7 +116,8 @@ namespace Tests.Communication
             NAPIReturnValue created = manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "create", 0, "geom1").On(list)).APIReturnValue;
             NAPIReturnValue first = Item(list, 1, 0).APIReturnValue;
             Assert.Equal(created.ObjectID, first.ObjectID);
-            Assert.Equal("com.rennetor.model.GeomImpl", first.ClassName);
+            // The model API declares the geometry list's create to return a geometry sequence.
+            Assert.Equal("com.rennetor.model.GeomSequenceImpl", first.ClassName);
             Assert.Null(Read(Item(list, 1, 1), DataTypeSerializer.readInt));
             Assert.Equal(1, Read(Item(list, 0, 0), DataTypeSerializer.readInt));
         }

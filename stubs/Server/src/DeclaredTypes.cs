@@ -15,6 +15,12 @@ namespace Rennetor.Server
         string ReturnedClass(string className, string method, int argumentCount);
 
         /// <summary>
+        /// True when the method of the class returns nothing (an action such as a study's run),
+        /// so that the stand-in answers it without a value.
+        /// </summary>
+        bool IsAction(string className, string method, int argumentCount);
+
+        /// <summary>
         /// The server's name of a client class, whose package the client maps back to its
         /// namespace.
         /// </summary>
@@ -42,6 +48,11 @@ namespace Rennetor.Server
                 return "VelteLix." + char.ToUpperInvariant(method[0]) + method[1..] + "ListImpl";
             }
             return null;
+        }
+
+        public bool IsAction(string className, string method, int argumentCount)
+        {
+            return false;
         }
 
         public string ServerClassName(string clientClass)

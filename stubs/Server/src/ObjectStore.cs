@@ -160,6 +160,11 @@ namespace Rennetor.Server
                     }
                     return Entity(args.Count == 0 ? list : Child(list, Text(args, 0)));
                 }
+                if (types.IsAction(target.ClassName, method, args.Count))
+                {
+                    // Nothing is simulated: the action is taken and answered without a value.
+                    return Primitive(null);
+                }
                 throw new StandInException("Unknown_method " + method);
             }
         }
@@ -178,6 +183,17 @@ namespace Rennetor.Server
                     return Primitive(new Value(DataTypeSerializer.CLASS_INT, list.Children.Count));
                 }
                 return item < list.Children.Count ? Entity(list.Children[item]) : Primitive(null);
+            }
+        }
+
+        /// <summary>
+        /// The tag of the model, for the notices to other clients that it changed.
+        /// </summary>
+        public string ModelTag(int modelId)
+        {
+            lock (this)
+            {
+                return models.FirstOrDefault(m => m.Id == modelId)?.Tag;
             }
         }
 

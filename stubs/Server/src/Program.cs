@@ -2,6 +2,7 @@
 // WebSocket at /webbridge/websocket on a localhost port, signs users in from its own settings
 // file and answers API calls from a plain object store. No simulation, and no licence is granted.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
@@ -9,8 +10,9 @@ using System.Threading.Tasks;
 namespace Rennetor.Server
 {
     /// <summary>
-    /// Start: dotnet Server.dll &lt;port&gt; [settings file]; the settings file defaults to
-    /// server.settings.json beside the program.
+    /// Start: dotnet Server.dll &lt;port&gt; [settings file] [model API assembly]; the settings file
+    /// defaults to server.settings.json beside the program. Given the model API's assembly
+    /// (VelteLix.dll), calls are answered with the types it declares, else by its naming rules.
     /// </summary>
     public static class Program
     {
@@ -23,7 +25,8 @@ namespace Rennetor.Server
             }
             string settingsFile = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "server.settings.json");
             Settings settings = Settings.Load(settingsFile);
-            ObjectStore store = new ObjectStore(new ConventionTypes());
+            ObjectStore store = new ObjectStore(args.Length > 2 ? new ApiTypes(args[2]) : new ConventionTypes());
+            List<Session> sessions = new List<Session>();
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:" + port + "/webbridge/websocket/");
@@ -41,7 +44,7 @@ namespace Rennetor.Server
                 Task.Run(async () =>
                 {
                     var webSocket = (await context.AcceptWebSocketAsync(null)).WebSocket;
-                    await new Session(webSocket, settings, store, port).Run();
+                    await new Session(webSocket, settings, store, port, sessions).Run();
                 });
             }
         }

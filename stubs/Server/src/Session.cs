@@ -1,5 +1,6 @@
 // Stand-in for the simulation server: one client's connection (see Program.cs).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.WebSockets;
@@ -21,13 +22,17 @@ namespace Rennetor.Server
         private readonly Settings settings;
         private readonly ObjectStore store;
         private readonly int port;
+        private readonly List<Session> sessions;
+        private readonly SemaphoreSlim sending = new SemaphoreSlim(1);
         private readonly string sessionToken = Guid.NewGuid().ToString("N");
+        private volatile bool conflictNotification;
         private string clientType;
         private bool connected;
         private string user;
 
-        public Session(WebSocket socket, Settings settings, ObjectStore store, int port)
+        public Session(WebSocket socket, Settings settings, ObjectStore store, int port, List<Session> sessions)
         {
+            this.sessions = sessions;
             this.socket = socket;
             this.settings = settings;
             this.store = store;
@@ -35,6 +40,25 @@ namespace Rennetor.Server
         }
 
         public async Task Run()
+        {
+            lock (sessions)
+            {
+                sessions.Add(this);
+            }
+            try
+            {
+                await Receive();
+            }
+            finally
+            {
+                lock (sessions)
+                {
+                    sessions.Remove(this);
+                }
+            }
+        }
+
+        private async Task Receive()
         {
             byte[] buffer = new byte[65536];
             MemoryStream message = new MemoryStream();
@@ -64,8 +88,39 @@ namespace Rennetor.Server
                     // arguments): either way the client hears of it.
                     answer["Error"] = ex.Message;
                 }
-                byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
+                await Send(answer);
+            }
+        }
+
+        private async Task Send(JsonObject message)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(message.ToJsonString());
+            await sending.WaitAsync();
+            try
+            {
                 await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+            }
+            finally
+            {
+                sending.Release();
+            }
+        }
+
+        /// <summary>
+        /// Tells the other clients that asked for conflict notification that a model changed: a
+        /// command of the server (Id 0) with the model's tag.
+        /// </summary>
+        private void Changed(int modelId)
+        {
+            string tag = store.ModelTag(modelId);
+            Session[] others;
+            lock (sessions)
+            {
+                others = sessions.Where(s => s != this && s.conflictNotification).ToArray();
+            }
+            foreach (Session other in others)
+            {
+                _ = other.Send(new JsonObject { ["Id"] = 0, ["RefreshDueToConflicts"] = new JsonArray(tag) });
             }
         }
 
@@ -122,7 +177,15 @@ namespace Rennetor.Server
                     answer["APIReturnValue"] = store.CallUtil((string)parameters["Method"], Arguments(attachments), settings.Preferences);
                     return;
                 case "API_METHOD_CALL":
-                    answer["APIReturnValue"] = store.CallMethod((int)parameters["ModelID"], (int)parameters["ObjectID"], (string)parameters["Method"], Arguments(attachments));
+                    string method = (string)parameters["Method"];
+                    answer["APIReturnValue"] = store.CallMethod((int)parameters["ModelID"], (int)parameters["ObjectID"], method, Arguments(attachments));
+                    if (method is "set" or "create" or "remove")
+                    {
+                        Changed((int)parameters["ModelID"]);
+                    }
+                    return;
+                case "CONFLICT_NOTIFICATION":
+                    conflictNotification = (bool)parameters["Enable"];
                     return;
                 case "LOOP":
                     answer["APIReturnValue"] = store.Item((int)parameters["ModelID"], (int)parameters["ObjectID"], (int)parameters["OrigSize"], (int)parameters["Item"]);
@@ -131,7 +194,6 @@ namespace Rennetor.Server
                 case "INITIALIZE_PREFERENCES":
                 case "INITIALIZE":
                 case "POST_INITIALIZE":
-                case "CONFLICT_NOTIFICATION":
                 case "CLEAR_CONFLICTS":
                 case "API_CONNECT_FINALIZED":
                 case "SERVER_LOCKED":

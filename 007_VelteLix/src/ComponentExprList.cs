@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// The variables list of a model component.
+	/// </summary>
+	public interface ComponentExprList : ExprList
+	{
+	}
+}

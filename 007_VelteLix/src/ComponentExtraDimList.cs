@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// The extra dimensions list of a model component.
+	/// </summary>
+	public interface ComponentExtraDimList : ExtraDimList
+	{
+	}
+}

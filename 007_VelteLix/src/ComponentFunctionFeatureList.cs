@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// The functions list of a model component.
+	/// </summary>
+	public interface ComponentFunctionFeatureList : FunctionFeatureList
+	{
+	}
+}

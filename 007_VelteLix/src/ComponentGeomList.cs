@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// The geometries list of a model component.
+	/// </summary>
+	public interface ComponentGeomList : GeomList
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// A selection entity that holds named expressions.
+	/// </summary>
+	public interface ExpressionEntity : SelectionEntity, ExpressionBase
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// Base of the geometry information nodes.
+	/// </summary>
+	public interface GeomInfoBase : GeomInfo
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// A geometry object.
+	/// </summary>
+	public interface GeomObject : GeomContainer
+	{
+	}
+}

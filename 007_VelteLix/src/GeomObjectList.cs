@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// List of geometry objects.
+	/// </summary>
+	public interface GeomObjectList : GenericModelEntityList<GeomObject>
+	{
+	}
+}

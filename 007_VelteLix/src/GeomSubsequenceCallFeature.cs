@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// A geometry feature that calls a geometry subsequence.
+	/// </summary>
+	public interface GeomSubsequenceCallFeature : GeomFeature
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// List of information nodes.
+	/// </summary>
+	public interface InformationList : GenericModelEntityList<Information>
+	{
+	}
+}

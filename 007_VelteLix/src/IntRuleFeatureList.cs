@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// List of integration rule features.
+	/// </summary>
+	public interface IntRuleFeatureList : GenericModelEntityList<IntRuleFeature>
+	{
+	}
+}

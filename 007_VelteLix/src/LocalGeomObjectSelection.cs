@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// A geometric selection local to its feature.
+	/// </summary>
+	public interface LocalGeomObjectSelection : GeomObjectSelection
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// A mesh export feature.
+	/// </summary>
+	public interface MeshExport : PropFeature
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace VelteLix
+{
+	/// <summary>
+	/// A save point.
+	/// </summary>
+	public interface SavePoint : PrimitiveModelEntity
+	{
+	}
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using RallaVik;
+using Rennetor.Command;
+using Rennetor.Communication;
+using Rennetor.CommunicationUtil;
+using Tests.Communication;
+using Util;
+using VelteLix.Engine;
+using VelteLix.Util;
+
+namespace Tests.ModelApi
+{
+    /// <summary>
+    /// Connects the model API to the server stand-in behind the Excel check: what APIEngine.Connect
+    /// does after the check (the API's own answer handler, blocker and error handler on a WebSocket
+    /// manager), then ModelUtil.connect's sequence of commands, as user alice.
+    /// </summary>
+    sealed class ApiConnection : IDisposable
+    {
+        public readonly ServerStandIn Server = new ServerStandIn();
+
+        public WebSocketBridgeCommandManager Manager { get; private set; }
+
+        public ApiConnection()
+        {
+            SystemUtil.SetProperty("cs.prefsdir", System.IO.Path.Combine(Tests.RallaVik.TestInstall.Root, "prefs"));
+            Assembly api = typeof(APIEngine).Assembly;
+            FileManager fileManager = new FileManager(null);
+            ICommandAnswerHandler answerHandler = (ICommandAnswerHandler)Create(api, "APICommandAnswerHandler");
+            Manager = new WebSocketBridgeCommandManager(new[] { answerHandler, new CommonCommandAnswerHandler(fileManager, null) },
+                (IClientBlocker)Create(api, "APIClientBlocker"), (ICommunicationErrorHandler)Create(api, "APICommunicationErrorHandler"));
+            answerHandler.GetType().GetProperty("CommandManager").SetValue(answerHandler, Manager);
+            fileManager.CommandManager = Manager;
+            typeof(APIEngine).GetField("fileManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, fileManager);
+            typeof(APIEngine).GetField("commandAnswerHandler", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, answerHandler);
+            APIEngine.CommandManager = Manager;
+
+            CsServerLocator locator = CsServerLocator.of("localhost", Server.Port, false);
+            Manager.NewClient(locator, APIEngine.ClientType, null, null, null);
+            Manager.Server = locator;
+            Manager.Username = "alice";
+            Manager.PasswordHash = new string(SecurityUtil.Encrypt("secret".ToCharArray()));
+            Manager.RunAndWait(new ConnectCommand());
+            Manager.RunAndWait(AutenticateCommandBase.create(Manager, null, null));
+            Manager.RunAndWait(new InitializeSystemPropertiesCommand());
+            Manager.RunAndWait(new InitializePreferencesCommand());
+            List<string> history = new List<string>();
+            List<string> nameAndPassword = new List<string>();
+            ConnectionPreferences.setConnectionPreferences(history, nameAndPassword, locator);
+            Manager.RunAndWait(new BasicInitializeCommand(BridgeCommand.CommandType.INITIALIZE, false, history.ToArray(), nameAndPassword.ToArray()));
+            Manager.RunAndWait(new BasicPostInitializeCommand(BridgeCommand.CommandType.POST_INITIALIZE));
+            Manager.RunAndWait(new APIConnectFinalizedCommand());
+        }
+
+        private static object Create(Assembly api, string engineClass)
+        {
+            return Activator.CreateInstance(api.GetType("VelteLix.Engine." + engineClass), true);
+        }
+
+        public void Dispose()
+        {
+            ModelUtil.setModelChangedHandler(null);
+            ModelUtil.disconnect();
+            Server.Dispose();
+        }
+    }
+}
