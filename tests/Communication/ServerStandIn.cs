@@ -12,7 +12,8 @@ namespace Tests.Communication
 {
     /// <summary>
     /// Runs the simulation server stand-in (stubs/Server, built with the solution) on a free
-    /// localhost port with one user, "alice" with password "secret", until disposed.
+    /// localhost port with two users, "alice" with password "secret" and "bob" with "pw", until
+    /// disposed.
     /// </summary>
     sealed class ServerStandIn : IDisposable
     {
@@ -27,7 +28,7 @@ namespace Tests.Communication
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            File.WriteAllText(settingsFile, "{\"users\": {\"alice\": \"secret\"}, \"preferences\": {}}");
+            File.WriteAllText(settingsFile, "{\"users\": {\"alice\": \"secret\", \"bob\": \"pw\"}, \"preferences\": {}}");
             // tests/bin/<configuration>/net48/ -> stubs/Server/bin/<configuration>/net10.0/
             DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
             string server = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
@@ -73,6 +74,46 @@ namespace Tests.Communication
         {
             Refusals.Add(ex);
         }
+    }
+
+    /// <summary>
+    /// Clears the conflicts the server pushes, as the model API's handler does, and records the
+    /// models to refresh and who holds a locked server.
+    /// </summary>
+    sealed class RecordingAnswerHandler : ICommandAnswerHandler
+    {
+        public IBridgeCommandManager Manager;
+        public string[] RefreshDueToConflicts;
+        public NServerLockedInfo LockedBy;
+        public readonly System.Threading.ManualResetEventSlim Refreshed = new System.Threading.ManualResetEventSlim();
+
+        public RecordingAnswerHandler(IBridgeCommandManager manager)
+        {
+            Manager = manager;
+        }
+
+        public void HandleConflict(List<NConflict> conflicts)
+        {
+            Manager.RunAndWait(new ClearConflictsCommand(conflicts[0].ModelID));
+        }
+
+        public void HandleServerCommand(CommandAnswer data)
+        {
+            RefreshDueToConflicts = data.RefreshDueToConflicts;
+            Refreshed.Set();
+        }
+
+        public void HandleServerLocked(ICommunicationErrorHandler communicationErrorHandler, BridgeCommand command, NServerLockedInfo lockedInfo, bool runAndWait)
+        {
+            LockedBy = lockedInfo;
+        }
+
+        public void QueueAnswer(CommandAnswer data) { }
+        public void HandleConnection(CommandAnswer answer) { }
+        public void HandleEventData(BridgeCommand command, CommandAnswer data, bool runAndWait) { }
+        public void HandleRendererEventType(int eventType, byte[] bytes) { }
+        public void HandleRendererDataBlock(byte[] bytes) { }
+        public void HandleLowPriorityError(BridgeCommand command, Exception exception) { }
     }
 
     /// <summary>

@@ -39,10 +39,15 @@ namespace Tests.Communication
         /// </summary>
         private List<CommandAnswer> Connect(string password, ClientType clientType = ClientType.NORMAL)
         {
+            return Connect(manager, "alice", password, clientType);
+        }
+
+        private List<CommandAnswer> Connect(WebSocketBridgeCommandManager manager, string user, string password, ClientType clientType = ClientType.NORMAL)
+        {
             CsServerLocator locator = CsServerLocator.of("localhost", server.Port, false);
             manager.NewClient(locator, clientType, null, null, null);
             manager.Server = locator;
-            manager.Username = "alice";
+            manager.Username = user;
             manager.PasswordHash = new string(SecurityUtil.Encrypt(password.ToCharArray()));
             if (clientType == ClientType.DESKTOP)
             {
@@ -133,6 +138,48 @@ namespace Tests.Communication
             Assert.False(manager.IsConnected);
             Assert.Null(manager.RunAndWait(new SavePreferencesCommand()));
             Assert.Equal(2, errors.CommunicationErrors.Count);
+        }
+
+        [Fact]
+        public void ChangesByAnotherClientArePushedToTheHandlers()
+        {
+            var heard = new RecordingAnswerHandler(null);
+            var notified = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[] { heard }, null, errors);
+            heard.Manager = notified;
+            try
+            {
+                Connect(notified, "alice", "secret");
+                notified.RunAndWait(new ConflictNotificationCommand(true));
+                Connect(manager, "alice", "secret");
+                NAPIReturnValue model = manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_UTIL_CALL, "create", 0, "m1")).APIReturnValue;
+                manager.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "set", 0, "name", 0, "value1").On(model));
+
+                // The conflict is cleared, as the model API does, and the server names the model to refresh.
+                Assert.True(heard.Refreshed.Wait(5000));
+                Assert.Equal(new[] { "m1" }, heard.RefreshDueToConflicts);
+            }
+            finally
+            {
+                notified.Dispose();
+            }
+        }
+
+        [Fact]
+        public void AnotherUsersCallsAreLockedOut()
+        {
+            Connect("secret");
+            var heard = new RecordingAnswerHandler(null);
+            using (var bob = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[] { heard }, null, errors))
+            {
+                Connect(bob, "bob", "pw");
+                CommandAnswer answer = bob.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_UTIL_CALL, "tags"));
+
+                Assert.Equal(ServerAnswerType.Locked, answer.ServerAnswer());
+                Assert.Null(answer.APIReturnValue);
+                Assert.Equal("alice", heard.LockedBy.UserName);
+                Assert.True(bob.IsServerLocked());
+                Assert.False(manager.IsServerLocked());
+            }
         }
 
         private CommandAnswer Item(NAPIReturnValue list, int origSize, int item)

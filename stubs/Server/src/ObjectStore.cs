@@ -181,6 +181,14 @@ namespace Rennetor.Server
             }
         }
 
+        public string ModelTag(int modelId)
+        {
+            lock (this)
+            {
+                return models.FirstOrDefault(m => m.Id == modelId)?.Tag ?? throw new StandInException("Unknown_object");
+            }
+        }
+
         private StoreObject New(StoreObject parent, string className, string tag)
         {
             StoreObject created = new StoreObject { Id = ++lastId, ClassName = className ?? "VelteLix.ModelEntityImpl", Tag = tag };

@@ -41,7 +41,7 @@ namespace Rennetor.Server
                 Task.Run(async () =>
                 {
                     var webSocket = (await context.AcceptWebSocketAsync(null)).WebSocket;
-                    await new Session(webSocket, settings, store, port).Run();
+                    await new Session(webSocket, context.Request.RemoteEndPoint.Address.ToString(), settings, store, port).Run();
                 });
             }
         }

@@ -1,5 +1,6 @@
 // Stand-in for the simulation server: one client's connection (see Program.cs).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.WebSockets;
@@ -13,10 +14,20 @@ namespace Rennetor.Server
     /// <summary>
     /// Reads the client's commands (JSON: Id, Type, Parameters, Attachments in Base64) and answers
     /// each with a message of the same Id. Only NEW_CLIENT, CONNECT and AUTHENTICATE are taken
-    /// before the user has signed in; a refusal is an answer with an Error.
+    /// before the user has signed in; a refusal is an answer with an Error. The first user signed
+    /// in holds the server: other users' API calls are answered Locked while that session is
+    /// open. A change of a model is pushed (Id 0) as a conflict to the other sessions that asked
+    /// for conflict notices; clearing it brings the model's tag to refresh.
     /// </summary>
     public class Session
     {
+        private static readonly List<Session> signedIn = new List<Session>();
+        private static readonly List<Session> open = new List<Session>();
+
+        private readonly SemaphoreSlim sending = new SemaphoreSlim(1, 1);
+        private readonly string hostName;
+        private JsonObject followUp;
+        private bool notifyConflicts;
         private readonly WebSocket socket;
         private readonly Settings settings;
         private readonly ObjectStore store;
@@ -26,15 +37,36 @@ namespace Rennetor.Server
         private bool connected;
         private string user;
 
-        public Session(WebSocket socket, Settings settings, ObjectStore store, int port)
+        public Session(WebSocket socket, string hostName, Settings settings, ObjectStore store, int port)
         {
             this.socket = socket;
+            this.hostName = hostName;
             this.settings = settings;
             this.store = store;
             this.port = port;
         }
 
         public async Task Run()
+        {
+            lock (open)
+            {
+                open.Add(this);
+            }
+            try
+            {
+                await Serve();
+            }
+            finally
+            {
+                lock (open)
+                {
+                    open.Remove(this);
+                    signedIn.Remove(this);
+                }
+            }
+        }
+
+        private async Task Serve()
         {
             byte[] buffer = new byte[65536];
             MemoryStream message = new MemoryStream();
@@ -64,8 +96,58 @@ namespace Rennetor.Server
                     // arguments): either way the client hears of it.
                     answer["Error"] = ex.Message;
                 }
-                byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
+                await Send(answer);
+                if (followUp != null)
+                {
+                    await Send(followUp);
+                    followUp = null;
+                }
+            }
+        }
+
+        private async Task Send(JsonObject message)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(message.ToJsonString());
+            await sending.WaitAsync();
+            try
+            {
                 await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+            }
+            finally
+            {
+                sending.Release();
+            }
+        }
+
+        /// <summary>
+        /// Answers Locked, with who holds the server, when another user holds it.
+        /// </summary>
+        private bool Locked(JsonObject answer)
+        {
+            Session holder;
+            lock (open)
+            {
+                holder = signedIn.FirstOrDefault();
+            }
+            if (holder == null || holder.user == user)
+            {
+                return false;
+            }
+            answer["ServerAnswer"] = "Locked";
+            answer["ServerLockedInfo"] = new JsonObject { ["HostName"] = holder.hostName, ["UserName"] = holder.user };
+            return true;
+        }
+
+        private void PushConflict(int modelId)
+        {
+            List<Session> others;
+            lock (open)
+            {
+                others = open.Where(session => session != this && session.notifyConflicts).ToList();
+            }
+            foreach (Session other in others)
+            {
+                _ = other.Send(new JsonObject { ["Id"] = 0, ["Conflicts"] = new JsonArray(new JsonObject { ["ModelID"] = modelId }) });
             }
         }
 
@@ -103,6 +185,10 @@ namespace Rennetor.Server
                         throw new StandInException("Invalid_username_or_password");
                     }
                     user = name;
+                    lock (open)
+                    {
+                        signedIn.Add(this);
+                    }
                     return;
             }
             RequireUser();
@@ -118,25 +204,43 @@ namespace Rennetor.Server
                 case "SAVE_PREFERENCES":
                     settings.SavePreferences();
                     return;
-                case "API_UTIL_CALL":
-                    answer["APIReturnValue"] = store.CallUtil((string)parameters["Method"], Arguments(attachments), settings.Preferences);
+                case "SERVER_LOCKED":
+                    Locked(answer);
                     return;
-                case "API_METHOD_CALL":
-                    answer["APIReturnValue"] = store.CallMethod((int)parameters["ModelID"], (int)parameters["ObjectID"], (string)parameters["Method"], Arguments(attachments));
+                case "CONFLICT_NOTIFICATION":
+                    notifyConflicts = (bool)parameters["Enable"];
                     return;
-                case "LOOP":
-                    answer["APIReturnValue"] = store.Item((int)parameters["ModelID"], (int)parameters["ObjectID"], (int)parameters["OrigSize"], (int)parameters["Item"]);
+                case "CLEAR_CONFLICTS":
+                    followUp = new JsonObject { ["Id"] = 0, ["RefreshDueToConflicts"] = new JsonArray(store.ModelTag((int)parameters["ModelID"])) };
                     return;
                 case "INITIALIZE_SYSTEM_PROPERTIES":
                 case "INITIALIZE_PREFERENCES":
                 case "INITIALIZE":
                 case "POST_INITIALIZE":
-                case "CONFLICT_NOTIFICATION":
-                case "CLEAR_CONFLICTS":
                 case "API_CONNECT_FINALIZED":
-                case "SERVER_LOCKED":
                 case "RESPONSE":
                     // Steps of the session's set-up and notices that the stand-in only acknowledges.
+                    return;
+            }
+            if (Locked(answer))
+            {
+                return;
+            }
+            switch (type)
+            {
+                case "API_UTIL_CALL":
+                    answer["APIReturnValue"] = store.CallUtil((string)parameters["Method"], Arguments(attachments), settings.Preferences);
+                    return;
+                case "API_METHOD_CALL":
+                    string method = (string)parameters["Method"];
+                    answer["APIReturnValue"] = store.CallMethod((int)parameters["ModelID"], (int)parameters["ObjectID"], method, Arguments(attachments));
+                    if (method is "set" or "create" or "remove")
+                    {
+                        PushConflict((int)parameters["ModelID"]);
+                    }
+                    return;
+                case "LOOP":
+                    answer["APIReturnValue"] = store.Item((int)parameters["ModelID"], (int)parameters["ObjectID"], (int)parameters["OrigSize"], (int)parameters["Item"]);
                     return;
                 default:
                     throw new StandInException("Unknown_command " + type);
