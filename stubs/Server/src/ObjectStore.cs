@@ -186,14 +186,11 @@ namespace Rennetor.Server
             }
         }
 
-        /// <summary>
-        /// The tag of the model, for the notices to other clients that it changed.
-        /// </summary>
         public string ModelTag(int modelId)
         {
             lock (this)
             {
-                return models.FirstOrDefault(m => m.Id == modelId)?.Tag;
+                return models.FirstOrDefault(m => m.Id == modelId)?.Tag ?? throw new StandInException("Unknown_object");
             }
         }
 

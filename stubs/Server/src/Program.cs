@@ -2,7 +2,6 @@
 // WebSocket at /webbridge/websocket on a localhost port, signs users in from its own settings
 // file and answers API calls from a plain object store. No simulation, and no licence is granted.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
@@ -26,7 +25,6 @@ namespace Rennetor.Server
             string settingsFile = args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "server.settings.json");
             Settings settings = Settings.Load(settingsFile);
             ObjectStore store = new ObjectStore(args.Length > 2 ? new ApiTypes(args[2]) : new ConventionTypes());
-            List<Session> sessions = new List<Session>();
 
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:" + port + "/webbridge/websocket/");
@@ -44,7 +42,7 @@ namespace Rennetor.Server
                 Task.Run(async () =>
                 {
                     var webSocket = (await context.AcceptWebSocketAsync(null)).WebSocket;
-                    await new Session(webSocket, settings, store, port, sessions).Run();
+                    await new Session(webSocket, context.Request.RemoteEndPoint.Address.ToString(), settings, store, port).Run();
                 });
             }
         }

@@ -14,26 +14,33 @@ namespace Rennetor.Server
     /// <summary>
     /// Reads the client's commands (JSON: Id, Type, Parameters, Attachments in Base64) and answers
     /// each with a message of the same Id. Only NEW_CLIENT, CONNECT and AUTHENTICATE are taken
-    /// before the user has signed in; a refusal is an answer with an Error.
+    /// before the user has signed in; a refusal is an answer with an Error. The first user signed
+    /// in holds the server: other users' API calls are answered Locked while that session is
+    /// open. A change of a model is pushed (Id 0) as a conflict to the other sessions that asked
+    /// for conflict notices; clearing it brings the model's tag to refresh.
     /// </summary>
     public class Session
     {
+        private static readonly List<Session> signedIn = new List<Session>();
+        private static readonly List<Session> open = new List<Session>();
+
+        private readonly SemaphoreSlim sending = new SemaphoreSlim(1, 1);
+        private readonly string hostName;
+        private JsonObject followUp;
+        private bool notifyConflicts;
         private readonly WebSocket socket;
         private readonly Settings settings;
         private readonly ObjectStore store;
         private readonly int port;
-        private readonly List<Session> sessions;
-        private readonly SemaphoreSlim sending = new SemaphoreSlim(1);
         private readonly string sessionToken = Guid.NewGuid().ToString("N");
-        private volatile bool conflictNotification;
         private string clientType;
         private bool connected;
         private string user;
 
-        public Session(WebSocket socket, Settings settings, ObjectStore store, int port, List<Session> sessions)
+        public Session(WebSocket socket, string hostName, Settings settings, ObjectStore store, int port)
         {
-            this.sessions = sessions;
             this.socket = socket;
+            this.hostName = hostName;
             this.settings = settings;
             this.store = store;
             this.port = port;
@@ -41,24 +48,25 @@ namespace Rennetor.Server
 
         public async Task Run()
         {
-            lock (sessions)
+            lock (open)
             {
-                sessions.Add(this);
+                open.Add(this);
             }
             try
             {
-                await Receive();
+                await Serve();
             }
             finally
             {
-                lock (sessions)
+                lock (open)
                 {
-                    sessions.Remove(this);
+                    open.Remove(this);
+                    signedIn.Remove(this);
                 }
             }
         }
 
-        private async Task Receive()
+        private async Task Serve()
         {
             byte[] buffer = new byte[65536];
             MemoryStream message = new MemoryStream();
@@ -89,6 +97,11 @@ namespace Rennetor.Server
                     answer["Error"] = ex.Message;
                 }
                 await Send(answer);
+                if (followUp != null)
+                {
+                    await Send(followUp);
+                    followUp = null;
+                }
             }
         }
 
@@ -107,20 +120,34 @@ namespace Rennetor.Server
         }
 
         /// <summary>
-        /// Tells the other clients that asked for conflict notification that a model changed: a
-        /// command of the server (Id 0) with the model's tag.
+        /// Answers Locked, with who holds the server, when another user holds it.
         /// </summary>
-        private void Changed(int modelId)
+        private bool Locked(JsonObject answer)
         {
-            string tag = store.ModelTag(modelId);
-            Session[] others;
-            lock (sessions)
+            Session holder;
+            lock (open)
             {
-                others = sessions.Where(s => s != this && s.conflictNotification).ToArray();
+                holder = signedIn.FirstOrDefault();
+            }
+            if (holder == null || holder.user == user)
+            {
+                return false;
+            }
+            answer["ServerAnswer"] = "Locked";
+            answer["ServerLockedInfo"] = new JsonObject { ["HostName"] = holder.hostName, ["UserName"] = holder.user };
+            return true;
+        }
+
+        private void PushConflict(int modelId)
+        {
+            List<Session> others;
+            lock (open)
+            {
+                others = open.Where(session => session != this && session.notifyConflicts).ToList();
             }
             foreach (Session other in others)
             {
-                _ = other.Send(new JsonObject { ["Id"] = 0, ["RefreshDueToConflicts"] = new JsonArray(tag) });
+                _ = other.Send(new JsonObject { ["Id"] = 0, ["Conflicts"] = new JsonArray(new JsonObject { ["ModelID"] = modelId }) });
             }
         }
 
@@ -158,6 +185,10 @@ namespace Rennetor.Server
                         throw new StandInException("Invalid_username_or_password");
                     }
                     user = name;
+                    lock (open)
+                    {
+                        signedIn.Add(this);
+                    }
                     return;
             }
             RequireUser();
@@ -173,6 +204,30 @@ namespace Rennetor.Server
                 case "SAVE_PREFERENCES":
                     settings.SavePreferences();
                     return;
+                case "SERVER_LOCKED":
+                    Locked(answer);
+                    return;
+                case "CONFLICT_NOTIFICATION":
+                    notifyConflicts = (bool)parameters["Enable"];
+                    return;
+                case "CLEAR_CONFLICTS":
+                    followUp = new JsonObject { ["Id"] = 0, ["RefreshDueToConflicts"] = new JsonArray(store.ModelTag((int)parameters["ModelID"])) };
+                    return;
+                case "INITIALIZE_SYSTEM_PROPERTIES":
+                case "INITIALIZE_PREFERENCES":
+                case "INITIALIZE":
+                case "POST_INITIALIZE":
+                case "API_CONNECT_FINALIZED":
+                case "RESPONSE":
+                    // Steps of the session's set-up and notices that the stand-in only acknowledges.
+                    return;
+            }
+            if (Locked(answer))
+            {
+                return;
+            }
+            switch (type)
+            {
                 case "API_UTIL_CALL":
                     answer["APIReturnValue"] = store.CallUtil((string)parameters["Method"], Arguments(attachments), settings.Preferences);
                     return;
@@ -181,24 +236,11 @@ namespace Rennetor.Server
                     answer["APIReturnValue"] = store.CallMethod((int)parameters["ModelID"], (int)parameters["ObjectID"], method, Arguments(attachments));
                     if (method is "set" or "create" or "remove")
                     {
-                        Changed((int)parameters["ModelID"]);
+                        PushConflict((int)parameters["ModelID"]);
                     }
-                    return;
-                case "CONFLICT_NOTIFICATION":
-                    conflictNotification = (bool)parameters["Enable"];
                     return;
                 case "LOOP":
                     answer["APIReturnValue"] = store.Item((int)parameters["ModelID"], (int)parameters["ObjectID"], (int)parameters["OrigSize"], (int)parameters["Item"]);
-                    return;
-                case "INITIALIZE_SYSTEM_PROPERTIES":
-                case "INITIALIZE_PREFERENCES":
-                case "INITIALIZE":
-                case "POST_INITIALIZE":
-                case "CLEAR_CONFLICTS":
-                case "API_CONNECT_FINALIZED":
-                case "SERVER_LOCKED":
-                case "RESPONSE":
-                    // Steps of the session's set-up and notices that the stand-in only acknowledges.
                     return;
                 default:
                     throw new StandInException("Unknown_command " + type);
