@@ -25,6 +25,14 @@ namespace Tests.ModelApi
 
         public ApiConnection()
         {
+            Connect();
+        }
+
+        /// <summary>
+        /// Connects the API to the stand-in; again after a disconnect.
+        /// </summary>
+        public void Connect()
+        {
             SystemUtil.SetProperty("cs.prefsdir", System.IO.Path.Combine(Tests.RallaVik.TestInstall.Root, "prefs"));
             Assembly api = typeof(APIEngine).Assembly;
             FileManager fileManager = new FileManager(null);
@@ -54,6 +62,20 @@ namespace Tests.ModelApi
             Manager.RunAndWait(new APIConnectFinalizedCommand());
         }
 
+        /// <summary>
+        /// Another client of the stand-in, signed in with its own manager outside the API.
+        /// </summary>
+        public WebSocketBridgeCommandManager SignIn(string user, string password)
+        {
+            WebSocketBridgeCommandManager other = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[0], null, new RecordingErrorHandler());
+            other.NewClient(CsServerLocator.of("localhost", Server.Port, false), ClientType.NORMAL, null);
+            other.Username = user;
+            other.PasswordHash = new string(SecurityUtil.Encrypt(password.ToCharArray()));
+            other.RunAndWait(new ConnectCommand());
+            other.RunAndWait(AutenticateCommandBase.create(other, null, null));
+            return other;
+        }
+
         private static object Create(Assembly api, string engineClass)
         {
             return Activator.CreateInstance(api.GetType("VelteLix.Engine." + engineClass), true);
@@ -62,6 +84,7 @@ namespace Tests.ModelApi
         public void Dispose()
         {
             ModelUtil.setModelChangedHandler(null);
+            ModelUtil.setServerBusyHandler(null);
             ModelUtil.disconnect();
             Server.Dispose();
         }

@@ -111,20 +111,36 @@ namespace Tests.ModelApi
             var heard = new RecordingChangedHandler();
             ModelUtil.setModelChangedHandler(heard);
 
-            using (var other = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[0], null, new RecordingErrorHandler()))
+            using (WebSocketBridgeCommandManager other = connection.SignIn("alice", "secret"))
             {
-                CsServerLocator locator = CsServerLocator.of("localhost", connection.Server.Port, false);
-                other.NewClient(locator, ClientType.NORMAL, null);
-                other.Username = "alice";
-                other.PasswordHash = new string(SecurityUtil.Encrypt("secret".ToCharArray()));
-                other.RunAndWait(new ConnectCommand());
-                other.RunAndWait(AutenticateCommandBase.create(other, null, null));
                 NAPIReturnValue model = other.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_UTIL_CALL, "model", 0, "shared")).APIReturnValue;
                 other.RunAndWait(new ApiCall(BridgeCommand.CommandType.API_METHOD_CALL, "set", 0, "a", 0, "1").On(model));
             }
 
             Assert.True(heard.Changed.Wait(5000));
             Assert.Equal(new[] { "shared" }, heard.Tags);
+        }
+
+        [Fact]
+        public void ACallOnAServerHeldByAnotherUserWaitsForItThenFails()
+        {
+            ModelUtil.disconnect();
+            using (connection.SignIn("bob", "pw"))
+            {
+                connection.Connect();
+                var busy = new RecordingBusyHandler();
+                ModelUtil.setServerBusyHandler(busy);
+
+                CsException inUse = Assert.Throws<CsException>(() => ModelUtil.tags());
+
+                Assert.Equal("Server_is_in_use_by_another_client", inUse.Message);
+                Assert.Equal(new[] { Tuple.Create("Username", "bob") }, inUse.ParameterPairs[0].Skip(1));
+                Assert.Equal("bob", busy.User);
+                Assert.True(busy.StillBusy);
+                // Without a busy handler the call fails at once.
+                ModelUtil.setServerBusyHandler(null);
+                Assert.Equal("Server_is_in_use_by_another_client", Assert.Throws<CsException>(() => ModelUtil.tags()).Message);
+            }
         }
 
         [Fact]
@@ -155,6 +171,26 @@ namespace Tests.ModelApi
             Assert.Null(APIEngine.CommandManager);
             Assert.Equal("Not_connected_to_a_server", Assert.Throws<CsException>(() => ModelUtil.tags()).Message);
             Assert.Equal("Not_connected_to_a_server", Assert.Throws<CsException>(() => ModelUtil.savePreferences()).Message);
+        }
+
+        private sealed class RecordingBusyHandler : ServerBusyHandler
+        {
+            public string User;
+            public bool StillBusy;
+
+            public RecordingBusyHandler() : base(1500)
+            {
+            }
+
+            public override void PreWaitForServer(string hostName, string userName)
+            {
+                User = userName;
+            }
+
+            public override void PostWaitForServer(bool serverStillBusy)
+            {
+                StillBusy = serverStillBusy;
+            }
         }
 
         private sealed class RecordingChangedHandler : ModelChangedHandler
