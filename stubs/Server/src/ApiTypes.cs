@@ -27,16 +27,15 @@ namespace Rennetor.Server
         public string ReturnedClass(string className, string method, int argumentCount)
         {
             Type returned = Declared(className, method, argumentCount)?.ReturnType;
-            if (returned == null || !returned.IsInterface && (returned.IsAbstract || returned.Namespace == null || !returned.Namespace.StartsWith("VelteLix")))
+            if (returned?.Namespace == null || !returned.Namespace.StartsWith("VelteLix"))
             {
                 return null;
             }
-            if (!returned.IsInterface)
+            if (returned.IsInterface)
             {
-                return returned.FullName;
+                return api.GetType(returned.Namespace + "." + returned.Name + "Impl")?.FullName;
             }
-            Type proxy = api.GetType(returned.Namespace + "." + returned.Name + "Impl");
-            return proxy?.FullName;
+            return returned.IsAbstract ? null : returned.FullName;
         }
 
         /// <summary>
