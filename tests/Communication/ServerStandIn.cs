@@ -34,7 +34,8 @@ namespace Tests.Communication
             process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\"")
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                RedirectStandardInput = true
             });
             // The stand-in writes one line once it listens.
             process.StandardOutput.ReadLine();
@@ -48,6 +49,31 @@ namespace Tests.Communication
                 process.WaitForExit();
             }
             File.Delete(settingsFile);
+        }
+
+        private System.Threading.Tasks.Task<string> pendingLine;
+
+        /// <summary>
+        /// Writes one line to the stand-in's input (a CAD operation to send to the CAD clients).
+        /// </summary>
+        public void WriteLine(string line)
+        {
+            process.StandardInput.WriteLine(line);
+            process.StandardInput.Flush();
+        }
+
+        /// <summary>
+        /// The stand-in's next output line, or null when none comes within the time.
+        /// </summary>
+        public string ReadLine(int timeoutMilliseconds)
+        {
+            if (pendingLine == null)
+                pendingLine = process.StandardOutput.ReadLineAsync();
+            if (!pendingLine.Wait(timeoutMilliseconds))
+                return null;
+            string line = pendingLine.Result;
+            pendingLine = null;
+            return line;
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace RallaVik
 {
@@ -9,6 +10,20 @@ namespace RallaVik
     {
         public CsException(string message) : base(message)
         {
+        }
+
+        /// <summary>
+        /// The name-value pairs that go with each message, the first list with the exception's
+        /// own message.
+        /// </summary>
+        public List<List<Tuple<string, string>>> ParameterPairs { get; } = new List<List<Tuple<string, string>>> { new List<Tuple<string, string>>() };
+
+        /// <summary>
+        /// Adds the pair to the exception's own message.
+        /// </summary>
+        public void AddParameterPair(string name, string value)
+        {
+            ParameterPairs[0].Add(Tuple.Create(name, value));
         }
     }
 }

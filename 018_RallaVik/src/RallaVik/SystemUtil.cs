@@ -102,5 +102,44 @@ namespace RallaVik
         {
             return "5.3.0.316";
         }
+
+        /// <summary>
+        /// Whether the client runs as the desktop of a CAD program; set at the start.
+        /// </summary>
+        public static bool IsCadDesktop { get; set; }
+
+        /// <summary>
+        /// The client's folder for temporary files, created when missing.
+        /// </summary>
+        public static string GetTempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "rennetor-" + Environment.UserName);
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// Creates a new empty file in the temporary folder: the prefix, a unique part, then the
+        /// extension.
+        /// </summary>
+        public static string GetTempFilePath(string prefix, string extension)
+        {
+            string path = Path.Combine(GetTempDir(), prefix + Guid.NewGuid().ToString("N") + extension);
+            File.Create(path).Dispose();
+            return path;
+        }
+
+        public static string GetFileName(string path, bool withExtension)
+        {
+            return withExtension ? Path.GetFileName(path) : Path.GetFileNameWithoutExtension(path);
+        }
+
+        /// <summary>
+        /// The platform's folder name under bin/ and the plug-ins' folders: win64 or win32.
+        /// </summary>
+        public static string GetArch()
+        {
+            return Environment.Is64BitProcess ? "win64" : "win32";
+        }
     }
 }

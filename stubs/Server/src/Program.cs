@@ -28,6 +28,7 @@ namespace Rennetor.Server
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://localhost:" + port + "/webbridge/websocket/");
             listener.Start();
+            Task.Run(() => Session.RelayCadOperations(Console.In));
             Console.WriteLine("listening on ws://localhost:" + port + "/webbridge/websocket");
             while (true)
             {

@@ -15,7 +15,7 @@ namespace Rennetor.Server
     /// each with a message of the same Id. Only NEW_CLIENT, CONNECT and AUTHENTICATE are taken
     /// before the user has signed in; a refusal is an answer with an Error.
     /// </summary>
-    public class Session
+    public partial class Session
     {
         private readonly WebSocket socket;
         private readonly Settings settings;
@@ -32,6 +32,7 @@ namespace Rennetor.Server
             this.settings = settings;
             this.store = store;
             this.port = port;
+            Register(this);
         }
 
         public async Task Run()
@@ -65,7 +66,7 @@ namespace Rennetor.Server
                     answer["Error"] = ex.Message;
                 }
                 byte[] bytes = Encoding.UTF8.GetBytes(answer.ToJsonString());
-                await socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None);
+                await SendAsync(bytes);
             }
         }
 
@@ -114,6 +115,9 @@ namespace Rennetor.Server
                         throw new StandInException("Unknown_service");
                     }
                     answer["Jsonmap"] = new JsonObject { ["user"] = user, ["clienttype"] = clientType, ["sessiontoken"] = sessionToken }.ToJsonString();
+                    return;
+                case "CAD_OP_REPLY":
+                    RecordCadReply(parameters);
                     return;
                 case "SAVE_PREFERENCES":
                     settings.SavePreferences();
