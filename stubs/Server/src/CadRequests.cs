@@ -7,27 +7,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.WebSockets;
-using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
-using System.Threading.Tasks;
 
 namespace Rennetor.Server
 {
     public partial class Session
     {
-        private static readonly List<Session> sessions = new List<Session>();
-        private readonly SemaphoreSlim sending = new SemaphoreSlim(1);
-
-        private static void Register(Session session)
-        {
-            lock (sessions)
-            {
-                sessions.Add(session);
-            }
-        }
-
         /// <summary>
         /// Sends each CAD operation read from the input, as a command of the server (Id 0), until
         /// the input ends.
@@ -41,16 +26,14 @@ namespace Rennetor.Server
                 {
                     continue;
                 }
-                byte[] command = Encoding.UTF8.GetBytes(new JsonObject { ["Id"] = 0, ["ServerAnswer"] = "Done", ["CadOperation"] = JsonNode.Parse(line) }.ToJsonString());
                 List<Session> cadClients;
-                lock (sessions)
+                lock (open)
                 {
-                    sessions.RemoveAll(s => s.socket.State != WebSocketState.Open);
-                    cadClients = sessions.Where(s => s.clientType == "CAD" && s.user != null).ToList();
+                    cadClients = signedIn.Where(session => session.clientType == "CAD").ToList();
                 }
                 foreach (Session session in cadClients)
                 {
-                    session.SendAsync(command).Wait();
+                    session.Send(new JsonObject { ["Id"] = 0, ["CadOperation"] = JsonNode.Parse(line) }).Wait();
                 }
             }
         }
@@ -58,22 +41,6 @@ namespace Rennetor.Server
         private static void RecordCadReply(JsonObject parameters)
         {
             Console.WriteLine("CAD_OP_REPLY " + parameters.ToJsonString());
-        }
-
-        /// <summary>
-        /// Answers and the relayed operations share the socket, one message at a time.
-        /// </summary>
-        private async Task SendAsync(byte[] message)
-        {
-            await sending.WaitAsync();
-            try
-            {
-                await socket.SendAsync(new ArraySegment<byte>(message), WebSocketMessageType.Text, true, CancellationToken.None);
-            }
-            finally
-            {
-                sending.Release();
-            }
         }
     }
 }
