@@ -113,7 +113,7 @@ namespace RallaVik
         public string getGeomUnit(int type)
         {
             Begin();
-            string unit = Value(type == 1 ? "unit.length" : type == 2 ? "unit.angle" : "unit." + type);
+            string unit = type == 1 ? Value("unit.length") : type == 2 ? Value("unit.angle") : null;
             if (unit == null)
                 Fail("Unknown_unit_type", new string[] { type.ToString() });
             return unit ?? "";
