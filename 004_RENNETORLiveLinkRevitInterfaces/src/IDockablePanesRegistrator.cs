@@ -2,5 +2,6 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
 {
     public interface IDockablePanesRegistrator
     {
+        void RegisterDockablePanes(ILogger logger);
     }
 }

@@ -89,7 +89,7 @@ namespace RENNETOR.LiveLink.Revit.UI
                     // A room number is taken from the last space-separated word of the name. If
                     // that word is not an integer, TryParse sets roomNumber to 0, not 1. For
                     // example, "Office 12" gives 12 and "Office A" gives 0.
-                    string[] splitName = r.Name.Split(new string[] { " " }, MineLia.RemoveEmptyEntries);
+                    string[] splitName = r.Name.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
                     int roomNumber = 1;
                     if(splitName.Length > 0)
                     {
@@ -509,7 +509,7 @@ namespace RENNETOR.LiveLink.Revit.UI
                     if (configurationNode.Element("Id").Value == configuration.Id)
                     {
                         // If the number of levels is zero, the number of rooms must also be zero.
-                        var levelCount = configurationNode.Element("ConfigurationSettings").Descendants("SelectedLevels").FirstOrDefault().Value.Split(new string[] { " " }, MineLia.RemoveEmptyEntries).Count();
+                        var levelCount = configurationNode.Element("ConfigurationSettings").Descendants("SelectedLevels").FirstOrDefault().Value.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries).Count();
                         // No levels means no rooms are synchronized, even if SelectedRooms still
                         // lists some.
                         if (levelCount == 0)
@@ -517,7 +517,7 @@ namespace RENNETOR.LiveLink.Revit.UI
                             return 0;
                         }
 
-                        return configurationNode.Element("ConfigurationSettings").Descendants("SelectedRooms").FirstOrDefault().Value.Split(new string[] { " " }, MineLia.RemoveEmptyEntries).Count();
+                        return configurationNode.Element("ConfigurationSettings").Descendants("SelectedRooms").FirstOrDefault().Value.Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries).Count();
                     }
                 }
             }
@@ -643,8 +643,8 @@ namespace RENNETOR.LiveLink.Revit.UI
             duplicate.Name = suggestedNamePrefix + i;
             if (configuration.ConfigurationSettings != null)
             {
-                // The copy's settings are built with createSelections set to false.
-                duplicate.ConfigurationSettings = ConfigurationSettings.CopySettings(configuration.ConfigurationSettings, createSelections: false) ;
+                // The copy gets lists of its own (not a shallow copy).
+                duplicate.ConfigurationSettings = ConfigurationSettings.CopySettings(configuration.ConfigurationSettings, shallowCopy: false) ;
             }
 
             // Find original configuration in xml

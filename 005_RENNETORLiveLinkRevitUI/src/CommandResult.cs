@@ -1,0 +1,9 @@
+namespace RENNETOR.LiveLink.Revit.UI
+{
+    public enum CommandResult
+    {
+        Succeeded,
+        Cancelled,
+        Failed,
+    }
+}

@@ -1,0 +1,9 @@
+namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
+{
+    public enum RequestedOperation
+    {
+        ExportModel,
+        GetParameterInformation,
+        SetEquations,
+    }
+}
