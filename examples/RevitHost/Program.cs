@@ -56,7 +56,7 @@ namespace RevitHost
             this.output = output;
             var revit = new ControlledApplication("2024", LanguageType.English_USA);
             SampleModel.CreateFamilyTemplates(revit.Application, folder);
-            string manifest = Path.Combine(Path.GetDirectoryName(typeof(Host).Assembly.Location), "RENNETOR.LiveLink.Revit.addin");
+            string manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RENNETOR.LiveLink.Revit.addin");
             var addIn = XDocument.Load(manifest).Descendants("AddIn").Single();
             Controlled = new UIControlledApplication(revit, new AddInId(Guid.Parse(addIn.Element("AddInId").Value), addIn.Element("Name").Value));
             AddInAssembly = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(manifest), addIn.Element("Assembly").Value));
