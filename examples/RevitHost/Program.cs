@@ -20,17 +20,24 @@ namespace RevitHost
     /// class of its ribbon button), "nodocument" (closes the active document), or a request of
     /// the simulation side, called on the request service's object on a thread of its own while
     /// Revit idles (Mono's WCF has no named-pipe client): exportModel2:assocfile,
-    /// getParameterInfo, setEquations:name=value,... Usage: RevitHost [folder] item ...
+    /// getParameterInfo, setEquations:name=value,... An item -Dname=value sets a system property
+    /// first (as -Dcs.root=folder names the RENNETOR installation). Usage: RevitHost [folder]
+    /// [-Dname=value] item ...
     /// </summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
             string folder = args.Length > 0 && Directory.Exists(args[0]) ? args[0] : Path.GetTempPath();
+            foreach (string property in args.Where(a => a.StartsWith("-D") && a.Contains("=")))
+            {
+                RallaVik.SystemUtil.SetProperty(property.Substring(2, property.IndexOf('=') - 2), property.Substring(property.IndexOf('=') + 1));
+            }
+
             var host = new Host(folder, true, Console.Out);
             try
             {
-                foreach (string item in args.Where(a => a != folder))
+                foreach (string item in args.Where(a => a != folder && !a.StartsWith("-D")))
                 {
                     host.Run(item);
                 }

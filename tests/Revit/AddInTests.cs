@@ -43,6 +43,20 @@ namespace Tests.Revit
         }
 
         [Fact]
+        public void RunApplicationAsksForTheApplicationOfTheInstalledProduct()
+        {
+            bool asked = false;
+            Tests.ApplicationsLaunching.Ui.Script(form =>
+            {
+                if (form.Text != "Run Application") return false;
+                form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "Cancel").PerformClick();
+                return asked = true;
+            });
+            Assert.Equal("Succeeded", session.Host.RunCommand("RunApplicationExternalCommand"));
+            Assert.True(asked);
+        }
+
+        [Fact]
         public void HelpFailsWithoutItsPage()
         {
             Assert.Equal("Failed", session.Host.RunCommand("ShowHelpViewExternalCommand"));
