@@ -12,6 +12,8 @@ using Inventor;
 
 namespace Rennetor.CadInterface
 {
+    using BidirectionalBase = Rennetor.Bidirectional.Base.BidirectionalBase;
+
     /// <summary>
     /// Adapter between the simulation side's bidirectional service and the running Inventor
     /// session; every BidirectionalBase call is answered from the active or named Inventor

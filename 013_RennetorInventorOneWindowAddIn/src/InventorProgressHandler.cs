@@ -19,12 +19,25 @@ namespace Rennetor.InventorOneWindowAddIn
         {
             m_csResources = csResources;
             SplashTopMost = true;
+            m_splashBackGroundWorker.WorkerReportsProgress = true;
+            m_splashBackGroundWorker.WorkerSupportsCancellation = true;
+            m_splashBackGroundWorker.DoWork += m_splashBackGroundWorker_DoWork;
+            m_splashBackGroundWorker.ProgressChanged += m_splashBackGroundWorker_ProgressChanged;
+            m_splashBackGroundWorker.RunWorkerCompleted += m_splashBackGroundWorker_RunWorkerCompleted;
         }
 
         public bool SplashTopMost { get; set; }
 
+        /// <summary>
+        /// The splash stays up while the worker runs: until CloseSplash cancels it.
+        /// </summary>
         private void m_splashBackGroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
+            while (!m_splashBackGroundWorker.CancellationPending)
+            {
+                System.Threading.Thread.Sleep(20);
+            }
+            e.Cancel = true;
         }
 
         private void m_splashBackGroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -46,8 +59,6 @@ namespace Rennetor.InventorOneWindowAddIn
 
         public void CloseSplash()
         {
-            // ReportProgress and CancelAsync require the worker's progress and cancellation
-            // support to be enabled, otherwise they throw.
             m_splashBackGroundWorker.ReportProgress(100);
             m_splashBackGroundWorker.CancelAsync();
         }

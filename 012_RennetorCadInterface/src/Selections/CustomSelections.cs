@@ -8,9 +8,6 @@ using System.Text.RegularExpressions;
 using Inventor;
 
 using RallaVik;
-using Rennetor.Associativity;
-using RallaVik.SelShort;
-using Rennetor.CadInterface.Associativity;
 using Rennetor.CadInterface.Geometry;
 
 using Environment = System.Environment;

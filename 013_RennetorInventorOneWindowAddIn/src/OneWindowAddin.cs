@@ -1,0 +1,140 @@
+using System;
+using System.Runtime.InteropServices;
+using Inventor;
+using RallaVik;
+using Rennetor.ComAddIn.AddIn;
+using Rennetor.ComAddIn.AddIn.CommandHandling;
+using Rennetor.ComAddIn.AddIn.Test;
+using Rennetor.InventorOneWindowAddIn.Commands;
+using Rennetor.InventorOneWindowAddIn.Desktop;
+using Rennetor.InventorOneWindowAddIn.FileHandling;
+using Rennetor.InventorOneWindowAddIn.Graphics;
+using Rennetor.LiveLink.Inventor.BidirectionalOneWindowShared.Logging;
+
+namespace Rennetor.InventorOneWindowAddIn
+{
+    /// <summary>
+    /// The one-window add-in that Inventor loads: the simulation desktop embedded in Inventor's
+    /// window. It reaches the link add-in ("LiveLink for RENNETOR (5.3)") late-bound, shows
+    /// progress on Inventor's progress bar, and carries out scripted tests (TestRunner).
+    /// </summary>
+    [Guid("6F1E2B7D-58C4-4E0B-A2F3-9D7C41B5E820"), ComVisible(true)]
+    public class OneWindowAddin : ApplicationAddInServer
+    {
+        public const string VersionIdentifier = "5.3";
+
+        private Inventor.Application m_inventorApplication;
+        private ILogHandler m_logHandler;
+        private CommandsHandler m_commandsHandler;
+        private EmbeddedControlsHandler m_embeddedControlsHandler;
+        private FileHandler m_fileHandler;
+        private LiveLinkAutomationHandler m_liveLinkAutomationHandler;
+        private SelectionHandler m_selectionHandler;
+        private PlotExportGraphicsHandler m_plotExportGraphicsHandler;
+        private InventorProgressHandler m_progressHandler;
+        private InventorMainWindowView m_desktopView;
+
+        internal RibbonHandler m_ribbonHandler;
+        internal GraphicsHandler m_graphicsHandler;
+
+        public ICADTestRunner TestRunner { get; private set; }
+
+        public void Activate(ApplicationAddInSite addInSiteObject, bool firstTime)
+        {
+            m_inventorApplication = addInSiteObject.Application;
+            m_logHandler = new LogHandler();
+            string clsid = "{" + GetType().GUID.ToString().ToUpperInvariant() + "}";
+
+            m_commandsHandler = new CommandsHandler();
+            m_embeddedControlsHandler = new EmbeddedControlsHandler();
+            m_fileHandler = new FileHandler(m_inventorApplication);
+            m_liveLinkAutomationHandler = new LiveLinkAutomationHandler(m_inventorApplication, VersionIdentifier, "", m_logHandler);
+            m_selectionHandler = new SelectionHandler(m_liveLinkAutomationHandler, m_fileHandler);
+            m_graphicsHandler = new GraphicsHandler(new TargetModellingDocument(m_fileHandler));
+            m_plotExportGraphicsHandler = new PlotExportGraphicsHandler(m_inventorApplication, m_selectionHandler, m_graphicsHandler, m_fileHandler, () => { });
+            m_progressHandler = new InventorProgressHandler(new InventorProgressBarHandler(m_inventorApplication), new CsResources(SystemUtil.GetCsRoot()));
+            m_ribbonHandler = new RibbonHandler(m_inventorApplication, this, clsid);
+
+            m_commandsHandler.RegisterCommandAction("new", m_fileHandler.NewModel);
+            m_commandsHandler.RegisterCommandAction("clear_mph_dirty_flag", m_fileHandler.ClearDirtyFlag);
+            TestRunner = new InventorTestRunner(m_inventorApplication, m_commandsHandler, m_embeddedControlsHandler, m_logHandler)
+            {
+                ParentInvAddin = this
+            };
+        }
+
+        /// <summary>
+        /// Leaves the analysis environment; a second call does nothing.
+        /// </summary>
+        public void Deactivate()
+        {
+            if (m_inventorApplication == null)
+            {
+                return;
+            }
+            m_ribbonHandler.DeactivateAnalyzeEnvironment();
+            m_embeddedControlsHandler.ActiveXControl.Dispose();
+            m_inventorApplication = null;
+        }
+
+        public void ExecuteCommand(int commandID)
+        {
+        }
+
+        /// <summary>
+        /// The add-in itself: a test driver reaches TestRunner through it.
+        /// </summary>
+        public object Automation
+        {
+            get { return this; }
+        }
+
+        /// <summary>
+        /// The active document becomes the one the desktop models.
+        /// </summary>
+        public void SetModelingDocument()
+        {
+            m_fileHandler.ModelingDocument = m_inventorApplication.ActiveDocument;
+        }
+
+        /// <summary>
+        /// The desktop starts beside the modelling document (the active one, if any), with the
+        /// splash and progress shown: the modelling document's hidden bodies go to the link's
+        /// export, and a change of its named selections is taken.
+        /// </summary>
+        internal void EnterAnalyzeEnvironment()
+        {
+            m_progressHandler.StartSplash();
+            m_progressHandler.ProgressStarted(0, 200, "RENNETOR");
+            if (m_fileHandler.ModelingDocument == null)
+            {
+                SetModelingDocument();
+            }
+            if (m_fileHandler.ModelingDocument != null)
+            {
+                m_progressHandler.ProgressChanged(100, m_fileHandler.ModelingDocument.DisplayName);
+                m_selectionHandler.TransferHiddenBodies();
+                if (m_selectionHandler.TakeSelectionsChange())
+                {
+                    m_logHandler.Log("Named selections changed in " + m_fileHandler.ModelingDocument.DisplayName);
+                }
+            }
+            m_progressHandler.ProgressChanged(200, null);
+            m_progressHandler.ProgressEnded();
+            m_progressHandler.CloseSplash();
+        }
+
+        /// <summary>
+        /// Shows the desktop view (WPF).
+        /// </summary>
+        internal void ShowDesktop()
+        {
+            if (m_desktopView == null)
+            {
+                m_desktopView = new InventorMainWindowView(new InventorCadCallback());
+                m_desktopView.SetMainCanvasProperties("inventor", "", "", "");
+            }
+            m_desktopView.PostApplicationStartup(false, true);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Rennetor.ComAddIn.AddIn.ProgressHandling
+{
+    /// <summary>
+    /// The CAD program's progress bar, as the add-in drives it.
+    /// </summary>
+    public interface IProgressBarHandler
+    {
+        void StartProgressBar(int start, int end, string titel);
+
+        void EndProgressBar();
+
+        bool IsProgressBarStarted();
+
+        void UpdateProgressValue(int progressValue);
+
+        void UpdateProgressTitle(string progressTitle);
+    }
+}
