@@ -6,7 +6,8 @@ namespace InventorHost
     /// <summary>
     /// The sample documents the host opens: a part "Bracket.ipt" (two bodies, parameters, a
     /// material, a feature, an iPart table and design views) and an assembly "Frame.iam" that
-    /// places it twice.
+    /// places it twice (an iAssembly table, design view, positional and level-of-detail
+    /// representations).
     /// </summary>
     public static class SampleModels
     {
@@ -36,6 +37,7 @@ namespace InventorHost
             def.Occurrences.AddByComponentDefinition(part.ComponentDefinition);
             def.Occurrences.AddByComponentDefinition(part.ComponentDefinition);
             def.Parameters.Add("length", "200 mm", "mm");
+            def.CreateFactory("Frame-A", "Frame-B");
             def.RepresentationsManager.DesignViewRepresentations.Add("Default");
             def.RepresentationsManager.PositionalRepresentations.Add("Master");
             def.RepresentationsManager.PositionalRepresentations.Add("Open");

@@ -83,7 +83,7 @@ namespace Tests.Inventor
         public void ActiveDocumentCarriesTableRowAndRepresentations()
         {
             Open("Frame.iam");
-            Assert.Equal(File("Frame.iam") + "\0 \0Default\0Master\0Master\0\0", Service.getActiveDocument(0));
+            Assert.Equal(File("Frame.iam") + "\0Frame-A\0Default\0Master\0Master\0\0", Service.getActiveDocument(0));
 
             Open("Bracket.ipt");
             Assert.Equal(File("Bracket.ipt") + "\0Bracket-01\0Master\0 \0 \0\0", Service.getActiveDocument(0));
@@ -103,6 +103,16 @@ namespace Tests.Inventor
             Assert.Equal("One_or_more_of_the_specified_representations_could_not_be_found_in_the_Inventor_document", Service.getLastError());
             Assert.Equal(0, Service.selectDocument(2, new[] { "Frame", " " }));
             Assert.Equal("The_specified_document_is_not_open_in_Inventor", Service.getLastError());
+        }
+
+        [Fact]
+        public void SelectDocumentSwitchesAnAssemblysRowAndPosition()
+        {
+            Open("Frame.iam");
+
+            Assert.Equal(1, Service.selectDocument(5, new[] { "Frame.iam", "Frame-B", " ", "Open", " " }));
+
+            Assert.Equal(File("Frame.iam") + "\0Frame-B\0Default\0Open\0Master\0\0", Service.getActiveDocument(0));
         }
 
         [Fact]
