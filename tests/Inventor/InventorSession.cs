@@ -20,11 +20,15 @@ namespace Tests.Inventor
         protected InventorSession()
         {
             string root = TestInstall.Root;
-            // The link finds its installation as the first folder above it with "plugins" and "lib",
-            // and its icons beside it; the test host may run it from a shadow copy.
+            // The link finds its installation as the first folder above its assembly (or the bridge
+            // base's) with "plugins" and "lib", and its icons beside it; the test host may run each
+            // assembly from a shadow copy of its own.
             string linkFolder = Path.GetDirectoryName(typeof(Rennetor.CadInterface.InventorInterface).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(linkFolder, "plugins"));
-            Directory.CreateDirectory(Path.Combine(linkFolder, "lib"));
+            foreach (string folder in new[] { linkFolder, Path.GetDirectoryName(typeof(BidirectionalBase).Assembly.Location) })
+            {
+                Directory.CreateDirectory(Path.Combine(folder, "plugins"));
+                Directory.CreateDirectory(Path.Combine(folder, "lib"));
+            }
             Directory.CreateDirectory(Path.Combine(linkFolder, "Resources"));
             foreach (string icon in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources")))
                 System.IO.File.Copy(icon, Path.Combine(linkFolder, "Resources", Path.GetFileName(icon)), true);
