@@ -109,7 +109,7 @@ namespace Rennetor.LiveLink.Excel.Core
 				return new string[0];
 			}
 			// Entries are split on Environment.NewLine, so other line endings stay in one entry.
-			return this.PropValue.Split(new string[] { Environment.NewLine }, MineLia.None);
+			return this.PropValue.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 		}
 
 		/// <summary>

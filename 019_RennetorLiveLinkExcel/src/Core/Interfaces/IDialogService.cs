@@ -6,7 +6,7 @@ namespace Rennetor.LiveLink.Excel.Core.Interfaces
     ///<summary>
     /// Interface for dialog service
     ///</summary>
-    public interface IDialogService
+    public interface IDialogService : IDisposable
     {
         ///<summary>
         /// The file name refered to in the OpenFileDialog. Blank if not initialized

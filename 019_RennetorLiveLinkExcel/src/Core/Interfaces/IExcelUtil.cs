@@ -7,7 +7,7 @@ namespace Rennetor.LiveLink.Excel.Core.Interfaces
     /// <summary>
     /// Interface for excel util functionality for interfaceing with excel
     /// </summary>
-    public interface IExcelUtil {
+    public interface IExcelUtil : System.IDisposable {
         /// <summary>
         /// Writes values, comments, frames and pictures into Excel cells.
         /// </summary>

@@ -7,7 +7,7 @@ namespace Rennetor.LiveLink.Excel.Core.Interfaces
     /// Builds material data from sheet contents and writes the material references into cell
     /// comments.
     /// </summary>
-    public interface IMaterialUtil {
+    public interface IMaterialUtil : System.IDisposable {
         bool CheckRennetor();
         bool CheckNames(Range range);
 

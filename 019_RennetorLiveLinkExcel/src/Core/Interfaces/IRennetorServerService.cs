@@ -5,7 +5,7 @@ namespace Rennetor.LiveLink.Excel.Core.Interfaces {
     /// <summary>
     /// Interface for service thatConnect to a RENNETOR server as well as start one
     /// </summary>
-    public interface IRennetorServerService {
+    public interface IRennetorServerService : IDisposable {
         /// <summary>
         /// Host and port of the server connection in use.
         /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Rennetor.LiveLink.Excel.Core.Rennetor;
 using Microsoft.Office.Interop.Excel;
 
 namespace Rennetor.LiveLink.Excel.Core.Interfaces
@@ -7,7 +6,7 @@ namespace Rennetor.LiveLink.Excel.Core.Interfaces
     /// <summary>
     /// Evaluates results and writes them into an Excel range.
     /// </summary>
-    public interface IResultAction : IResultsActionCore {
+    public interface IResultAction : IResultsActionCore, IDisposable {
         /// <summary>
         /// The optional arguments pick the inner and outer solutions by their numbers or by their
         /// indices.

@@ -1,4 +1,3 @@
-using Rennetor.LiveLink.Excel.Core.Rennetor;
 
 namespace Rennetor.LiveLink.Excel.Core.Interfaces
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Reflection;
-using Rennetor.Properties;
 using RallaVik;
 
 namespace Rennetor.LiveLink.Excel.Core.Util

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
-using Rennetor.Properties;
 using RallaVik;
 
 namespace Rennetor.LiveLink.Excel.Core.Util
