@@ -419,7 +419,7 @@ namespace Rennetor.LiveLink.Excel.Core
             var expressionStatus = true;
             // With results on, the edits go to the result parameter set instead of the model's own
             // parameters.
-            var ps = _Results? rennetorModelService.Model.result().param() : rennetorModelService.Model.param();
+            var ps = _Results? (ParamBase)rennetorModelService.Model.result().param() : rennetorModelService.Model.param();
             for (var i = 0; i < nrows; i++)
             {
                 try

@@ -55,7 +55,7 @@ namespace Rennetor.Communication
             }
             if (answer.Error != null)
             {
-                errorHandler.HandleCommandAnswerException(command, new RallaVik.CsException(answer.Error));
+                errorHandler.HandleCommandAnswerException(command, new RallaVik.CsServerException(answer.Error));
             }
             foreach (ICommandAnswerHandler handler in answerHandlers)
             {

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RallaVik
+{
+    /// <summary>
+    /// An error that the server answered with. The message is the server's resource key with its
+    /// '#' parameters (FlLocale resolves both); the named values go in ParameterPairs, one group a
+    /// message, and the details in pairs named "Detail".
+    /// </summary>
+    public class CsServerException : CsException
+    {
+        public CsServerException(string messageResource) : base(messageResource)
+        {
+            MessageResource = messageResource ?? string.Empty;
+            Messages = new List<string> { MessageResource };
+        }
+
+        public string MessageResource { get; }
+
+        /// <summary>
+        /// The server's messages as it sent them, the main one first.
+        /// </summary>
+        public List<string> Messages { get; }
+
+        public string GetDetailMessage()
+        {
+            return string.Join("\n", ParameterPairs.SelectMany(group => group).Where(pair => pair.Item1 == "Detail").Select(pair => pair.Item2));
+        }
+    }
+}

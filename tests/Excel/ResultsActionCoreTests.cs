@@ -1,0 +1,32 @@
+using System;
+using Rennetor.LiveLink.Excel.Core;
+using Xunit;
+
+namespace Tests.Excel
+{
+    public class ResultsActionCoreTests : IDisposable
+    {
+        private readonly LinkedModel _Linked = new LinkedModel();
+
+        public void Dispose()
+        {
+            _Linked.Dispose();
+        }
+
+        [Fact]
+        public void AResultTableComesWithItsHeadersAndAnEmptyOneWithNothing()
+        {
+            var table = _Linked.Model.result().table().create("tbl1", "Table");
+            _Linked.Model.result().table().create("tbl2", "Table");
+            table.addColumns(new[] { "Time (s)", "T (K)" }, new[] { new[] { 0.0, 293.0 }, new[] { 1.0, 300.5 } });
+            var results = new ResultsActionCore();
+
+            results.GetTableData(_Linked.Service, "tbl2");
+            Assert.Null(results.Data);
+
+            results.GetTableData(_Linked.Service, "tbl1");
+            Assert.Equal(new[] { "Time (s)", "T (K)" }, results.Headers);
+            Assert.Equal(new[] { new[] { 0.0, 293.0 }, new[] { 1.0, 300.5 } }, results.Data);
+        }
+    }
+}
