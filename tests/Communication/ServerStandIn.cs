@@ -12,7 +12,9 @@ namespace Tests.Communication
 {
     /// <summary>
     /// Runs the simulation server stand-in (stubs/Server, built with the solution) on a free
-    /// localhost port with one user, "alice" with password "secret", until disposed.
+    /// localhost port with two users, "alice" with password "secret" and "bob" with "pw", until
+    /// disposed. It answers with the types that the model API (VelteLix.dll beside the tests)
+    /// declares.
     /// </summary>
     sealed class ServerStandIn : IDisposable
     {
@@ -21,17 +23,22 @@ namespace Tests.Communication
 
         public int Port { get; private set; }
 
+        public string SettingsFile
+        {
+            get { return settingsFile; }
+        }
+
         public ServerStandIn()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            File.WriteAllText(settingsFile, "{\"users\": {\"alice\": \"secret\"}, \"preferences\": {}}");
+            File.WriteAllText(settingsFile, "{\"users\": {\"alice\": \"secret\", \"bob\": \"pw\"}, \"preferences\": {}}");
             // tests/bin/<configuration>/net48/ -> stubs/Server/bin/<configuration>/net10.0/
             DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
             string server = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
-            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\"")
+            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\" \"" + Path.Combine(output.FullName, "VelteLix.dll") + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -73,6 +80,46 @@ namespace Tests.Communication
         {
             Refusals.Add(ex);
         }
+    }
+
+    /// <summary>
+    /// Clears the conflicts the server pushes, as the model API's handler does, and records the
+    /// models to refresh and who holds a locked server.
+    /// </summary>
+    sealed class RecordingAnswerHandler : ICommandAnswerHandler
+    {
+        public IBridgeCommandManager Manager;
+        public string[] RefreshDueToConflicts;
+        public NServerLockedInfo LockedBy;
+        public readonly System.Threading.ManualResetEventSlim Refreshed = new System.Threading.ManualResetEventSlim();
+
+        public RecordingAnswerHandler(IBridgeCommandManager manager)
+        {
+            Manager = manager;
+        }
+
+        public void HandleConflict(List<NConflict> conflicts)
+        {
+            Manager.RunAndWait(new ClearConflictsCommand(conflicts[0].ModelID));
+        }
+
+        public void HandleServerCommand(CommandAnswer data)
+        {
+            RefreshDueToConflicts = data.RefreshDueToConflicts;
+            Refreshed.Set();
+        }
+
+        public void HandleServerLocked(ICommunicationErrorHandler communicationErrorHandler, BridgeCommand command, NServerLockedInfo lockedInfo, bool runAndWait)
+        {
+            LockedBy = lockedInfo;
+        }
+
+        public void QueueAnswer(CommandAnswer data) { }
+        public void HandleConnection(CommandAnswer answer) { }
+        public void HandleEventData(BridgeCommand command, CommandAnswer data, bool runAndWait) { }
+        public void HandleRendererEventType(int eventType, byte[] bytes) { }
+        public void HandleRendererDataBlock(byte[] bytes) { }
+        public void HandleLowPriorityError(BridgeCommand command, Exception exception) { }
     }
 
     /// <summary>
