@@ -58,7 +58,7 @@ namespace Tests.ModelApi
             ModelUtil.clear();
             Assert.Empty(ModelUtil.tags());
             // The server's refusal reaches the caller as the API's exception.
-            Assert.Equal("No_model_with_tag m1", Assert.Throws<CsException>(() => ModelUtil.model("m1")).Message);
+            Assert.Equal("No_model_with_tag m1", Assert.Throws<CsServerException>(() => ModelUtil.model("m1")).Message);
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace Rennetor.LiveLink.Excel.Core
 			}
 			else
 			{
-				paramBase = ((AbstractModel)rennetorModelService.Model).result().param();
+				paramBase = rennetorModelService.Model.result().param();
 			}
 			item = paramBase;
 			varnames = ((ExpressionBase)item).varnames();

@@ -14,6 +14,7 @@ namespace Rennetor.Server
     /// </summary>
     public class StoreObject
     {
+        public string Type;
         public int ModelId;
         public int Id;
         public string ClassName;
@@ -30,7 +31,7 @@ namespace Rennetor.Server
     /// size and remove work on what was created, an accessor returns its list. Nothing is
     /// computed beyond that.
     /// </summary>
-    public class ObjectStore
+    public partial class ObjectStore
     {
         private readonly IDeclaredTypes types;
         private readonly List<StoreObject> models = new();
@@ -113,6 +114,18 @@ namespace Rennetor.Server
                 StoreObject target = Object(modelId, objectId);
                 switch (method)
                 {
+                    case "getType":
+                    case "name":
+                    case "getFilePath":
+                    case "descr":
+                    case "varnames":
+                    case "addColumns":
+                    case "addRow":
+                    case "getNRows":
+                    case "getReal":
+                    case "getColumnHeaders":
+                    case "clearTableData":
+                        return CallDescribed(target, method, args);
                     case "set":
                         target.Properties[Text(args, 0)] = args[1];
                         return Entity(target);
@@ -128,6 +141,7 @@ namespace Rennetor.Server
                             throw new StandInException("Duplicate_tag " + Text(args, 0));
                         }
                         StoreObject created = New(target, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
+                        created.Type = args.Count > 1 ? args[1].Data as string : null;
                         target.Children.Add(created);
                         return Entity(created);
                     case "tags":
@@ -135,7 +149,8 @@ namespace Rennetor.Server
                     case "size":
                         return Primitive(new Value(DataTypeSerializer.CLASS_INT, target.Children.Count));
                     case "remove":
-                        target.Children.Remove(Child(target, Text(args, 0)));
+                        // Removing what is not there is no error: the client clears a tag before it creates it.
+                        target.Children.RemoveAll(c => c.Tag == Text(args, 0));
                         return Primitive(null);
                     case "save":
                         // Without a file name the model goes back to the file it came from.
