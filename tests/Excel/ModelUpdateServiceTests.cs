@@ -71,6 +71,23 @@ namespace Tests.Excel
         }
 
         [Fact]
+        public void ACopiedTableGetsANameOfItsOwn()
+        {
+            var host = _Linked.Host;
+            host.Cell("A1").AddComment(string.Format(ParameterLink, "off"));
+            _Linked.Fill("A2", new object[] { "L", "1", "" });
+            Update("A1");
+            host.Cell("F1").AddComment(host.Cell("A1").Comment.Text());
+            _Linked.Fill("F2", new object[] { "h", "2", "" });
+
+            Update("F1");
+
+            Assert.Equal("=Sheet1!$A$1:$D$2", (string)host.Book.Names["LLfEx_0001"].RefersTo);
+            Assert.Equal("=Sheet1!$F$1:$I$2", (string)host.Book.Names["LLfEx_0002"].RefersTo);
+            Assert.Contains("namedrange=\"LLfEx_0002\"", host.Cell("F1").Comment.Text());
+        }
+
+        [Fact]
         public void ASplitTableSendsValueAndUnitAsOneExpression()
         {
             _Linked.Host.Cell("A1").AddComment(string.Format(ParameterLink, "on"));
