@@ -85,9 +85,17 @@ Namespace Microsoft.Office.Interop.Excel
         Function Union(Arg1 As XRange, Arg2 As XRange) As XRange
     End Interface
 
+    Public Delegate Sub AppEvents_SheetChangeEventHandler(Sh As Object, Target As XRange)
+
+    ''' <summary>Excel's events: SheetChange follows a change of cells, while EnableEvents is on.</summary>
+    <ComImport, Guid("21314e91-4c98-4452-bb1b-e73b54030f9f")>
+    Public Interface AppEvents_Event
+        Event SheetChange As AppEvents_SheetChangeEventHandler
+    End Interface
+
     <ComImport, Guid("90c60b65-4beb-4f47-9c33-c7dd32e8dffd"), CoClass(GetType(ApplicationClass))>
     Public Interface Application
-        Inherits _Application
+        Inherits _Application, AppEvents_Event
     End Interface
 
     <ComImport, Guid("306a8ddb-7ffd-4250-a5d6-80c6232f4057")>

@@ -157,6 +157,12 @@ Namespace Microsoft.Office.Interop.Excel
             Return If(common.Count = 0, Nothing, New RangeClass(a.Sheet, common))
         End Function
 
+        Public Event SheetChange As AppEvents_SheetChangeEventHandler Implements AppEvents_Event.SheetChange
+
+        Friend Sub Changed(range As RangeClass)
+            If EnableEvents Then RaiseEvent SheetChange(range.Sheet, range)
+        End Sub
+
         Public Function Union(Arg1 As Range, Arg2 As Range) As Range Implements _Application.Union
             Dim a = CType(Arg1, RangeClass), b = CType(Arg2, RangeClass)
             If a.Sheet IsNot b.Sheet Then Throw Fail("The ranges lie on different sheets.")
@@ -774,11 +780,13 @@ Namespace Microsoft.Office.Interop.Excel
                             Sheet.Cell(First.R1 + r, First.C1 + c, True).Value = Stored(block.GetValue(block.GetLowerBound(0) + r, block.GetLowerBound(1) + c))
                         Next
                     Next
+                    Sheet.Book.App.Changed(Me)
                     Return
                 End If
                 For Each p In Positions()
                     Sheet.Cell(p.Item1, p.Item2, True).Value = Stored(value)
                 Next
+                Sheet.Book.App.Changed(Me)
             End Set
         End Property
 
@@ -821,6 +829,7 @@ Namespace Microsoft.Office.Interop.Excel
                 Dim cd = Sheet.Cell(p.Item1, p.Item2, False)
                 If cd IsNot Nothing Then cd.Value = Nothing
             Next
+            Sheet.Book.App.Changed(Me)
             Return True
         End Function
 
