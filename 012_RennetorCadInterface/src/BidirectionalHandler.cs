@@ -81,67 +81,6 @@ namespace Rennetor.CadInterface
                                       LocalizationHelper.Localize("LiveLink_for_RENNETOR_detected_that_another_instance_of_the_CAD_program_could_be_running"));
         }
 
-        /// <summary>
-        /// Walks up from the add-in assembly's folder to the first ancestor that holds both a
-        /// "plugins" and a "lib" subfolder. Returns null only when the assembly itself cannot be
-        /// found.
-        /// </summary>
-        internal static DirectoryInfo GetRENNETORRoot()
-        {
-            bool foundRootDir = false;
-            bool foundPluginDir = false;
-            bool foundLibDir = false;
-
-            Assembly a = Assembly.GetAssembly(typeof(BidirectionalHandler));
-
-            if (a != null)
-            {
-                FileInfo f = new FileInfo(a.Location);
-
-                try
-                {
-                    DirectoryInfo currDir = f.Directory;
-                    // If no ancestor qualifies, Parent eventually becomes null and GetDirectories
-                    // throws, which surfaces as the wrapped exception below rather than an endless
-                    // loop.
-                    while (!foundRootDir)
-                    {
-                        foreach (DirectoryInfo d in currDir.GetDirectories())
-                        {
-                            // Names are compared ordinally and case-sensitively, so "Plugins"
-                            // would not count.
-                            if (d.Name.CompareTo("plugins") == 0)
-                            {
-                                foundPluginDir = true;
-                            }
-                            else if (d.Name.CompareTo("lib") == 0)
-                            {
-                                foundLibDir = true;
-                            }
-                        }
-                        // Both flags persist across levels, so "plugins" found in one folder and
-                        // "lib" in a parent folder also satisfy the test.
-                        if (foundPluginDir)
-                        {
-                            if (foundLibDir)
-                            {
-                                foundRootDir = true;
-                                return currDir;
-                            }
-                        }
-                        currDir = currDir.Parent;
-                    };
-                }
-                catch (Exception e)
-                {
-                    string message = "Could not find root directory from " + a.Location;
-                    throw new Exception(message, e);
-                }
-            }
-        
-            return null;
-        }
-
         #region Public interface for One-Window features
 
         /// <summary>

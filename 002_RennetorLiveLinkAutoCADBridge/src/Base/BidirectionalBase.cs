@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Description;
 using System.Windows.Forms;
@@ -22,6 +24,14 @@ namespace Rennetor.Bidirectional.Base
         protected int _tempFileIndex;
 
         private ServiceHost _serviceHost;
+
+        /// <summary>
+        /// Claims the service address while the service is open. Mono's named-pipe transport
+        /// serves an address twice without complaint, so the address is also claimed by a file in
+        /// the temp folder that one holder alone can open (within a process) and lock (across
+        /// processes).
+        /// </summary>
+        private FileStream _addressClaim;
 
         public abstract List<string> exportModel2(string assocFileName);
         public abstract List<string> exportModel3(string cadIdsFile, int needAllBodies);
@@ -62,12 +72,14 @@ namespace Rennetor.Bidirectional.Base
             }
             try
             {
+                _addressClaim = ClaimAddress(address);
                 host.Open();
                 _serviceHost = host;
             }
             catch (AddressAlreadyInUseException)
             {
                 host.Abort();
+                ReleaseAddress();
                 Logger.Log("The service address " + baseAddress + " is already in use");
                 if (!string.IsNullOrEmpty(duplicateInstanceMessage))
                 {
@@ -91,12 +103,99 @@ namespace Rennetor.Bidirectional.Base
                 _serviceHost.Abort();
             }
             _serviceHost = null;
+            ReleaseAddress();
+        }
+
+        private static FileStream ClaimAddress(Uri address)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Uri.EscapeDataString(address.AbsoluteUri) + ".claim");
+            FileStream claim = null;
+            try
+            {
+                claim = new FileStream(file, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                claim.Lock(0, 1);
+                return claim;
+            }
+            catch (IOException e)
+            {
+                if (claim != null)
+                    claim.Dispose();
+                throw new AddressAlreadyInUseException("The service address " + address + " is already in use", e);
+            }
+        }
+
+        private void ReleaseAddress()
+        {
+            if (_addressClaim != null)
+                _addressClaim.Dispose();
+            _addressClaim = null;
         }
 
         /// <summary>An export numbers its temp files from 0 again.</summary>
         protected void ResetTempFileGeneration()
         {
             _tempFileIndex = 0;
+        }
+
+        /// <summary>
+        /// Walks up from the folder of the assembly holding this base (installed with the CAD
+        /// add-ins) to the first ancestor that holds both a "plugins" and a "lib" subfolder.
+        /// Returns null only when the assembly itself cannot be found.
+        /// </summary>
+        public static DirectoryInfo GetRENNETORRoot()
+        {
+            bool foundRootDir = false;
+            bool foundPluginDir = false;
+            bool foundLibDir = false;
+
+            Assembly a = Assembly.GetAssembly(typeof(BidirectionalBase));
+
+            if (a != null)
+            {
+                FileInfo f = new FileInfo(a.Location);
+
+                try
+                {
+                    DirectoryInfo currDir = f.Directory;
+                    // If no ancestor qualifies, Parent eventually becomes null and GetDirectories
+                    // throws, which surfaces as the wrapped exception below rather than an endless
+                    // loop.
+                    while (!foundRootDir)
+                    {
+                        foreach (DirectoryInfo d in currDir.GetDirectories())
+                        {
+                            // Names are compared ordinally and case-sensitively, so "Plugins"
+                            // would not count.
+                            if (d.Name.CompareTo("plugins") == 0)
+                            {
+                                foundPluginDir = true;
+                            }
+                            else if (d.Name.CompareTo("lib") == 0)
+                            {
+                                foundLibDir = true;
+                            }
+                        }
+                        // Both flags persist across levels, so "plugins" found in one folder and
+                        // "lib" in a parent folder also satisfy the test.
+                        if (foundPluginDir)
+                        {
+                            if (foundLibDir)
+                            {
+                                foundRootDir = true;
+                                return currDir;
+                            }
+                        }
+                        currDir = currDir.Parent;
+                    };
+                }
+                catch (Exception e)
+                {
+                    string message = "Could not find root directory from " + a.Location;
+                    throw new Exception(message, e);
+                }
+            }
+        
+            return null;
         }
     }
 }

@@ -197,6 +197,8 @@ namespace RallaVik
 		/// </summary>
 		public static string DetermineRennetorLanguage(CultureInfo culture)
 		{
+			// The bundles' dictionaries are read once, from the unpacked resources: unpack first.
+			UnpackResources();
 			int dashPos = culture.Name.IndexOf("-");
 			string lang = dashPos >= 0 ? culture.Name.Substring(0, dashPos) : culture.Name;
 			string country = dashPos >= 0 ? culture.Name.Substring(dashPos + 1) : String.Empty;

@@ -6,6 +6,7 @@ using SolidEdgeFramework;
 using Rennetor.SolidEdgeAddIn.Common;
 using Rennetor.SolidEdgeAddIn.CADParameters;
 using Rennetor.SolidEdgeAddIn.Util;
+using Rennetor.CadInterface;
 
 namespace Rennetor.SolidEdgeAddIn
 {

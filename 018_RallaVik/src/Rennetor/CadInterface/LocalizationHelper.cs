@@ -27,7 +27,7 @@ namespace Rennetor.CadInterface
         /// Maps the Inventor culture to a supported language code and switches only when it differs
         /// from the current locale.
         /// </summary>
-        internal static void SetLocale(CultureInfo cultureInfo)
+        public static void SetLocale(CultureInfo cultureInfo)
         {
             string localeCode = FlLocale.DetermineRennetorLanguage(cultureInfo);
             if (!localeCode.Equals(FlLocale.getLocale()))
