@@ -96,9 +96,14 @@ namespace Rennetor.Bidirectional.Base
             }
             try
             {
-                _serviceHost.Close();
+                // Mono's named-pipe listener now and then holds a close for the whole timeout.
+                _serviceHost.Close(TimeSpan.FromSeconds(2));
             }
             catch (CommunicationException)
+            {
+                _serviceHost.Abort();
+            }
+            catch (TimeoutException)
             {
                 _serviceHost.Abort();
             }
