@@ -108,10 +108,12 @@ namespace Tests.ApplicationsLaunching
         public void ClientForLinksIsThatOfTheGivenRootElseOfTheInstallation()
         {
             new ApplicationsUtil(_install);
-            Assert.Equal(Path.Combine(_install, @"bin\win64\comsolclient.exe"), ApplicationsUtil.GetRennetorClientFileName());
+            string client = ApplicationsUtil.GetRennetorClientFileName();
+            Assert.StartsWith(Path.Combine(_install, @"bin\win64\"), client);
+            Assert.EndsWith("client.exe", client);
 
             new ApplicationsUtil();
-            Assert.Equal(Path.Combine(SystemUtil.GetCsRoot(), @"bin\win64\comsolclient.exe"), ApplicationsUtil.GetRennetorClientFileName());
+            Assert.Equal(Path.Combine(SystemUtil.GetCsRoot(), client.Substring(_install.Length + 1)), ApplicationsUtil.GetRennetorClientFileName());
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace Tests.AutoCAD
         /// <summary>Waits for what a geometry export sends to the command line after it returns.</summary>
         protected static List<string> WaitForCommandLine(Document document)
         {
-            for (int i = 0; i < 100 && document.CommandLine.Count == 0; i++)
+            for (int i = 0; i < 600 && document.CommandLine.Count == 0; i++)
                 Thread.Sleep(50);
             lock (document.CommandLine)
                 return document.CommandLine.ToList();

@@ -18,7 +18,10 @@ namespace Tests.Excel
 
         public void Dispose()
         {
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Rennetor", false);
+            // Values, not keys: Mono's registry keeps deleted keys in its cache and fails on them later.
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Rennetor\RENNETOR53", true))
+                foreach (string name in new[] { "COMSOLROOTTEST", "COMSOLROOT" })
+                    key?.DeleteValue(name, false);
             Directory.Delete(_Install, true);
         }
 
