@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace RallaVik
 {
@@ -9,6 +10,10 @@ namespace RallaVik
     public class CsException : Exception
     {
         public CsException(string message) : base(message)
+        {
+        }
+
+        public CsException(string message, Exception innerException) : base(message, innerException)
         {
         }
 
@@ -25,6 +30,16 @@ namespace RallaVik
                 ParameterPairs.Add(new List<Tuple<string, string>>());
             }
             ParameterPairs[ParameterPairs.Count - 1].Add(Tuple.Create(name, value));
+        }
+
+        /// <summary>
+        /// The resource id of the server's message; the message itself where it sent none.
+        /// </summary>
+        public virtual string MessageResource => Message;
+
+        public string GetDetailMessage()
+        {
+            return string.Join("\n", ParameterPairs.SelectMany(group => group).Where(pair => pair.Item1 == "Detail").Select(pair => pair.Item2));
         }
     }
 }

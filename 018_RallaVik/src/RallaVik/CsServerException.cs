@@ -17,16 +17,11 @@ namespace RallaVik
             Messages = new List<string> { MessageResource };
         }
 
-        public string MessageResource { get; }
+        public override string MessageResource { get; }
 
         /// <summary>
         /// The server's messages as it sent them, the main one first.
         /// </summary>
         public List<string> Messages { get; }
-
-        public string GetDetailMessage()
-        {
-            return string.Join("\n", ParameterPairs.SelectMany(group => group).Where(pair => pair.Item1 == "Detail").Select(pair => pair.Item2));
-        }
     }
 }

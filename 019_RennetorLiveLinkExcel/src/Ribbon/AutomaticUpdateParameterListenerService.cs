@@ -8,7 +8,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 	/// <summary>
 	/// Listens for a changed sheet cell and starts the parameter update.
 	/// </summary>
-	internal class AutomaticUpdateParameterListenerService
+	internal class AutomaticUpdateParameterListenerService : IDisposable
 	{
 		// -- Fields --
 
@@ -46,6 +46,29 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 		/// Stores the <see cref="IExcelUtil "/> object, which represent Excel utilities and loggs things down
 		/// </summary>
 		readonly IExcelUtil _ExcelUtil;
+
+		/// <summary>
+		/// Listens to the sheet changes of the application from now on.
+		/// </summary>
+		public AutomaticUpdateParameterListenerService(Application application, IRibbonServiceBuilder builder, IExcelAddinSettings settings)
+		{
+			_Application = application;
+			_Builder = builder;
+			_Settings = settings;
+			_ExcelRangeUtil = builder.CreateExcelRangeUtil();
+			_LocalisationResolver = builder.CreateLocalisationResolver();
+			_ParameterTable = builder.CreateParameterTable();
+			_ExcelUtil = builder.CreateExcelUtil();
+			_Application.SheetChange += Application_SheetChange;
+		}
+
+		/// <summary>
+		/// Stops listening.
+		/// </summary>
+		public void Dispose()
+		{
+			_Application.SheetChange -= Application_SheetChange;
+		}
 
 		/// <summary>
 		/// Checks for updates if changes appear and automatic updates are turned on

@@ -1,7 +1,7 @@
+using Rennetor.LiveLink.Excel.Core;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
 using Rennetor.LiveLink.Excel.Ribbon.Properties;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -11,6 +11,7 @@ using System.Windows.Forms;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// Implements the IDefinitionsUpdateSelector interface.
     /// </summary>

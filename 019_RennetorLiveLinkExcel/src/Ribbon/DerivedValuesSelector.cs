@@ -4,10 +4,10 @@ using System.Windows.Forms;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
 using Rennetor.LiveLink.Excel.Ribbon.Properties;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// Lets the user specify derived values to see their evaluation.
     /// </summary>

@@ -7,7 +7,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
     /// <summary>
     /// Command for interpolating data at coordinates read from a sheet range.
     /// </summary>
-    public interface IInterpolationSelector : ICommand
+    public partial interface IInterpolationSelector : ICommand
     {
         string DataLabel { get; }
         string CancelButtonText { get; }

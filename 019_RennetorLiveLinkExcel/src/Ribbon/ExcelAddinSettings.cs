@@ -281,7 +281,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             {
                 // Reads Excel's user interface language, not the Language setting above, so the
                 // two can differ when ManualLanguage is set.
-                return Globals.ThisAddIn.Application.LanguageSettings[Microsoft.Office.Core.MsoAppLanguageID.msoLanguageIDUI];
+                return Globals.ThisAddIn.Application.LanguageSettings.LanguageID[Microsoft.Office.Core.MsoAppLanguageID.msoLanguageIDUI];
             }
         }
 
@@ -384,6 +384,38 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             }
         }
 
-    }
 
+        public string ExcelListSeparator
+        {
+            get { return (string)International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlListSeparator); }
+        }
+
+        public string ExcelDecimalPointSeparator
+        {
+            get { return (string)International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlDecimalSeparator); }
+        }
+
+        public double? ExcelCountryCode
+        {
+            get { return System.Convert.ToDouble(International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlCountryCode)); }
+        }
+
+        public double? ExcelCountrySetting
+        {
+            get { return System.Convert.ToDouble(International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlCountrySetting)); }
+        }
+
+            public bool? ExcelNonEnglishFunctions
+        {
+            get { return (bool)International(Microsoft.Office.Interop.Excel.XlApplicationInternational.xlNonEnglishFunctions); }
+        }
+
+        /// <summary>
+        /// Excel's value of the international setting; Excel's own values, read only.
+        /// </summary>
+        private static object International(Microsoft.Office.Interop.Excel.XlApplicationInternational index)
+        {
+            return Globals.ThisAddIn.Application.International[index];
+        }
+    }
 }

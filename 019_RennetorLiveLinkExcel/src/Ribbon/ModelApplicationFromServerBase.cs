@@ -4,10 +4,10 @@ using System.Diagnostics;
 using System.Linq;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// Shared state for ribbon commands that list the models on the server in a dialog and act on
     /// the user's choice through OnOk.

@@ -9,11 +9,10 @@ using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
 using Rennetor.LiveLink.Excel.Ribbon.Properties;
 using Microsoft.Office.Core;
-using Microsoft.Office.Tools.Ribbon;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// Supplies the backstage status page with its title, image, description and the key/value rows
     /// for the loaded model and server connection.

@@ -4,7 +4,6 @@ using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
 using ExcelAddIn1.Dialogs;
 using RallaVik;
-using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Office.Interop.Excel;
 using System.Diagnostics;
 using Microsoft.Office.Tools;

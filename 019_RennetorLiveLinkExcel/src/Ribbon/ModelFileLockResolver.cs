@@ -106,7 +106,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                         break;
                     }
 
-                    if (this._Selector.LockDialogResult == LockResponse.No)
+                    if (this._Selector.LockDialogResult == LockResponse.OpenReadOnly)
                     {
                         this._FileLockResolver.AddReadOnlyFile(filename);
                         this.SetReadOnlyLock();

@@ -1,5 +1,4 @@
 using Rennetor.LiveLink.Excel.Core.Core;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
@@ -9,6 +8,7 @@ using System.Collections.Generic;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 { 
+  using Excel = Microsoft.Office.Interop.Excel;
     public class ModelUpdateUtil
     {
         /// <summary>

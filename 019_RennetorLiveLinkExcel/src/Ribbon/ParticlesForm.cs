@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Rennetor.LiveLink.Excel.Core.Interfaces;
-using Rennetor.LiveLink.Excel.Interfaces;
 
 
 namespace Rennetor.LiveLink.Excel.Ribbon

@@ -1,3 +1,4 @@
+using Rennetor.LiveLink.Excel.Core;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Ribbon.Properties;
 using System.Collections.Generic;
@@ -215,8 +216,6 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             Sol = GetSol(parameterSolution);
             Parameters = GetParameters(Sol);
             ResultTypeData = _RennetorModelService.GetPlotTypeData((int)LevelType.OuterSolnum, Sol, ResultsGroupTag);
-
-            int defSolNumSelected = ResultTypeData.SolNumAllowedValues;
 
             // Only non-stationary solutions let the user change the plot type.
             PlotTypeEnabled = PlotTypeLabel != "Stationary";

@@ -1,6 +1,5 @@
 using System;
 using VelteLix.Engine;
-using Rennetor.LiveLink.Excel.Core.Exceptions;
 using ExcelAddIn1.Interfaces;
 using COM = Microsoft.Office.Interop.Excel;
 using System.Windows.Controls;

@@ -1,11 +1,11 @@
 using System;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using Rennetor.LiveLink.Excel.Core;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
   public class ResultsUpdate : ICommand
   {
     #region fields

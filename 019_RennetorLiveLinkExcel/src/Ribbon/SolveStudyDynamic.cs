@@ -1,4 +1,5 @@
 using System;
+using Rennetor.LiveLink.Excel.Core.Util;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 
 namespace Rennetor.LiveLink.Excel.Ribbon

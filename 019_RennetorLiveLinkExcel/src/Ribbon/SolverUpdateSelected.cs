@@ -2,10 +2,10 @@ using System;
 using System.Diagnostics;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// Update selected parameter
     /// </summary>

@@ -6,10 +6,10 @@ using Rennetor.LiveLink.Excel.Core;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
 using Rennetor.LiveLink.Excel.Ribbon.Properties;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
+  using Excel = Microsoft.Office.Interop.Excel;
     /// <summary>
     /// This class selects the table
     /// It works with the corresponding Tables form instance

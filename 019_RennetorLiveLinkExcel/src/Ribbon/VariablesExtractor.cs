@@ -1,4 +1,5 @@
 using System;
+using Rennetor.LiveLink.Excel.Core.Util;
 using System.Linq;
 using VelteLix;
 using Rennetor.LiveLink.Excel.Core.Interfaces;

@@ -256,7 +256,7 @@ Namespace Microsoft.Office.Interop.Excel
     Public Interface Shapes
         Inherits IEnumerable
         ReadOnly Property Count As Integer
-        Default ReadOnly Property Item(Index As Object) As XShape
+        Function Item(Index As Object) As XShape
         Function AddPicture(Filename As String, LinkToFile As MsoTriState, SaveWithDocument As MsoTriState,
                             Left As Single, Top As Single, Width As Single, Height As Single) As XShape
     End Interface

@@ -1366,16 +1366,14 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
-        Default Public ReadOnly Property Item(Index As Object) As Shape Implements Shapes.Item
-            Get
-                If TypeOf Index Is String Then
-                    Dim shape = _Sheet.ShapeList.FirstOrDefault(Function(s) s.Name = CStr(Index))
-                    If shape Is Nothing Then Throw Fail("No shape " & CStr(Index))
-                    Return shape
-                End If
-                Return _Sheet.ShapeList(CInt(Index) - 1)
-            End Get
-        End Property
+        Public Function Item(Index As Object) As Shape Implements Shapes.Item
+            If TypeOf Index Is String Then
+                Dim shape = _Sheet.ShapeList.FirstOrDefault(Function(s) s.Name = CStr(Index))
+                If shape Is Nothing Then Throw Fail("No shape " & CStr(Index))
+                Return shape
+            End If
+            Return _Sheet.ShapeList(CInt(Index) - 1)
+        End Function
 
         ''' <summary>Places a picture file; a size of -1 takes the picture's own size (96 pixels an inch).</summary>
         Public Function AddPicture(Filename As String, LinkToFile As MsoTriState, SaveWithDocument As MsoTriState,

@@ -7,7 +7,7 @@ namespace Rennetor.LiveLink.Excel.Core.Util
     /// Creates its own application domain rooted at the installation so help lookups load the
     /// installation's assemblies without loading them into the add-in's domain.
     /// </summary>
-    class DocumentationResolver : IDocumentationResolver
+    public class DocumentationResolver : IDocumentationResolver
     {
         private ICommunicationDocumentationResolver _CommunicationDocumentationResolver;
         private AppDomain _communicationDomain;

@@ -17,7 +17,7 @@ namespace ExcelAddIn1.Dialogs
             // The window icon is built from a Windows Forms icon handle, because WPF's Icon
             // property needs an ImageSource.
             Icon = Imaging.CreateBitmapSourceFromHIcon(
-                 Resources.rennetor_medium.GetHicon(),
+                 Rennetor.LiveLink.Excel.Ribbon.Properties.Resources.rennetor_medium.GetHicon(),
                  Int32Rect.Empty,
                  BitmapSizeOptions.FromEmptyOptions());
 
