@@ -39,11 +39,8 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 case "model_open": return new ModelOpen(_Builder, _Ribbon, _Globals, false);
                 case "model_reopen": return new ModelOpen(_Builder, _Ribbon, _Globals, true);
                 case "break_link": return new BreakLink(_Builder);
-                case "open_preferences": return new OpenPreferences(_Builder, _Ribbon, _Settings);
-                case "material_settings": return new MaterialSettings(_Builder, _Settings);
                 case "material_new": return new MaterialNew(_Builder, Model, _Ribbon);
                 case "material_append": return new MaterialAppend(_Builder, Model, _Ribbon);
-                case "material_batch": return new MaterialBatch(_Builder, Model, _Ribbon);
                 case "materialexport": return new MaterialExport(_Builder, Model, _Ribbon);
                 case "documentation": return new DocumentationOpen(_Builder, _Ribbon);
                 case "help": return new HelpOpen(_Builder, _Ribbon);

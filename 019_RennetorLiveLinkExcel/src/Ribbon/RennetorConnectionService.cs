@@ -10,7 +10,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
     /// <summary>
     /// Has the necessary methods which are needed to check, if a Rennetor server is possibly running.
     /// </summary>
-    public class RennetorConnectionService : RennetorConnectionServiceCore, IRennetorConnectionService
+    public class RennetorConnectionService : RennetorConnectionServiceCore, IRennetorConnectionService, System.IDisposable
     {
         #region Private fields
 
@@ -111,5 +111,13 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         }
 
         #endregion      
+    
+        /// <summary>
+        /// Disposes the dialog service it was given.
+        /// </summary>
+        public void Dispose()
+        {
+            _Dialog.Dispose();
+        }
     }
 }
