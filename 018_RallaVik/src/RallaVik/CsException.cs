@@ -18,17 +18,16 @@ namespace RallaVik
         }
 
         /// <summary>
-        /// Named values that go with the message (a host, a file); AddParameterPair adds to the
-        /// last group.
+        /// The name-value pairs that go with each message, the first list with the exception's
+        /// own message.
         /// </summary>
-        public List<List<Tuple<string, string>>> ParameterPairs { get; } = new List<List<Tuple<string, string>>>();
+        public List<List<Tuple<string, string>>> ParameterPairs { get; } = new List<List<Tuple<string, string>>> { new List<Tuple<string, string>>() };
 
+        /// <summary>
+        /// Adds the pair to the last message.
+        /// </summary>
         public void AddParameterPair(string name, string value)
         {
-            if (ParameterPairs.Count == 0)
-            {
-                ParameterPairs.Add(new List<Tuple<string, string>>());
-            }
             ParameterPairs[ParameterPairs.Count - 1].Add(Tuple.Create(name, value));
         }
 

@@ -19,7 +19,7 @@ namespace Rennetor.Server
     /// open. A change of a model is pushed (Id 0) as a conflict to the other sessions that asked
     /// for conflict notices; clearing it brings the model's tag to refresh.
     /// </summary>
-    public class Session
+    public partial class Session
     {
         private static readonly List<Session> signedIn = new List<Session>();
         private static readonly List<Session> open = new List<Session>();
@@ -200,6 +200,9 @@ namespace Rennetor.Server
                         throw new StandInException("Unknown_service");
                     }
                     answer["Jsonmap"] = new JsonObject { ["user"] = user, ["clienttype"] = clientType, ["sessiontoken"] = sessionToken }.ToJsonString();
+                    return;
+                case "CAD_OP_REPLY":
+                    RecordCadReply(parameters);
                     return;
                 case "SAVE_PREFERENCES":
                     settings.SavePreferences();
