@@ -68,6 +68,39 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void PreferencesWriteTheChangedChoicesOnOk()
+        {
+            using (var loaded = new LoadedAddIn())
+            {
+                var settings = loaded.Ribbon.Builder.Settings;
+                bool autoWidth = settings.AutoWidth, insertGraphics = settings.InsertGraphics;
+                bool scalingEnabled = true;
+                try
+                {
+                    settings.InsertGraphics = true;
+                    Ui.Script(form =>
+                    {
+                        Ui.Find<CheckBox>(form, "autowidth").Checked = !autoWidth;
+                        Ui.Find<RadioButton>(form, "snapshot").Checked = true;
+                        scalingEnabled = Ui.Find<TrackBar>(form, "scaling").Enabled;
+                        Ui.Find<Button>(form, "ok").PerformClick();
+                        return true;
+                    });
+                    loaded.Click("open_preferences");
+                    Assert.False(scalingEnabled);
+                    Assert.Equal(!autoWidth, settings.AutoWidth);
+                    Assert.False(settings.InsertGraphics);
+                }
+                finally
+                {
+                    settings.AutoWidth = autoWidth;
+                    settings.InsertGraphics = insertGraphics;
+                    settings.Save();
+                }
+            }
+        }
+
+        [Fact]
         public void FunctionWritesTheChosenFunctionAsALinkedTable()
         {
             using (var connection = new ApiConnection())

@@ -45,6 +45,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 case "documentation": return new DocumentationOpen(_Builder, _Ribbon);
                 case "help": return new HelpOpen(_Builder, _Ribbon);
                 case "model_status": return new ModelStatus(_Ribbon);
+                case "open_preferences": return new OpenPreferences(_Builder, _Settings);
             }
 
             // The rest work on the current model.
