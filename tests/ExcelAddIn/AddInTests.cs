@@ -101,6 +101,39 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void MaterialBatchListsTheWorkbooksOfTheTypedFolder()
+        {
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "material_batch_" + System.Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(folder, "sub"));
+            foreach (var name in new[] { "a.xlsx", "b.xls", "c.txt", "sub/d.xlsx" })
+                System.IO.File.WriteAllText(System.IO.Path.Combine(folder, name), string.Empty);
+            try
+            {
+                using (var loaded = new LoadedAddIn())
+                {
+                    string[] files = null, withSub = null;
+                    Ui.Script(form =>
+                    {
+                        Ui.Find<TextBox>(form, "directory").Text = folder;
+                        files = Ui.Find<ListBox>(form, "files").Items.Cast<string>().ToArray();
+                        Ui.Find<CheckBox>(form, "subdirectories").Checked = true;
+                        Ui.Find<Button>(form, "update").PerformClick();
+                        withSub = Ui.Find<ListBox>(form, "files").Items.Cast<string>().ToArray();
+                        Ui.Find<Button>(form, "close").PerformClick();
+                        return true;
+                    });
+                    loaded.Click("material_batch");
+                    Assert.Equal(new[] { "a.xlsx", "b.xls" }, files.Select(System.IO.Path.GetFileName).OrderBy(f => f));
+                    Assert.Equal(3, withSub.Length);
+                }
+            }
+            finally
+            {
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void FunctionWritesTheChosenFunctionAsALinkedTable()
         {
             using (var connection = new ApiConnection())

@@ -42,6 +42,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 case "material_new": return new MaterialNew(_Builder, Model, _Ribbon);
                 case "material_append": return new MaterialAppend(_Builder, Model, _Ribbon);
                 case "materialexport": return new MaterialExport(_Builder, Model, _Ribbon);
+                case "material_batch": return new MaterialBatch(_Builder, Model, _Ribbon);
                 case "documentation": return new DocumentationOpen(_Builder, _Ribbon);
                 case "help": return new HelpOpen(_Builder, _Ribbon);
                 case "model_status": return new ModelStatus(_Ribbon);
