@@ -73,13 +73,9 @@ namespace Tests.ExcelAddIn
             using (var connection = new ApiConnection())
             using (var loaded = new LoadedAddIn())
             {
-                var builder = loaded.Ribbon.Builder;
-                builder.Globals.IsConnected = true;
-                var model = builder.CreateModelUtility().Create("model1");
+                var model = loaded.Link();
                 model.Model.func().create("an1", "Analytic");
                 model.Model.func("an1").set("expr", "sin(x)");
-                var info = builder.Globals.RennetorModels.Add(model, loaded.Excel.Book, loaded.Excel.Sheet);
-                builder.Globals.RennetorModels.SetCurrentModelInfo((RennetorModelInfo)info);
 
                 Ui.Script(form => form is SelectBox && Chosen(form));
                 loaded.Click("function");

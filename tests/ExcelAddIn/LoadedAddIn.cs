@@ -3,6 +3,8 @@ using System.Linq;
 using System.Xml.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
+using Rennetor.LiveLink.Excel.Core;
+using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Ribbon;
 using Tests.Excel;
 
@@ -38,6 +40,19 @@ namespace Tests.ExcelAddIn
                 return CustomUI.Descendants().Where(e => (string)e.Attribute("onAction") == "RibbonClickCallback")
                     .Select(e => (string)e.Attribute("id")).ToArray();
             }
+        }
+
+        /// <summary>
+        /// A model made on the server stand-in and made the sheet's current model, as connect does.
+        /// </summary>
+        public IRennetorModelService Link()
+        {
+            var builder = Ribbon.Builder;
+            builder.Globals.IsConnected = true;
+            var model = builder.CreateModelUtility().Create("model1");
+            var info = builder.Globals.RennetorModels.Add(model, Excel.Book, Excel.Sheet);
+            builder.Globals.RennetorModels.SetCurrentModelInfo((RennetorModelInfo)info);
+            return model;
         }
 
         public void Click(string id)

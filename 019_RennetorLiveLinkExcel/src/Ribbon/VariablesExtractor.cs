@@ -206,7 +206,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 						if (_Settings.Formatting)
 							((Microsoft.Office.Interop.Excel.Range)worksheet.Cells[row + 1 + i, column + j]).Font.Bold = false;
 					}
-					_ExcelUtil.SetCommentModel(worksheet.Cells[row + 1 + i, column], result[i, 3]);
+					_ExcelUtil.SetCommentModel((Microsoft.Office.Interop.Excel.Range)worksheet.Cells[row + 1 + i, column], result[i, 3]);
 				}
 
 				// The header cell is marked "RENNETOR Variables" so that later reads can find the

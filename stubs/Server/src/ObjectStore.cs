@@ -23,6 +23,7 @@ namespace Rennetor.Server
         public Dictionary<string, Value> Properties = new();
         public List<StoreObject> Children = new();
         public Dictionary<string, StoreObject> Lists = new();
+        public StoreObject Parent;
     }
 
     /// <summary>
@@ -135,6 +136,8 @@ namespace Rennetor.Server
                         return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, target.Properties.Keys.ToArray()));
                     case "tag":
                         return Primitive(new Value(DataTypeSerializer.CLASS_STRING, target.Tag));
+                    case "scope":
+                        return Primitive(new Value(DataTypeSerializer.CLASS_STRING, Scope(target)));
                     case "create":
                         if (target.Children.Any(c => c.Tag == Text(args, 0)))
                         {
@@ -211,10 +214,23 @@ namespace Rennetor.Server
 
         private StoreObject New(StoreObject parent, string className, string tag)
         {
-            StoreObject created = new StoreObject { Id = ++lastId, ClassName = className ?? "VelteLix.ModelEntityImpl", Tag = tag };
+            StoreObject created = new StoreObject { Id = ++lastId, ClassName = className ?? "VelteLix.ModelEntityImpl", Tag = tag, Parent = parent };
             created.ModelId = parent == null ? created.Id : parent.ModelId;
             objects[created.Id] = created;
             return created;
+        }
+
+        /// <summary>
+        /// The object's place in its model: root, then the tags of what it was created in and its own.
+        /// </summary>
+        private static string Scope(StoreObject target)
+        {
+            if (target.Parent == null)
+            {
+                return "root";
+            }
+            bool list = target.Parent.Lists.ContainsValue(target);
+            return list ? Scope(target.Parent) : Scope(target.Parent) + "." + target.Tag;
         }
 
         private StoreObject FindModel(string tag)
