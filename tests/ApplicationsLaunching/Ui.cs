@@ -11,7 +11,8 @@ namespace Tests.ApplicationsLaunching
     /// </summary>
     static class Ui
     {
-        public static void Script(params Func<Form, bool>[] steps)
+        /// <returns>the script's timer: disposing it stops a script whose steps were not all taken</returns>
+        public static Timer Script(params Func<Form, bool>[] steps)
         {
             var timer = new Timer { Interval = 200 };
             int step = 0;
@@ -37,6 +38,7 @@ namespace Tests.ApplicationsLaunching
                 }
             };
             timer.Start();
+            return timer;
         }
 
         public static T Find<T>(Form form, string name) where T : Control

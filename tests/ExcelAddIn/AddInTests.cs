@@ -57,11 +57,11 @@ namespace Tests.ExcelAddIn
             using (var loaded = new LoadedAddIn())
             {
                 string error = null;
-                Ui.Script(
+                using (Ui.Script(
                     form => form is ConnectDialog && ClickedLater(form, "ok"),
                     form => !(form is ConnectDialog) && Closed(form, out error),
-                    form => Closed(form, out _));
-                loaded.Click("model_connect");
+                    form => Closed(form, out _)))
+                    loaded.Click("model_connect");
                 Assert.Contains("can_only_run_in_an_Excel_add-in", error);
                 Assert.False(loaded.Ribbon.Builder.Globals.IsConnected);
             }

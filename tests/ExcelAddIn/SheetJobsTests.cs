@@ -21,8 +21,8 @@ namespace Tests.ExcelAddIn
                 model.variable("var1").descr("L", "Length");
 
                 string shown = null;
-                Ui.Script(form => { shown = form.Text + (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form); form.Close(); return true; });
-                loaded.Click("variables_all");
+                using (Ui.Script(form => { shown = form.Text + (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form); form.Close(); return true; }))
+                    loaded.Click("variables_all");
                 Assert.True(shown == null, shown);
 
                 Assert.Equal("L", (string)loaded.Excel.Cell("A2").Value2);
