@@ -45,16 +45,8 @@ namespace SolidEdgeHost
 
         public static void Disconnect(SolidEdgeSession session, TextWriter output)
         {
-            try
-            {
-                session.Disconnect();
-                output.WriteLine("disconnected");
-            }
-            catch (ArgumentException e)
-            {
-                // Mono's Marshal.ReleaseComObject refuses objects that are no COM objects.
-                output.WriteLine("disconnected; releasing the stand-in's objects: {0}", e.Message.Split('\n')[0]);
-            }
+            session.Disconnect();
+            output.WriteLine("disconnected");
         }
 
         public static void Run(SolidEdgeSession session, string command, string folder, TextWriter output)
@@ -88,7 +80,7 @@ namespace SolidEdgeHost
             Request(session.Service, session.Application, name, a, folder, output);
         }
 
-        private static void Request(BidirectionalBase service, SolidEdgeFramework.Application application, string name, string[] a, string folder, TextWriter output)
+        private static void Request(BidirectionalBase service, SolidEdgeFramework.ApplicationClass application, string name, string[] a, string folder, TextWriter output)
         {
             string warning = "";
             object result;

@@ -18,15 +18,15 @@ namespace SolidEdgeHost
     {
         public const string ProgId = "Rennetor.SolidEdgeAddIn";
 
-        public readonly Application Application = new Application();
-        public readonly AddIn AddIn = new AddIn();
+        public readonly ApplicationClass Application = new ApplicationClass();
+        public readonly AddInClass AddIn = new AddInClass();
         public readonly ISolidEdgeAddIn Connected;
 
         public SolidEdgeSession(string folder)
         {
             Application.Documents.Open(CreateSampleDocument(folder));
             Connected = (ISolidEdgeAddIn)Activator.CreateInstance(AddInType);
-            Connected.OnConnection(Application, SeConnectMode.seConnectAtStartup, AddIn);
+            Connected.OnConnection(Application.AsComObject(), SeConnectMode.seConnectAtStartup, AddIn.AsComObject());
         }
 
         /// <summary>The add-in class, found by its ProgID in its assembly.</summary>
@@ -80,7 +80,7 @@ namespace SolidEdgeHost
         /// </summary>
         public static string CreateSampleDocument(string folder)
         {
-            var scratch = new Application();
+            var scratch = new ApplicationClass();
             SolidEdgeDocument part = scratch.Documents.Add(DocumentTypeConstants.igPartDocument);
             part.Variables.Add("Length", "20", "mm");
             part.Variables.Add("Width", "10", "mm");

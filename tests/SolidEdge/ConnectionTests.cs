@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Microsoft.Win32;
 using RallaVik;
 using Rennetor.CadInterface;
@@ -33,7 +34,7 @@ namespace Tests.SolidEdge
         [Fact]
         public void TheLocaleFollowsTheInstallationsLanguage()
         {
-            Disconnect(Session);
+            Session.Disconnect();
             SEInstallDataClass.LanguageID = 1031;
             var german = new SolidEdgeSession(Folder);
             try
@@ -42,7 +43,7 @@ namespace Tests.SolidEdge
             }
             finally
             {
-                Disconnect(german);
+                german.Disconnect();
                 SEInstallDataClass.LanguageID = 1033;
                 LocalizationHelper.SetLocale(System.Globalization.CultureInfo.GetCultureInfo(1033));
             }
@@ -55,14 +56,14 @@ namespace Tests.SolidEdge
             SolidEdgeSession second;
             using (Program.AnswerDialogs(said))
                 second = new SolidEdgeSession(Folder);
-            Disconnect(second);
+            second.Disconnect();
             Assert.Contains(LocalizationHelper.Localize("LiveLink_for_RENNETOR_detected_that_another_instance_of_the_CAD_program_could_be_running"),
                             said.ToString());
 
-            Disconnect(Session);
+            Session.Disconnect();
             said = new StringWriter();
             using (Program.AnswerDialogs(said))
-                Disconnect(new SolidEdgeSession(Folder));
+                new SolidEdgeSession(Folder).Disconnect();
             Assert.Equal("", said.ToString());
         }
 
@@ -71,8 +72,9 @@ namespace Tests.SolidEdge
         {
             File.Delete(DebugMsgOutputer.DebugFile);
             var addIn = (ISolidEdgeAddIn)Activator.CreateInstance(SolidEdgeSession.AddInType);
-            addIn.OnConnection(new object(), SeConnectMode.seConnectByUser, new AddIn());
+            addIn.OnConnection(new object(), SeConnectMode.seConnectByUser, new AddInClass().AsComObject());
             Assert.Contains("InvalidCastException", File.ReadAllText(DebugMsgOutputer.DebugFile));
+            addIn.OnDisconnection(SeDisconnectMode.seDisconnectByUser);
         }
 
         [Fact]
@@ -90,6 +92,25 @@ namespace Tests.SolidEdge
             }
             SolidEdgeSession.Register(false);
             Assert.Null(Registry.ClassesRoot.OpenSubKey(clsid));
+        }
+
+        [Fact]
+        public void DisconnectingReleasesTheApplicationAndAddInObjectsOnce()
+        {
+            int application = ComReferences(Session.Application), addIn = ComReferences(Session.AddIn);
+            Session.Disconnect();
+            Assert.True(ComReferences(Session.Application) < application);
+            Assert.True(ComReferences(Session.AddIn) < addIn);
+            // The references are cleared: a second disconnection releases nothing.
+            application = ComReferences(Session.Application);
+            Session.Disconnect();
+            Assert.Equal(application, ComReferences(Session.Application));
+        }
+
+        /// <summary>The references the COM side holds on the object.</summary>
+        private static int ComReferences(object target)
+        {
+            return Marshal.Release(Marshal.GetIUnknownForObject(target));
         }
     }
 }

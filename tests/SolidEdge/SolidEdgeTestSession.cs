@@ -32,21 +32,9 @@ namespace Tests.SolidEdge
             get { return (SolidEdgeDocument)Session.Application.ActiveDocument; }
         }
 
-        /// <summary>Disconnects as Solid Edge does; releasing the stand-in's objects fails under Mono only.</summary>
-        protected static void Disconnect(SolidEdgeSession session)
-        {
-            try
-            {
-                session.Disconnect();
-            }
-            catch (ArgumentException)
-            {
-            }
-        }
-
         public virtual void Dispose()
         {
-            Disconnect(Session);
+            Session.Disconnect();
             Directory.Delete(Folder, true);
         }
     }

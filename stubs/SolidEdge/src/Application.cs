@@ -1,5 +1,7 @@
 // Stand-in for the Solid Edge API (not the real one): the application with its open documents,
-// its events object and Quit.
+// its events object and Quit. Solid Edge hands it to an add-in as a COM object (AsComObject).
+using System.Runtime.InteropServices;
+
 namespace SolidEdgeFramework
 {
     /// <summary>The application's events; the add-in only holds on to them.</summary>
@@ -7,13 +9,30 @@ namespace SolidEdgeFramework
     {
     }
 
-    public class Application
+    /// <summary>The application as an add-in sees it.</summary>
+    [ComImport, Guid("5B0A2E71-8E0F-4A53-9C0D-3F4E1B7A2C61"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface Application
     {
-        private class Events : DISEApplicationEvents_Event
+        Documents Documents { get; }
+
+        /// <summary>The document in front, or null when none is open.</summary>
+        object ActiveDocument { get; }
+
+        object ApplicationEvents { get; }
+
+        /// <summary>The main window's handle.</summary>
+        int hWnd { get; }
+
+        void Quit();
+    }
+
+    public class ApplicationClass : Application
+    {
+        public class Events : DISEApplicationEvents_Event
         {
         }
 
-        public Application()
+        public ApplicationClass()
         {
             Documents = new Documents(this);
             ApplicationEvents = new Events();
@@ -21,12 +40,11 @@ namespace SolidEdgeFramework
 
         public Documents Documents { get; private set; }
 
-        /// <summary>The document in front, or null when none is open.</summary>
         public object ActiveDocument { get; internal set; }
 
         public object ApplicationEvents { get; private set; }
 
-        /// <summary>The main window's handle; the stand-in has no window.</summary>
+        /// <summary>The stand-in has no window.</summary>
         public int hWnd
         {
             get { return 0; }
@@ -41,6 +59,12 @@ namespace SolidEdgeFramework
             while (Documents.Count > 0)
                 Documents.Item(1).Close(false);
             HasQuit = true;
+        }
+
+        /// <summary>This application as Solid Edge hands it to an add-in: a COM object.</summary>
+        public Application AsComObject()
+        {
+            return (Application)ComObject.Wrap(this, typeof(Application));
         }
     }
 }

@@ -127,9 +127,9 @@ namespace SolidEdgeFramework
 
     public class SolidEdgeDocument
     {
-        private readonly Application _application;
+        private readonly ApplicationClass _application;
 
-        internal SolidEdgeDocument(Application application, DocumentTypeConstants type, string name)
+        internal SolidEdgeDocument(ApplicationClass application, DocumentTypeConstants type, string name)
         {
             _application = application;
             Type = type;
@@ -191,7 +191,7 @@ namespace SolidEdgeFramework
             _application.Documents.Remove(this);
         }
 
-        internal static SolidEdgeDocument Read(Application application, string fileName)
+        internal static SolidEdgeDocument Read(ApplicationClass application, string fileName)
         {
             string[] lines = File.ReadAllLines(fileName);
             var type = (DocumentTypeConstants)Enum.Parse(typeof(DocumentTypeConstants), lines[0].Substring(5));
@@ -223,11 +223,11 @@ namespace SolidEdgeFramework
             { DocumentTypeConstants.igSheetMetalDocument, "psm" }
         };
 
-        private readonly Application _application;
+        private readonly ApplicationClass _application;
         private readonly List<SolidEdgeDocument> _documents = new List<SolidEdgeDocument>();
         private int _created;
 
-        internal Documents(Application application)
+        internal Documents(ApplicationClass application)
         {
             _application = application;
         }
