@@ -27,6 +27,10 @@ namespace Tests.Excel
                 Directory.CreateDirectory(bin);
                 File.Copy(typeof(SystemUtil).Assembly.Location, Path.Combine(bin, "Util.dll"));
             }
+            // Mono binds an assembly's reference once for all domains: Core's reference to Util is
+            // bound here, to the tests' Util, before the localisation's domain binds it to the
+            // copy above (Core's methods that take Util's types would then not be found).
+            typeof(CsServerExceptionInfoResolver).GetMethod("GetCsServerExceptionMessage").GetParameters();
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Rennetor\RENNETOR53", "COMSOLROOT", Tests.RallaVik.TestInstall.Root);
             Excel.Workbooks.Add();
         }

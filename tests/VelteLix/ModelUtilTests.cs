@@ -73,10 +73,10 @@ namespace Tests.ModelApi
             Study study = model.study().create("std1");
             Assert.IsType<StudyImpl>(study);
             Assert.Equal(study, model.study("std1"));
-            study.run();
-
             Assert.IsType<SolverSequenceListImpl>(model.sol());
             Assert.IsType<SolverSequenceImpl>(model.sol().create("sol1"));
+            study.create("stat", "Stationary");
+            study.run();
 
             NumericalFeature average = model.result().numerical().create("av1", "AvSurface");
             Assert.IsType<NumericalFeatureImpl>(average);

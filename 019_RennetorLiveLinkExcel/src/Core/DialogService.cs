@@ -76,7 +76,6 @@ namespace Rennetor.LiveLink.Excel.Core
         public void ShowOpenFileDialog(string title, string filter, string fileName)
         {
             OpenFileDialog = new OpenFileDialog { Title = title, Filter = filter, FileName = fileName ?? string.Empty };
-            FileName = OpenFileDialog.ShowDialog() == DialogResult.OK ? OpenFileDialog.FileName : string.Empty;
         }
 
         public void ShowOpenFileDialog(string title, string filter)
@@ -93,7 +92,6 @@ namespace Rennetor.LiveLink.Excel.Core
         public void ShowSaveFileDialog(string title, string filter)
         {
             SaveFileDialog = new SaveFileDialog { Title = title, Filter = filter };
-            ShowSaveFileDialog();
         }
 
         public DialogResult ShowSaveFileDialog()

@@ -101,6 +101,12 @@ namespace Rennetor.Server
                     case "checkoutLicenseForFileOnServer":
                         // The stand-in has no licences to give.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
+                    case "serverDisplay":
+                        Console.WriteLine(Text(args, 0));
+                        return Primitive(null);
+                    case "showProgress":
+                        // The stand-in reports no progress: a client that asks is told so.
+                        return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
                     default:
                         throw new StandInException("Unknown_method " + method);
                 }
@@ -113,6 +119,10 @@ namespace Rennetor.Server
             lock (this)
             {
                 StoreObject target = Object(modelId, objectId);
+                if (CallComputed(target, method, args) is JsonObject computed)
+                {
+                    return computed;
+                }
                 switch (method)
                 {
                     case "getType":
@@ -146,6 +156,7 @@ namespace Rennetor.Server
                         StoreObject created = New(target, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
                         created.Type = args.Count > 1 ? args[1].Data as string : null;
                         target.Children.Add(created);
+                        Initialise(created);
                         return Entity(created);
                     case "tags":
                         return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, target.Children.Select(c => c.Tag).ToArray()));

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Tests.ApplicationsLaunching;
+using Tests.ModelApi;
+using VelteLix.Util;
+using Xunit;
+
+namespace Tests.ExcelAddIn
+{
+    /// <summary>
+    /// Materials built from a sheet of material names (a column) and properties (a row), as the
+    /// material settings leave them in the link comments.
+    /// </summary>
+    public class MaterialFromSheetTests
+    {
+        private const string Name = "RENNETOR Name\ncomment=\"{0}\"\nname=\"{0}\"";
+        private const string Property = "RENNETOR Property\ncomment=\"{0}\"\napiname=\"{0}\"\npropertygroup=\"{1}\"\nunit=\"{2}\"\nconstant=\"0\"";
+
+        private static void MaterialSheet(LoadedAddIn loaded)
+        {
+            // The dialogs start in the user's materials folder, under the profile that Windows names.
+            if (Environment.GetEnvironmentVariable("USERPROFILE") == null)
+                Environment.SetEnvironmentVariable("USERPROFILE", Path.GetTempPath());
+            loaded.Excel.Cell("B1").Value2 = "k";
+            loaded.Excel.Cell("B1").AddComment(string.Format(Property, "k", "def", "W/(m*K)"));
+            loaded.Excel.Cell("C1").Value2 = "E";
+            loaded.Excel.Cell("C1").AddComment(string.Format(Property, "E", "Enu", "GPa"));
+            foreach (var row in new[] { new object[] { "A2", "Steel", 44.5, 200.0 }, new object[] { "A3", "Copper", 400.0, 110.0 } })
+            {
+                var name = loaded.Excel.Cell((string)row[0]);
+                name.Value2 = row[1];
+                name.AddComment(string.Format(Name, row[1]));
+                name.Offset[0, 1].Value2 = row[2];
+                name.Offset[0, 2].Value2 = row[3];
+            }
+        }
+
+        /// <summary>
+        /// Types the file's path into Mono's file dialog and presses its Save or Open button.
+        /// </summary>
+        private static bool FileChosen(Form form, string path, string button)
+        {
+            var fileName = form.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+            if (fileName == null)
+                return false;
+            fileName.Text = path;
+            form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+            return true;
+        }
+
+        private static string Shown(Form form)
+        {
+            return form.Text + form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form);
+        }
+
+        [Fact]
+        public void NewMakesAModelWithAMaterialPerNameRowAndSavesIt()
+        {
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
+            var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                loaded.Link();
+                MaterialSheet(loaded);
+                string shown = null;
+
+                using (Ui.Script(form => FileChosen(form, file, "Save"), form => { shown = Shown(form); form.Close(); return true; }))
+                    loaded.Click("material_new");
+
+                Assert.True(shown == null, shown);
+                Assert.True(File.Exists(file));
+                var model = ModelUtil.model("Model_mat");
+                Assert.Equal(new[] { "Steel", "Copper" }, model.material().tags().Select(tag => model.material(tag).name()));
+                Assert.Equal("44.5[W/(m*K)]", model.material("mat1").propertyGroup("def").getString("k"));
+                Assert.Equal("110[GPa]", model.material("mat2").propertyGroup("Enu").getString("E"));
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AppendAddsTheSheetsMaterialsToTheChosenModelFile()
+        {
+            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
+            var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                loaded.Link();
+                var library = ModelUtil.create("library");
+                library.material().create("mat1").name("Glass");
+                library.save(file);
+                MaterialSheet(loaded);
+                string shown = null;
+
+                using (Ui.Script(form => FileChosen(form, file, "Open"), form => { shown = Shown(form); form.Close(); return true; }))
+                    loaded.Click("material_append");
+
+                Assert.True(shown == null, shown);
+                var appended = ModelUtil.model("Model_mat");
+                Assert.Equal(new[] { "mat1", "mat2", "mat3" }, appended.material().tags());
+                Assert.Equal("Copper", appended.material("mat3").name());
+                Assert.Equal(3, ModelUtil.load("saved", file).material().size());
+            }
+            File.Delete(file);
+        }
+    }
+}
