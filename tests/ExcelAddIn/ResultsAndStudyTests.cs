@@ -178,22 +178,24 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
-        public void UpdateReevaluatesTheLinkedResultsOnTheNewSolution()
+        public void UpdateEvaluatesALinkedPointEvaluationOnTheNewSolution()
         {
             using (var connection = new ApiConnection())
             using (var loaded = new LoadedAddIn())
             {
                 var model = Solvable(loaded);
                 model.study("std1").run();
-                model.result().numerical().create("gev1", "EvalGlobal").set("data", "dset1").set("expr", "2*L");
-                ClickQuietly(loaded, "results_derived", form => form is Rennetor.LiveLink.Excel.Ribbon.DerivedValuesForm && Chosen(form, "names"));
+                loaded.Excel.Cell("A1").AddComment(string.Format(new Rennetor.LiveLink.Excel.Core.Constants().FormatEvalpoint,
+                    "dset1", "L/2", "1,2", "", "", "", "", "", "", "", "", "", "", ""));
                 model.param().set("L", "3[m]");
                 model.study("std1").run();
 
                 var shown = ClickQuietly(loaded, "results_update");
 
                 Assert.True(shown == null, shown);
-                Assert.Equal(6.0, (double)loaded.Excel.Cell("A2").Value2);
+                Assert.Equal(new object[] { "Point", "L/2 (m)", 1.0, 1.5, 2.0, 1.5 },
+                    new[] { "A1", "B1", "A2", "B2", "A3", "B3" }.Select(a => (object)loaded.Excel.Cell(a).Value2));
+                Assert.Contains("idx=\"1,2\"", loaded.Excel.Cell("A1").Comment.Text());
             }
         }
 

@@ -17,7 +17,7 @@ namespace Rennetor.Server
 
         /// <summary>
         /// The calls that compute, from the stored model: a parameter's value and unit, a study's
-        /// run, the study a solution belongs to, a numerical feature's result into its table, a selection's entities, a label, a table's row.
+        /// run, the study a solution belongs to, a numerical feature's result into its table, a selection's entities, a free tag, a label, a table's row.
         /// Null for every other call. Nothing is simulated: a solution holds the model's parameters
         /// and variables as they were at the run, and an expression is evaluated from them.
         /// </summary>
@@ -40,6 +40,8 @@ namespace Rennetor.Server
                 case "set" when args.Count == 1 && args[0].Data is int[]:
                     target.Properties["entities"] = args[0];
                     return Entity(target);
+                case "uniquetag" when args.Count == 1:
+                    return Primitive(new Value(DataTypeSerializer.CLASS_STRING, FreeTag(target, Text(args, 0))));
                 case "label" when args.Count == 0:
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING, DescribedOf(target).Label ?? target.Tag));
                 case "getRealRow":
@@ -163,15 +165,23 @@ namespace Rennetor.Server
         /// </summary>
         private StoreObject Created(StoreObject list, string prefix, string type)
         {
+            StoreObject created = New(list, types.ReturnedClass(list.ClassName, "create", 2), FreeTag(list, prefix));
+            created.Type = type;
+            list.Children.Add(created);
+            return created;
+        }
+
+        /// <summary>
+        /// The prefix with the lowest number that no item of the list has as its tag.
+        /// </summary>
+        private static string FreeTag(StoreObject list, string prefix)
+        {
             int n = 1;
             while (list.Children.Any(c => c.Tag == prefix + n))
             {
                 n++;
             }
-            StoreObject created = New(list, types.ReturnedClass(list.ClassName, "create", 2), prefix + n);
-            created.Type = type;
-            list.Children.Add(created);
-            return created;
+            return prefix + n;
         }
 
         private static string Property(StoreObject target, string name)
