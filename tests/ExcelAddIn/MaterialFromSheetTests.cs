@@ -55,56 +55,65 @@ namespace Tests.ExcelAddIn
             return form.Text + form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form);
         }
 
-        [Fact]
-        public void NewMakesAModelWithAMaterialPerNameRowAndSavesIt()
+        /// <summary>
+        /// Fills the material sheet of a linked model, clicks the id, picks the file in its file
+        /// dialog and checks that nothing else was shown.
+        /// </summary>
+        private static void Clicked(string id, string button, Action<string> before, Action<string> check)
         {
             File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
             var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
-            using (var connection = new ApiConnection())
-            using (var loaded = new LoadedAddIn())
+            try
             {
-                loaded.Link();
-                MaterialSheet(loaded);
-                string shown = null;
+                using (var connection = new ApiConnection())
+                using (var loaded = new LoadedAddIn())
+                {
+                    loaded.Link();
+                    before(file);
+                    MaterialSheet(loaded);
+                    string shown = null;
 
-                using (Ui.Script(form => FileChosen(form, file, "Save"), form => { shown = Shown(form); form.Close(); return true; }))
-                    loaded.Click("material_new");
+                    using (Ui.Script(form => FileChosen(form, file, button), form => { shown = Shown(form); form.Close(); return true; }))
+                        loaded.Click(id);
 
-                Assert.True(shown == null, shown);
+                    Assert.True(shown == null, shown);
+                    check(file);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void NewMakesAModelWithAMaterialPerNameRowAndSavesIt()
+        {
+            Clicked("material_new", "Save", file => { }, file =>
+            {
                 Assert.True(File.Exists(file));
                 var model = ModelUtil.model("Model_mat");
                 Assert.Equal(new[] { "Steel", "Copper" }, model.material().tags().Select(tag => model.material(tag).name()));
                 Assert.Equal("44.5[W/(m*K)]", model.material("mat1").propertyGroup("def").getString("k"));
                 Assert.Equal("110[GPa]", model.material("mat2").propertyGroup("Enu").getString("E"));
-            }
-            File.Delete(file);
+            });
         }
 
         [Fact]
         public void AppendAddsTheSheetsMaterialsToTheChosenModelFile()
         {
-            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
-            var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
-            using (var connection = new ApiConnection())
-            using (var loaded = new LoadedAddIn())
+            Clicked("material_append", "Open", file =>
             {
-                loaded.Link();
                 var library = ModelUtil.create("library");
                 library.material().create("mat1").name("Glass");
                 library.save(file);
-                MaterialSheet(loaded);
-                string shown = null;
-
-                using (Ui.Script(form => FileChosen(form, file, "Open"), form => { shown = Shown(form); form.Close(); return true; }))
-                    loaded.Click("material_append");
-
-                Assert.True(shown == null, shown);
+            }, file =>
+            {
                 var appended = ModelUtil.model("Model_mat");
                 Assert.Equal(new[] { "mat1", "mat2", "mat3" }, appended.material().tags());
                 Assert.Equal("Copper", appended.material("mat3").name());
                 Assert.Equal(3, ModelUtil.load("saved", file).material().size());
-            }
-            File.Delete(file);
+            });
         }
     }
 }
