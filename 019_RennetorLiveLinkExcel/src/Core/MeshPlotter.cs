@@ -43,9 +43,10 @@ namespace Rennetor.LiveLink.Excel.Core
                 throw new LiveLinkException(_Localisation.LocalizeError("Mesh_display_of_xD_models_is_not_supported").Replace("#", meshDimensions.ToString()));
             }
             var meshPlotTag = _Constants.MeshTag;
-            // Removing the previous dataset first lets repeated calls reuse the same tag instead
-            // of failing on a duplicate create.
+            // Removing the previous dataset and plot group first lets repeated calls reuse the
+            // same tag instead of failing on a duplicate create.
             rennetorModelService.Model.result().dataset().remove(meshPlotTag);
+            rennetorModelService.Model.result().remove(meshPlotTag);
             rennetorModelService.Model.result().dataset().create(meshPlotTag, "Mesh");
             rennetorModelService.Model.result().dataset(meshPlotTag).set("mesh", tag);
             // The plot group takes its dimension from the mesh, so a 3D mesh gives a 3D plot

@@ -101,6 +101,9 @@ namespace Rennetor.Server
                     case "checkoutLicenseForFileOnServer":
                         // The stand-in has no licences to give.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
+                    case "showProgress":
+                        // The stand-in runs without a window: it shows no progress.
+                        return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
                     default:
                         throw new StandInException("Unknown_method " + method);
                 }
@@ -113,6 +116,11 @@ namespace Rennetor.Server
             lock (this)
             {
                 StoreObject target = Object(modelId, objectId);
+                JsonObject rendered = Rendered(target, method);
+                if (rendered != null)
+                {
+                    return rendered;
+                }
                 switch (method)
                 {
                     case "getType":
@@ -145,6 +153,7 @@ namespace Rennetor.Server
                         }
                         StoreObject created = New(target, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
                         created.Type = args.Count > 1 ? args[1].Data as string : null;
+                        Created(created, args);
                         target.Children.Add(created);
                         return Entity(created);
                     case "tags":

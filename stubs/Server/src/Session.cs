@@ -158,6 +158,8 @@ namespace Rennetor.Server
                 case "NEW_CLIENT":
                     clientType = (string)parameters["ClientType"];
                     answer["SessionToken"] = sessionToken;
+                    // The stand-in renders plots itself (an image export draws them), as a graphics server.
+                    answer["IsGraphicsServer"] = true;
                     string session = (string)parameters["Session"];
                     if (session != null)
                     {
