@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Office.Core;
@@ -34,12 +35,13 @@ namespace Tests.ExcelAddIn
         }
 
         /// <summary>
-        /// What the ribbon shows once the model is loaded: Excel has drawn its labels, the model
-        /// loader then builds the dynamic menus (and shows the first plot).
+        /// What the ribbon shows once the model is loaded: the user has clicked the ribbon before
+        /// (here the backstage's model status), the model loader then builds the dynamic menus
+        /// (and shows the first plot).
         /// </summary>
         private static void Loaded(LoadedAddIn loaded, IRennetorModelService service)
         {
-            loaded.Ribbon.GetLabel(new RibbonControl("plot_geom"));
+            loaded.Click("model_status");
             loaded.Ribbon.SetMenusAndButtons(service);
         }
 
@@ -71,6 +73,128 @@ namespace Tests.ExcelAddIn
                 Assert.Null(Shown(() => loaded.Ribbon.DynamicMenuItemSelected(new RibbonControl("dynamicmenu_geom_geom2", "geom2"))));
                 Assert.Equal("geom2", model.result("llexcel_geom").feature("geom1").getString("geom"));
                 Assert.Equal(3, model.result("llexcel_geom").getSDim());
+            }
+        }
+
+        [Fact]
+        public void ThePlotGroupMenuListsTheModelsPlotsAndAnItemShowsItsPlotUnderItsTitle()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                var service = loaded.Link();
+                Model model = service.Model;
+                model.geom().create("geom1", 3);
+                model.result().create("pg1", 3);
+                model.result().create("pg2", 2);
+                model.result("pg2").name("Stress");
+                model.result("pg2").set("title", "Surface: von Mises stress");
+
+                Assert.Null(Shown(() => Loaded(loaded, service)));
+                var content = loaded.Ribbon.GetContent(new RibbonControl("dynamicmenu_plotgroups"));
+                Assert.Contains("id=\"dynamicmenu_plotgroups_pg1\"", content);
+                Assert.Contains("id=\"dynamicmenu_plotgroups_pg2\" label=\"Stress (pg2)\"", content);
+
+                Assert.Null(Shown(() => loaded.Ribbon.DynamicMenuItemSelected(new RibbonControl("dynamicmenu_plotgroups_pg2", "pg2"))));
+                Assert.Equal("pg2", loaded.Ribbon.PlotGroupTag);
+                Assert.Equal("Surface: von Mises stress", model.result("pg2").getString("windowtitle"));
+            }
+        }
+
+        [Fact]
+        public void InsertGraphicsPlacesTheCurrentPlotAtTheActiveCellExportedScaledOrAsASnapshot()
+        {
+            var settings = new Rennetor.LiveLink.Excel.Ribbon.ExcelAddinSettings();
+            bool exported = settings.InsertGraphics;
+            try
+            {
+                using (var connection = new ApiConnection())
+                using (var loaded = new LoadedAddIn())
+                {
+                    var service = loaded.Link();
+                    service.Model.geom().create("geom1", 2);
+                    var shapes = loaded.Excel.Sheet.Shapes;
+
+                    Assert.Contains("No graphics available", Shown(() => loaded.Click("insert_graphics")));
+                    Assert.Equal(0, shapes.Count);
+
+                    Loaded(loaded, service);
+                    loaded.Excel.Cell("C3").Select();
+                    settings.InsertGraphics = true;
+                    Assert.Null(Shown(() => loaded.Click("insert_graphics")));
+                    var picture = shapes.Item(1);
+                    Assert.Equal(loaded.Excel.Cell("C3").Left, (double)picture.Left);
+                    Assert.Equal(loaded.Excel.Cell("C3").Top, (double)picture.Top);
+                    Assert.Equal(300 * settings.Scaling, picture.Width, 3);
+                    Assert.Equal("COMSOLfigure", picture.Name);
+                    Assert.NotEmpty(picture.AlternativeText);
+                    using (var image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "image.png")))
+                        Assert.Equal(new System.Drawing.Size(320, 240), image.Size);
+
+                    settings.InsertGraphics = false;
+                    Assert.Null(Shown(() => loaded.Click("insert_graphics")));
+                    Assert.Equal(2, shapes.Count);
+                    Assert.Equal(320, shapes.Item(2).Width);
+                    Assert.Equal(240, shapes.Item(2).Height);
+                }
+            }
+            finally
+            {
+                settings.InsertGraphics = exported;
+            }
+        }
+
+        /// <summary>
+        /// The plot settings window's part without the window (Mono has no WPF): what
+        /// PlotGroupSelector offers from the plot group and what it keeps of the user's choice.
+        /// </summary>
+        private sealed class PlotSettingsChoice : Rennetor.LiveLink.Excel.Ribbon.ResultsDataSelectorBase
+        {
+            public PlotSettingsChoice(Rennetor.LiveLink.Excel.Ribbon.IRibbonServiceBuilder builder, IRennetorModelService service, string plotGroupTag, int parameters)
+                : base(builder, service)
+            {
+                var plotGroup = service.Model.result(plotGroupTag);
+                ParametersSelected = GetSelectedParameter(plotGroup, parameters);
+                TypeDataSelected = GetSelectedType(plotGroup, "Time");
+                Stationary = GetSelectedType(plotGroup, "Stationary");
+                ExcelAddIn1.ViewModels.DataSelectionViewModel inner = null;
+                Offered = CreateSolNumDataSelections(ref Outer, new[] { "p=1", "p=2", "p=3" }.Take(parameters).ToArray(), ref inner);
+            }
+
+            public readonly int Stationary;
+            public readonly ExcelAddIn1.ViewModels.DataSelectionViewModel Outer;
+            public readonly System.Collections.Generic.List<ExcelAddIn1.ViewModels.DataSelectionViewModel> Offered;
+
+            public void Choose(int parameter)
+            {
+                foreach (var item in Outer.Items)
+                    item.IsSelected = Outer.Items.IndexOf(item) == parameter;
+                SetOuterSolSelections(Outer);
+            }
+        }
+
+        [Fact]
+        public void PlotSettingsOfferThePlotsParameterAndKeepTheChoiceAsOneBasedIndices()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                var service = loaded.Link();
+                service.Model.result().create("pg1", 2);
+                service.Model.result("pg1").set("outersolnum", new[] { 3 });
+                service.Model.result("pg1").set("solnum", new[] { 7 });
+
+                var choice = new PlotSettingsChoice(loaded.Ribbon.Builder, service, "pg1", 3);
+                Assert.Equal(2, choice.ParametersSelected);
+                Assert.Equal(6, choice.TypeDataSelected);
+                Assert.Equal(0, choice.Stationary);
+                Assert.Equal(new[] { 2 }, Assert.Single(choice.Offered).SelectedIndices);
+                choice.Choose(0);
+                Assert.Equal(new[] { 1 }, choice.OuterSolNumIndices);
+                Assert.Equal("manualindices", choice.OuterInput);
+                Assert.Equal(0, choice.ParametersSelected);
+
+                Assert.Equal(0, new PlotSettingsChoice(loaded.Ribbon.Builder, service, "pg1", 2).ParametersSelected);
             }
         }
 
