@@ -68,9 +68,12 @@ namespace Rennetor.LiveLink.Excel.Core
             MessageBoxDialogResult = MessageBox.Show(message, caption, buttons, icon);
         }
 
+        /// <summary>
+        /// The callers name the warning by its resource id.
+        /// </summary>
         public void ShowWarningDialog(string message)
         {
-            ShowMessageBox(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            ShowMessageBox(Localize(message), Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         public void ShowOpenFileDialog(string title, string filter, string fileName)

@@ -125,6 +125,7 @@ namespace Rennetor.Server
                 {
                     case "getType":
                     case "name":
+                    case "label":
                     case "getFilePath":
                     case "descr":
                     case "varnames":

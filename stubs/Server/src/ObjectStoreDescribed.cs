@@ -22,7 +22,7 @@ namespace Rennetor.Server
         }
 
         /// <summary>
-        /// The type it was created with, its label (name), its model's file, the descriptions of
+        /// The type it was created with, its label (name or label), its model's file, the descriptions of
         /// the expressions set on it (set(name, expression) makes a name of varnames), and a
         /// table's columns and rows as they were added.
         /// </summary>
@@ -41,8 +41,10 @@ namespace Rennetor.Server
                 case "varnames":
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, target.Properties.Keys.ToArray()));
                 case "name" when args.Count == 0:
+                case "label" when args.Count == 0:
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING, more.Label ?? target.Tag));
                 case "name":
+                case "label":
                     more.Label = Text(args, 0);
                     return Entity(target);
                 case "descr" when args.Count == 1:
