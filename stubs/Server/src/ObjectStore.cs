@@ -105,7 +105,7 @@ namespace Rennetor.Server
                         Console.WriteLine(Text(args, 0));
                         return Primitive(null);
                     case "showProgress":
-                        // The stand-in reports no progress: a client that asks is told so.
+                        // The stand-in runs without a window: it shows no progress.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
                     default:
                         throw new StandInException("Unknown_method " + method);
@@ -123,10 +123,16 @@ namespace Rennetor.Server
                 {
                     return computed;
                 }
+                JsonObject rendered = Rendered(target, method);
+                if (rendered != null)
+                {
+                    return rendered;
+                }
                 switch (method)
                 {
                     case "getType":
                     case "name":
+                    case "label":
                     case "getFilePath":
                     case "descr":
                     case "varnames":
@@ -155,6 +161,7 @@ namespace Rennetor.Server
                         }
                         StoreObject created = New(target, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
                         created.Type = args.Count > 1 ? args[1].Data as string : null;
+                        Created(created, args);
                         target.Children.Add(created);
                         Initialise(created);
                         return Entity(created);

@@ -42,8 +42,6 @@ namespace Rennetor.Server
                     return Entity(target);
                 case "uniquetag" when args.Count == 1:
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING, FreeTag(target, Text(args, 0))));
-                case "label" when args.Count == 0:
-                    return Primitive(new Value(DataTypeSerializer.CLASS_STRING, DescribedOf(target).Label ?? target.Tag));
                 case "getRealRow":
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_ARRAY, DescribedOf(target).Rows[(int)args[0].Data]));
             }
