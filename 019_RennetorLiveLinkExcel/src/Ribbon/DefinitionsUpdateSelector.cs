@@ -290,6 +290,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                     if (_Form.ShowDialog() == DialogResult.OK)
                     {
                         IsSelected = true;
+                        SelectedRange = ParamRangesSelected.Select(i => RangeLookup[ParamRanges[i]]).ToArray();
 
                         // Save the selected ranges 
                         _Settings.SelectedParameterUpdateRanges = new StringCollection();

@@ -160,6 +160,9 @@ namespace Rennetor.Server
                         target.FilePath = args.Count > 0 ? Text(args, 0) : target.FilePath ?? throw new StandInException("No_file_name");
                         File.WriteAllText(target.FilePath, Save(target).ToJsonString());
                         return Primitive(null);
+                    case "evaluate":
+                    case "evaluateUnit":
+                        return CallEvaluated(target, method, args);
                 }
                 if (method.StartsWith("get") && args.Count == 1 && args[0].Code == DataTypeSerializer.CLASS_STRING)
                 {
