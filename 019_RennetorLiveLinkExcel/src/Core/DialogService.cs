@@ -92,8 +92,8 @@ namespace Rennetor.LiveLink.Excel.Core
 
         public void ShowSaveFileDialog(string title, string filter)
         {
+            // Only made ready: the callers set the file name or folder and show it themselves.
             SaveFileDialog = new SaveFileDialog { Title = title, Filter = filter };
-            ShowSaveFileDialog();
         }
 
         public DialogResult ShowSaveFileDialog()

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
@@ -66,7 +67,8 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 try
                 {
                     var pathResolver = _Builder.CreateModelLibraryPathResolver();
-                    if (!pathResolver.IsSaveAccessAllowed(filename, true))
+                    // A new file has nothing to check; an existing one must be writable.
+                    if (File.Exists(filename) && !pathResolver.IsSaveAccessAllowed(filename, true))
                     {
                         return;
                     }

@@ -101,6 +101,10 @@ namespace Rennetor.Server
                     case "checkoutLicenseForFileOnServer":
                         // The stand-in has no licences to give.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
+                    case "serverDisplay":
+                        // The server shows the client's message on its console.
+                        Console.Error.WriteLine(Text(args, 0));
+                        return Primitive(null);
                     default:
                         throw new StandInException("Unknown_method " + method);
                 }

@@ -84,7 +84,7 @@ namespace Rennetor.LiveLink.Excel.Core.Interfaces
         bool ShowOverWriteDialog(string title = "RENNETOR");
 
         ///<summary>
-        /// Shows a SaveFileDialog
+        /// Makes a SaveFileDialog ready with its title and filter; the caller shows it
         ///</summary>
         void ShowSaveFileDialog(string title, string filter);
         
