@@ -154,7 +154,7 @@ namespace Tests.ExcelAddIn
 
                 var shown = ClickQuietly(loaded, "results_derived");
 
-                Assert.Contains("No_solution_data_available", shown);
+                Assert.Contains("No solution data available", shown);
                 Assert.Null(loaded.Excel.Cell("A1").Value2);
             }
         }

@@ -102,7 +102,8 @@ namespace Rennetor.Server
                         // The stand-in has no licences to give.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
                     case "serverDisplay":
-                        Console.WriteLine(Text(args, 0));
+                        // The server shows the client's message on its console.
+                        Console.Error.WriteLine(Text(args, 0));
                         return Primitive(null);
                     case "showProgress":
                         // The stand-in runs without a window: it shows no progress.
