@@ -39,6 +39,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 case "model_open": return new ModelOpen(_Builder, _Ribbon, _Globals, false);
                 case "model_reopen": return new ModelOpen(_Builder, _Ribbon, _Globals, true);
                 case "break_link": return new BreakLink(_Builder);
+                case "material_settings": return new MaterialSettings(_Builder, _Ribbon);
                 case "material_new": return new MaterialNew(_Builder, Model, _Ribbon);
                 case "material_append": return new MaterialAppend(_Builder, Model, _Ribbon);
                 case "materialexport": return new MaterialExport(_Builder, Model, _Ribbon);

@@ -3,7 +3,7 @@ using Rennetor.LiveLink.Excel.Core.Interfaces;
 namespace Rennetor.LiveLink.Excel.Ribbon
 {
     /// <summary>
-    /// Exports the material data of the sheet to a material file.
+    /// Exports the material data of the sheet into the current model.
     /// </summary>
     public class MaterialExport : ICommand
     {

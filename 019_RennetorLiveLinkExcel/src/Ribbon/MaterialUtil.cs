@@ -253,7 +253,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             // Loop through material names on sheet
             foreach (int mr in this.namerownums)
             {
-                string name = _ExcelUtil.GetComment(worksheet.Cells[mr, namecolnum]);
+                string name = _ExcelUtil.GetComment((Range)worksheet.Cells[mr, namecolnum]);
                 dp.SetFromString(name);
                 var name1 = dp.GetString("name");
                 if (name1 == "") name1 = dp.GetString("comment");
@@ -305,7 +305,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                     var range = dp1.GetString("range");
                     var rng = worksheet.Range[range];
                     var col = rng.Column;
-                    string cval = _ExcelUtil.GetCell(worksheet.Cells[mr, col]);
+                    string cval = _ExcelUtil.GetCell((Range)worksheet.Cells[mr, col]);
                     // Values are written as value[unit], with the invariant culture so the format
                     // does not depend on the user's locale.
                     var cval1 = string.Format(CultureInfo.InvariantCulture, "{0}[{1}]", cval, dp1.GetString("unit"));

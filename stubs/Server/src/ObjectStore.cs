@@ -146,6 +146,12 @@ namespace Rennetor.Server
                         StoreObject created = New(target, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
                         created.Type = args.Count > 1 ? args[1].Data as string : null;
                         target.Children.Add(created);
+                        if (created.ClassName == "VelteLix.MaterialImpl")
+                        {
+                            // A material comes with its basic property group, def.
+                            StoreObject groups = created.Lists["propertyGroup"] = New(created, types.ReturnedClass(created.ClassName, "propertyGroup", 0), "propertyGroup");
+                            groups.Children.Add(New(groups, types.ReturnedClass(groups.ClassName, method, 2), "def"));
+                        }
                         return Entity(created);
                     case "tags":
                         return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, target.Children.Select(c => c.Tag).ToArray()));
