@@ -9,7 +9,8 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 {
     /// <summary>
     /// Connects the add-in to a server, or starts the installation's own server on a free local
-    /// port and connects to it; Title, LabelText and ProgressBarValue tell how far the start is.
+    /// port and connects to it; Title, LabelText and ProgressBarValue tell how far the start is,
+    /// in the progress dialog shown while it lasts.
     /// </summary>
     public class RennetorServerService : IRennetorServerService
     {
@@ -72,7 +73,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         /// </summary>
         public bool StartRennetorServer()
         {
-            var exe = Path.Combine(_Builder.CreateRennetorPathResolver().GetRennetorPath(), "bin", "win64", _Builder.CreateConstants().RennetorServerProcessName + ".exe");
+            var exe = Path.Combine(_Builder.CreateRennetorPathResolver().GetRennetorPath(), "bin", "win64", _Builder.CreateConstants().RennetorServerProcessName);
             if (!File.Exists(exe))
             {
                 using (var dialog = _Builder.CreateDialogService())
@@ -84,19 +85,23 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
             var port = RallaVik.ServerLaunchUtil.GetNextAvailablePortNumber(FirstPort);
             _Globals.RennetorProcess = Process.Start(new ProcessStartInfo(exe, string.Format("-port {0}", port)) { UseShellExecute = false });
-            for (int step = 1; step <= StartSteps && !_Globals.RennetorProcess.HasExited; step++)
+            using (var progress = new ProgressDialogForm(this))
             {
-                ProgressBarValue = step * 100 / StartSteps;
-                ProgressChanged?.Invoke(this, EventArgs.Empty);
-                try
+                progress.Show();
+                for (int step = 1; step <= StartSteps && !_Globals.RennetorProcess.HasExited; step++)
                 {
-                    _ModelUtil.Connect("localhost", port);
-                    _Globals.IsConnected = true;
-                    return true;
-                }
-                catch (RallaVik.CsException)
-                {
-                    Thread.Sleep(1000);
+                    ProgressBarValue = step * 100 / StartSteps;
+                    ProgressChanged?.Invoke(this, EventArgs.Empty);
+                    try
+                    {
+                        _ModelUtil.Connect("localhost", port);
+                        _Globals.IsConnected = true;
+                        return true;
+                    }
+                    catch (RallaVik.CsException)
+                    {
+                        Thread.Sleep(1000);
+                    }
                 }
             }
             return false;
