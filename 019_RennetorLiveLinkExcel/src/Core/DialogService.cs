@@ -73,10 +73,12 @@ namespace Rennetor.LiveLink.Excel.Core
             ShowMessageBox(message, Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
+        /// <summary>
+        /// Prepares the dialog; its callers set its folder and show it themselves.
+        /// </summary>
         public void ShowOpenFileDialog(string title, string filter, string fileName)
         {
             OpenFileDialog = new OpenFileDialog { Title = title, Filter = filter, FileName = fileName ?? string.Empty };
-            FileName = OpenFileDialog.ShowDialog() == DialogResult.OK ? OpenFileDialog.FileName : string.Empty;
         }
 
         public void ShowOpenFileDialog(string title, string filter)
@@ -90,10 +92,12 @@ namespace Rennetor.LiveLink.Excel.Core
             return MessageBoxDialogResult == DialogResult.Yes;
         }
 
+        /// <summary>
+        /// Prepares the dialog, as ShowOpenFileDialog does.
+        /// </summary>
         public void ShowSaveFileDialog(string title, string filter)
         {
             SaveFileDialog = new SaveFileDialog { Title = title, Filter = filter };
-            ShowSaveFileDialog();
         }
 
         public DialogResult ShowSaveFileDialog()

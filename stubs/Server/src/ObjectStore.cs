@@ -77,6 +77,10 @@ namespace Rennetor.Server
                     case "clear":
                         models.Clear();
                         return Primitive(null);
+                    case "serverDisplay":
+                    case "serverLog":
+                        Console.WriteLine(method + " " + args[args.Count - 1].Data);
+                        return Primitive(null);
                     case "getPreference":
                         lock (preferences)
                         {
