@@ -22,6 +22,22 @@ namespace Tests.ExcelAddIn
         }
 
         /// <summary>
+        /// Clicks the id; the text of a dialog it shows, which is closed, else null.
+        /// </summary>
+        private static string Shown(LoadedAddIn loaded, string id)
+        {
+            string shown = null;
+            using (Ui.Script(form =>
+            {
+                shown = form.Text + (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form);
+                form.Close();
+                return true;
+            }))
+                loaded.Click(id);
+            return shown;
+        }
+
+        /// <summary>
         /// Assigns the tree's property under group/name, with its unit, to the grid's row.
         /// </summary>
         private static void Assign(Form form, int row, string group, string name, string unit)
@@ -65,11 +81,43 @@ namespace Tests.ExcelAddIn
                 Assert.Contains("name=\"Steel\"", loaded.Excel.Cell("A2").Comment.Text());
                 Assert.Contains("apiname=\"density\"\npropertygroup=\"def\"\nunit=\"kg/m^3\"", loaded.Excel.Cell("B1").Comment.Text());
 
-                loaded.Click("materialexport");
+                Assert.Null(Shown(loaded, "materialexport"));
                 Assert.Equal(new[] { "mat1", "mat2" }, model.material().tags());
                 Assert.Equal("Copper", model.material("mat2").name());
                 Assert.Equal("7850[kg/m^3]", model.material("mat1").propertyGroup("def").getString("density"));
                 Assert.Equal("400[W/m/K]", model.material("mat2").propertyGroup("def").getString("thermalconductivity"));
+            }
+        }
+
+        [Fact]
+        public void FieldDependentDataBecomesAnInterpolationOfTheColumnOverTheModelInput()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                var model = loaded.Link().Model;
+                Fill(loaded, "A1", "Steel", "B1", "T", "B2", "293", "B3", "393", "C1", "rho", "C2", "7850", "C3", "7800");
+                Ui.Script(form =>
+                {
+                    Ui.Find<TextBox>(form, "names").Text = "A1";
+                    Ui.Find<TextBox>(form, "properties").Text = "C1";
+                    Assign(form, 0, "def", "density", null);
+                    Ui.Find<CheckBox>(form, "fielddata").Checked = true;
+                    Ui.Find<TextBox>(form, "field").Text = "B1";
+                    Ui.Find<ComboBox>(form, "modelinput").SelectedIndex = 0;
+                    Ui.Find<Button>(form, "ok").PerformClick();
+                    return true;
+                });
+                loaded.Click("material_settings");
+
+                Assert.Contains("name=\"A1\"", loaded.Excel.Cell("A1").Comment.Text());
+                Assert.Contains("modelinput=\"temperature\" unit=\"K\" localproperty=\"T\"", loaded.Excel.Cell("B1").Comment.Text());
+
+                Assert.Null(Shown(loaded, "materialexport"));
+                var density = model.material("mat1").propertyGroup("def");
+                Assert.Equal("Steel", model.material("mat1").name());
+                Assert.Equal(new[] { "density_int1" }, density.func().tags());
+                Assert.Equal("density_int1(T[1/(K)])[kg/m^3]", density.getString("density"));
             }
         }
 

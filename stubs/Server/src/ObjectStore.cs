@@ -130,6 +130,7 @@ namespace Rennetor.Server
                     case "getReal":
                     case "getColumnHeaders":
                     case "clearTableData":
+                    case "addInput":
                         return CallDescribed(target, method, args);
                     case "set":
                         target.Properties[Text(args, 0)] = args[1];
@@ -161,6 +162,14 @@ namespace Rennetor.Server
                         return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, target.Children.Select(c => c.Tag).ToArray()));
                     case "size":
                         return Primitive(new Value(DataTypeSerializer.CLASS_INT, target.Children.Count));
+                    case "uniquetag":
+                        // The base and the smallest number from 1 on that no tag here has.
+                        int number = 1;
+                        while (target.Children.Any(c => c.Tag == Text(args, 0) + number))
+                        {
+                            number++;
+                        }
+                        return Primitive(new Value(DataTypeSerializer.CLASS_STRING, Text(args, 0) + number));
                     case "remove":
                         // Removing what is not there is no error: the client clears a tag before it creates it.
                         target.Children.RemoveAll(c => c.Tag == Text(args, 0));

@@ -11,7 +11,8 @@ namespace Rennetor.Server
         private readonly Dictionary<StoreObject, Described> described = new();
 
         /// <summary>
-        /// An object's label, the descriptions of its named expressions and the rows of its table.
+        /// An object's label, the descriptions of its named expressions, the rows of its table and
+        /// the quantities a material's properties take as input.
         /// </summary>
         private sealed class Described
         {
@@ -19,6 +20,7 @@ namespace Rennetor.Server
             public readonly Dictionary<string, string> Descriptions = new();
             public readonly List<string> Headers = new();
             public readonly List<double[]> Rows = new();
+            public readonly List<string> Inputs = new();
         }
 
         /// <summary>
@@ -72,6 +74,9 @@ namespace Rennetor.Server
                     return Primitive(new Value(DataTypeSerializer.CLASS_INT, more.Rows.Count));
                 case "getReal":
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, more.Rows.ToArray()));
+                case "addInput":
+                    more.Inputs.Add(Text(args, 0));
+                    return Entity(target);
                 case "getColumnHeaders":
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, more.Headers.ToArray()));
                 default:
