@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using Rennetor.LiveLink.Excel.Core;
+using Rennetor.LiveLink.Excel.Ribbon;
 using Tests.ApplicationsLaunching;
 using Tests.ModelApi;
 using Xunit;
@@ -86,6 +87,46 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("Copper", model.material("mat2").name());
                 Assert.Equal("7850[kg/m^3]", model.material("mat1").propertyGroup("def").getString("density"));
                 Assert.Equal("400[W/m/K]", model.material("mat2").propertyGroup("def").getString("thermalconductivity"));
+            }
+        }
+
+        [Fact]
+        public void OkRefusesAPropertyNameLeftUnassignedThenReplacesTheEarlierSettings()
+        {
+            using (var loaded = new LoadedAddIn())
+            {
+                Fill(loaded, "A2", "Steel", "A3", "Copper", "B1", "rho", "C1", "k");
+                loaded.Excel.Cell("A3").AddComment(string.Format(loaded.Ribbon.Builder.CreateConstants().MaterialFormatName, "Copper", "Copper"));
+                string error = null;
+                Ui.Script(
+                    form =>
+                    {
+                        Ui.Find<TextBox>(form, "names").Text = "A2";
+                        Ui.Find<TextBox>(form, "properties").Text = "B1:C1";
+                        Assign(form, 0, "def", "density", null);
+                        form.BeginInvoke(new System.Action(() => Ui.Find<Button>(form, "ok").PerformClick()));
+                        return true;
+                    },
+                    form =>
+                    {
+                        if (form is MaterialsDialogForm)
+                            return false;
+                        error = (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form);
+                        form.Close();
+                        return true;
+                    },
+                    form =>
+                    {
+                        Assign(form, 1, "def", "thermalconductivity", null);
+                        Ui.Find<Button>(form, "ok").PerformClick();
+                        return true;
+                    });
+                loaded.Click("material_settings");
+
+                Assert.Contains("Assign a property to each property name", error);
+                Assert.Null(loaded.Excel.Cell("A3").Comment);
+                Assert.Contains("name=\"Steel\"", loaded.Excel.Cell("A2").Comment.Text());
+                Assert.Contains("apiname=\"thermalconductivity\"", loaded.Excel.Cell("C1").Comment.Text());
             }
         }
 
