@@ -76,6 +76,9 @@ namespace Rennetor.LiveLink.Excel.Core
             ShowMessageBox(Localize(message), Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
+        /// <summary>
+        /// Prepares the dialog; its callers set its folder and show it themselves.
+        /// </summary>
         public void ShowOpenFileDialog(string title, string filter, string fileName)
         {
             OpenFileDialog = new OpenFileDialog { Title = title, Filter = filter, FileName = fileName ?? string.Empty };
@@ -92,6 +95,9 @@ namespace Rennetor.LiveLink.Excel.Core
             return MessageBoxDialogResult == DialogResult.Yes;
         }
 
+        /// <summary>
+        /// Prepares the dialog, as ShowOpenFileDialog does.
+        /// </summary>
         public void ShowSaveFileDialog(string title, string filter)
         {
             // Only made ready: the callers set the file name or folder and show it themselves.

@@ -77,6 +77,11 @@ namespace Rennetor.Server
                     case "clear":
                         models.Clear();
                         return Primitive(null);
+                    case "serverDisplay":
+                    case "serverLog":
+                        // The server shows the client's message on its console.
+                        Console.Error.WriteLine(method + " " + args[args.Count - 1].Data);
+                        return Primitive(null);
                     case "getPreference":
                         lock (preferences)
                         {
@@ -101,10 +106,6 @@ namespace Rennetor.Server
                     case "checkoutLicenseForFileOnServer":
                         // The stand-in has no licences to give.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
-                    case "serverDisplay":
-                        // The server shows the client's message on its console.
-                        Console.Error.WriteLine(Text(args, 0));
-                        return Primitive(null);
                     case "showProgress":
                         // The stand-in runs without a window: it shows no progress.
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, false));
@@ -143,6 +144,7 @@ namespace Rennetor.Server
                     case "getReal":
                     case "getColumnHeaders":
                     case "clearTableData":
+                    case "addInput":
                         return CallDescribed(target, method, args);
                     case "set":
                         target.Properties[Text(args, 0)] = args[1];
