@@ -72,6 +72,38 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void InterpolationWritesTheExpressionAtEachRowsCoordinatesBelowTheActiveCell()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                Model model = loaded.Link().Model;
+                model.param().set("L", "2[m]");
+                model.geom().create("geom1", 2);
+                model.study().create("std1").create("stat", "Stationary");
+                model.study("std1").run();
+                loaded.Excel.Cell("A1").Value2 = 1.0;
+                loaded.Excel.Cell("B1").Value2 = 2.0;
+                loaded.Excel.Cell("A2").Value2 = 3.0;
+                loaded.Excel.Cell("B2").Value2 = 4.0;
+                loaded.Excel.Cell("E1").Select();
+
+                using (Ui.Script(form =>
+                {
+                    Ui.Find<TextBox>(form, "expression").Text = "L+x*y";
+                    Ui.Find<TextBox>(form, "range").Text = "A1:B2";
+                    Ui.Find<Button>(form, "ok").PerformClick();
+                    return true;
+                }))
+                    loaded.Click("results_interp");
+
+                Assert.Equal(4.0, loaded.Excel.Cell("E1").Value2);
+                Assert.Equal(14.0, loaded.Excel.Cell("E2").Value2);
+                Assert.Empty(model.result().numerical().tags());
+            }
+        }
+
+        [Fact]
         public void ParticleDataIsRefusedWithoutAParticleDataSet()
         {
             using (var connection = new ApiConnection())

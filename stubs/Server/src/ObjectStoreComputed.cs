@@ -42,6 +42,11 @@ namespace Rennetor.Server
                     return Entity(target);
                 case "uniquetag" when args.Count == 1:
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING, FreeTag(target, Text(args, 0))));
+                case "setInterpolationCoordinates" when InList(target, "numerical"):
+                    target.Properties["coordinates"] = args[0];
+                    return Primitive(null);
+                case "getData" when InList(target, "numerical") && target.Type == "Interp":
+                    return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, new[] { Interpolated(target) }));
                 case "getRealRow":
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_ARRAY, DescribedOf(target).Rows[(int)args[0].Data]));
             }
@@ -95,14 +100,8 @@ namespace Rennetor.Server
         /// </summary>
         private void SetResult(StoreObject feature)
         {
-            StoreObject model = objects[feature.ModelId];
-            StoreObject result = ListOf(model, "result");
-            StoreObject dataset = Child(ListOf(result, "dataset"), Property(feature, "data") ?? "none");
-            StoreObject sol = ListOf(model, "sol").Children.FirstOrDefault(s => s.Tag == Property(dataset, "solution"));
-            if (sol == null || !solutions.TryGetValue(sol, out Dictionary<string, string> definitions))
-            {
-                throw new StandInException("No_solution_computed_for " + dataset.Tag);
-            }
+            StoreObject result = ListOf(objects[feature.ModelId], "result");
+            Dictionary<string, string> definitions = SolutionOf(feature);
             object expression = feature.Properties.TryGetValue("expr", out Value expr) ? expr.Data : null;
             string[] expressions = expression as string[] ?? new[] { expression as string ?? throw new StandInException("No_expression") };
             Quantity[] values = expressions.Select(e => Evaluate(e, definitions)).ToArray();
@@ -127,6 +126,40 @@ namespace Rennetor.Server
             more.Headers.AddRange(headers);
             more.Rows.Clear();
             more.Rows.AddRange(rows);
+        }
+
+        /// <summary>
+        /// The definitions of the solution that the feature's dataset shows.
+        /// </summary>
+        private Dictionary<string, string> SolutionOf(StoreObject feature)
+        {
+            StoreObject model = objects[feature.ModelId];
+            StoreObject dataset = Child(ListOf(ListOf(model, "result"), "dataset"), Property(feature, "data") ?? "none");
+            StoreObject sol = ListOf(model, "sol").Children.FirstOrDefault(s => s.Tag == Property(dataset, "solution"));
+            if (sol == null || !solutions.TryGetValue(sol, out Dictionary<string, string> definitions))
+            {
+                throw new StandInException("No_solution_computed_for " + dataset.Tag);
+            }
+            return definitions;
+        }
+
+        /// <summary>
+        /// An interpolation's expression on its dataset's solution at each of its coordinates (one
+        /// array a space dimension), which stand for x, y and z in metres.
+        /// </summary>
+        private double[] Interpolated(StoreObject feature)
+        {
+            double[][] coordinates = (double[][])feature.Properties["coordinates"].Data;
+            string expression = Property(feature, "expr") ?? throw new StandInException("No_expression");
+            return Enumerable.Range(0, coordinates.Length == 0 ? 0 : coordinates[0].Length).Select(point =>
+            {
+                var at = new Dictionary<string, string>(SolutionOf(feature));
+                for (int d = 0; d < coordinates.Length; d++)
+                {
+                    at["xyz"[d].ToString()] = coordinates[d][point].ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "[m]";
+                }
+                return Evaluate(expression, at).Number;
+            }).ToArray();
         }
 
         private Described DescribedOf(StoreObject target)
