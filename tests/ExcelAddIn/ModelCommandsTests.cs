@@ -158,23 +158,13 @@ namespace Tests.ExcelAddIn
         public void SaveAsWritesTheModelUnderTheChosenNameAndShowsIt()
         {
             var file = Path.Combine(_Folder, "copy.mph");
-            // Mono's file dialog starts from what an earlier run left in its settings.
-            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
             using (var connection = new ApiConnection())
             using (var loaded = new LoadedAddIn())
             {
                 var model = loaded.Link().Model;
                 model.param().set("L", "2[m]");
 
-                using (var shown = new Shown(form =>
-                {
-                    var save = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
-                    if (save == null)
-                        return false;
-                    form.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = file;
-                    save.PerformClick();
-                    return true;
-                }))
+                using (var shown = new Shown(Shown.FileDialog("Save", file)))
                 {
                     loaded.Click("model_saveas");
                     Assert.Empty(shown.Texts);

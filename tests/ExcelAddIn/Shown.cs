@@ -34,6 +34,24 @@ namespace Tests.ExcelAddIn
         {
             _Script.Dispose();
         }
+
+        /// <summary>
+        /// Mono's open or save file dialog (by its button's text) given the file and confirmed.
+        /// </summary>
+        public static Func<Form, bool> FileDialog(string button, string file)
+        {
+            // Mono's file dialog starts from what an earlier run left in its settings.
+            System.IO.File.Delete(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
+            return form =>
+            {
+                var confirm = form.Controls.OfType<Button>().FirstOrDefault(b => b.Text == button);
+                if (confirm == null)
+                    return false;
+                form.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = file;
+                confirm.PerformClick();
+                return true;
+            };
+        }
     }
 }
 
