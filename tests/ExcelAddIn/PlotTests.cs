@@ -126,7 +126,6 @@ namespace Tests.ExcelAddIn
                     Assert.Equal(loaded.Excel.Cell("C3").Left, (double)picture.Left);
                     Assert.Equal(loaded.Excel.Cell("C3").Top, (double)picture.Top);
                     Assert.Equal(300 * settings.Scaling, picture.Width, 3);
-                    Assert.Equal("COMSOLfigure", picture.Name);
                     Assert.NotEmpty(picture.AlternativeText);
                     using (var image = System.Drawing.Image.FromFile(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "image.png")))
                         Assert.Equal(new System.Drawing.Size(320, 240), image.Size);

@@ -80,7 +80,7 @@ namespace Tests.ExcelAddIn
             {
                 using (var loaded = new LoadedAddIn())
                 {
-                    // The installation that COMSOLROOT names (the tests' own) holds no product.
+                    // The installation that the root value names (the tests' own) holds no product.
                     Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Rennetor\RENNETOR53", "COMSOLROOTTEST", install);
                     using (var shown = new Shown(form =>
                     {
