@@ -37,19 +37,6 @@ namespace Tests.ExcelAddIn
             }
         }
 
-        /// <summary>
-        /// Types the file's path into Mono's file dialog and presses its Save or Open button.
-        /// </summary>
-        private static bool FileChosen(Form form, string path, string button)
-        {
-            var fileName = form.Controls.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-            if (fileName == null)
-                return false;
-            fileName.Text = path;
-            form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
-            return true;
-        }
-
         private static string Shown(Form form)
         {
             return form.Text + form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(form);
@@ -61,7 +48,6 @@ namespace Tests.ExcelAddIn
         /// </summary>
         private static void Clicked(string id, string button, Action<string> before, Action<string> check)
         {
-            File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
             var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
             try
             {
@@ -73,7 +59,7 @@ namespace Tests.ExcelAddIn
                     MaterialSheet(loaded);
                     string shown = null;
 
-                    using (Ui.Script(form => FileChosen(form, file, button), form => { shown = Shown(form); form.Close(); return true; }))
+                    using (Ui.Script(global::Tests.ExcelAddIn.Shown.FileDialog(button, file), form => { shown = Shown(form); form.Close(); return true; }))
                         loaded.Click(id);
 
                     Assert.True(shown == null, shown);
@@ -106,13 +92,17 @@ namespace Tests.ExcelAddIn
             {
                 var library = ModelUtil.create("library");
                 library.material().create("mat1").name("Glass");
+                library.material("mat1").propertyGroup("def").set("k", "1.1[W/(m*K)]");
                 library.save(file);
             }, file =>
             {
                 var appended = ModelUtil.model("Model_mat");
                 Assert.Equal(new[] { "mat1", "mat2", "mat3" }, appended.material().tags());
                 Assert.Equal("Copper", appended.material("mat3").name());
-                Assert.Equal(3, ModelUtil.load("saved", file).material().size());
+                var saved = ModelUtil.load("saved", file);
+                Assert.Equal(3, saved.material().size());
+                Assert.Equal("1.1[W/(m*K)]", saved.material("mat1").propertyGroup("def").getString("k"));
+                Assert.Equal("400[W/(m*K)]", saved.material("mat3").propertyGroup("def").getString("k"));
             });
         }
     }

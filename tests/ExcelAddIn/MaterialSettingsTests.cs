@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
@@ -159,70 +158,6 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("Steel", model.material("mat1").name());
                 Assert.Equal(new[] { "density_int1" }, density.func().tags());
                 Assert.Equal("density_int1(T[1/(K)])[kg/m^3]", density.getString("density"));
-            }
-        }
-
-        /// <summary>
-        /// Mono's file dialog: the file's path typed as its name, then its Open button.
-        /// </summary>
-        private static bool Opened(Form form, string path)
-        {
-            var controls = Descendants(form).ToList();
-            var name = controls.OfType<ComboBox>().FirstOrDefault(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox));
-            var open = controls.OfType<Button>().FirstOrDefault(button => button.Text.Replace("&", "") == "Open");
-            if (name == null || open == null)
-                return false;
-            name.Text = path;
-            open.PerformClick();
-            return true;
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (var below in Descendants(child))
-                    yield return below;
-            }
-        }
-
-        [Fact]
-        public void AppendAddsTheSheetsMaterialsToTheChosenFileAndSavesItThere()
-        {
-            var path = Path.Combine(Path.GetTempPath(), "append_" + System.Guid.NewGuid().ToString("N") + ".mph");
-            File.Delete(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".mono", "mwf_config"));
-            // Windows names the user's folder, where the material files are first looked for.
-            System.Environment.SetEnvironmentVariable("USERPROFILE", Path.GetTempPath());
-            try
-            {
-                using (var connection = new ApiConnection())
-                using (var loaded = new LoadedAddIn())
-                {
-                    loaded.Link();
-                    var models = loaded.Ribbon.Builder.CreateModelUtility();
-                    var library = models.Create("library").Model;
-                    library.material().create("mat1");
-                    library.material("mat1").propertyGroup("def").set("density", "7850[kg/m^3]");
-                    library.save(path);
-                    var constants = loaded.Ribbon.Builder.CreateConstants();
-                    Fill(loaded, "A2", "Copper", "B1", "rho", "B2", "8960");
-                    loaded.Excel.Cell("A2").AddComment(string.Format(constants.MaterialFormatName, "Copper", "Copper"));
-                    loaded.Excel.Cell("B1").AddComment(string.Format(constants.MaterialFormatProperty2, "rho", "density", "def", "kg/m^3", "0"));
-
-                    using (Ui.Script(form => Opened(form, path), form => { form.Close(); return true; }))
-                        loaded.Click("material_append");
-
-                    var appended = models.Load("check", path).Model;
-                    Assert.Equal(new[] { "mat1", "mat2" }, appended.material().tags());
-                    Assert.Equal("8960[kg/m^3]", appended.material("mat2").propertyGroup("def").getString("density"));
-                    Assert.Equal("7850[kg/m^3]", appended.material("mat1").propertyGroup("def").getString("density"));
-                }
-            }
-            finally
-            {
-                System.Environment.SetEnvironmentVariable("USERPROFILE", null);
-                File.Delete(path);
             }
         }
     }
