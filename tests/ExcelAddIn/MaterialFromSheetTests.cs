@@ -100,7 +100,7 @@ namespace Tests.ExcelAddIn
                 Assert.Equal(new[] { "mat1", "mat2", "mat3" }, appended.material().tags());
                 Assert.Equal("Copper", appended.material("mat3").name());
                 var saved = ModelUtil.load("saved", file);
-                Assert.Equal(3, saved.material().size());
+                Assert.Equal(new[] { "Glass", "Steel", "Copper" }, saved.material().tags().Select(tag => saved.material(tag).name()));
                 Assert.Equal("1.1[W/(m*K)]", saved.material("mat1").propertyGroup("def").getString("k"));
                 Assert.Equal("400[W/(m*K)]", saved.material("mat3").propertyGroup("def").getString("k"));
             });

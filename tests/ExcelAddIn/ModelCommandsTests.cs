@@ -131,6 +131,19 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void TheBackstageShowsTheModelsDescriptionAndAuthor()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                loaded.Link().Model.comments("Heat sink");
+                loaded.Click("model_status");
+                Assert.Equal("Heat sink", loaded.Ribbon.GetModelStatusLabel(new RibbonControl("model_status_description")));
+                Assert.Equal("alice", loaded.Ribbon.GetModelStatusLabel(new RibbonControl("model_status_author_value")));
+            }
+        }
+
+        [Fact]
         public void SaveWritesTheModelToItsFile()
         {
             var file = Path.Combine(_Folder, "model1.mph");

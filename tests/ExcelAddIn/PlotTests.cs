@@ -67,7 +67,7 @@ namespace Tests.ExcelAddIn
 
                 var content = loaded.Ribbon.GetContent(new RibbonControl("dynamicmenu_geom"));
                 Assert.Contains("id=\"dynamicmenu_geom_geom1\"", content);
-                Assert.Contains("id=\"dynamicmenu_geom_geom2\" label=\"Part (", content);
+                Assert.Contains("id=\"dynamicmenu_geom_geom2\" label=\"Part (root.geom2)\"", content);
                 Assert.False(loaded.Ribbon.GetVisibilityState(new RibbonControl("plot_geom")));
 
                 Assert.Null(Shown(() => loaded.Ribbon.DynamicMenuItemSelected(new RibbonControl("dynamicmenu_geom_geom2", "geom2"))));

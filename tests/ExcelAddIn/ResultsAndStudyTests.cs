@@ -102,7 +102,7 @@ namespace Tests.ExcelAddIn
                 var model = loaded.Link().Model;
                 model.param().set("L", "2[m]");
                 var study = model.study().create("std1");
-                var sweep = study.feature().create("param", "Parametric");
+                var sweep = study.create("param", "Parametric");
                 sweep.set("pname", new[] { "L" });
                 sweep.set("plistarr", new[] { new[] { 1.0, 2.0 } });
                 study.feature().create("stat", "Stationary");

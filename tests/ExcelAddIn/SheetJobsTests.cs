@@ -29,7 +29,7 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("2[m]", (string)loaded.Excel.Cell("B2").Value2);
                 Assert.Equal("Length", (string)loaded.Excel.Cell("C2").Value2);
                 Assert.Contains("tag=var1", loaded.Excel.Cell("A2").Comment.Text());
-                Assert.Contains("scope=root.var1", loaded.Excel.Cell("A2").Comment.Text());
+                Assert.Contains("scope=root\ntag=var1", loaded.Excel.Cell("A2").Comment.Text());
             }
         }
     }

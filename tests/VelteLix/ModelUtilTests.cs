@@ -69,19 +69,27 @@ namespace Tests.ModelApi
             Assert.IsType<ModelParamImpl>(model.param());
             model.param().set("w", "3[cm]");
             Assert.Equal("3[cm]", model.param().get("w"));
+            Assert.Equal(new[] { "width" }, model.param().rename("w", "width").varnames());
+            Assert.Equal(3.0, model.param().evaluate("width", "cm"));
 
             Study study = model.study().create("std1");
             Assert.IsType<StudyImpl>(study);
             Assert.Equal(study, model.study("std1"));
+            Assert.Equal(study, model.study().get("std1"));
             Assert.IsType<SolverSequenceListImpl>(model.sol());
             Assert.IsType<SolverSequenceImpl>(model.sol().create("sol1"));
             study.create("stat", "Stationary");
             study.run();
+            Assert.Equal(new[] { "sol2" }, study.getSolverSequences("Stationary"));
 
             NumericalFeature average = model.result().numerical().create("av1", "AvSurface");
             Assert.IsType<NumericalFeatureImpl>(average);
             average.set("coords", new double[] { 0.5, 1.5 });
             Assert.Equal(new double[] { 0.5, 1.5 }, average.getDoubleArray("coords"));
+            average.set("data", "dset1").set("expr", "width");
+            Assert.Equal(new[] { new[] { 3.0 } }, average.getReal());
+            Assert.Equal(new[] { new[] { new[] { 3.0 } } }, average.getData());
+            Assert.Empty(model.param().remove("width").varnames());
 
             // Server classes of the physics package come back as PhysicsPkg proxies.
             Assert.IsType<PhysicsImpl>(model.physics().create("ht", "HeatTransfer", "geom1"));

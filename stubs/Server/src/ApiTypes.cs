@@ -38,6 +38,11 @@ namespace Rennetor.Server
             return returned.IsAbstract ? null : returned.FullName;
         }
 
+        public string ReturnedType(string className, string method, int argumentCount)
+        {
+            return Declared(className, method, argumentCount)?.ReturnType.FullName;
+        }
+
         /// <summary>
         /// True when the client's method returns nothing.
         /// </summary>

@@ -15,6 +15,12 @@ namespace Rennetor.Server
         string ReturnedClass(string className, string method, int argumentCount);
 
         /// <summary>
+        /// The full name of the type that the method of the class returns (System.String,
+        /// System.Double[][]), or null when it is not known.
+        /// </summary>
+        string ReturnedType(string className, string method, int argumentCount);
+
+        /// <summary>
         /// True when the method of the class returns nothing (an action such as a study's run),
         /// so that the stand-in answers it without a value.
         /// </summary>
@@ -47,6 +53,11 @@ namespace Rennetor.Server
             {
                 return "VelteLix." + char.ToUpperInvariant(method[0]) + method[1..] + "ListImpl";
             }
+            return null;
+        }
+
+        public string ReturnedType(string className, string method, int argumentCount)
+        {
             return null;
         }
 

@@ -145,9 +145,31 @@ namespace Rennetor.Server
                     case "getColumnHeaders":
                     case "clearTableData":
                     case "addInput":
+                    case "rename":
+                    case "author":
+                    case "comments":
+                    case "version":
+                    case "dateCreated":
+                    case "dateModified":
+                    case "lastModifiedBy":
+                    case "getUsedProducts":
+                        return CallDescribed(target, method, args);
+                    case "get" when IsList(target) && args.Count == 1:
+                        return Entity(Child(target, Text(args, 0)));
+                    case "index" when IsList(target):
+                        return Primitive(new Value(DataTypeSerializer.CLASS_INT, target.Children.FindIndex(c => c.Tag == Text(args, 0))));
+                    case "clear" when IsList(target):
+                        target.Children.Clear();
+                        return Primitive(null);
+                    case "clear":
                         return CallDescribed(target, method, args);
                     case "set":
                         target.Properties[Text(args, 0)] = args[1];
+                        if (args.Count == 3 && args[1].Code is DataTypeSerializer.CLASS_STRING or DataTypeSerializer.CLASS_DOUBLE && args[2].Data is string description)
+                        {
+                            // set(name, expression, description)
+                            DescribedOf(target).Descriptions[Text(args, 0)] = description;
+                        }
                         return Entity(target);
                     case "hasProperty":
                         return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, target.Properties.ContainsKey(Text(args, 0))));
@@ -158,24 +180,28 @@ namespace Rennetor.Server
                     case "scope":
                         return Primitive(new Value(DataTypeSerializer.CLASS_STRING, Scope(target)));
                     case "create":
-                        if (target.Children.Any(c => c.Tag == Text(args, 0)))
+                        StoreObject into = Items(target);
+                        if (into.Children.Any(c => c.Tag == Text(args, 0)))
                         {
                             throw new StandInException("Duplicate_tag " + Text(args, 0));
                         }
-                        StoreObject created = New(target, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
+                        StoreObject created = New(into, types.ReturnedClass(target.ClassName, method, args.Count), Text(args, 0));
                         created.Type = args.Count > 1 ? args[1].Data as string : null;
                         Created(created, args);
-                        target.Children.Add(created);
+                        into.Children.Add(created);
                         Initialise(created);
                         return Entity(created);
                     case "tags":
-                        return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, target.Children.Select(c => c.Tag).ToArray()));
+                        return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, Items(target).Children.Select(c => c.Tag).ToArray()));
                     case "size":
-                        return Primitive(new Value(DataTypeSerializer.CLASS_INT, target.Children.Count));
+                        return Primitive(new Value(DataTypeSerializer.CLASS_INT, Items(target).Children.Count));
                     case "remove":
                         // Removing what is not there is no error: the client clears a tag before it creates it.
-                        target.Children.RemoveAll(c => c.Tag == Text(args, 0));
-                        return Primitive(null);
+                        // A list removes an item; a named expression (param().remove) removes the name.
+                        Items(target).Children.RemoveAll(c => c.Tag == Text(args, 0));
+                        target.Properties.Remove(Text(args, 0));
+                        DescribedOf(target).Descriptions.Remove(Text(args, 0));
+                        return IsList(target) ? Primitive(null) : Entity(target);
                     case "save":
                         // Without a file name the model goes back to the file it came from.
                         target.FilePath = args.Count > 0 ? Text(args, 0) : target.FilePath ?? throw new StandInException("No_file_name");
@@ -184,11 +210,14 @@ namespace Rennetor.Server
                 }
                 if (method.StartsWith("get") && args.Count == 1 && args[0].Code == DataTypeSerializer.CLASS_STRING)
                 {
+                    // The value as the client declares it: a number set where a text is read
+                    // comes as its text, a property never set as the declared type's empty value.
+                    string declared = types.ReturnedType(target.ClassName, method, args.Count);
                     if (!target.Properties.TryGetValue(Text(args, 0), out Value value))
                     {
-                        throw new StandInException("Unknown_property " + Text(args, 0));
+                        return Primitive(Values.Empty(declared) ?? throw new StandInException("Unknown_property " + Text(args, 0)));
                     }
-                    return Primitive(value);
+                    return Primitive(declared == "System.String" && Values.Text(value) != null ? new Value(DataTypeSerializer.CLASS_STRING, Values.Text(value)) : value);
                 }
                 string listClass = types.ReturnedClass(target.ClassName, method, 0);
                 if (listClass != null && args.Count <= 1)
@@ -242,16 +271,35 @@ namespace Rennetor.Server
         }
 
         /// <summary>
-        /// The object's place in its model: root, then the tags of what it was created in and its own.
+        /// Where in its model the object was made: root, then the tags of what it was created in
+        /// (the callers add the object's own tag).
         /// </summary>
         private static string Scope(StoreObject target)
         {
-            if (target.Parent == null)
+            StoreObject parent = target.Parent;
+            if (parent == null)
             {
                 return "root";
             }
-            bool list = target.Parent.Lists.ContainsValue(target);
-            return list ? Scope(target.Parent) : Scope(target.Parent) + "." + target.Tag;
+            bool held = parent.Parent == null || parent.Parent.Lists.ContainsValue(parent);
+            return held ? Scope(parent) : Scope(parent) + "." + parent.Tag;
+        }
+
+        /// <summary>
+        /// True for a list of model objects (what an accessor such as study() returns).
+        /// </summary>
+        private static bool IsList(StoreObject target)
+        {
+            return target.ClassName.EndsWith("ListImpl");
+        }
+
+        /// <summary>
+        /// Where the object's create, tags and size work: a list itself; an object with a
+        /// feature() list (a study's steps, a sequence's features), that list.
+        /// </summary>
+        private StoreObject Items(StoreObject target)
+        {
+            return !IsList(target) && types.ReturnedClass(target.ClassName, "feature", 0) != null ? ListOf(target, "feature") : target;
         }
 
         private StoreObject FindModel(string tag)
@@ -298,9 +346,10 @@ namespace Rennetor.Server
         }
 
         /// <summary>
-        /// A saved model is its tree in JSON, each property in the value codec.
+        /// A saved model is its tree in JSON, each property in the value codec, with what the
+        /// store keeps beside the properties (type, label, descriptions, table, creation arguments).
         /// </summary>
-        private static JsonObject Save(StoreObject entity)
+        private JsonObject Save(StoreObject entity)
         {
             JsonObject properties = new JsonObject();
             foreach (var property in entity.Properties)
@@ -316,7 +365,9 @@ namespace Rennetor.Server
             {
                 ["class"] = entity.ClassName,
                 ["tag"] = entity.Tag,
+                ["type"] = entity.Type,
                 ["properties"] = properties,
+                ["described"] = SaveDescribed(entity),
                 ["lists"] = lists,
                 ["children"] = new JsonArray(entity.Children.Select(c => (JsonNode)Save(c)).ToArray())
             };
@@ -325,6 +376,8 @@ namespace Rennetor.Server
         private StoreObject Load(JsonObject saved, StoreObject parent, string className)
         {
             StoreObject entity = New(parent, className ?? (string)saved["class"], (string)saved["tag"]);
+            entity.Type = (string)saved["type"];
+            LoadDescribed(saved["described"].AsObject(), entity);
             foreach (var property in saved["properties"].AsObject())
             {
                 entity.Properties[property.Key] = Values.Decode(Convert.FromBase64String((string)property.Value));

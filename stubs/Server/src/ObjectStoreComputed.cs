@@ -17,7 +17,8 @@ namespace Rennetor.Server
 
         /// <summary>
         /// The calls that compute, from the stored model: a parameter's value and unit, a study's
-        /// run, the study a solution belongs to, a numerical feature's result into its table, a selection's entities, a free tag, a label, a table's row.
+        /// run, the study a solution belongs to and a study's solutions of a type, a numerical feature's
+        /// results and its result into its table, a selection's entities, a free tag, a label, a table's row.
         /// Null for every other call. Nothing is simulated: a solution holds the model's parameters
         /// and variables as they were at the run, and an expression is evaluated from them.
         /// </summary>
@@ -27,11 +28,22 @@ namespace Rennetor.Server
             {
                 case "evaluate" when args.Count == 1:
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE, Evaluate(Text(args, 0), Definitions(objects[target.ModelId])).Number));
+                case "evaluate" when args.Count == 2:
+                    // In the unit given: the value divided by one of that unit, which must leave no unit.
+                    Quantity inUnit = Evaluate(Text(args, 0), Definitions(objects[target.ModelId])).Times(Evaluate("1[" + Text(args, 1) + "]", new Dictionary<string, string>()), -1);
+                    if (inUnit.Unit.Count > 0)
+                    {
+                        throw new StandInException("Inconsistent_units " + Text(args, 1));
+                    }
+                    return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE, inUnit.Number));
                 case "evaluateUnit" when args.Count == 1:
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING, Evaluate(Text(args, 0), Definitions(objects[target.ModelId])).UnitText()));
                 case "run" when InList(target, "study"):
                     Run(target);
                     return Primitive(null);
+                case "getSolverSequences" when InList(target, "study"):
+                    return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, ListOf(objects[target.ModelId], "sol").Children
+                        .Where(sol => Property(sol, "study") == target.Tag && sol.Type == Text(args, 0)).Select(sol => sol.Tag).ToArray()));
                 case "study" when args.Count == 0 && InList(target, "sol"):
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING, Property(target, "study")));
                 case "setResult" when InList(target, "numerical"):
@@ -45,8 +57,12 @@ namespace Rennetor.Server
                 case "setInterpolationCoordinates" when InList(target, "numerical"):
                     target.Properties["coordinates"] = args[0];
                     return Primitive(null);
-                case "getData" when InList(target, "numerical") && target.Type == "Interp":
-                    return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, new[] { Interpolated(target) }));
+                case "getReal" when args.Count == 0 && InList(target, "numerical"):
+                    return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, Results(target)));
+                case "getData" when args.Count == 0 && InList(target, "numerical"):
+                    return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_ARRAY3D, Results(target).Select(values => new[] { values }).ToArray()));
+                case "getData" when InList(target, "numerical"):
+                    return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, new[] { Results(target)[(int)args[0].Data] }));
                 case "getRealRow":
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_ARRAY, DescribedOf(target).Rows[(int)args[0].Data]));
             }
@@ -78,7 +94,7 @@ namespace Rennetor.Server
         private void Run(StoreObject study)
         {
             StoreObject model = objects[study.ModelId];
-            StoreObject step = study.Children.Concat(study.Lists.TryGetValue("feature", out StoreObject steps) ? steps.Children : new List<StoreObject>()).FirstOrDefault()
+            StoreObject step = Items(study).Children.FirstOrDefault()
                 ?? throw new StandInException("No_study_steps_in " + study.Tag);
             StoreObject sol = ListOf(model, "sol").Children.FirstOrDefault(s => Property(s, "study") == study.Tag) ?? Created(ListOf(model, "sol"), "sol", null);
             sol.Properties["study"] = new Value(DataTypeSerializer.CLASS_STRING, study.Tag);
@@ -102,16 +118,14 @@ namespace Rennetor.Server
         {
             StoreObject result = ListOf(objects[feature.ModelId], "result");
             Dictionary<string, string> definitions = SolutionOf(feature);
-            object expression = feature.Properties.TryGetValue("expr", out Value expr) ? expr.Data : null;
-            string[] expressions = expression as string[] ?? new[] { expression as string ?? throw new StandInException("No_expression") };
+            string[] expressions = Expressions(feature);
             Quantity[] values = expressions.Select(e => Evaluate(e, definitions)).ToArray();
             List<string> headers = expressions.Select((e, i) => values[i].UnitText() == "" ? e : e + " (" + values[i].UnitText() + ")").ToList();
             List<double[]> rows = new List<double[]>();
             if (feature.Type == "EvalPoint")
             {
                 headers.Insert(0, "Point");
-                int[] points = feature.Lists.TryGetValue("selection", out StoreObject selection) && selection.Properties.TryGetValue("entities", out Value entities) ? (int[])entities.Data : new int[0];
-                rows.AddRange(points.Select(p => new double[] { p }.Concat(values.Select(v => v.Number)).ToArray()));
+                rows.AddRange(Points(feature).Select(p => new double[] { p }.Concat(values.Select(v => v.Number)).ToArray()));
             }
             else
             {
@@ -126,6 +140,31 @@ namespace Rennetor.Server
             more.Headers.AddRange(headers);
             more.Rows.Clear();
             more.Rows.AddRange(rows);
+        }
+
+        /// <summary>
+        /// The feature's results, a row for each expression: its value at each point of an
+        /// interpolation or a point evaluation, else its one value.
+        /// </summary>
+        private double[][] Results(StoreObject feature)
+        {
+            Dictionary<string, string> definitions = SolutionOf(feature);
+            int points = feature.Type == "EvalPoint" ? Points(feature).Length : 1;
+            return Expressions(feature).Select(e => feature.Type == "Interp" ? Interpolated(feature, e) : Enumerable.Repeat(Evaluate(e, definitions).Number, points).ToArray()).ToArray();
+        }
+
+        private static string[] Expressions(StoreObject feature)
+        {
+            object expression = feature.Properties.TryGetValue("expr", out Value expr) ? expr.Data : null;
+            return expression as string[] ?? new[] { expression as string ?? throw new StandInException("No_expression") };
+        }
+
+        /// <summary>
+        /// The points of a point evaluation's selection.
+        /// </summary>
+        private static int[] Points(StoreObject feature)
+        {
+            return feature.Lists.TryGetValue("selection", out StoreObject selection) && selection.Properties.TryGetValue("entities", out Value entities) ? (int[])entities.Data : new int[0];
         }
 
         /// <summary>
@@ -147,10 +186,9 @@ namespace Rennetor.Server
         /// An interpolation's expression on its dataset's solution at each of its coordinates (one
         /// array a space dimension), which stand for x, y and z in metres.
         /// </summary>
-        private double[] Interpolated(StoreObject feature)
+        private double[] Interpolated(StoreObject feature, string expression)
         {
             double[][] coordinates = (double[][])feature.Properties["coordinates"].Data;
-            string expression = Property(feature, "expr") ?? throw new StandInException("No_expression");
             return Enumerable.Range(0, coordinates.Length == 0 ? 0 : coordinates[0].Length).Select(point =>
             {
                 var at = new Dictionary<string, string>(SolutionOf(feature));
@@ -232,9 +270,9 @@ namespace Rennetor.Server
                 foreach (var list in node.Lists)
                 {
                     IEnumerable<StoreObject> holders = list.Key == "param" ? list.Value.Children.Prepend(list.Value) : list.Key == "variable" ? list.Value.Children : Enumerable.Empty<StoreObject>();
-                    foreach (var property in holders.SelectMany(h => h.Properties).Where(p => p.Value?.Data is string))
+                    foreach (var property in holders.SelectMany(h => h.Properties).Where(p => Values.Text(p.Value) != null))
                     {
-                        definitions.TryAdd(property.Key, (string)property.Value.Data);
+                        definitions.TryAdd(property.Key, Values.Text(property.Value));
                     }
                     Walk(list.Value);
                 }

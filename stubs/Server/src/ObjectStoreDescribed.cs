@@ -1,5 +1,7 @@
 // Stand-in for the simulation server: what the store keeps beside an object's properties (see ObjectStore.cs).
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Rennetor.CommunicationUtil;
@@ -21,12 +23,35 @@ namespace Rennetor.Server
             public readonly List<string> Headers = new();
             public readonly List<double[]> Rows = new();
             public readonly List<string> Inputs = new();
+            public readonly Dictionary<string, string> Info = new();
+        }
+
+        /// <summary>
+        /// Notes a change of the model by the user: a model created has its author and date of
+        /// creation, a change the date and who made it.
+        /// </summary>
+        public void Modified(int modelId, string user, bool created)
+        {
+            lock (this)
+            {
+                Dictionary<string, string> info = DescribedOf(objects[modelId]).Info;
+                string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                if (created)
+                {
+                    info["author"] = user;
+                    info["dateCreated"] = now;
+                }
+                info["dateModified"] = now;
+                info["lastModifiedBy"] = user;
+            }
         }
 
         /// <summary>
         /// The type it was created with, its label (name or label), its model's file, the descriptions of
         /// the expressions set on it (set(name, expression) makes a name of varnames), and a
-        /// table's columns and rows as they were added.
+        /// table's columns and rows as they were added, the renaming and clearing of the names, and
+        /// the information a model entity gives (author, comments, version as set, the dates and
+        /// user of its creation and last change).
         /// </summary>
         private JsonObject CallDescribed(StoreObject target, string method, List<Value> args)
         {
@@ -79,11 +104,77 @@ namespace Rennetor.Server
                 case "addInput":
                     more.Inputs.Add(Text(args, 0));
                     return Entity(target);
+                case "rename":
+                    if (target.Properties.Remove(Text(args, 0), out Value renamed))
+                    {
+                        target.Properties[Text(args, 1)] = renamed;
+                    }
+                    if (more.Descriptions.Remove(Text(args, 0), out string description))
+                    {
+                        more.Descriptions[Text(args, 1)] = description;
+                    }
+                    return Entity(target);
+                case "clear":
+                    target.Properties.Clear();
+                    more.Descriptions.Clear();
+                    return Entity(target);
+                case "author" or "comments" or "version" when args.Count == 1:
+                    more.Info[method] = Text(args, 0);
+                    return Entity(target);
+                case "author":
+                case "comments":
+                case "version":
+                case "dateCreated":
+                case "dateModified":
+                case "lastModifiedBy":
+                    return Primitive(new Value(DataTypeSerializer.CLASS_STRING, more.Info.GetValueOrDefault(method, "")));
+                case "getUsedProducts":
+                    // The stand-in has no products (it grants no licence): a model uses none.
+                    return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, new string[0]));
                 case "getColumnHeaders":
                     return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, more.Headers.ToArray()));
                 default:
                     more.Rows.Clear();
                     return Primitive(null);
+            }
+        }
+
+        /// <summary>
+        /// What a saved object keeps beside its properties.
+        /// </summary>
+        private JsonObject SaveDescribed(StoreObject entity)
+        {
+            Described more = DescribedOf(entity);
+            return new JsonObject
+            {
+                ["label"] = more.Label,
+                ["descriptions"] = new JsonObject(more.Descriptions.Select(d => KeyValuePair.Create(d.Key, (JsonNode)d.Value))),
+                ["info"] = new JsonObject(more.Info.Select(d => KeyValuePair.Create(d.Key, (JsonNode)d.Value))),
+                ["headers"] = new JsonArray(more.Headers.Select(h => (JsonNode)h).ToArray()),
+                ["rows"] = Convert.ToBase64String(Values.Encode(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, more.Rows.ToArray()))),
+                ["inputs"] = new JsonArray(more.Inputs.Select(i => (JsonNode)i).ToArray()),
+                ["created"] = createdWith.TryGetValue(entity, out List<Value> args) ? new JsonArray(args.Select(a => (JsonNode)Convert.ToBase64String(Values.Encode(a))).ToArray()) : null
+            };
+        }
+
+        private void LoadDescribed(JsonObject saved, StoreObject entity)
+        {
+            Described more = DescribedOf(entity);
+            more.Label = (string)saved["label"];
+            foreach (var description in saved["descriptions"].AsObject())
+            {
+                more.Descriptions[description.Key] = (string)description.Value;
+            }
+            foreach (var info in saved["info"].AsObject())
+            {
+                more.Info[info.Key] = (string)info.Value;
+            }
+            more.Headers.AddRange(saved["headers"].AsArray().Select(h => (string)h));
+            more.Rows.AddRange((double[][])Values.Decode(Convert.FromBase64String((string)saved["rows"])).Data);
+            more.Inputs.AddRange(saved["inputs"].AsArray().Select(i => (string)i));
+            if (saved["created"] is JsonArray created)
+            {
+                createdWith[entity] = created.Select(a => Values.Decode(Convert.FromBase64String((string)a))).ToList();
             }
         }
     }

@@ -34,7 +34,7 @@ namespace Rennetor.Server
             }
             if (method == "run" && createdWith.TryGetValue(target, out List<Value> args) && args.Count >= 3 && args[^1].Data as string == "Image")
             {
-                Draw(target, Child(target.Parent.Parent, Text(args, 1)));
+                Draw(target, Items(Child(target.Parent.Parent, Text(args, 1))));
                 return Primitive(null);
             }
             return null;
@@ -61,16 +61,17 @@ namespace Rennetor.Server
 
         /// <summary>
         /// Writes the plot group as a PNG image of the export's width and height (320 x 240 when
-        /// not set): a white picture in a black frame, with a grey band for each of its plots.
+        /// not set): a white picture in a black frame, with a grey band for each of its plots (the
+        /// items of its feature list).
         /// </summary>
-        private static void Draw(StoreObject export, StoreObject plotGroup)
+        private static void Draw(StoreObject export, StoreObject plots)
         {
             if (!export.Properties.TryGetValue("filename", out Value file) || !(file.Data is string fileName))
             {
                 throw new StandInException("No_file_name");
             }
             int width = Size(export, "width", 320), height = Size(export, "height", 240);
-            int bands = plotGroup.Children.Count, band = height / (2 * bands + 1);
+            int bands = plots.Children.Count, band = height / (2 * bands + 1);
             var pixels = new MemoryStream();
             for (int y = 0; y < height; y++)
             {

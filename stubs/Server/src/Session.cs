@@ -234,13 +234,19 @@ namespace Rennetor.Server
             switch (type)
             {
                 case "API_UTIL_CALL":
-                    answer["APIReturnValue"] = store.CallUtil((string)parameters["Method"], Arguments(attachments), settings.Preferences);
+                    JsonObject returned = store.CallUtil((string)parameters["Method"], Arguments(attachments), settings.Preferences);
+                    answer["APIReturnValue"] = returned;
+                    if ((string)parameters["Method"] == "create")
+                    {
+                        store.Modified((int)returned["ModelID"], user, true);
+                    }
                     return;
                 case "API_METHOD_CALL":
                     string method = (string)parameters["Method"];
                     answer["APIReturnValue"] = store.CallMethod((int)parameters["ModelID"], (int)parameters["ObjectID"], method, Arguments(attachments));
                     if (method is "set" or "create" or "remove")
                     {
+                        store.Modified((int)parameters["ModelID"], user, false);
                         PushConflict((int)parameters["ModelID"]);
                     }
                     return;

@@ -45,6 +45,46 @@ namespace Rennetor.Server
             [DataTypeSerializer.CLASS_CHAR] = (s => DataTypeSerializer.readChar(s), (s, v) => DataTypeSerializer.writeChar(s, (char)v)),
         };
 
+        private static readonly Dictionary<Type, int> codes = new()
+        {
+            [typeof(string)] = DataTypeSerializer.CLASS_STRING,
+            [typeof(string[])] = DataTypeSerializer.CLASS_STRING_ARRAY,
+            [typeof(string[][])] = DataTypeSerializer.CLASS_STRING_MATRIX,
+            [typeof(bool)] = DataTypeSerializer.CLASS_BOOLEAN,
+            [typeof(bool[])] = DataTypeSerializer.CLASS_BOOLEAN_ARRAY,
+            [typeof(bool[][])] = DataTypeSerializer.CLASS_BOOLEAN_MATRIX,
+            [typeof(int)] = DataTypeSerializer.CLASS_INT,
+            [typeof(int[])] = DataTypeSerializer.CLASS_INT_ARRAY,
+            [typeof(int[][])] = DataTypeSerializer.CLASS_INT_MATRIX,
+            [typeof(long)] = DataTypeSerializer.CLASS_LONG,
+            [typeof(double)] = DataTypeSerializer.CLASS_DOUBLE,
+            [typeof(double[])] = DataTypeSerializer.CLASS_DOUBLE_ARRAY,
+            [typeof(double[][])] = DataTypeSerializer.CLASS_DOUBLE_MATRIX,
+            [typeof(double[][][])] = DataTypeSerializer.CLASS_DOUBLE_ARRAY3D,
+        };
+
+        /// <summary>
+        /// The empty value of the type of that full name (an empty text or array, zero, false), or
+        /// null for a type the codec has no code for.
+        /// </summary>
+        public static Value Empty(string typeName)
+        {
+            Type type = typeName == null ? null : Type.GetType(typeName);
+            if (type == null || !codes.TryGetValue(type, out int code))
+            {
+                return null;
+            }
+            return new Value(code, type == typeof(string) ? "" : type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type));
+        }
+
+        /// <summary>
+        /// A text or a number as text (a number set where an expression is read), else null.
+        /// </summary>
+        public static string Text(Value value)
+        {
+            return value?.Data is string text ? text : value?.Data is double or int or long ? ((IFormattable)value.Data).ToString(null, System.Globalization.CultureInfo.InvariantCulture) : null;
+        }
+
         public static List<Value> ReadArguments(byte[] arguments)
         {
             List<Value> values = new List<Value>();
