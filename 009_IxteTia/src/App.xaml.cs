@@ -839,7 +839,7 @@ namespace IxteTia
 
         private void Application_Exit(object sender, ExitEventArgs e)
         {
-            DesktopApplication.ExitJava();
+            DesktopApplication?.ExitJava();
         }
 
         private string ReadModelInfo(string clientMphFile, string attribute)

@@ -50,7 +50,7 @@ namespace IxteTia
 		static string KnownHostsFile = Path.Combine(RallaVik.SystemUtil.getSettingsDirName(), "knownhosts.prefs");
 
 		public ConnectWindow() : this(
-			new IConnectWindowApplyOperation[] { new ConnectApplyOperation(), new InitializeApplyOperation() }, null)
+			new IConnectWindowApplyOperation[] { new ConnectApplyOperation(), new InitializeApplyOperation(null, null) }, null)
 		{
 		}
 
@@ -172,7 +172,7 @@ namespace IxteTia
 
 			return new IConnectWindowApplyOperation[] {
 				new ConnectApplyOperation(),
-				new ReInitializeApplyOperation(new InitializeApplyOperation(disconnectInfo))
+				new ReInitializeApplyOperation(new InitializeApplyOperation(disconnectInfo, null))
 			};
 		}
 

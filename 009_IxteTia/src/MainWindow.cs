@@ -1,6 +1,6 @@
 namespace IxteTia
 {
-using Util;
+using global::Util;
 
 using System;
 using System.IO;
@@ -1380,13 +1380,12 @@ public class MainWindow
         CommandManager.RunAndWait(new Rennetor.Command.InitializePreferencesCommand());
         App.DesktopApplication.GraphicsInitEventHandlers += delegate ()
         {
-            InitializeGraphicsCommand initializeGraphicsCommand = new InitializeGraphicsCommand(InitializeGraphicsCommand.ContinuationType.GET_FONT_FAMILIES);
-            initializeGraphicsCommand.FontFamilies = TextRenderer.CsTextRenderer.GetAllFontFamilyNames();
+            InitializeGraphicsCommand initializeGraphicsCommand = new InitializeGraphicsCommand(2, TextRenderer.CsTextRenderer.GetAllFontFamilyNames(), null, null, false);
             CommandManager.RunAndWait(initializeGraphicsCommand);
-            InitializeCommand initializeCommand = new InitializeCommand();
+            InitializeCommand initializeCommand = new InitializeCommand(true, null, new string[0], new string[0], disconnectInfo);
             Rennetor.NData.CommandAnswer commandAnswer = CommandManager.RunAndWait(initializeCommand);
-            CommandManager.RunAndWait(new InitializeGraphicsCommand(InitializeGraphicsCommand.ContinuationType.AFTER_INITIALIZE,
-                commandAnswer.ObjectToSelectAfterGraphicsInit, Tag));
+            CommandManager.RunAndWait(new InitializeGraphicsCommand(3, null,
+                commandAnswer.ObjectToSelectAfterGraphicsInit, Tag, commandAnswer.NewModelInDesktopAfterGraphicsInit == "True"));
             // On a reconnect with a new manager, the model or the perspective is restored instead
             // of running the startup sequence.
             if (disconnectInfo != null && CommandManager != oldMgr)
@@ -1451,7 +1450,7 @@ public class MainWindow
             }
         };
         // This must be the last call. It triggers the graphics-init callback registered above.
-        CommandManager.RunAndWait(new InitializeGraphicsCommand(InitializeGraphicsCommand.ContinuationType.BEFORE_INITIALIZE));
+        CommandManager.RunAndWait(new InitializeGraphicsCommand(1, null, null, null, false));
     }
 
     public void ConnectToServer()

@@ -160,7 +160,7 @@ namespace Cadcontext
 		/// <param name="renderEvent"></param>
 		private void handleRenderEvent(mgdeventapi.MgdRendererEvent renderEvent)
 		{
-			if (m_callBack != null || renderEvent.EventTargetType == mgdeventapi.MgdEventTargetType.MGD_CANVAS_EVENT && renderEvent.EventTargetTag == m_desktopTag || renderEvent.EventTargetType == mgdeventapi.MgdEventTargetType.MGD_MOUSEMANAGER_EVENT || renderEvent.EventTargetType == mgdeventapi.MgdEventTargetType.MGD_SCENE_EVENT)
+			if (m_callBack != null && (renderEvent.EventTargetType == mgdeventapi.MgdEventTargetType.MGD_CANVAS_EVENT && renderEvent.EventTargetTag == m_desktopTag || renderEvent.EventTargetType == mgdeventapi.MgdEventTargetType.MGD_MOUSEMANAGER_EVENT || renderEvent.EventTargetType == mgdeventapi.MgdEventTargetType.MGD_SCENE_EVENT))
 			{
 				switch (renderEvent.RendererEventType)
 				{
