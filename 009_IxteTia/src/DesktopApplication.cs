@@ -25,7 +25,9 @@ namespace IxteTia
         public DesktopApplication()
         {
             WindowManager = new WindowManager();
-            WindowManager.AddWindow(new MainWindow("MAINWINDOW", false));
+            MainWindow primary = new MainWindow("MAINWINDOW", false);
+            primary.ModelBuilder = new ModelBuilder(primary);
+            WindowManager.AddWindow(primary);
             FileManager = new FileManager(this);
             CommandManager = new NullBridgeCommandManager();
             WindowMode = ApplicationWindowMode.MULTIPLE;
@@ -132,6 +134,7 @@ namespace IxteTia
             MainWindow window = new MainWindow(windowType, secondary);
             window.Tag = newWindow.WindowTag;
             window.XTag = newWindow.XTag;
+            window.ModelBuilder = new ModelBuilder(window);
             window.Init(ControlsImpl.MainWindowView.CreateMainWindowView(window, secondary));
             WindowManager.AddWindow(window);
             InitRenderer(window);
