@@ -21,7 +21,7 @@ namespace IxteTia
         private readonly bool runPostShowBlocking;
         private bool postShowDone;
 
-        public DialogViewWindow(MainWindow mainWindow, string viewTag, string viewContainer, bool showAsWindow, bool documentation, bool runPostShow, bool runPostShowBlocking)
+        public DialogViewWindow(MainWindow mainWindow, string viewTag, string viewContainer, bool showAsWindow, string documentation, bool runPostShow, bool runPostShowBlocking)
         {
             this.mainWindow = mainWindow;
             ViewTag = viewTag;
@@ -49,7 +49,7 @@ namespace IxteTia
 
         public bool ShowAsWindow { get; private set; }
 
-        public bool Documentation { get; private set; }
+        public string Documentation { get; private set; }
 
         /// <summary>
         /// The path tag of the widget that gets the focus when the dialog first shows; null for

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using MineLia;
@@ -9,15 +10,15 @@ using IxteTia.Help;
 namespace IxteTia
 {
     /// <summary>
-    /// Builds the server's views of one main window and finds their widgets. A view's widgets go
-    /// into a grid (NWidgetToWpf builds each one) that becomes the content of the desktop view
-    /// named by its container; dialog containers ("dialog", "nonmodaldialog#...",
-    /// "documentationview") live in dialog windows instead. Widgets are found by path tag under
-    /// their container's grid.
+    /// Shows the server's views of one main window and finds their widgets. A view gets a grid as
+    /// the content of the desktop view named by its container; dialog containers ("dialog",
+    /// "nonmodaldialog#...", "documentationview") live in dialog windows instead. Widgets added
+    /// to a view are built into that grid by NWidgetToWpf, and are found by path tag under it.
     /// </summary>
     public class ViewManager
     {
         private readonly MainWindow mainWindow;
+        private readonly Dictionary<string, List<NWidget>> pendingDialogWidgets = new Dictionary<string, List<NWidget>>();
 
         public ViewManager(MainWindow mainWindow)
         {
@@ -46,8 +47,9 @@ namespace IxteTia
         }
 
         /// <summary>
-        /// Builds the view and shows it in its container's desktop view. Views of dialog
-        /// containers come with the dialog content and are left to the dialog manager.
+        /// Shows the view in its container's desktop view with a new, empty grid; its widgets
+        /// come as widgets added to the view. Views of dialog containers come with the dialog
+        /// content and are left to the dialog manager.
         /// </summary>
         public void ShowView(NView view)
         {
@@ -55,10 +57,8 @@ namespace IxteTia
             {
                 return;
             }
+            mainWindow.MainView.ShowView(view.ViewContainer, new Grid(), ViewUtil.ShowViewOperation.SHOW_AND_ACTIVATE);
             IDesktopView desktopView = mainWindow.MainView.GetView(view.ViewContainer);
-            Grid grid = BuildView(view, desktopView, false);
-            mainWindow.MainView.ShowView(view.ViewContainer, grid, ViewUtil.ShowViewOperation.SHOW_AND_ACTIVATE);
-            desktopView = mainWindow.MainView.GetView(view.ViewContainer);
             if (desktopView != null)
             {
                 if (view.Text != null)
@@ -73,48 +73,65 @@ namespace IxteTia
         }
 
         /// <summary>
-        /// The content of a dialog view window; freezeWidth keeps text fields from widening a
-        /// dialog that has no width of its own.
+        /// The content of a dialog view window: a grid with the widgets added to the dialog's view
+        /// before its window was made; freezeWidth keeps text fields from widening a dialog
+        /// without a width of its own.
         /// </summary>
         public FrameworkElement GetDialogView(NView view, DialogViewWindow dialog, bool freezeWidth)
         {
-            return BuildView(view, null, freezeWidth);
-        }
-
-        private Grid BuildView(NView view, IDesktopView desktopView, bool forDialogBox)
-        {
             Grid grid = new Grid();
-            NWidgetToWpf builder = new NWidgetToWpf(mainWindow, desktopView, view.ViewContainer, view.ViewTag, forDialogBox);
-            foreach (NWidget widget in view.Widgets)
+            List<NWidget> widgets;
+            if (view.ViewTag != null && pendingDialogWidgets.TryGetValue(view.ViewTag, out widgets))
             {
-                builder.AddWidget(grid, widget);
+                pendingDialogWidgets.Remove(view.ViewTag);
+                NWidgetToWpf builder = new NWidgetToWpf(mainWindow, null, view.ViewContainer, view.ViewTag, freezeWidth);
+                foreach (NWidget widget in widgets)
+                {
+                    builder.AddWidget(grid, widget);
+                }
             }
             return grid;
         }
 
         /// <summary>
-        /// Adds a section to the form it names; nothing when the form is not shown.
+        /// Adds a section to its view; the widget builder puts it under its form. Nothing when
+        /// the view is not shown.
         /// </summary>
         public void AddSection(NSectionAdded sectionAdded)
         {
-            Panel form = GetLogicalControl(sectionAdded.PathTag, sectionAdded.ViewTag, sectionAdded.ViewContainer) as Panel;
-            if (form != null)
-            {
-                new NWidgetToWpf(mainWindow, mainWindow.MainView.GetView(sectionAdded.ViewContainer), sectionAdded.ViewContainer, sectionAdded.ViewTag, IsDialogContainer(sectionAdded.ViewContainer))
-                    .AddWidget(form, sectionAdded.Section);
-            }
+            Add(sectionAdded.Section, sectionAdded.ViewTag, sectionAdded.ViewContainer);
         }
 
         /// <summary>
-        /// Adds a widget to the panel it names; nothing when the panel is not shown.
+        /// Adds a widget (a view's content, a card...) to its view; the widget builder puts it
+        /// under its parent. Nothing when the view is not shown, except that a dialog view's
+        /// widgets wait for its window.
         /// </summary>
         public void AddWidget(NWidgetAdded widgetAdded)
         {
-            Panel panel = GetLogicalControl(widgetAdded.PathTag, widgetAdded.ViewTag, widgetAdded.ViewContainer) as Panel;
-            if (panel != null)
+            Add(widgetAdded.Widget, widgetAdded.ViewTag, widgetAdded.ViewContainer);
+        }
+
+        private void Add(NWidget widget, string viewTag, string viewContainer)
+        {
+            if (widget == null)
             {
-                new NWidgetToWpf(mainWindow, mainWindow.MainView.GetView(widgetAdded.ViewContainer), widgetAdded.ViewContainer, widgetAdded.ViewTag, IsDialogContainer(widgetAdded.ViewContainer))
-                    .AddWidget(panel, widgetAdded.Widget);
+                return;
+            }
+            Panel root = GetLogicalControl(null, viewTag, viewContainer) as Panel;
+            if (root == null && viewTag != null && IsDialogContainer(viewContainer))
+            {
+                // The dialog's window is made after the widgets of the same answer; they wait for it.
+                if (!pendingDialogWidgets.ContainsKey(viewTag))
+                {
+                    pendingDialogWidgets.Add(viewTag, new List<NWidget>());
+                }
+                pendingDialogWidgets[viewTag].Add(widget);
+            }
+            else if (root != null)
+            {
+                bool inDialog = IsDialogContainer(viewContainer);
+                new NWidgetToWpf(mainWindow, inDialog ? null : mainWindow.MainView.GetView(viewContainer), viewContainer, viewTag, inDialog).AddWidget(root, widget);
             }
         }
 

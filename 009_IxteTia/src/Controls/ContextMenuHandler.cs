@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Rennetor.NData;
+using Rennetor.Command;
 using IxteTia.Bridge;
 
 namespace IxteTia.Controls
