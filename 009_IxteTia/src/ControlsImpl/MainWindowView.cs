@@ -196,12 +196,13 @@ namespace IxteTia.ControlsImpl
         }
 
         /// <summary>
-        /// Shows the view with the grid as its content; an unknown view is made first.
+        /// Shows the view with the grid as its content; an unknown view is made first. The
+        /// canvas, progress and help views keep the content of their kind.
         /// </summary>
         public void ShowView(String viewID, Grid grid, ViewUtil.ShowViewOperation operation)
         {
-            DesktopView view = GetStoredView(viewID) ?? (DesktopView)MakeDesktopView(viewID, null, grid);
-            if (grid != null && !Object.Equals(view.MainGrid, grid))
+            DesktopView view = GetStoredView(viewID) ?? MakeView(viewID, grid);
+            if (grid != null && !Object.Equals(view.MainGrid, grid) && !ownContentViews.ContainsKey(viewID))
             {
                 view.MainGrid = grid;
                 view.Content = grid;
@@ -211,6 +212,26 @@ namespace IxteTia.ControlsImpl
                 }
             }
             view.Show(operation);
+        }
+
+        private static readonly Dictionary<string, ContentType> ownContentViews = new Dictionary<string, ContentType>
+        {
+            { "canvasview", ContentType.CANVAS },
+            { "progress", ContentType.PROGRESS_BAR },
+            { "helpview", ContentType.HELP }
+        };
+
+        private DesktopView MakeView(string viewID, Grid grid)
+        {
+            ContentType type;
+            if (!ownContentViews.TryGetValue(viewID, out type))
+            {
+                return (DesktopView)MakeDesktopView(viewID, null, grid);
+            }
+            DesktopView view = new DesktopView(viewID, type == ContentType.HELP, false, true, true, true, PerspectiveObjectView.Floating.NONE, type, null, this);
+            view.Title = viewID;
+            views[viewID] = view;
+            return view;
         }
 
         public void ActivateView(String viewID, ViewUtil.ShowViewOperation operation, FrameworkElement control)
@@ -368,7 +389,7 @@ namespace IxteTia.ControlsImpl
         public Grid GetResultsTableGrid() { return GetViewGrid("resultstable"); }
         public Grid GetSelectListGrid() { return GetViewGrid("selectionlist"); }
         public Grid GetSettingsGrid() { return GetViewGrid("settings"); }
-        public Grid GetGraphicsGrid() { return GetViewGrid("graphics"); }
+        public Grid GetGraphicsGrid() { return GetViewGrid("canvasview"); }
         public Grid GetMessageGrid() { return GetViewGrid("messages"); }
         public Grid GetProgressGrid() { return GetViewGrid("progress"); }
         public Grid GetLogGrid() { return GetViewGrid("log"); }
@@ -753,11 +774,11 @@ namespace IxteTia.ControlsImpl
         #region Graphics
 
         /// <summary>
-        /// The canvas of the graphics view gets the server's target axis and tags.
+        /// The canvas of the view (else of the canvas view) gets the server's target axis and tags.
         /// </summary>
         public void SetMainCanvasProperties(String targetAxis, String viewTag, String widgetTag, String pathTag)
         {
-            DesktopView view = GetStoredView(viewTag);
+            DesktopView view = GetStoredView(viewTag) ?? GetStoredView("canvasview");
             Grid grid = view != null ? view.Content as Grid : null;
             if (grid == null)
             {
