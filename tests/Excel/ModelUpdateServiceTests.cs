@@ -101,6 +101,32 @@ namespace Tests.Excel
         }
 
         [Fact]
+        public void ASplitTableWithAnEarlierErrorCommentSendsEveryRow()
+        {
+            _Linked.Host.Cell("A1").AddComment(string.Format(ParameterLink, "on"));
+            _Linked.Fill("A2", new object[] { "w", 3, "mm", "" }, new object[] { "L", 2, "mm", "" });
+            _Linked.Host.Cell("B3").AddComment(string.Format(new Constants().ParameterExpressionError, "2[mm]"));
+
+            Update("A1");
+
+            Assert.Equal("2[mm]", _Linked.Model.param().get("L"));
+            Assert.Equal("3[mm]", _Linked.Model.param().get("w"));
+        }
+
+        [Fact]
+        public void AStepFunctionTakesItsSmoothingSwitchFromItsOwnRow()
+        {
+            _Linked.Model.func().create("step1", "Step");
+            _Linked.Host.Cell("A1").AddComment("RENNETOR Function\ntag=\"step1\"\ntype=\"Step\"");
+            _Linked.Fill("B2", new object[] { "0.5" }, new object[] { "0" }, new object[] { "1" }, new object[] { "on" }, new object[] { "0.1" }, new object[] { "2" });
+
+            Update("A1");
+
+            Assert.True(_Linked.Model.func("step1").getBoolean("smoothactive"));
+            Assert.Equal("0.5", _Linked.Model.func("step1").getString("location"));
+        }
+
+        [Fact]
         public void DuplicatedParameterNamesAreShownAndCancelSendsNothing()
         {
             _Linked.Host.Cell("A1").AddComment(string.Format(ParameterLink, "off"));

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Rennetor.LiveLink.Excel.Ribbon;
 using Tests.ApplicationsLaunching;
 using Tests.ModelApi;
 using VelteLix.Util;
@@ -46,7 +47,7 @@ namespace Tests.ExcelAddIn
         /// Fills the material sheet of a linked model, clicks the id, picks the file in its file
         /// dialog and checks that nothing else was shown.
         /// </summary>
-        private static void Clicked(string id, string button, Action<string> before, Action<string> check)
+        private static void Clicked(string id, string button, Action<string> before, Action<string> check, params Func<Form, bool>[] first)
         {
             var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
             try
@@ -59,7 +60,7 @@ namespace Tests.ExcelAddIn
                     MaterialSheet(loaded);
                     string shown = null;
 
-                    using (Ui.Script(global::Tests.ExcelAddIn.Shown.FileDialog(button, file), form => { shown = Shown(form); form.Close(); return true; }))
+                    using (Ui.Script(first.Concat(new Func<Form, bool>[] { global::Tests.ExcelAddIn.Shown.FileDialog(button, file), form => { shown = Shown(form); form.Close(); return true; } }).ToArray()))
                         loaded.Click(id);
 
                     Assert.True(shown == null, shown);
@@ -83,6 +84,13 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("44.5[W/(m*K)]", model.material("mat1").propertyGroup("def").getString("k"));
                 Assert.Equal("110[GPa]", model.material("mat2").propertyGroup("Enu").getString("E"));
             });
+        }
+
+        [Fact]
+        public void BatchSavesItsMaterialFileWhereTheSaveDialogSays()
+        {
+            Clicked("material_batch", "Save", file => { }, file => Assert.True(File.Exists(file)), form => form is MaterialsMultipleForm
+                && form.BeginInvoke((Action)(() => { Ui.Find<Button>(form, "run").PerformClick(); form.Close(); })) != null);
         }
 
         [Fact]

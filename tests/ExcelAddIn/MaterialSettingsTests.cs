@@ -157,6 +157,7 @@ namespace Tests.ExcelAddIn
                 var density = model.material("mat1").propertyGroup("def");
                 Assert.Equal("Steel", model.material("mat1").name());
                 Assert.Equal(new[] { "density_int1" }, density.func().tags());
+                Assert.Equal(new[] { "def", "Functions" }, new[] { density.name(), density.func().name() });
                 Assert.Equal("density_int1(T[1/(K)])[kg/m^3]", density.getString("density"));
             }
         }

@@ -49,15 +49,14 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
-        public void ImportLoadsTheChosenServerModelIntoTheSheet()
+        public void ImportLoadsTheChosenServerModelIntoTheSheetInPlaceOfItsModel()
         {
             var file = Path.Combine(_Folder, "m2.mph");
             using (var connection = new ApiConnection())
             using (var loaded = new LoadedAddIn())
             {
                 var globals = loaded.Ribbon.Builder.Globals;
-                globals.IsConnected = true;
-                ModelUtil.create("m1");
+                loaded.Link();
                 ModelUtil.create("m2").save(file);
                 var listed = new string[2];
 
@@ -67,7 +66,7 @@ namespace Tests.ExcelAddIn
                     Assert.Empty(shown.Texts);
                 }
 
-                Assert.Equal(new[] { "m1 {m1}", "m2 {m2}" }, listed);
+                Assert.Equal(new[] { "model1 {model1}", "m2 {m2}" }, listed);
                 Assert.Equal("m2", globals.RennetorModels.GetCurrentModel().Model.tag());
                 Assert.Equal("RENNETOR Model", (string)loaded.Excel.Cell("A1").Value2);
                 Assert.Equal(file, (string)loaded.Excel.Cell("B2").Value2);

@@ -56,6 +56,27 @@ namespace Tests.ExcelAddIn
         }
 
         [Fact]
+        public void ResultsUpdateSendsAResultsParameterTableWhereverTheActiveCellIs()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            using (var shown = new Shown())
+            using (new TableSettings(true, false))
+            {
+                var model = loaded.Link().Model;
+                model.result().param().set("h", "5[mm]");
+                loaded.Click("results_parameters_all");
+                loaded.Excel.Cell("B2").Value2 = 7;
+                loaded.Excel.Cell("H9").Select();
+
+                loaded.Click("results_update");
+
+                Assert.Empty(shown.Texts);
+                Assert.Equal("7[mm]", model.result().param().get("h"));
+            }
+        }
+
+        [Fact]
         public void AnEditedCellOfALinkedTableReachesTheModelOnlyWhileAutomaticUpdateIsOn()
         {
             using (var connection = new ApiConnection())

@@ -130,6 +130,7 @@ namespace Tests.ExcelAddIn
             {
                 var model = Solvable(loaded);
                 model.study("std1").run();
+                model.result().numerical().create("internal_1", "EvalGlobal");
                 var evaluation = model.result().numerical().create("gev1", "EvalGlobal");
                 evaluation.set("data", "dset1");
                 evaluation.set("expr", "2*L");

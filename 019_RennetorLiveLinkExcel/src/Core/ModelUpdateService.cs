@@ -150,14 +150,14 @@ namespace Rennetor.LiveLink.Excel.Core
                     var loc = _ExcelUtil.GetCell(active, r + 1, c + 1);
                     var lfrom = _ExcelUtil.GetCell(active, r + 2, c + 1);
                     var lto = _ExcelUtil.GetCell(active, r + 3, c + 1);
-                    _ExcelUtil.GetCell(active, r + 4, c + 1);
+                    var lsmoothactive = _ExcelUtil.GetCell(active, r + 4, c + 1);
                     var lsmooth = _ExcelUtil.GetCell(active, r + 5, c + 1);
                     var derorder = _ExcelUtil.GetCell(active, r + 6, c + 1);
 
                     f.set("location", loc);
                     f.set("from", lfrom);
                     f.set("to", lto);
-                    f.set("smoothactive", loc == "on");
+                    f.set("smoothactive", lsmoothactive == "on");
                     f.set("smooth", lsmooth);
                     f.set("ncontder", derorder);
                     break;
@@ -420,7 +420,7 @@ namespace Rennetor.LiveLink.Excel.Core
             // With results on, the edits go to the result parameter set instead of the model's own
             // parameters.
             var ps = _Results? (ParamBase)rennetorModelService.Model.result().param() : rennetorModelService.Model.param();
-            for (var i = 0; i < nrows; i++)
+            for (var i = 0; i < paramsTable.GetLength(0) && paramsTable[i, 0] != null; i++)
             {
                 try
                 {

@@ -69,7 +69,7 @@ namespace Rennetor.LiveLink.Excel.Core
             }
             else
             {
-                this.modelinfo.Add(modelinfo);
+                this.modelinfo[this.modelinfo.IndexOf(modelinfo)] = modelinfo = new RennetorModelInfo(rennetorModelService, wb, ws, str);
             }
             return modelinfo;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Rennetor.LiveLink.Excel.Core.Interfaces;
 using Rennetor.LiveLink.Excel.Core.Util;
@@ -81,9 +82,9 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             get {
                 if (_RennetorModelService != null)
                 {
-                    // Rows in TagsList are expected to line up with NamesList, since the form uses
-                    // one selection index for both.
-                    return _RennetorModelService.Model.result().numerical().tags();
+                    // The filter of GetNames, so rows in TagsList line up with NamesList, since the
+                    // form uses one selection index for both.
+                    return _RennetorModelService.Model.result().numerical().tags().Where(t => !t.StartsWith("internal_") && _RennetorModelService.Model.result().numerical(t).getString("data") != "none").ToArray();
                 }
                 return new string[0];
             } 

@@ -83,7 +83,11 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             hasfielddata = false;
             ReadSheetData();
             CheckRennetor();
-            SetMaterialFilename(@"f:\temp\matexport.mph");
+            _Dialog.ShowSaveFileDialog(_Localisation.LocalizeAndCapitalize("Save_material_model", false), string.Format("{0} (*.mph)|*.mph", _Localisation.Localize("RENNETOR_Multiphysics_model_file")));
+            _Dialog.SaveFileDialog.InitialDirectory = GetMaterialFilesPath();
+            if (_Dialog.SaveFileDialog.ShowDialog() != WForms.DialogResult.OK)
+                return;
+            SetMaterialFilename(_Dialog.SaveFileDialog.FileName);
             CreateBatch(datafilenames);
         }
 
@@ -418,7 +422,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 }
                 else
                 {
-                    _RennetorModelService.Model.material(mattag).propertyGroup(pn).name("Functions");
+                    _RennetorModelService.Model.material(mattag).propertyGroup(pn).func().name("Functions");
                     var apiname = dp1.GetString("apiname");
                     var funcname = _RennetorModelService.Model.material(mattag).propertyGroup(pn).func().uniquetag(string.Format("{0}_int", apiname));
                     _RennetorModelService.Model.material(mattag).propertyGroup(pn).func().create(funcname, "Interpolation");

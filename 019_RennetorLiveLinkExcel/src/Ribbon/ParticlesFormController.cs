@@ -133,6 +133,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             var tableSelector = _Command as ParticlesSelector;
             // A new dataset can have a different particle count and time list, so both are fetched
             // again and pushed to the view.
+            tableSelector.DataSetSelected = _View.DataSetSelected;
             tableSelector.RetrieveNumberOfParticles();
             _View.ParticlesTotal = tableSelector.ParticlesTotal;
             _View.ParticlesTotalText = tableSelector.ParticlesTotalText ?? string.Empty;

@@ -66,8 +66,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
       try
       {
         var sheet = _Active.GetOrAddActiveSheet();
-        // The active cell is captured before any link action runs. It is reselected at the end,
-        // and parameter updates work on it.
+        // The active cell is captured before any link action runs. It is reselected at the end.
         var cell = _Active.GetActiveCell();
         var ranges = _ExcelUtil.GetLinkCells(sheet);
 
@@ -198,9 +197,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 {
                   var resultsParameterTable = _Builder.CreateParameterTable();
                   resultsParameterTable.IsResultsParameters = true;
-                  // This uses the active cell and sheet captured at the start, not the linked
-                  // range being processed.
-                  ModelUpdateUtil.UpdateAndRetrieveValues(_Builder.Globals.ThisAddIn.Application, cell, _Active.GetActiveSheet(), _Settings,
+                  ModelUpdateUtil.UpdateAndRetrieveValues(_Builder.Globals.ThisAddIn.Application, range, _Active.GetActiveSheet(), _Settings,
                     _RangeUtil, _Builder, resultsParameterTable, _ExcelUtil, ((ICoreServiceBuilder)_Builder).CreateLocalisationResolver());
                 }
                 else
