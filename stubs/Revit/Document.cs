@@ -140,8 +140,10 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// Writes folder/name.sat: four header lines, then one body line per element that the views
-        /// show with geometry (its unique id and bounding box). Returns false when no view is given.
+        /// Writes one SAT file per view: folder/name.sat for a single view (".sat" added unless the
+        /// name ends with it), folder/name-viewname.sat for each of several views. A file holds four
+        /// header lines, then one body line per element that its view shows with geometry (its
+        /// unique id and bounding box). Returns false when no view is given.
         /// </summary>
         public bool Export(string folder, string name, ICollection<ElementId> views, SATExportOptions options)
         {
@@ -150,15 +152,19 @@ namespace Autodesk.Revit.DB
             {
                 return false;
             }
-            var lines = new List<string> { "700 0 1 0", "@8 Revit stand-in @11 ACIS export @24 " + DateTime.UtcNow.ToString("u"), "1 9.9999999999999995e-07 1e-10", "body count " };
-            foreach (var element in elements.Values.Where(e => e.Box != null && shown.Any(v => v.Shows(e))))
-            {
-                lines.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "body {0} {1} {2} {3} {4} {5} {6} {7}",
-                    element.UniqueId, element.Name, element.Box.Min.X, element.Box.Min.Y, element.Box.Min.Z, element.Box.Max.X, element.Box.Max.Y, element.Box.Max.Z));
-            }
-            lines[3] += lines.Count - 4;
+            var stem = name.EndsWith(".sat", StringComparison.OrdinalIgnoreCase) ? name.Substring(0, name.Length - 4) : name;
             Directory.CreateDirectory(folder);
-            File.WriteAllLines(Path.Combine(folder, name + ".sat"), lines);
+            foreach (var view in shown)
+            {
+                var lines = new List<string> { "700 0 1 0", "@8 Revit stand-in @11 ACIS export @24 " + DateTime.UtcNow.ToString("u"), "1 9.9999999999999995e-07 1e-10", "body count " };
+                foreach (var element in elements.Values.Where(e => e.Box != null && view.Shows(e)))
+                {
+                    lines.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "body {0} {1} {2} {3} {4} {5} {6} {7}",
+                        element.UniqueId, element.Name, element.Box.Min.X, element.Box.Min.Y, element.Box.Min.Z, element.Box.Max.X, element.Box.Max.Y, element.Box.Max.Z));
+                }
+                lines[3] += lines.Count - 4;
+                File.WriteAllLines(Path.Combine(folder, (shown.Count == 1 ? stem : stem + "-" + view.Name) + ".sat"), lines);
+            }
             return true;
         }
 

@@ -107,9 +107,10 @@ namespace Tests.Revit
                 var view = ViewUtils.CreateViewForSynchronization(Doc, ViewUtils.GetView("sync", Doc, ViewDetailLevel.Medium), BidirectionalBaseHandler.ActiveConfiguration);
                 return ExportElementsForModelling.ExportElementsIn3DView(Doc, view, BidirectionalBaseHandler.ActiveConfiguration);
             });
-            // The windows (family instances) go to a file of their own, with their selections.
-            var symbols = File.ReadAllText(files.First(f => f.EndsWith("_symbols.txt")));
-            Assert.Contains("Selection: " + session.Named("Window 2").UniqueId, symbols);
+            // The windows (family instances) go to a file each, with its association file and selections.
+            var symbols = files.Where(f => f.Contains("_symbols")).ToArray();
+            Assert.Equal(4, symbols.Length);
+            Assert.Contains(symbols, f => f.EndsWith(".txt") && File.ReadAllText(f).Contains("Selection: " + session.Named("Window 2").UniqueId));
             // The rooms' bounding elements go out with the view; the faces of all but the curtain
             // wall (whose panels are its faces) are labelled.
             string view = files.Single(f => f.EndsWith(".sat") && !f.Contains("_symbols"));
