@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Rennetor.LiveLink.Excel.Ribbon;
 using Tests.ApplicationsLaunching;
 using Tests.ModelApi;
 using VelteLix.Util;
@@ -18,7 +19,7 @@ namespace Tests.ExcelAddIn
         private const string Name = "RENNETOR Name\ncomment=\"{0}\"\nname=\"{0}\"";
         private const string Property = "RENNETOR Property\ncomment=\"{0}\"\napiname=\"{0}\"\npropertygroup=\"{1}\"\nunit=\"{2}\"\nconstant=\"0\"";
 
-        private static void MaterialSheet(LoadedAddIn loaded)
+        private static void MaterialSheet(LoadedAddIn loaded, string first = "Steel", string second = "Copper")
         {
             // The dialogs start in the user's materials folder, under the profile that Windows names.
             if (Environment.GetEnvironmentVariable("USERPROFILE") == null)
@@ -27,7 +28,7 @@ namespace Tests.ExcelAddIn
             loaded.Excel.Cell("B1").AddComment(string.Format(Property, "k", "def", "W/(m*K)"));
             loaded.Excel.Cell("C1").Value2 = "E";
             loaded.Excel.Cell("C1").AddComment(string.Format(Property, "E", "Enu", "GPa"));
-            foreach (var row in new[] { new object[] { "A2", "Steel", 44.5, 200.0 }, new object[] { "A3", "Copper", 400.0, 110.0 } })
+            foreach (var row in new[] { new object[] { "A2", first, 44.5, 200.0 }, new object[] { "A3", second, 400.0, 110.0 } })
             {
                 var name = loaded.Excel.Cell((string)row[0]);
                 name.Value2 = row[1];
@@ -104,6 +105,46 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("1.1[W/(m*K)]", saved.material("mat1").propertyGroup("def").getString("k"));
                 Assert.Equal("400[W/(m*K)]", saved.material("mat3").propertyGroup("def").getString("k"));
             });
+        }
+
+        [Fact]
+        public void BatchMakesTheMaterialsOfTheSourceWorkbooksOnTheTemplatesLayout()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "material_batch_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (var connection = new ApiConnection())
+                using (var loaded = new LoadedAddIn())
+                {
+                    loaded.Link();
+                    foreach (var names in new[] { new[] { "Glass", "Brass" }, new[] { "Tin", "Zinc" } })
+                    {
+                        loaded.Excel.Excel.Workbooks.Add();
+                        MaterialSheet(loaded, names[0], names[1]);
+                        loaded.Excel.Book.Close(true, Path.Combine(folder, names[0] + ".xlsx"));
+                    }
+                    MaterialSheet(loaded);
+                    // Run in the batch dialog, then its material file where a save dialog asks for it.
+                    using (var shown = new Shown(form => form is MaterialsMultipleForm && form.BeginInvoke((Action)(() =>
+                    {
+                        Ui.Find<TextBox>(form, "directory").Text = folder;
+                        Ui.Find<Button>(form, "run").PerformClick();
+                        form.Close();
+                    })) != null, global::Tests.ExcelAddIn.Shown.FileDialog("Save", Path.Combine(folder, "batch.mph"))))
+                    {
+                        loaded.Click("material_batch");
+                        Assert.Empty(shown.Texts);
+                    }
+                    var model = ModelUtil.model("Model_mat");
+                    Assert.Equal(new[] { "Brass", "Glass", "Tin", "Zinc" }, model.material().tags().Select(tag => model.material(tag).name()).OrderBy(n => n));
+                    Assert.Equal("44.5[W/(m*K)]", model.material("mat1").propertyGroup("def").getString("k"));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 }

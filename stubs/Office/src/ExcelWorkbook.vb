@@ -2,12 +2,15 @@
 ' pictures and document properties, held in memory (the interfaces are in src/Excel.vb). An
 ' example or a test creates an Application (New Application()), adds a workbook and fills it; the
 ' add-in then reads and writes it as it would in Excel. Nothing is drawn and no formula is
-' computed: a cell holds what was written to it, a number if the text reads as one.
+' computed: a cell holds what was written to it, a number if the text reads as one. A workbook is
+' saved to its file as a .NET serialisation (not Excel's format) and opened from it.
 Imports System.Collections
 Imports System.Collections.Generic
 Imports System.Globalization
 Imports System.Linq
 Imports System.Runtime.InteropServices
+Imports System.Runtime.Serialization
+Imports System.Runtime.Serialization.Formatters.Binary
 Imports System.Text.RegularExpressions
 Imports Microsoft.Office.Core
 
@@ -224,7 +227,7 @@ Namespace Microsoft.Office.Interop.Excel
             Return Opened(New WorkbookClass(_App, "Book" & n, Nothing, False))
         End Function
 
-        ''' <summary>Opens a file as an empty workbook of that name, or the workbook already open from it.</summary>
+        ''' <summary>Opens the workbook saved in a file, or the workbook already open from it.</summary>
         Public Function Open(Filename As String, Optional UpdateLinks As Object = Nothing, Optional [ReadOnly] As Object = Nothing,
                              Optional Format As Object = Nothing, Optional Password As Object = Nothing, Optional WriteResPassword As Object = Nothing,
                              Optional IgnoreReadOnlyRecommended As Object = Nothing, Optional Origin As Object = Nothing,
@@ -234,7 +237,7 @@ Namespace Microsoft.Office.Interop.Excel
             Dim full = IO.Path.GetFullPath(Filename)
             If Not IO.File.Exists(full) Then Throw Fail("'" & Filename & "' could not be found.")
             Dim already = _App.Books.FirstOrDefault(Function(b) b.FullName = full)
-            Return Opened(If(already, New WorkbookClass(_App, IO.Path.GetFileName(full), full, Flag([ReadOnly], False))))
+            Return Opened(If(already, WorkbookClass.Load(_App, full, Flag([ReadOnly], False))))
         End Function
 
         Private Function Opened(book As WorkbookClass) As WorkbookClass
@@ -249,17 +252,18 @@ Namespace Microsoft.Office.Interop.Excel
     End Class
 
     ''' <summary>A workbook: its sheets, names and custom document properties.</summary>
+    <Serializable>
     Public Class WorkbookClass
         Implements Workbook
 
-        Friend ReadOnly App As ApplicationClass
+        <NonSerialized> Friend App As ApplicationClass
         Friend ReadOnly SheetList As New List(Of WorksheetClass)
         Friend ReadOnly NameList As New List(Of NameClass)
         Friend ReadOnly Properties As New DocumentPropertiesClass()
         Friend Active As WorksheetClass
-        Private ReadOnly _Name As String
-        Private ReadOnly _FullName As String
-        Private ReadOnly _ReadOnly As Boolean
+        Private _Name As String
+        Private _FullName As String
+        Private _ReadOnly As Boolean
 
         Friend Sub New(app As ApplicationClass, name As String, fullName As String, isReadOnly As Boolean)
             Me.App = app
@@ -330,14 +334,43 @@ Namespace Microsoft.Office.Interop.Excel
             End Get
         End Property
 
+        ''' <summary>Closes the workbook, saved first when SaveChanges is True (to Filename when given).</summary>
         Public Sub Close(Optional SaveChanges As Object = Nothing, Optional Filename As Object = Nothing, Optional RouteWorkbook As Object = Nothing) Implements _Workbook.Close
+            If Flag(SaveChanges, False) Then
+                If Not Missing(Filename) Then
+                    _FullName = IO.Path.GetFullPath(CStr(Filename))
+                    _Name = IO.Path.GetFileName(_FullName)
+                End If
+                Save()
+            End If
             App.Books.Remove(Me)
             If App.ActiveBook Is Me Then App.ActiveBook = App.Books.LastOrDefault()
         End Sub
 
-        ''' <summary>The workbook lives in memory only: saving keeps it as it is.</summary>
+        ''' <summary>Writes the workbook to its file: its sheets (cells, comments, pictures), names and properties.</summary>
         Public Sub Save() Implements _Workbook.Save
+            If _FullName Is Nothing Then Throw Fail("The workbook " & _Name & " has no file yet.")
+            Using file = IO.File.Create(_FullName)
+                Call New BinaryFormatter().Serialize(file, Me)
+            End Using
         End Sub
+
+        ''' <summary>The workbook that Save wrote to the file.</summary>
+        Friend Shared Function Load(app As ApplicationClass, fullName As String, isReadOnly As Boolean) As WorkbookClass
+            Dim book As WorkbookClass
+            Try
+                Using file = IO.File.OpenRead(fullName)
+                    book = CType(New BinaryFormatter().Deserialize(file), WorkbookClass)
+                End Using
+            Catch ex As Exception When TypeOf ex Is SerializationException OrElse TypeOf ex Is InvalidCastException
+                Throw Fail("The file format of '" & fullName & "' is not valid.")
+            End Try
+            book.App = app
+            book._Name = IO.Path.GetFileName(fullName)
+            book._FullName = fullName
+            book._ReadOnly = isReadOnly
+            Return book
+        End Function
 
         Public Sub Activate() Implements _Workbook.Activate
             App.ActiveBook = Me
@@ -392,6 +425,7 @@ Namespace Microsoft.Office.Interop.Excel
     End Class
 
     ''' <summary>What a cell holds: its value, comment and format.</summary>
+    <Serializable>
     Friend Class CellData
         Public Value As Object
         Public Comment As CommentClass
@@ -401,6 +435,7 @@ Namespace Microsoft.Office.Interop.Excel
     End Class
 
     ''' <summary>A sheet: its cells by position, and its pictures.</summary>
+    <Serializable>
     Public Class WorksheetClass
         Implements Worksheet
 
@@ -1135,6 +1170,7 @@ Namespace Microsoft.Office.Interop.Excel
     End Class
 
     ''' <summary>A cell's comment.</summary>
+    <Serializable>
     Friend Class CommentClass
         Implements Comment
         Private ReadOnly _Sheet As WorksheetClass
@@ -1206,6 +1242,7 @@ Namespace Microsoft.Office.Interop.Excel
     End Class
 
     ''' <summary>A defined name of a workbook and the reference it stands for (=Sheet1!$A$1:$B$2).</summary>
+    <Serializable>
     Friend Class NameClass
         Implements Name
         Private ReadOnly _Book As WorkbookClass
@@ -1316,6 +1353,7 @@ Namespace Microsoft.Office.Interop.Excel
     End Class
 
     ''' <summary>A picture on a sheet.</summary>
+    <Serializable>
     Friend Class ShapeClass
         Implements Shape
         Private ReadOnly _Sheet As WorksheetClass
@@ -1409,6 +1447,7 @@ End Namespace
 
 Namespace Microsoft.Office.Core
 
+    <Serializable>
     Friend Class DocumentPropertyClass
         Implements DocumentProperty
         Private ReadOnly _List As DocumentPropertiesClass
@@ -1436,6 +1475,7 @@ Namespace Microsoft.Office.Core
     End Class
 
     ''' <summary>A workbook's custom document properties.</summary>
+    <Serializable>
     Friend Class DocumentPropertiesClass
         Implements DocumentProperties
         Friend ReadOnly Items As New List(Of DocumentPropertyClass)
