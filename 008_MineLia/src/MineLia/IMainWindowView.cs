@@ -16,6 +16,10 @@ namespace MineLia
     /// </summary>
     public interface IMainWindowView
     {
+        /// <summary>
+        /// The link to the program hosting the desktop.
+        /// </summary>
+        ExternalBridge ExternalBridge { get; }
         void InitExternalBridge();
         void PostApplicationStartup(Boolean shareWithPrimary, Boolean show);
         Window GetOwner();

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using MineLia.Controls;
+
 namespace MineLia
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace MineLia
     /// </summary>
     public interface IPerspectiveDefinitionContainer
     {
+        Dictionary<PerspectiveUtil.PerspectiveType, PerspectiveDefinition> PerspectiveDefinition { get; }
     }
 }

@@ -11,11 +11,40 @@ namespace RallaVik
     {
         public CsException(string message) : base(message)
         {
+            Messages = new List<string> { message };
         }
 
         public CsException(string message, Exception innerException) : base(message, innerException)
         {
+            Messages = new List<string> { message };
         }
+
+        /// <summary>
+        /// The messages to show, each a resource key or, after '#', a plain text; the exception's
+        /// own message first.
+        /// </summary>
+        public List<string> Messages { get; }
+
+        /// <summary>
+        /// Adds a message after the others; later parameter pairs go with it.
+        /// </summary>
+        public void AppendMessage(string message)
+        {
+            Messages.Add(message);
+            ParameterPairs.Add(new List<Tuple<string, string>>());
+        }
+
+        /// <summary>
+        /// A web page that the error shows a link to, with the link's text.
+        /// </summary>
+        public string MessageUrl { get; set; }
+
+        public string MessageUrlText { get; set; }
+
+        /// <summary>
+        /// Whether the program ends when the error's dialog is closed.
+        /// </summary>
+        public bool ExitOnClose { get; set; }
 
         /// <summary>
         /// The name-value pairs that go with each message, the first list with the exception's

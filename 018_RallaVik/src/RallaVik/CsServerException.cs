@@ -14,14 +14,9 @@ namespace RallaVik
         public CsServerException(string messageResource) : base(messageResource)
         {
             MessageResource = messageResource ?? string.Empty;
-            Messages = new List<string> { MessageResource };
+            Messages[0] = MessageResource;
         }
 
         public override string MessageResource { get; }
-
-        /// <summary>
-        /// The server's messages as it sent them, the main one first.
-        /// </summary>
-        public List<string> Messages { get; }
     }
 }

@@ -14,10 +14,15 @@ namespace RallaVik
 
         public string DefaultUsername { get; set; }
 
+        private static string FileName
+        {
+            get { return Path.Combine(SystemUtil.getSettingsDirName(), "users.prefs"); }
+        }
+
         public FileUserManager()
         {
             UserToPassword = new Dictionary<string, string>();
-            string fileName = Path.Combine(SystemUtil.getSettingsDirName(), "users.prefs");
+            string fileName = FileName;
             if (!File.Exists(fileName))
             {
                 return;
@@ -34,6 +39,24 @@ namespace RallaVik
                     DefaultUsername = line.Substring(split + 1);
                 }
             }
+        }
+
+        /// <summary>
+        /// Writes the users and the default user back to users.prefs.
+        /// </summary>
+        public void Save()
+        {
+            var lines = new List<string>();
+            foreach (KeyValuePair<string, string> user in UserToPassword)
+            {
+                lines.Add("user." + user.Key + "=" + user.Value);
+            }
+            if (DefaultUsername != null)
+            {
+                lines.Add("defaultuser=" + DefaultUsername);
+            }
+            Directory.CreateDirectory(SystemUtil.getSettingsDirName());
+            File.WriteAllLines(FileName, lines);
         }
     }
 }

@@ -215,8 +215,8 @@ namespace Rennetor.LiveLink.ApplicationsLaunching.Views.RennetorServer
 							// A relative src such as "/javascript/jquery.min.js?6.1.0" leaves
 							// "6.1.0".
 							version = src.Replace("/javascript/jquery.min.js?", "");
-							Version temp;
-							if (Version.TryParse(version, out temp)) return version;
+							System.Version temp;
+							if (System.Version.TryParse(version, out temp)) return version;
 							version = string.Empty;
 							break;
 						}
