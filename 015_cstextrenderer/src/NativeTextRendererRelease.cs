@@ -1,8 +1,19 @@
 /// <summary>
-/// The other half of the native text renderer handle: reset deletes the renderer it holds.
+/// The other half of the native text renderer handle: it holds the renderer it is given, and
+/// reset deletes it.
 /// </summary>
 public partial class NativeTextRenderer
 {
+	public unsafe NativeTextRenderer(flboost.TextRenderer* renderer)
+	{
+		m_ptr = renderer;
+	}
+
+	public unsafe flboost.TextRenderer* get()
+	{
+		return m_ptr;
+	}
+
 	public unsafe void reset()
 	{
 		Module1.delete(m_ptr);

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace cstextrenderer
 {
-public class ManagedTextRenderer : IDisposable
+public partial class ManagedTextRenderer : IDisposable
 {
 	readonly NativeTextRenderer m_textRenderer;
 

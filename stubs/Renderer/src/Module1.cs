@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Stand-in for the native renderer and text renderer functions that the wrappers 011
 /// (cscontext3d) and 015 (cstextrenderer) call. The native libraries can't be had here: these
-/// functions hold and release what they are given in unmanaged memory and keep the renderer's
-/// switches, and do no rendering.
+/// functions hold and release what they are given in unmanaged memory, keep the renderer's
+/// switches and lay out the text renderer's text in plain cells, and draw nothing.
 /// </summary>
 public static unsafe class Module1
 {
@@ -175,5 +175,101 @@ public static unsafe class Module1
     public static int fltxtGetNumberOfFontFamilies()
     {
         return fltxtFontFamilies.Count;
+    }
+
+    /// <summary>
+    /// Starts the text renderer: its own font family ("default") is loaded; the stand-in has no
+    /// system fonts to add.
+    /// </summary>
+    public static bool fltxtInit(string distDir, bool systemFonts, string logFile)
+    {
+        if (!fltxtFontFamilies.Contains("default"))
+            fltxtFontFamilies.Add("default");
+        return true;
+    }
+
+    public static string fltxtGetFontFamilyName(int index)
+    {
+        return fltxtFontFamilies[index];
+    }
+
+    public static flboost.TextRenderer* fltxtCreate(int resolution, string font, int style, int size, bool antialias, bool wysiwyg)
+    {
+        flboost.TextRenderer* renderer = New<flboost.TextRenderer>();
+        renderer->resolution = resolution;
+        renderer->style = style;
+        renderer->size = size;
+        return renderer;
+    }
+
+    public static void fltxtSetPadding(flboost.TextRenderer* renderer, int x, int y)
+    {
+        renderer->paddingX = x;
+        renderer->paddingY = y;
+    }
+
+    /// <summary>
+    /// Takes the text's extent; the stand-in parses nothing, so every text is accepted.
+    /// </summary>
+    public static bool fltxtSetText(flboost.TextRenderer* renderer, int encoding, string text)
+    {
+        string[] lines = (text ?? "").Split('\n');
+        renderer->lines = lines.Length;
+        renderer->columns = 0;
+        foreach (string line in lines)
+            renderer->columns = Math.Max(renderer->columns, line.Length);
+        return true;
+    }
+
+    /// <summary>The font size in pixels: points at the renderer's resolution.</summary>
+    private static int PixelSize(flboost.TextRenderer* renderer)
+    {
+        return (renderer->size * renderer->resolution + 36) / 72;
+    }
+
+    /// <summary>The text laid out in cells of 0.6 by 1.2 font sizes, within the padding.</summary>
+    public static int fltxtGetWidth(flboost.TextRenderer* renderer)
+    {
+        return renderer->columns * PixelSize(renderer) * 3 / 5 + 2 * renderer->paddingX;
+    }
+
+    public static int fltxtGetHeight(flboost.TextRenderer* renderer)
+    {
+        return renderer->lines * PixelSize(renderer) * 6 / 5 + 2 * renderer->paddingY;
+    }
+
+    public static int fltxtGetFirstBaseline(flboost.TextRenderer* renderer)
+    {
+        return renderer->paddingY + PixelSize(renderer);
+    }
+
+    /// <summary>The last parse problem: none, since the stand-in parses nothing.</summary>
+    public static string fltxtGetParseError(flboost.TextRenderer* renderer)
+    {
+        return string.Empty;
+    }
+
+    public static int fltxtGetParseErrorPosition(flboost.TextRenderer* renderer)
+    {
+        return 0;
+    }
+
+    public static string fltxtGetParseErrorMessage(flboost.TextRenderer* renderer)
+    {
+        return string.Empty;
+    }
+
+    /// <summary>The kind of the last parse problem: 1, a warning.</summary>
+    public static int fltxtGetParseErrorType(flboost.TextRenderer* renderer)
+    {
+        return 1;
+    }
+
+    /// <summary>Clears the image to transparent; the stand-in draws no glyphs.</summary>
+    public static void fltxtRender(flboost.TextRenderer* renderer, int format, IntPtr buffer, int width, int height, int argb)
+    {
+        byte* pixels = (byte*)buffer;
+        for (long i = 0; i < 4L * width * height; i++)
+            pixels[i] = 0;
     }
 }

@@ -64,5 +64,12 @@ namespace lanvonor
 
 namespace flboost
 {
-    public struct TextRenderer { public int resolution; }
+    /// <summary>
+    /// A text renderer: its font and padding, and the extent of the text last set (lines and
+    /// the longest line's characters).
+    /// </summary>
+    public struct TextRenderer
+    {
+        public int resolution, style, size, paddingX, paddingY, lines, columns;
+    }
 }
