@@ -1334,7 +1334,7 @@ public class MainWindow
     {
         // clear the application editor views
         // We can't reconnect to dead tags!
-        List<MineLia.IDesktopView> apps = MainView.GetViewsStartingWith("application_editor_view");
+        List<MineLia.IDesktopView> apps = new List<MineLia.IDesktopView>(MainView.GetViewsStartingWith("application_editor_view"));
         foreach (MineLia.IDesktopView viewToClose in apps)
         {
             MainView.CloseView(viewToClose.GetViewContainerTag());
@@ -1481,7 +1481,7 @@ public class MainWindow
 
     private static void DoAutomaticReconnect(ConnectWindow window)
     {
-        window.Connect(CsServerLocator.fromSystemProperties(), SystemUtil.GetProperty("cs.user"), null);
+        window.Connect(global::Util.CsServerLocator.fromSystemProperties(), SystemUtil.GetProperty("cs.user"), null);
     }
 
     public bool AllowInitialModelWizard()

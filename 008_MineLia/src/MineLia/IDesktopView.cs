@@ -27,6 +27,11 @@ namespace MineLia
         void SetFocus();
 
         /// <summary>
+        /// Whether the view is shown in the current perspective.
+        /// </summary>
+        Boolean IsViewVisible();
+
+        /// <summary>
         /// Whether closing the view waits for the server's answer.
         /// </summary>
         Boolean BlockingClosing();

@@ -5,6 +5,7 @@ namespace IxteTia.ControlsImpl {
 	using Bridge;
 	using Controls;
 	using RallaVik;
+	using MineLia;
 	using MineLia.Controls;
 	using MineLia.Data;
 	using System.Windows;

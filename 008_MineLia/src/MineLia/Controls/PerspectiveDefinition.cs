@@ -28,6 +28,11 @@ namespace MineLia.Controls
         public Dictionary<String, String> TemporaryViews { get; } = new Dictionary<String, String>();
 
         /// <summary>
+        /// The documents the perspective always has, by view tag.
+        /// </summary>
+        public HashSet<String> NonTemporaryDocuments { get; } = new HashSet<String>();
+
+        /// <summary>
         /// The relation a view's home pane names ("before", "after_vertical"...), or null when it
         /// names a view instead.
         /// </summary>
