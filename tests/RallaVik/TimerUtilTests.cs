@@ -15,10 +15,14 @@ namespace Tests.RallaVik
             {
                 SystemUtil.SetProperty("cs.clienttimelog", log);
                 var timer = new TimerGroup("Open");
+                timer.Start("Read");
                 Thread.Sleep(20);
+                timer.StopLast();
+                timer.Stop();
                 TimerUtil.GetInstance().UpdateLog(timer, "done");
                 string text = File.ReadAllText(log);
                 Assert.StartsWith("Open: ", text);
+                Assert.Contains("    Read: ", text);
                 Assert.EndsWith("done", text);
             }
             finally

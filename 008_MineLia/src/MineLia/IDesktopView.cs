@@ -9,7 +9,8 @@ namespace MineLia
     public interface IDesktopView
     {
         /// <summary>
-        /// Puts the grid into the view as its content.
+        /// Puts the grid into the view as its content (a CAD window's view; the desktop's own
+        /// views hold their grids already).
         /// </summary>
         void Connect(Grid grid);
 

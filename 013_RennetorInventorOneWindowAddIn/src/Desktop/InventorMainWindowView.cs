@@ -30,6 +30,31 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         private class DesktopView : IDesktopView
         {
             public FrameworkElement Content;
+            public string Tag;
+            public string Title;
+            public string Icon;
+
+            /// <summary>
+            /// The grid replaces the view's content, in its panel too when it is shown.
+            /// </summary>
+            public void Connect(Grid grid)
+            {
+                Panel parent = Content == null ? null : Content.Parent as Panel;
+                if (parent != null)
+                {
+                    parent.Children.Remove(Content);
+                    parent.Children.Add(grid);
+                }
+                Content = grid;
+            }
+
+            public Grid GetMainGrid() { return Content as Grid; }
+            public string GetViewContainerTag() { return Tag; }
+            public void SetIcon(string image) { Icon = image; }
+            public void SetTitle(string title) { Title = title; }
+            public void SetFocus() { Content.Focus(); }
+            public bool IsViewVisible() { return Content.Parent != null; }
+            public bool BlockingClosing() { return false; }
         }
 
         public InventorMainWindowView(CadCallback callback) : base(callback)
@@ -202,7 +227,7 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
 
         public override IDesktopView MakeDesktopView(string viewContainerTag, string widgetBlockingUtil, FrameworkElement content)
         {
-            DesktopView view = new DesktopView { Content = content };
+            DesktopView view = new DesktopView { Content = content, Tag = viewContainerTag };
             m_views[viewContainerTag] = view;
             return view;
         }
