@@ -1481,7 +1481,7 @@ public class MainWindow
 
     private static void DoAutomaticReconnect(ConnectWindow window)
     {
-        window.Connect(global::Util.CsServerLocator.fromSystemProperties(), SystemUtil.GetProperty("cs.user"), null);
+        window.Connect(CsServerLocator.fromSystemProperties(), SystemUtil.GetProperty("cs.user"), null);
     }
 
     public bool AllowInitialModelWizard()
