@@ -1334,7 +1334,7 @@ public class MainWindow
     {
         // clear the application editor views
         // We can't reconnect to dead tags!
-        List<MineLia.IDesktopView> apps = MainView.GetViewsStartingWith("application_editor_view");
+        List<MineLia.IDesktopView> apps = new List<MineLia.IDesktopView>(MainView.GetViewsStartingWith("application_editor_view"));
         foreach (MineLia.IDesktopView viewToClose in apps)
         {
             MainView.CloseView(viewToClose.GetViewContainerTag());
