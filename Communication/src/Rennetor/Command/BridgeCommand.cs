@@ -28,7 +28,114 @@ namespace Rennetor.Command
             API_UTIL_CALL,
             API_METHOD_CALL,
             LOOP,
-            CAD_OP_REPLY
+            CAD_OP_REPLY,
+            AbortedConnect,
+            AddRecordingCommand,
+            AppendLog,
+            BLOCKING_RENDERER_MESSAGE,
+            CONFLICT_REFRESH,
+            COPY_PASTE_CLIPBOARD,
+            CadAddin,
+            CadAddinResponse,
+            CodeCompilationCommand,
+            CodeTooltipCommand,
+            ConnectFinalized,
+            DESKTOP,
+            DESKTOP_TAG,
+            DIALOGRESPONSE,
+            DISCONNECT_GRAPHICS_REQUEST,
+            DISPLAYTABLEWIDGETCHANGE,
+            DOCUMENTATION_SERVER_READY,
+            DOWNLOADMODELS,
+            DRAG_DROP,
+            FORM_EDITOR_DBLCLICK,
+            FORM_EDITOR_DROP_ON_GRID,
+            FORM_EDITOR_GRID_SELECT,
+            FORM_EDITOR_GRID_TO_CANVAS,
+            FORM_EDITOR_SKETCH_RECORD,
+            FORM_EDITOR_WIDGET_CHANGE,
+            FormEditorCenter,
+            GETACTIONSTATE,
+            GETPREFERENCE,
+            GETXDATA,
+            GET_CONTEXTMENU,
+            GET_CONTEXT_HELP,
+            GET_SECTION,
+            GET_TEXT_FIELD,
+            GET_WIDGET,
+            GET_WINDOW_SIZE,
+            GOTOPANE,
+            GetClipboardImageResponse,
+            GoToMethodCommand,
+            HIDE_DIALOG_VIEW,
+            INIT,
+            INITIALIZEGRAPHICS,
+            INITX,
+            ImportModelCommand,
+            KEY,
+            LEAVEFULLWINDOWMODE,
+            METHODEDITOR,
+            MODEL_DATA,
+            MethodEditorOpenCommand,
+            MethodEditorUndoCommand,
+            MethodParamInfoCommand,
+            ModelReplacedCommand,
+            NEW_SECONDARY_DESKTOP,
+            NOT_BLOCKING_RENDERER_MESSAGE,
+            OPENLOGFILE,
+            OPEN_CLOSE_VIEW,
+            OPEN_MODEL,
+            PARSE,
+            PERSPECTIVE,
+            PROGRESS,
+            PrefsErrorCheckCommand,
+            REFRESH_HELP,
+            REPORT_CONTEXT,
+            RUN_ACTION,
+            RUN_TEST_METHOD,
+            ResumeLicenseConnReestCommand,
+            SAVE_ON_LOST_CONNECTION,
+            SCREEN_SIZE,
+            SETPREFERENCE,
+            SET_EXPANDED,
+            SUSPEND,
+            TEST_RUN_APPLICATION,
+            UPDATE_DESKTOP_MENU,
+            VIEW_SHOWN,
+            WIDGETCHANGE,
+            WIDGETMOUSE,
+            WIDGET_DATA,
+            WIDGET_FOCUS,
+            WIDGET_KEY,
+            WIDGET_TABLE_CHANGE,
+            WIDGET_TREE_CHANGE,
+            XDOCGEN,
+            XPLAYER,
+            XREFRESHSECTIONMENU,
+            XREFRESHTOOLBARMENU,
+            XREFRESHWIDGETMENU,
+            X_SELECT,
+            X_SHOW_HIDE,
+            X_TC_DATA,
+            EXIT,
+            DISPOSE,
+            CLOSE_ALL_TEMPORARY_VIEWS
+        }
+
+        /// <summary>
+        /// The logical channel a command goes on; the server runs the commands of a channel in
+        /// their order, apart from the other channels.
+        /// </summary>
+        public enum Channel
+        {
+            CONTROL,
+            EVENT,
+            BLOCKING,
+            NONBLOCKING_REVERSED,
+            RENDERER_COMMAND_PRIORITY,
+            CLIENT_IMPORTANT,
+            Utility,
+            Server
         }
 
         public CommandType Type { get; private set; }
@@ -36,6 +143,26 @@ namespace Rennetor.Command
         public Dictionary<string, object> Parameters { get; private set; }
 
         public List<string> Attachments { get; private set; }
+
+        public CommandType CommandName
+        {
+            get { return Type; }
+        }
+
+        /// <summary>
+        /// Renderer messages with the same id may be merged by the server.
+        /// </summary>
+        public int MessageMergeId { get; set; }
+
+        /// <summary>
+        /// The desktops that a command opening a new desktop blocked, so that only those are freed.
+        /// </summary>
+        public List<string> BlockedDesktops { get; set; }
+
+        public virtual bool WillOpenNewDesktop
+        {
+            get { return false; }
+        }
 
         public BridgeCommand(CommandType type)
         {
@@ -69,6 +196,40 @@ namespace Rennetor.Command
         public virtual bool IsAPICommand()
         {
             return false;
+        }
+
+        public virtual Channel GetLogicalCommunicationChannel()
+        {
+            return Channel.EVENT;
+        }
+
+        /// <summary>
+        /// Whether the command is dropped once the client has sent its DisposeCommand.
+        /// </summary>
+        public virtual bool IgnoreAfterDispose()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Whether the client's input is blocked while the command waits for its answer.
+        /// </summary>
+        public virtual bool BlockClient()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The manager sends the command only when this holds; subclasses add their own checks.
+        /// </summary>
+        public virtual bool CommandIsSendable(bool disposeCommandSent, DateTime lastErrorTime)
+        {
+            return !(disposeCommandSent && IgnoreAfterDispose());
+        }
+
+        public string ToCommandString()
+        {
+            return Type + " " + Newtonsoft.Json.JsonConvert.SerializeObject(Parameters);
         }
     }
 }

@@ -1,3 +1,5 @@
+using Rennetor.CommunicationUtil;
+
 namespace Rennetor.Command
 {
     /// <summary>
@@ -5,6 +7,11 @@ namespace Rennetor.Command
     /// </summary>
     public class ConnectCommand : BridgeCommand
     {
+        /// <summary>
+        /// What to do when the server answers that it is busy; kept for the caller.
+        /// </summary>
+        public ServerBusyCallback ServerBusyCallback { get; set; }
+
         public ConnectCommand()
             : base(CommandType.CONNECT)
         {

@@ -23,11 +23,21 @@ namespace Rennetor.Communication
 
         public string PasswordHash { get; set; }
 
+        public string SessionToken { get; protected set; }
+
+        public virtual bool SingleProcess
+        {
+            get { return false; }
+        }
+
+        public abstract bool IsRunningBlockingCommand { get; }
+
         protected BridgeCommandManager(ICommandAnswerHandler[] answerHandlers, IClientBlocker clientBlocker, ICommunicationErrorHandler errorHandler)
         {
             this.answerHandlers = answerHandlers ?? new ICommandAnswerHandler[0];
             this.clientBlocker = clientBlocker;
             this.errorHandler = errorHandler;
+            SessionToken = "";
         }
 
         public abstract CommandAnswer RunAndWait(BridgeCommand command);
@@ -37,6 +47,11 @@ namespace Rennetor.Communication
         public abstract void CloseConnection();
 
         public abstract bool IsServerLocked();
+
+        public bool IsNull()
+        {
+            return false;
+        }
 
         public void Dispose()
         {

@@ -19,8 +19,33 @@ namespace Rennetor.Communication
     {
         private const int AttachmentBlockSize = 65536;
 
+        /// <summary>
+        /// How long the client tries to reach the server before it gives up.
+        /// </summary>
+        public class TimeoutSettings
+        {
+            public static readonly TimeoutSettings DEFAULT = new TimeoutSettings(Timeout.Infinite);
+
+            /// <summary>
+            /// A reconnect gives up soon, so that the user may try again.
+            /// </summary>
+            public static readonly TimeoutSettings RECONNECT = new TimeoutSettings(10000);
+
+            public int ConnectMilliseconds { get; private set; }
+
+            public TimeoutSettings(int connectMilliseconds)
+            {
+                ConnectMilliseconds = connectMilliseconds;
+            }
+        }
+
         private readonly Dictionary<long, TaskCompletionSource<CommandAnswer>> waiting = new Dictionary<long, TaskCompletionSource<CommandAnswer>>();
         private long lastId;
+        private int blockingCommands;
+        private bool disposeCommandSent;
+        private DateTime lastErrorTime = DateTime.MinValue;
+
+        protected TimeoutSettings timeoutSettings = TimeoutSettings.DEFAULT;
 
         /// <summary>
         /// The session's information, from the answer of service 80.
@@ -34,6 +59,16 @@ namespace Rennetor.Communication
         }
 
         public abstract bool IsConnected { get; }
+
+        public override bool IsRunningBlockingCommand
+        {
+            get { return blockingCommands > 0; }
+        }
+
+        public void SetTimeoutSettings(TimeoutSettings settings)
+        {
+            timeoutSettings = settings;
+        }
 
         /// <summary>
         /// Sends one text message; throws when the channel fails.
@@ -52,14 +87,24 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// Blocks the client while it waits. Returns null when the connection failed, after the
-        /// error handler heard of it.
+        /// Blocks the client while it waits, unless the command says otherwise. Returns null when
+        /// the command may not be sent, or when the connection failed, after the error handler
+        /// heard of it.
         /// </summary>
         public override CommandAnswer RunAndWait(BridgeCommand command)
         {
-            if (clientBlocker != null)
+            if (!IsSendable(command))
             {
-                clientBlocker.Block(command, true);
+                return null;
+            }
+            bool block = command.BlockClient();
+            if (block)
+            {
+                Interlocked.Increment(ref blockingCommands);
+                if (clientBlocker != null)
+                {
+                    clientBlocker.Block(command, true);
+                }
             }
             CommandAnswer answer;
             try
@@ -68,9 +113,13 @@ namespace Rennetor.Communication
             }
             finally
             {
-                if (clientBlocker != null)
+                if (block)
                 {
-                    clientBlocker.Block(command, false);
+                    Interlocked.Decrement(ref blockingCommands);
+                    if (clientBlocker != null)
+                    {
+                        clientBlocker.Block(command, false);
+                    }
                 }
             }
             return answer == null ? null : HandleAnswer(command, answer);
@@ -78,14 +127,36 @@ namespace Rennetor.Communication
 
         public override void Run(BridgeCommand command)
         {
+            if (!IsSendable(command))
+            {
+                return;
+            }
             try
             {
                 Send(ToMessage(command, Interlocked.Increment(ref lastId)));
             }
             catch (Exception ex)
             {
+                lastErrorTime = DateTime.Now;
                 errorHandler.HandleCommunicationException(ex);
             }
+        }
+
+        /// <summary>
+        /// Asks the command whether it may go, given whether the client's DisposeCommand went
+        /// before; a DisposeCommand itself is noted here.
+        /// </summary>
+        private bool IsSendable(BridgeCommand command)
+        {
+            if (!command.CommandIsSendable(disposeCommandSent, lastErrorTime))
+            {
+                return false;
+            }
+            if (command is DisposeCommand)
+            {
+                disposeCommandSent = true;
+            }
+            return true;
         }
 
         public override bool IsServerLocked()
@@ -117,6 +188,7 @@ namespace Rennetor.Communication
             }
             catch (Exception ex)
             {
+                lastErrorTime = DateTime.Now;
                 errorHandler.HandleCommunicationException(ex is AggregateException ? ex.InnerException : ex);
                 return null;
             }
@@ -158,6 +230,7 @@ namespace Rennetor.Communication
         protected void ConnectionLost(Exception reason)
         {
             List<TaskCompletionSource<CommandAnswer>> waiters;
+            lastErrorTime = DateTime.Now;
             lock (waiting)
             {
                 waiters = new List<TaskCompletionSource<CommandAnswer>>(waiting.Values);
@@ -180,8 +253,8 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// The command as a message: its id, type, parameters, and each attachment's blocks joined
-        /// as Base64.
+        /// The command as a message: its id, type, logical channel, parameters, and each
+        /// attachment's blocks joined as Base64.
         /// </summary>
         private static string ToMessage(BridgeCommand command, long id)
         {
@@ -199,6 +272,7 @@ namespace Rennetor.Communication
             JObject message = new JObject();
             message["Id"] = id;
             message["Type"] = command.Type.ToString();
+            message["Channel"] = command.GetLogicalCommunicationChannel().ToString();
             message["Parameters"] = JObject.FromObject(command.Parameters);
             message["Attachments"] = attachments;
             return message.ToString(Newtonsoft.Json.Formatting.None);

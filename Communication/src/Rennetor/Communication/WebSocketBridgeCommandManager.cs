@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.WebSockets;
 using System.Text;
@@ -20,13 +21,12 @@ namespace Rennetor.Communication
         private readonly object sendLock = new object();
         private ClientWebSocket socket;
         private volatile bool connected;
+        private readonly List<ILostConnectionListener> lostConnectionListeners = new List<ILostConnectionListener>();
 
         /// <summary>
         /// The message shown when the connection is lost, as a locale key.
         /// </summary>
         public string LostConnectionMessage { get; private set; }
-
-        public string SessionToken { get; private set; }
 
         public bool IsGraphicsServer { get; private set; }
 
@@ -35,11 +35,26 @@ namespace Rennetor.Communication
             get { return connected; }
         }
 
+        public override bool SingleProcess
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// The listener hears when the connection is lost, after the error handler.
+        /// </summary>
+        public void RegisterLostConnectionListener(ILostConnectionListener listener)
+        {
+            lock (lostConnectionListeners)
+            {
+                lostConnectionListeners.Add(listener);
+            }
+        }
+
         public WebSocketBridgeCommandManager(ICommandAnswerHandler[] answerHandlers, IClientBlocker clientBlocker, ICommunicationErrorHandler errorHandler, string lostConnectionMessage = null)
             : base(answerHandlers, clientBlocker, errorHandler)
         {
             LostConnectionMessage = lostConnectionMessage ?? "Lost_connection_to_server";
-            SessionToken = "";
         }
 
         /// <summary>
@@ -103,14 +118,18 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// A failure to connect goes to the error handler.
+        /// A failure to connect, or no connection within the timeout settings' time, goes to the
+        /// error handler.
         /// </summary>
         private bool Open(Uri uri)
         {
             ClientWebSocket newSocket = new ClientWebSocket();
             try
             {
-                newSocket.ConnectAsync(uri, CancellationToken.None).Wait();
+                if (!newSocket.ConnectAsync(uri, CancellationToken.None).Wait(timeoutSettings.ConnectMilliseconds))
+                {
+                    throw new CsException("Failed_to_connect_to_server");
+                }
             }
             catch (Exception ex)
             {
@@ -185,6 +204,15 @@ namespace Rennetor.Communication
                     Logger.Log(reason.Message);
                 }
                 ConnectionLost(lost);
+                List<ILostConnectionListener> listeners;
+                lock (lostConnectionListeners)
+                {
+                    listeners = new List<ILostConnectionListener>(lostConnectionListeners);
+                }
+                foreach (ILostConnectionListener listener in listeners)
+                {
+                    listener.LostConnection();
+                }
             }
         }
     }

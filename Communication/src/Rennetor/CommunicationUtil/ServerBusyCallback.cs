@@ -1,0 +1,20 @@
+using System;
+
+namespace Rennetor.CommunicationUtil
+{
+    /// <summary>
+    /// What a client does when the server is busy: wait for it, or cancel the connection.
+    /// </summary>
+    public class ServerBusyCallback
+    {
+        public Action ServerBusy { get; private set; }
+
+        public Action Cancel { get; private set; }
+
+        public ServerBusyCallback(Action serverBusy, Action cancel)
+        {
+            ServerBusy = serverBusy;
+            Cancel = cancel;
+        }
+    }
+}

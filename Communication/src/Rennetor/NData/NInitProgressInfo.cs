@@ -1,0 +1,6 @@
+namespace Rennetor.NData
+{
+    public class NInitProgressInfo
+    {
+    }
+}
