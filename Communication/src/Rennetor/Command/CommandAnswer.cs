@@ -4,6 +4,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Rennetor.NData;
+using Util;
 
 namespace Rennetor.Command
 {
@@ -59,6 +60,69 @@ namespace Rennetor.Command
 
         [JsonIgnore]
         public NCadOperation CadOperation { get; set; }
+
+        /// <summary>
+        /// What a command of the server is (ServerCommandType); null in an answer.
+        /// </summary>
+        public string CommandType { get; set; }
+
+        /// <summary>
+        /// "True" when the answer changes the client's GUI, "False" when it does not.
+        /// </summary>
+        public string HasGUIData { get; set; }
+
+        /// <summary>
+        /// The changes of the client's main windows.
+        /// </summary>
+        public List<NMainWindow> MainWindows { get; set; }
+
+        public NNewWindow NewWindow { get; set; }
+
+        /// <summary>
+        /// "True" when the client is to show one main window only.
+        /// </summary>
+        public string SingleDesktop { get; set; }
+
+        /// <summary>
+        /// The server's tag for the client's first main window, which the client knew by its own tag.
+        /// </summary>
+        public string InitialDesktopTag { get; set; }
+
+        public string InitialClientDesktopTag { get; set; }
+
+        public string XTag { get; set; }
+
+        /// <summary>
+        /// A menu the client asked for.
+        /// </summary>
+        public NMenu Menu { get; set; }
+
+        public ServiceAnswerType ServiceAnswer { get; set; }
+
+        public NException Exception { get; set; }
+
+        public NTestData TestData { get; set; }
+
+        [JsonProperty("ClientShutdownDecision")]
+        private ClientShutdownDecision clientShutdownDecision;
+
+        public ClientShutdownDecision getClientShutdownDecision()
+        {
+            return clientShutdownDecision;
+        }
+
+        /// <summary>
+        /// Without a CommandType, a command of the server changes no GUI.
+        /// </summary>
+        public ServerCommandType ServerCommand()
+        {
+            return CommandType == null ? ServerCommandType.NON_GUI : (ServerCommandType)Enum.Parse(typeof(ServerCommandType), CommandType);
+        }
+
+        public NMainWindow GetMainWindow(string tag)
+        {
+            return MainWindows.Find(window => window.Tag == tag);
+        }
 
         public ServerAnswerType ServerAnswer()
         {

@@ -60,7 +60,8 @@ namespace Rennetor.Communication
 
         /// <summary>
         /// Tells the handlers what the answer to a command they waited for holds beyond its result:
-        /// an expired licence, a refusal, a locked server, the connection's first answer.
+        /// an expired licence, a refusal, a locked server, the connection's first answer, and the
+        /// answer itself, to apply at once.
         /// </summary>
         protected CommandAnswer HandleAnswer(BridgeCommand command, CommandAnswer answer)
         {
@@ -82,32 +83,51 @@ namespace Rennetor.Communication
                 {
                     handler.HandleConnection(answer);
                 }
+                handler.HandleEventData(command, answer, true);
             }
             return answer;
         }
 
         /// <summary>
-        /// Hands what the server sends on its own, or an answer nobody waits for, to the handlers.
-        /// A handler's failure goes to the handlers as a low priority error, since no caller waits.
+        /// Queues what the server sends on its own, or an answer nobody waits for, with the
+        /// handlers, in the order it came.
         /// </summary>
-        protected void HandleUnrequested(CommandAnswer answer, bool serverCommand)
+        protected void QueueUnrequested(CommandAnswer answer)
+        {
+            HandleUnrequested(answer, handler => handler.QueueAnswer(answer));
+        }
+
+        /// <summary>
+        /// Hands what the server sends on its own, or the answer of a command sent without
+        /// waiting, to the handlers after it was queued. A handler's failure goes to the handlers
+        /// as a low priority error, since no caller waits.
+        /// </summary>
+        protected void HandleUnrequested(BridgeCommand command, CommandAnswer answer, bool serverCommand)
+        {
+            HandleUnrequested(answer, handler =>
+            {
+                if (!serverCommand)
+                {
+                    handler.HandleEventData(command, answer, false);
+                }
+                else if (answer.Conflicts != null)
+                {
+                    handler.HandleConflict(answer.Conflicts);
+                }
+                else
+                {
+                    handler.HandleServerCommand(answer);
+                }
+            });
+        }
+
+        private void HandleUnrequested(CommandAnswer answer, Action<ICommandAnswerHandler> handle)
         {
             try
             {
                 foreach (ICommandAnswerHandler handler in answerHandlers)
                 {
-                    if (!serverCommand)
-                    {
-                        handler.QueueAnswer(answer);
-                    }
-                    else if (answer.Conflicts != null)
-                    {
-                        handler.HandleConflict(answer.Conflicts);
-                    }
-                    else
-                    {
-                        handler.HandleServerCommand(answer);
-                    }
+                    handle(handler);
                 }
             }
             catch (Exception ex)

@@ -40,6 +40,7 @@ namespace Rennetor.Communication
         }
 
         private readonly Dictionary<long, TaskCompletionSource<CommandAnswer>> waiting = new Dictionary<long, TaskCompletionSource<CommandAnswer>>();
+        private readonly Dictionary<long, BridgeCommand> sent = new Dictionary<long, BridgeCommand>();
         private long lastId;
         private int blockingCommands;
         private bool disposeCommandSent;
@@ -131,9 +132,14 @@ namespace Rennetor.Communication
             {
                 return;
             }
+            long id = Interlocked.Increment(ref lastId);
+            lock (waiting)
+            {
+                sent[id] = command;
+            }
             try
             {
-                Send(ToMessage(command, Interlocked.Increment(ref lastId)));
+                Send(ToMessage(command, id));
             }
             catch (Exception ex)
             {
@@ -203,15 +209,19 @@ namespace Rennetor.Communication
 
         /// <summary>
         /// Takes one message of the server: the answer a command waits for, or else something for
-        /// the answer handlers, which run apart from the receiving so that they may send commands.
+        /// the answer handlers, queued in the order it came and then handled apart from the
+        /// receiving, so that the handlers may send commands.
         /// </summary>
         protected void Receive(string message)
         {
             CommandAnswer answer = CommandAnswer.FromJson(message);
             TaskCompletionSource<CommandAnswer> waiter;
+            BridgeCommand command;
             lock (waiting)
             {
                 waiting.TryGetValue(answer.Id, out waiter);
+                sent.TryGetValue(answer.Id, out command);
+                sent.Remove(answer.Id);
             }
             if (waiter != null)
             {
@@ -219,7 +229,8 @@ namespace Rennetor.Communication
             }
             else
             {
-                Task.Run(() => HandleUnrequested(answer, answer.Id == 0));
+                QueueUnrequested(answer);
+                Task.Run(() => HandleUnrequested(command, answer, answer.Id == 0));
             }
         }
 

@@ -7,9 +7,9 @@ using Util;
 namespace Rennetor.Communication
 {
     /// <summary>
-    /// The stored connection settings: the last server's host and port and the history of the
-    /// servers connected to, one "name=value" line each in connection.prefs in the user's settings
-    /// folder.
+    /// The stored connection settings: the last server's host, ports (plain and encrypted), whether
+    /// it was encrypted, the port type chosen, and the history of the servers connected to, one
+    /// "name=value" line each in connection.prefs in the user's settings folder.
     /// </summary>
     public class ConnectionPreferences
     {
@@ -18,6 +18,15 @@ namespace Rennetor.Communication
         public string HostName { get; private set; }
 
         public string UnEncryptedPort { get; private set; }
+
+        public string EncryptedPort { get; private set; }
+
+        public bool Encryption { get; private set; }
+
+        /// <summary>
+        /// The index of the port type chosen in the connect dialog; 0, the default, when none was stored.
+        /// </summary>
+        public int PortType { get; private set; }
 
         public List<string> History { get; private set; }
 
@@ -57,6 +66,15 @@ namespace Rennetor.Communication
                     case "unencryptedport":
                         preferences.UnEncryptedPort = value;
                         break;
+                    case "encryptedport":
+                        preferences.EncryptedPort = value;
+                        break;
+                    case "encryption":
+                        preferences.Encryption = value == "true";
+                        break;
+                    case "porttype":
+                        preferences.PortType = int.Parse(value);
+                        break;
                     case "history":
                         preferences.History.Add(value);
                         break;
@@ -73,9 +91,14 @@ namespace Rennetor.Communication
         {
             ConnectionPreferences preferences = GetConnectionPreferences();
             preferences.HostName = server.getServerText();
+            preferences.Encryption = server.getEncryption();
             if (!server.getEncryption())
             {
                 preferences.UnEncryptedPort = server.getPort().ToString();
+            }
+            else
+            {
+                preferences.EncryptedPort = server.getPort().ToString();
             }
             string entry = server.getServerText() + ":" + server.getPort();
             preferences.History.Remove(entry);
@@ -89,6 +112,12 @@ namespace Rennetor.Communication
             {
                 lines.Add("unencryptedport=" + preferences.UnEncryptedPort);
             }
+            if (preferences.EncryptedPort != null)
+            {
+                lines.Add("encryptedport=" + preferences.EncryptedPort);
+            }
+            lines.Add("encryption=" + (preferences.Encryption ? "true" : "false"));
+            lines.Add("porttype=" + preferences.PortType);
             lines.AddRange(preferences.History.Select(item => "history=" + item));
             Directory.CreateDirectory(Path.GetDirectoryName(FileName));
             File.WriteAllLines(FileName, lines);

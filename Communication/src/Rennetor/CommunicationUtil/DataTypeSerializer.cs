@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -170,6 +171,38 @@ namespace Rennetor.CommunicationUtil
         public static float[] readFloatArray(Stream stream) { return readArray(stream, readFloat); }
         public static void writeFloatMatrix(Stream stream, float[][] value) { writeArray(stream, value, writeFloatArray); }
         public static float[][] readFloatMatrix(Stream stream) { return readArray(stream, readFloatArray); }
+
+        /// <summary>
+        /// Reads one value that starts with its type code and the set marker; a single null marker
+        /// is null.
+        /// </summary>
+        public static object Deserialize(byte[] value)
+        {
+            if (value.Length == 1 && value[0] == DATA_NULL)
+            {
+                return null;
+            }
+            MemoryStream stream = new MemoryStream(value);
+            int type = readInt(stream);
+            stream.ReadByte();
+            Func<Stream, object> read;
+            if (!Readers.TryGetValue(type, out read))
+            {
+                throw new ArgumentException("Unknown data type " + type);
+            }
+            return read(stream);
+        }
+
+        private static readonly Dictionary<int, Func<Stream, object>> Readers = new Dictionary<int, Func<Stream, object>>
+        {
+            { CLASS_STRING, s => readString(s) }, { CLASS_STRING_ARRAY, s => readStringArray(s) }, { CLASS_STRING_MATRIX, s => readStringMatrix(s) },
+            { CLASS_BOOLEAN, s => readBoolean(s) }, { CLASS_BOOLEAN_ARRAY, s => readBooleanArray(s) }, { CLASS_BOOLEAN_MATRIX, s => readBooleanMatrix(s) },
+            { CLASS_INT, s => readInt(s) }, { CLASS_INT_ARRAY, s => readIntArray(s) }, { CLASS_INT_MATRIX, s => readIntMatrix(s) },
+            { CLASS_INT_ARRAY3D, s => readInt3DArray(s) }, { CLASS_INT_ARRAY4D, s => readInt4DArray(s) }, { CLASS_BYTE_ARRAY, s => readByteArray(s) },
+            { CLASS_LONG, s => readLong(s) }, { CLASS_DOUBLE, s => readDouble(s) }, { CLASS_DOUBLE_ARRAY, s => readDoubleArray(s) },
+            { CLASS_DOUBLE_MATRIX, s => readDoubleMatrix(s) }, { CLASS_DOUBLE_ARRAY3D, s => readDouble3DArray(s) }, { CLASS_DOUBLE_ARRAY4D, s => readDouble4DArray(s) },
+            { CLASS_FLOAT_ARRAY, s => readFloatArray(s) }, { CLASS_FLOAT_MATRIX, s => readFloatMatrix(s) }, { CLASS_CHAR, s => readChar(s) }
+        };
 
         private static void writeArray<T>(Stream stream, T[] value, Action<Stream, T> writeElement)
         {

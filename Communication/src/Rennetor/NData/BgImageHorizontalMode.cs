@@ -1,6 +1,14 @@
 namespace Rennetor.NData
 {
+    /// <summary>
+    /// How a background image is placed across its container.
+    /// </summary>
     public enum BgImageHorizontalMode
     {
+            NONE,
+            LEFT,
+            CENTER,
+            RIGHT,
+            FILL
     }
 }

@@ -1,6 +1,14 @@
 namespace Rennetor.NData
 {
+    /// <summary>
+    /// How a background image is placed down its container.
+    /// </summary>
     public enum BgImageVerticalMode
     {
+            NONE,
+            TOP,
+            CENTER,
+            BOTTOM,
+            FILL
     }
 }

@@ -1,6 +1,10 @@
 namespace Rennetor.NData
 {
-    public class NErrorDialog
+    /// <summary>
+    /// An error of the server's to show.
+    /// </summary>
+    public class NErrorDialog : NDialog
     {
+        public NException Exception { get; set; }
     }
 }

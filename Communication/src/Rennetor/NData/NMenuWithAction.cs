@@ -1,6 +1,10 @@
 namespace Rennetor.NData
 {
-    public class NMenuWithAction
+    /// <summary>
+    /// A menu whose button runs an action.
+    /// </summary>
+    public class NMenuWithAction : NMenu
     {
+        public NAction Action { get; set; }
     }
 }

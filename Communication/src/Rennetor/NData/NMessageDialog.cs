@@ -1,6 +1,10 @@
 namespace Rennetor.NData
 {
-    public class NMessageDialog
+    /// <summary>
+    /// A message to show.
+    /// </summary>
+    public class NMessageDialog : NDialog
     {
+        public string Message { get; set; }
     }
 }

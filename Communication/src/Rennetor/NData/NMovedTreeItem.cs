@@ -1,6 +1,12 @@
 namespace Rennetor.NData
 {
-    public class NMovedTreeItem
+    /// <summary>
+    /// An item moved among its siblings.
+    /// </summary>
+    public class NMovedTreeItem : NTreeItem
     {
+        public int OldPosition { get; set; }
+
+        public int NewPosition { get; set; }
     }
 }

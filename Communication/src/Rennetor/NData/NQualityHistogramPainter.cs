@@ -1,6 +1,9 @@
 namespace Rennetor.NData
 {
-    public class NQualityHistogramPainter
+    /// <summary>
+    /// A histogram of the mesh quality.
+    /// </summary>
+    public class NQualityHistogramPainter : NPaintable
     {
     }
 }

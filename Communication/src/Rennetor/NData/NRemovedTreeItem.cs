@@ -1,6 +1,10 @@
 namespace Rennetor.NData
 {
-    public class NRemovedTreeItem
+    /// <summary>
+    /// An item removed from a tree from the position among its siblings.
+    /// </summary>
+    public class NRemovedTreeItem : NTreeItem
     {
+        public int Position { get; set; }
     }
 }

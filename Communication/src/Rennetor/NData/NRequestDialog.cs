@@ -1,6 +1,12 @@
 namespace Rennetor.NData
 {
-    public class NRequestDialog
+    /// <summary>
+    /// A question answered by a line of text, with the text proposed.
+    /// </summary>
+    public class NRequestDialog : NDialog
     {
+        public string Question { get; set; }
+
+        public string DefaultString { get; set; }
     }
 }

@@ -1,6 +1,10 @@
 namespace Rennetor.NData
 {
-    public class NSection
+    /// <summary>
+    /// A section of a form, expanded or collapsed.
+    /// </summary>
+    public class NSection : NAbstractContainer
     {
+        public bool Expanded { get; set; }
     }
 }

@@ -1,6 +1,14 @@
+using System.Collections.Generic;
+
 namespace Rennetor.NData
 {
-    public class NTree
+    /// <summary>
+    /// A tree widget: its items and how they are selected ("SINGLE" or more).
+    /// </summary>
+    public class NTree : NWidget
     {
+        public List<NTreeItem> Children { get; set; }
+
+        public string SelectionMode { get; set; }
     }
 }
