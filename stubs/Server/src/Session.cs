@@ -17,7 +17,8 @@ namespace Rennetor.Server
     /// before the user has signed in; a refusal is an answer with an Error. The first user signed
     /// in holds the server: other users' API calls are answered Locked while that session is
     /// open. A change of a model is pushed (Id 0) as a conflict to the other sessions that asked
-    /// for conflict notices; clearing it brings the model's tag to refresh.
+    /// for conflict notices; clearing it brings the model's tag to refresh. Any other command (the
+    /// desktop's) is acknowledged and written out.
     /// </summary>
     public partial class Session
     {
@@ -36,6 +37,7 @@ namespace Rennetor.Server
         private string clientType;
         private bool connected;
         private string user;
+        private string channel;
 
         public Session(WebSocket socket, string hostName, Settings settings, ObjectStore store, int port)
         {
@@ -88,6 +90,7 @@ namespace Rennetor.Server
                 JsonObject answer = new JsonObject { ["Id"] = (long)command["Id"], ["ServerAnswer"] = "Done" };
                 try
                 {
+                    channel = (string)command["Channel"];
                     Handle((string)command["Type"], command["Parameters"]?.AsObject() ?? new JsonObject(), command["Attachments"]?.AsObject(), answer);
                 }
                 catch (Exception ex)
@@ -248,7 +251,8 @@ namespace Rennetor.Server
                     answer["APIReturnValue"] = store.Item((int)parameters["ModelID"], (int)parameters["ObjectID"], (int)parameters["OrigSize"], (int)parameters["Item"]);
                     return;
                 default:
-                    throw new StandInException("Unknown_command " + type);
+                    RecordDesktopCommand(type, channel, parameters);
+                    return;
             }
         }
 

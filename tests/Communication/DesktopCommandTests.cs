@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using RallaVik;
+using Rennetor.Command;
+using Rennetor.Communication;
+using Rennetor.NData;
+using Util;
+using Xunit;
+
+namespace Tests.Communication
+{
+    /// <summary>
+    /// The desktop's traffic through the transport, with the server stand-in: the commands it
+    /// receives (written out as "COMMAND type channel parameters") and the GUI data it pushes.
+    /// </summary>
+    public class DesktopCommandTests : IDisposable
+    {
+        private readonly ServerStandIn server = new ServerStandIn();
+        private readonly GuiHandler gui = new GuiHandler();
+        private readonly WebSocketBridgeCommandManager manager;
+
+        public DesktopCommandTests()
+        {
+            manager = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[] { gui }, null, new RecordingErrorHandler());
+            manager.NewClient(CsServerLocator.of("localhost", server.Port, false), ClientType.NORMAL, null);
+            manager.Username = "alice";
+            manager.PasswordHash = new string(SecurityUtil.Encrypt("secret".ToCharArray()));
+            manager.RunAndWait(new ConnectCommand());
+            manager.RunAndWait(AutenticateCommandBase.create(manager, null, null));
+        }
+
+        public void Dispose()
+        {
+            manager.Dispose();
+            server.Dispose();
+        }
+
+        private string[] Received()
+        {
+            string[] line = server.ReadLine(10000).Split(new[] { ' ' }, 4);
+            return new[] { line[1], line[2], line[3] };
+        }
+
+        [Fact]
+        public void ADesktopCommandReachesTheServerOnItsChannelWithItsParameters()
+        {
+            manager.RunAndWait(new DesktopCommand(BridgeCommand.CommandType.RUN_ACTION, BridgeCommand.Channel.RENDERER_COMMAND_PRIORITY)
+                .With("Tag", "solve").With("Arguments", new[] { "a", "b" }).With("Matrix", new[] { new[] { "x" }, new string[0] })
+                .With("Size", 2.5).With("IsX", true));
+
+            string[] received = Received();
+            Assert.Equal("RUN_ACTION", received[0]);
+            Assert.Equal("RENDERER_COMMAND_PRIORITY", received[1]);
+            Assert.True(JToken.DeepEquals(JObject.Parse("{'Tag':'solve','Arguments':['a','b'],'Matrix':[['x'],[]],'Size':2.5,'IsX':true}"), JObject.Parse(received[2])));
+        }
+
+        [Fact]
+        public void ACommandThatMayNotBeSentNeverReachesTheServer()
+        {
+            var closedView = new DesktopCommand(BridgeCommand.CommandType.VIEW_SHOWN, BridgeCommand.Channel.CONTROL) { ViewClosed = true };
+            Assert.Null(manager.RunAndWait(closedView));
+            manager.RunAndWait(new DisposeCommand());
+            manager.Run(new DesktopCommand(BridgeCommand.CommandType.WIDGET_FOCUS, BridgeCommand.Channel.EVENT) { Ignored = true });
+            manager.RunAndWait(new ExitCommand());
+
+            Assert.Equal("DISPOSE", Received()[0]);
+            Assert.Equal(new[] { "EXIT", "EVENT", "{\"ClientShutdownDecision\":\"NOT_DEFINED\"}" }, Received());
+        }
+
+        [Fact]
+        public void TheGuiDataOfAServerCommandReachesTheHandlersDecoded()
+        {
+            server.WriteLine(("GUI {'CommandType':'GUI','HasGUIData':'True','MainWindows':[{'Tag':'desktop1','WidgetChanges':[{'ChangeType':'set_value','WidgetType':'text_field','PathTag':'geom1/size','Value':'3[mm]'}],"
+                + "'Ribbon':{'Tabs':[{'Type':'NMenu','Tag':'home','Items':[{'Type':'NAction','Tag':'build','Text':'Build All','IsEnabled':true},{'Type':'NMenuSeparator'}]}]},"
+                + "'DialogContent':{'Dialog':{'Type':'NQuestionDialog','Question':'Save?','Button':'YES_NO','DefaultAnswer':'NO'}}}]}").Replace('\'', '"'));
+
+            Assert.True(gui.Handled.Wait(10000));
+            CommandAnswer answer = gui.Queued[0];
+            Assert.Same(answer, gui.Queued[1]);
+            Assert.Equal(ServerCommandType.GUI, answer.ServerCommand());
+            NMainWindow window = answer.GetMainWindow("desktop1");
+            NWidgetChange change = window.WidgetChanges[0];
+            Assert.Equal(NWidgetChange.ChangeType.set_value, change.GetChangeType());
+            Assert.Equal(NWidgetChange.WidgetType.text_field, change.GetWidgetType());
+            Assert.Equal("3[mm]", change.GetValue());
+            List<NMenuItem> items = window.Ribbon.Tabs[0].Items;
+            Assert.Equal("Build All", Assert.IsType<NAction>(items[0]).Text);
+            Assert.IsType<NMenuSeparator>(items[1]);
+            NQuestionDialog question = Assert.IsType<NQuestionDialog>(window.DialogContent.GetDialog());
+            Assert.Equal(NQuestionDialog.Button.YES_NO, question.GetButton());
+            Assert.Equal(NQuestionDialog.Result.NO, question.GetDefaultAnswer());
+        }
+
+        /// <summary>
+        /// A command as the desktop's commands are made: its type, channel and parameters, dropped
+        /// after dispose or for a closed view where it says so.
+        /// </summary>
+        sealed class DesktopCommand : BridgeCommand
+        {
+            private readonly Channel channel;
+            public bool Ignored;
+            public bool ViewClosed;
+
+            public DesktopCommand(CommandType type, Channel channel)
+                : base(type)
+            {
+                this.channel = channel;
+            }
+
+            public DesktopCommand With(string name, object value)
+            {
+                AddParameter(name, value);
+                return this;
+            }
+
+            public override Channel GetLogicalCommunicationChannel()
+            {
+                return channel;
+            }
+
+            public override bool IgnoreAfterDispose()
+            {
+                return Ignored;
+            }
+
+            public override bool CommandIsSendable(bool disposeCommandSent, DateTime lastErrorTime)
+            {
+                return base.CommandIsSendable(disposeCommandSent, lastErrorTime) && !ViewClosed;
+            }
+        }
+
+        /// <summary>
+        /// Records the answers queued, and the GUI command handled (queued first, as the desktop's
+        /// handler needs).
+        /// </summary>
+        sealed class GuiHandler : ICommandAnswerHandler
+        {
+            public readonly List<CommandAnswer> Queued = new List<CommandAnswer>();
+            public readonly ManualResetEventSlim Handled = new ManualResetEventSlim();
+
+            public void QueueAnswer(CommandAnswer data)
+            {
+                Queued.Add(data);
+            }
+
+            public void HandleServerCommand(CommandAnswer data)
+            {
+                Queued.Add(data);
+                Handled.Set();
+            }
+
+            public void HandleConnection(CommandAnswer answer) { }
+            public void HandleEventData(BridgeCommand command, CommandAnswer data, bool runAndWait) { }
+            public void HandleRendererEventType(int eventType, byte[] bytes) { }
+            public void HandleRendererDataBlock(byte[] bytes) { }
+            public void HandleConflict(List<NConflict> conflicts) { }
+            public void HandleServerLocked(ICommunicationErrorHandler communicationErrorHandler, BridgeCommand command, NServerLockedInfo lockedInfo, bool runAndWait) { }
+            public void HandleLowPriorityError(BridgeCommand command, Exception exception) { }
+        }
+    }
+}
