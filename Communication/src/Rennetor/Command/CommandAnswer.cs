@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Rennetor.Communication;
 using Rennetor.NData;
 using Util;
 
@@ -44,6 +45,12 @@ namespace Rennetor.Command
         public string SessionToken { get; set; }
 
         public bool IsGraphicsServer { get; set; }
+
+        /// <summary>
+        /// The kind of client the server takes the client for, when it differs from the one asked
+        /// (a server of the other kind takes it for an ORDINARY_RENNETOR_CLIENT).
+        /// </summary>
+        public ClientType? ClientType { get; set; }
 
         public string SendResponse { get; set; }
 

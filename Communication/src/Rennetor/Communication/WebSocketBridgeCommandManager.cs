@@ -58,8 +58,9 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// Connects to the server unless connected, and tells it the client's type and, where
-        /// given, the session to start ("new=id|title") or the earlier sessions to end. Returns the
+        /// Connects to the server unless connected, and tells it the client's type (the server may
+        /// take it for another) and, where given, the session to start ("new=id|title") or the
+        /// earlier sessions to end. Returns the
         /// server's answer for a new session (JSON with its "uris"), "" without one, and "failed"
         /// when the server could not be reached or refused.
         /// </summary>
@@ -83,6 +84,7 @@ namespace Rennetor.Communication
             }
             SessionToken = answer.SessionToken ?? "";
             IsGraphicsServer = answer.IsGraphicsServer;
+            ClientType = answer.ClientType ?? clientType;
             return answer.Jsonmap ?? "";
         }
 
