@@ -1,6 +1,6 @@
 using System;
-using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace Rennetor.NData
 {
