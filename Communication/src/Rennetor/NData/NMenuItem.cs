@@ -10,7 +10,7 @@ namespace Rennetor.NData
     public class NMenuItem
     {
         [JsonProperty("TargetGUI")]
-        private bool targetGUI;
+        private bool targetGUI = true;
 
         public string Tag { get; set; }
 
@@ -20,7 +20,8 @@ namespace Rennetor.NData
         public bool IsToolBarItemToBeBlocked { get; set; }
 
         /// <summary>
-        /// Whether the entry is shown in the client's GUI rather than only in a CAD host's.
+        /// Whether the entry is shown in the client's GUI, as it is unless the server says it is only
+        /// for a CAD host's.
         /// </summary>
         public bool IsTargetGUI()
         {

@@ -48,7 +48,7 @@ namespace Rennetor.NData
         private string value;
 
         [JsonProperty("TargetGUI")]
-        private bool targetGUI;
+        private bool targetGUI = true;
 
         public string Tag { get; set; }
 
@@ -126,8 +126,8 @@ namespace Rennetor.NData
         }
 
         /// <summary>
-        /// Whether the change is for the GUI's target (the CAD host's window) rather than the
-        /// client's own.
+        /// Whether the change is for the client's GUI, as it is unless the server says it is only
+        /// for a CAD host's.
         /// </summary>
         public bool IsTargetGUI()
         {
