@@ -1,5 +1,6 @@
 using System;
 using Rennetor.Command;
+using Rennetor.NData;
 using Rennetor.Logging;
 using Util;
 

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using RallaVik;
 using Rennetor.Command;
+using Rennetor.NData;
 using Rennetor.Logging;
 
 namespace Rennetor.Communication

@@ -1,5 +1,6 @@
 using System;
 using Rennetor.Command;
+using Rennetor.NData;
 using Util;
 
 namespace Rennetor.Communication

@@ -1,4 +1,5 @@
 using Rennetor.Command;
+using Rennetor.NData;
 using Util;
 
 namespace Rennetor.Communication

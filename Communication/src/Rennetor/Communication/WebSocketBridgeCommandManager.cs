@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using RallaVik;
 using Rennetor.Command;
+using Rennetor.NData;
 using Rennetor.Logging;
 using Util;
 

@@ -10,6 +10,11 @@ namespace Rennetor.NData
     {
         public string Tag { get; set; }
 
+        /// <summary>
+        /// The tag of the model the window shows.
+        /// </summary>
+        public string ModelTag { get; set; }
+
         public string WindowType { get; set; }
 
         public bool SecondaryWindow { get; set; }

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Rennetor.Command;
 using Rennetor.Communication;
-using Rennetor.NData;
 using Util;
 
-namespace Rennetor.Command
+namespace Rennetor.NData
 {
     /// <summary>
     /// The server's answer to a command, or a command the server pushes (Id 0), as read from one
@@ -109,6 +109,19 @@ namespace Rennetor.Command
         public NException Exception { get; set; }
 
         public NTestData TestData { get; set; }
+
+        /// <summary>
+        /// An event of the licence server's connection.
+        /// </summary>
+        public NLicenseConnection LicenseConnection { get; set; }
+
+        /// <summary>
+        /// What the client selects, and whether it makes a new model ("True"), once its graphics
+        /// are initialized.
+        /// </summary>
+        public string ObjectToSelectAfterGraphicsInit { get; set; }
+
+        public string NewModelInDesktopAfterGraphicsInit { get; set; }
 
         [JsonProperty("ClientShutdownDecision")]
         private ClientShutdownDecision clientShutdownDecision;
