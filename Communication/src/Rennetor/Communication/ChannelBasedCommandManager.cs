@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using RallaVik;
 using Rennetor.Command;
+using Rennetor.NData;
 using Rennetor.Logging;
 
 namespace Rennetor.Communication
@@ -19,8 +20,34 @@ namespace Rennetor.Communication
     {
         private const int AttachmentBlockSize = 65536;
 
+        /// <summary>
+        /// How long the client tries to reach the server before it gives up.
+        /// </summary>
+        public class TimeoutSettings
+        {
+            public static readonly TimeoutSettings DEFAULT = new TimeoutSettings(Timeout.Infinite);
+
+            /// <summary>
+            /// A reconnect gives up soon, so that the user may try again.
+            /// </summary>
+            public static readonly TimeoutSettings RECONNECT = new TimeoutSettings(10000);
+
+            public int ConnectMilliseconds { get; private set; }
+
+            public TimeoutSettings(int connectMilliseconds)
+            {
+                ConnectMilliseconds = connectMilliseconds;
+            }
+        }
+
         private readonly Dictionary<long, TaskCompletionSource<CommandAnswer>> waiting = new Dictionary<long, TaskCompletionSource<CommandAnswer>>();
+        private readonly Dictionary<long, BridgeCommand> sent = new Dictionary<long, BridgeCommand>();
         private long lastId;
+        private int blockingCommands;
+        private bool disposeCommandSent;
+        private DateTime lastErrorTime = DateTime.MinValue;
+
+        protected TimeoutSettings timeoutSettings = TimeoutSettings.DEFAULT;
 
         /// <summary>
         /// The session's information, from the answer of service 80.
@@ -34,6 +61,16 @@ namespace Rennetor.Communication
         }
 
         public abstract bool IsConnected { get; }
+
+        public override bool IsRunningBlockingCommand
+        {
+            get { return blockingCommands > 0; }
+        }
+
+        public void SetTimeoutSettings(TimeoutSettings settings)
+        {
+            timeoutSettings = settings;
+        }
 
         /// <summary>
         /// Sends one text message; throws when the channel fails.
@@ -52,14 +89,24 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// Blocks the client while it waits. Returns null when the connection failed, after the
-        /// error handler heard of it.
+        /// Blocks the client while it waits, unless the command says otherwise. Returns null when
+        /// the command may not be sent, or when the connection failed, after the error handler
+        /// heard of it.
         /// </summary>
         public override CommandAnswer RunAndWait(BridgeCommand command)
         {
-            if (clientBlocker != null)
+            if (!IsSendable(command))
             {
-                clientBlocker.Block(command, true);
+                return null;
+            }
+            bool block = command.BlockClient();
+            if (block)
+            {
+                Interlocked.Increment(ref blockingCommands);
+                if (clientBlocker != null)
+                {
+                    clientBlocker.Block(command, true);
+                }
             }
             CommandAnswer answer;
             try
@@ -68,9 +115,13 @@ namespace Rennetor.Communication
             }
             finally
             {
-                if (clientBlocker != null)
+                if (block)
                 {
-                    clientBlocker.Block(command, false);
+                    Interlocked.Decrement(ref blockingCommands);
+                    if (clientBlocker != null)
+                    {
+                        clientBlocker.Block(command, false);
+                    }
                 }
             }
             return answer == null ? null : HandleAnswer(command, answer);
@@ -78,14 +129,41 @@ namespace Rennetor.Communication
 
         public override void Run(BridgeCommand command)
         {
+            if (!IsSendable(command))
+            {
+                return;
+            }
+            long id = Interlocked.Increment(ref lastId);
+            lock (waiting)
+            {
+                sent[id] = command;
+            }
             try
             {
-                Send(ToMessage(command, Interlocked.Increment(ref lastId)));
+                Send(ToMessage(command, id));
             }
             catch (Exception ex)
             {
+                lastErrorTime = DateTime.Now;
                 errorHandler.HandleCommunicationException(ex);
             }
+        }
+
+        /// <summary>
+        /// Asks the command whether it may go, given whether the client's DisposeCommand went
+        /// before; a DisposeCommand itself is noted here.
+        /// </summary>
+        private bool IsSendable(BridgeCommand command)
+        {
+            if (!command.CommandIsSendable(disposeCommandSent, lastErrorTime))
+            {
+                return false;
+            }
+            if (command is DisposeCommand)
+            {
+                disposeCommandSent = true;
+            }
+            return true;
         }
 
         public override bool IsServerLocked()
@@ -117,6 +195,7 @@ namespace Rennetor.Communication
             }
             catch (Exception ex)
             {
+                lastErrorTime = DateTime.Now;
                 errorHandler.HandleCommunicationException(ex is AggregateException ? ex.InnerException : ex);
                 return null;
             }
@@ -131,15 +210,19 @@ namespace Rennetor.Communication
 
         /// <summary>
         /// Takes one message of the server: the answer a command waits for, or else something for
-        /// the answer handlers, which run apart from the receiving so that they may send commands.
+        /// the answer handlers, queued in the order it came and then handled apart from the
+        /// receiving, so that the handlers may send commands.
         /// </summary>
         protected void Receive(string message)
         {
             CommandAnswer answer = CommandAnswer.FromJson(message);
             TaskCompletionSource<CommandAnswer> waiter;
+            BridgeCommand command;
             lock (waiting)
             {
                 waiting.TryGetValue(answer.Id, out waiter);
+                sent.TryGetValue(answer.Id, out command);
+                sent.Remove(answer.Id);
             }
             if (waiter != null)
             {
@@ -147,7 +230,8 @@ namespace Rennetor.Communication
             }
             else
             {
-                Task.Run(() => HandleUnrequested(answer, answer.Id == 0));
+                QueueUnrequested(answer);
+                Task.Run(() => HandleUnrequested(command, answer, answer.Id == 0));
             }
         }
 
@@ -158,6 +242,7 @@ namespace Rennetor.Communication
         protected void ConnectionLost(Exception reason)
         {
             List<TaskCompletionSource<CommandAnswer>> waiters;
+            lastErrorTime = DateTime.Now;
             lock (waiting)
             {
                 waiters = new List<TaskCompletionSource<CommandAnswer>>(waiting.Values);
@@ -180,8 +265,8 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// The command as a message: its id, type, parameters, and each attachment's blocks joined
-        /// as Base64.
+        /// The command as a message: its id, type, logical channel, parameters, and each
+        /// attachment's blocks joined as Base64.
         /// </summary>
         private static string ToMessage(BridgeCommand command, long id)
         {
@@ -199,6 +284,7 @@ namespace Rennetor.Communication
             JObject message = new JObject();
             message["Id"] = id;
             message["Type"] = command.Type.ToString();
+            message["Channel"] = command.GetLogicalCommunicationChannel().ToString();
             message["Parameters"] = JObject.FromObject(command.Parameters);
             message["Attachments"] = attachments;
             return message.ToString(Newtonsoft.Json.Formatting.None);
