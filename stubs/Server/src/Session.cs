@@ -65,6 +65,10 @@ namespace Rennetor.Server
                     open.Remove(this);
                     signedIn.Remove(this);
                 }
+                if (settings.LocalUser != null)
+                {
+                    Environment.Exit(0);
+                }
             }
         }
 
@@ -178,6 +182,7 @@ namespace Rennetor.Server
                     return;
                 case "CONNECT":
                     connected = true;
+                    user ??= settings.LocalUser;
                     return;
                 case "AUTHENTICATE":
                     if (!connected)

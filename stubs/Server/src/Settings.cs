@@ -7,7 +7,8 @@ using System.Text.Json.Nodes;
 namespace Rennetor.Server
 {
     /// <summary>
-    /// The settings file: "users" maps each user to a password, "preferences" names to values.
+    /// The settings file: "users" maps each user to a password, "preferences" names to values,
+    /// "local" names the user of a local back end.
     /// Saving the preferences writes them back into the file.
     /// </summary>
     public class Settings
@@ -17,6 +18,12 @@ namespace Rennetor.Server
         private readonly Dictionary<string, string> users = new Dictionary<string, string>();
 
         public Dictionary<string, string> Preferences { get; } = new Dictionary<string, string>();
+
+        /// <summary>
+        /// "local": the user of a local back end (the desktop's local mode), which serves the one
+        /// desktop that started it without signing in, and ends with its connection; null else.
+        /// </summary>
+        public string LocalUser => (string)content["local"];
 
         private Settings(string fileName, JsonObject content)
         {
