@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Rennetor.Command;
+using Rennetor.NData;
 using IxteTia.Bridge;
 
 namespace IxteTia.Controls
