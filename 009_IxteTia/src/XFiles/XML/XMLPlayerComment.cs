@@ -124,7 +124,7 @@ namespace IxteTia.XFiles.XML
             if (a != null)
             {
               string ss = a.Value.Trim();
-              string[] cs = ss.Split(new[] {' '}, MineLia.RemoveEmptyEntries);
+              string[] cs = ss.Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries);
               foreach (var c in cs)
               {
                 int i;

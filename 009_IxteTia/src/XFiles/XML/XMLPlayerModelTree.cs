@@ -53,7 +53,7 @@ namespace IxteTia.XFiles.XML
         throw new ArgumentException("Invalid 'ModelTree' instruction of type '" + f + "': Missing 'nodes' attribute.");
       }
 
-      string[] paths = tree != null ? tree.Value.Split(new[] {' '}, MineLia.RemoveEmptyEntries) : new string[0];
+      string[] paths = tree != null ? tree.Value.Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries) : new string[0];
       // Only select accepts several space-separated paths; collapse and expand take exactly one.
       if (action != ActionType.SELECT && paths.Length > 1)
       {

@@ -99,7 +99,7 @@ namespace IxteTia.XFiles.XML
                 throw new ArgumentException("Invalid 'Select' instruction: No"
                                             + " 'selection' attribute defined.");
               }
-              string[] s1 = selnAttr.Value.Split(new char[] {' '}, MineLia.RemoveEmptyEntries);
+              string[] s1 = selnAttr.Value.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
               int[] tagEnt = new int[s1.Length];
               for (int i = 0; i < tagEnt.Length; i++)
               {
@@ -155,20 +155,20 @@ namespace IxteTia.XFiles.XML
                   }
                   if (hasConfirmedAttr && !confirmed)
                   {
-                    x.select(selnAttr.Value.Split(new char[] {' '}, MineLia.RemoveEmptyEntries), false);
+                    x.select(selnAttr.Value.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries), false);
                   }
                   else
                   {
-                    x.confirm(selnAttr.Value.Split(new char[] {' '}, MineLia.RemoveEmptyEntries));
+                    x.confirm(selnAttr.Value.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries));
                   }
                   break;
 
                 case XMLX.Element.HIDE:
-                  x.hide(selnAttr.Value.Split(new char[] {' '}, MineLia.RemoveEmptyEntries));
+                  x.hide(selnAttr.Value.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries));
                   break;
 
                 case XMLX.Element.SHOW:
-                  x.show(selnAttr.Value.Split(new char[] {' '}, MineLia.RemoveEmptyEntries));
+                  x.show(selnAttr.Value.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries));
                   break;
               }
               break;
@@ -198,7 +198,7 @@ namespace IxteTia.XFiles.XML
               string entities = a2 != null ? a2.Value : "";
               // Union removes duplicates, so an entity string equal to the object name or repeated
               // is sent once; the object name stays first.
-              entitySelections.Add(new[] {a1.Value}.Union(entities.Split(new[] {' '}, MineLia.RemoveEmptyEntries)).ToArray());
+              entitySelections.Add(new[] {a1.Value}.Union(entities.Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries)).ToArray());
               break;
             }
           }

@@ -1,0 +1,30 @@
+using System.Xml.Linq;
+
+namespace IxteTia.XFiles.XML
+{
+    /// <summary>
+    /// One step of an XML X file: the player makes one per element, by the element's X name, and
+    /// runs it; onClose runs after the element's child elements have been played.
+    /// </summary>
+    public abstract class XMLPlayerStatement
+    {
+        /// <summary>
+        /// The X that plays the file; set by XMLPlayer before run.
+        /// </summary>
+        internal X x;
+
+        public abstract void run(XElement element, XMLPlayerContext context);
+
+        public virtual void onClose(XElement element, XMLPlayerContext context)
+        {
+        }
+
+        /// <summary>
+        /// The element or attribute name in the X-file namespace (XMLX.XMLXNameSpace).
+        /// </summary>
+        protected static XName GetXMLXName(string name)
+        {
+            return XName.Get(name, XMLX.XMLXNameSpace);
+        }
+    }
+}
