@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Xml.Linq;
+using RallaVik;
 
 namespace IxteTia.XFiles.XML
 {
@@ -25,6 +28,16 @@ namespace IxteTia.XFiles.XML
         protected static XName GetXMLXName(string name)
         {
             return XName.Get(name, XMLX.XMLXNameSpace);
+        }
+
+        /// <summary>
+        /// True when the element's 'locale' attribute lists the locales it is written for
+        /// ("en_US ja_JP") and the desktop's locale is not one of them.
+        /// </summary>
+        protected static bool LocaleSkip(XElement element)
+        {
+            XAttribute locales = element.Attribute(GetXMLXName("locale"));
+            return locales != null && !locales.Value.Split(new[] {' '}, StringSplitOptions.RemoveEmptyEntries).Contains(FlLocale.getLocale());
         }
     }
 }
