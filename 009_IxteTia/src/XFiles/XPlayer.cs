@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using System.Windows;
+using System.Windows.Threading;
 
 namespace IxteTia.XFiles
 {
@@ -41,19 +41,20 @@ namespace IxteTia.XFiles
 
         /// <summary>
         /// Runs the action on the GUI thread and returns when it has run; an exception of the
-        /// action is thrown here. On the GUI thread itself (a step inside a step) the action runs
-        /// at once.
+        /// action is thrown here. The action waits behind what the GUI thread has queued (the
+        /// server's changes of the previous step, their layout). On the GUI thread itself (a step
+        /// inside a step) the action runs at once.
         /// </summary>
         public void Execute(Action action)
         {
-            var dispatcher = Application.Current.Dispatcher;
+            Dispatcher dispatcher = App.DesktopApplication.WindowManager.GetDispatcher();
             if (dispatcher.CheckAccess())
             {
                 action();
                 return;
             }
             notBlocked.WaitOne();
-            dispatcher.Invoke(action);
+            dispatcher.Invoke(action, DispatcherPriority.ContextIdle);
         }
     }
 }
