@@ -7,15 +7,16 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using IxteTia.Bridge;
 using IxteTia.Controls;
+using IxteTia.ControlsImpl;
 using IxteTia.FormEditor;
 
 namespace IxteTia.XFiles
 {
     /// <summary>
     /// A dialog or view of the desktop, by its tag, as the steps of an X file see it: its widgets
-    /// are found by their widget tags (or path tags), set as a user would set them, so that the
-    /// controls send their own commands, and read by XDialogUtil. Lookups run on the GUI thread
-    /// (inside X.Player.Execute); the steps go there themselves.
+    /// are found by their widget tags (or path tags) in its window or view, set as a user would
+    /// set them, so that the controls send their own commands, and read by XDialogUtil. Lookups
+    /// run on the GUI thread (inside X.Player.Execute); the steps go there themselves.
     /// </summary>
     public class XDialog
     {
@@ -58,15 +59,24 @@ namespace IxteTia.XFiles
         }
 
         /// <summary>
-        /// The dialog window with the tag, or else the desktop's view panels (in which the view's
-        /// widgets carry the tag as their view tag).
+        /// Where the dialog's widgets are: its dialog window (by view tag, or by view container for
+        /// a non-modal one), else the desktop's view of that container, else the desktop's view
+        /// panels in which widgets carry the tag as their view tag.
         /// </summary>
         internal List<FrameworkElement> GetRoots()
         {
+            BridgeDialogViewManager dialogs = X.MainWindow.DialogViewManager;
             DialogViewWindow window;
-            if (X.MainWindow.DialogViewManager.Windows.TryGetValue(tag, out window))
+            string viewTag;
+            if (dialogs.Windows.TryGetValue(tag, out window)
+                || (dialogs.NonModalWindows.TryGetValue(tag, out viewTag) && dialogs.Windows.TryGetValue(viewTag, out window)))
             {
                 return new List<FrameworkElement> { window };
+            }
+            DesktopView view = X.MainWindow.MainView.GetView(tag) as DesktopView;
+            if (view != null && view.Content != null)
+            {
+                return new List<FrameworkElement> { view.Content };
             }
             List<FrameworkElement> roots = new List<FrameworkElement>();
             foreach (FrameworkElement panel in X.MainWindow.MainView.GetViewPanels())
@@ -102,12 +112,12 @@ namespace IxteTia.XFiles
             return null;
         }
 
-        private bool IsWidget(FrameworkElement element, string widgetTag)
+        private static bool IsWidget(FrameworkElement element, string widgetTag)
         {
             WidgetPath path = element.Tag as WidgetPath;
             if (path != null)
             {
-                return (path.WidgetTag == widgetTag || path.PathTag == widgetTag) && (path.ViewTag == null || path.ViewTag == tag);
+                return path.WidgetTag == widgetTag || path.PathTag == widgetTag;
             }
             return widgetTag.Equals(element.Tag as string);
         }

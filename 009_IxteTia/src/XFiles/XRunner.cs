@@ -50,6 +50,7 @@ namespace IxteTia.XFiles
             finally
             {
                 XPlayer.XModality = false;
+                XDialog.Current = null;
             }
             Logger.Log("X-file '" + xInfo.Name + "' played, " + xInfo.GetErrourCount() + " error(s).");
         }
