@@ -1,0 +1,138 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using IxteTia.Bridge;
+
+namespace IxteTia.Controls
+{
+    /// <summary>
+    /// A server table: a grid over a TableModel (its DataContext). Edited cells, the selected rows
+    /// and header clicks go to the server as table changes of the widget its Tag names.
+    /// </summary>
+    public class Table : ContentControl
+    {
+        private readonly MainWindow mainWindow;
+
+        public Table(MainWindow mainWindow)
+        {
+            this.mainWindow = mainWindow;
+            TableGrid = new TableDataGrid();
+            Content = TableGrid;
+            TableGrid.CellEditEnding += OnCellEditEnding;
+            TableGrid.SelectionChanged += OnSelectionChanged;
+            TableGrid.HeaderClicked += (s, e) =>
+                Send(WidgetTableChangeCommand.ChangeType.CLICKED_COLUMN_HEADER, -1, e.Column, TableGrid.SortedColumn.ToString());
+        }
+
+        public TableDataGrid TableGrid { get; private set; }
+
+        private TableModel Model
+        {
+            get { return DataContext as TableModel; }
+        }
+
+        private void Send(WidgetTableChangeCommand.ChangeType type, int row, int column, string value)
+        {
+            WidgetPath widgetPath = Tag as WidgetPath;
+            if (TableGrid.IsMute || widgetPath == null || widgetPath.IsMute || mainWindow == null)
+            {
+                return;
+            }
+            mainWindow.CommandManager.Run(new WidgetTableChangeCommand(mainWindow, widgetPath.PathTag, widgetPath.ViewTag, type, row, column, value));
+        }
+
+        private void OnCellEditEnding(object sender, DataGridCellEditEndingEventArgs e)
+        {
+            if (e.EditAction != DataGridEditAction.Commit || Model == null)
+            {
+                return;
+            }
+            int row = Model.Rows.IndexOf(e.Row.Item as TableRowModel);
+            int column = TableGrid.Columns.IndexOf(e.Column);
+            if (row < 0 || column < 0)
+            {
+                return;
+            }
+            TableCellDataModel cell = Model.Rows[row].Data[column] as TableCellDataModel;
+            TextBox textBox = e.EditingElement as TextBox;
+            CheckBox checkBox = e.EditingElement as CheckBox;
+            if (textBox != null)
+            {
+                if (cell != null && cell.Data != textBox.Text)
+                {
+                    Send(WidgetTableChangeCommand.ChangeType.DATA, row, column, textBox.Text);
+                }
+            }
+            else if (checkBox != null)
+            {
+                Send(WidgetTableChangeCommand.ChangeType.BOOLDATA, row, column, (checkBox.IsChecked == true).ToString());
+            }
+        }
+
+        private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (Model == null)
+            {
+                return;
+            }
+            List<int> rows = new List<int>();
+            foreach (object item in TableGrid.SelectedItems)
+            {
+                int index = Model.Rows.IndexOf(item as TableRowModel);
+                if (index >= 0)
+                {
+                    rows.Add(index);
+                }
+            }
+            rows.Sort();
+            Send(WidgetTableChangeCommand.ChangeType.SELECT, rows.Count > 0 ? rows[0] : -1, -1, string.Join(",", rows));
+        }
+
+        /// <summary>
+        /// Puts the cell of the row and column into editing.
+        /// </summary>
+        public void StartEditing(int row, int column)
+        {
+            if (Model == null || row < 0 || row >= Model.Rows.Count || column < 0 || column >= TableGrid.Columns.Count)
+            {
+                return;
+            }
+            TableGrid.Focus();
+            TableGrid.CurrentCell = new DataGridCellInfo(Model.Rows[row], TableGrid.Columns[column]);
+            TableGrid.ScrollIntoView(Model.Rows[row], TableGrid.Columns[column]);
+            TableGrid.BeginEdit();
+        }
+
+        /// <summary>
+        /// Inserts the text at the caret of the cell being edited; when no cell is being edited,
+        /// only with insertAlways, into the current cell put into editing.
+        /// </summary>
+        public void InsertText(string text, bool insertAlways)
+        {
+            TextBox editor = Keyboard.FocusedElement as TextBox;
+            if ((editor == null || !WidgetUtil.IsVisualChildOf(editor, TableGrid)) && insertAlways && TableGrid.CurrentCell.Column != null)
+            {
+                TableGrid.BeginEdit();
+                TableGrid.UpdateLayout();
+                editor = Keyboard.FocusedElement as TextBox;
+            }
+            if (editor == null || !WidgetUtil.IsVisualChildOf(editor, TableGrid))
+            {
+                return;
+            }
+            int caret = editor.CaretIndex;
+            editor.SelectedText = text ?? "";
+            editor.CaretIndex = caret + (text ?? "").Length;
+        }
+
+        /// <summary>
+        /// Ends the editing of the current cell, which sends its text.
+        /// </summary>
+        public void SendText()
+        {
+            TableGrid.CommitEdit(DataGridEditingUnit.Cell, true);
+        }
+    }
+}
