@@ -7,6 +7,7 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Controls.Primitives;
 using IxteTia.Bridge;
 using MineLia;
 using MineLia.Controls;

@@ -689,7 +689,7 @@ namespace IxteTia.Controls
                     menu.Items.Add(action);
                     bool result = WidgetUtil.GetContextMenu(widgetFactory.GetMainWindow(), item.ContextMenu, menu, widgetFactory.viewTag);
                     ((MenuBase)item.ContextMenu).Visibility = Visibility.Visible;
-                    ((MenuBase)item.ContextMenu).IsOpen = result;
+                    ((ContextMenu)item.ContextMenu).IsOpen = result;
                 }
             };
         }

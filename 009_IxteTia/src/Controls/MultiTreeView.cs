@@ -64,9 +64,9 @@ namespace IxteTia.Controls
             ItemContainerStyle = containerStyle;
         }
 
-        public event EventHandler DoubleClick;
+        public event RoutedEventHandler DoubleClick;
 
-        public event EventHandler SelectionConfirmed;
+        public event RoutedEventHandler SelectionConfirmed;
 
         public bool AllowDragDrop { get; set; }
 
@@ -202,7 +202,7 @@ namespace IxteTia.Controls
         {
             if (DoubleClick != null)
             {
-                DoubleClick(item, EventArgs.Empty);
+                DoubleClick(item, new RoutedEventArgs());
             }
         }
 
@@ -210,7 +210,7 @@ namespace IxteTia.Controls
         {
             if (SelectionConfirmed != null)
             {
-                SelectionConfirmed(item, EventArgs.Empty);
+                SelectionConfirmed(item, new RoutedEventArgs());
             }
         }
 
