@@ -1,0 +1,548 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Media;
+using MineLia;
+using Rennetor.NData;
+using IxteTia.Bridge;
+using IxteTia.Controls.DragDrop;
+
+namespace IxteTia.Controls
+{
+    /// <summary>
+    /// Builds the WPF controls of the server's widgets into a panel of one view (or dialog),
+    /// wires their events to the commands that tell the server of the user's actions, and lays
+    /// them out as the widgets' layout says. The other pieces of the class hold the single widget
+    /// kinds (text fields and areas, toolbars, headers) and the appearance and placing shared by
+    /// all.
+    /// </summary>
+    public partial class NWidgetToWpf
+    {
+        /// <summary>
+        /// Shows the grid lines of the layout grids built (a developer's aid).
+        /// </summary>
+        public static bool ShowGridLines { get; set; }
+
+        protected readonly MainWindow mainWindow;
+
+        /// <summary>
+        /// The view (widget tree) the controls belong to; their commands name it.
+        /// </summary>
+        public readonly string viewTag;
+
+        /// <summary>
+        /// Built into a dialog: text fields keep the width they are first laid out with.
+        /// </summary>
+        protected readonly bool forDialogBox;
+
+        private readonly IDesktopView desktopView;
+        private readonly string viewContainer;
+        private DragDropHandler dragDropHandler;
+
+        /// <param name="mainWindow">the desktop the controls send their commands to</param>
+        /// <param name="desktopView">the view the controls go into (its canvas cache keeps the
+        /// graphics), or null</param>
+        /// <param name="viewContainer">the container of the view</param>
+        /// <param name="viewTag">the view's tag</param>
+        /// <param name="forDialogBox">built into a dialog</param>
+        public NWidgetToWpf(MainWindow mainWindow, IDesktopView desktopView, string viewContainer, string viewTag, bool forDialogBox)
+        {
+            this.mainWindow = mainWindow;
+            this.desktopView = desktopView;
+            this.viewContainer = viewContainer;
+            this.viewTag = viewTag;
+            this.forDialogBox = forDialogBox;
+            AddListeners = true;
+        }
+
+        /// <summary>
+        /// Whether the controls built send the user's actions to the server (not so for a preview).
+        /// </summary>
+        public bool AddListeners { get; set; }
+
+        public MainWindow GetMainWindow()
+        {
+            return mainWindow;
+        }
+
+        private DragDropHandler GetDragDropHandler()
+        {
+            if (dragDropHandler == null)
+            {
+                dragDropHandler = new DragDropHandler(mainWindow);
+            }
+            return dragDropHandler;
+        }
+
+        /// <summary>
+        /// Builds the widget (and the widgets in it) into the panel, by its kind; null for a kind
+        /// this builder has no control for.
+        /// </summary>
+        public FrameworkElement AddWidget(Panel panel, NWidget widget)
+        {
+            if (widget is NTextField)
+            {
+                return AddTextField(panel, widget);
+            }
+            if (widget is NTextArea)
+            {
+                return AddTextArea(panel, widget);
+            }
+            if (widget is NStyledTextArea)
+            {
+                return AddStyledTextArea(panel, widget);
+            }
+            if (widget is NToolBar)
+            {
+                return AddToolBar(panel, widget);
+            }
+            if (widget is NTree)
+            {
+                return AddTree(panel, (NTree)widget, false);
+            }
+            if (widget is NBreadcrumbHeader)
+            {
+                return AddBreadcrumbHeader(panel, (NBreadcrumbHeader)widget, viewTag);
+            }
+            if (widget is NForm)
+            {
+                return AddForm(panel, (NForm)widget);
+            }
+            if (widget is NSection)
+            {
+                return AddSection(panel, (NSection)widget);
+            }
+            if (widget is NAbstractContainer)
+            {
+                return AddPanel(panel, (NAbstractContainer)widget);
+            }
+            Rennetor.Logging.Logger.Log("No control for widget " + widget.PathTag + " (" + widget.GetType().Name + ")");
+            return null;
+        }
+
+        /// <summary>
+        /// A grid holding the container's widgets, in a scroll viewer when the container may grow
+        /// beyond its place (fill), on a canvas when its widgets have fixed places.
+        /// </summary>
+        public FrameworkElement AddPanel(Panel panel, NAbstractContainer container)
+        {
+            Panel inner = CreateLayoutPanel(container);
+            AddChildren(inner, container);
+            addToGrid(panel, inner, container);
+            return inner;
+        }
+
+        private Panel CreateLayoutPanel(NAbstractContainer container)
+        {
+            bool fixedLayout = false;
+            if (container.Widgets != null)
+            {
+                foreach (NWidget child in container.Widgets)
+                {
+                    if (child.FixedLayoutInfo != null)
+                    {
+                        fixedLayout = true;
+                        break;
+                    }
+                }
+            }
+            if (fixedLayout)
+            {
+                return new Canvas();
+            }
+            Grid grid = new Grid();
+            grid.ShowGridLines = ShowGridLines;
+            return grid;
+        }
+
+        /// <summary>
+        /// Builds the container's widgets into the panel; a grid gets as many rows and columns
+        /// as its widgets take (a growing widget's row or column takes the rest of the space).
+        /// </summary>
+        private void AddChildren(Panel panel, NAbstractContainer container)
+        {
+            if (container.Widgets == null)
+            {
+                return;
+            }
+            Grid grid = panel as Grid;
+            if (grid != null)
+            {
+                int rows = 0;
+                int columns = 0;
+                foreach (NWidget child in container.Widgets)
+                {
+                    if (child.LayoutInfo == null)
+                    {
+                        continue;
+                    }
+                    rows = System.Math.Max(rows, child.LayoutInfo.Row + System.Math.Max(1, child.LayoutInfo.RowSpan));
+                    columns = System.Math.Max(columns, child.LayoutInfo.Column + System.Math.Max(1, child.LayoutInfo.ColumnSpan));
+                }
+                for (int r = grid.RowDefinitions.Count; r < rows; r++)
+                {
+                    grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                }
+                for (int c = grid.ColumnDefinitions.Count; c < columns; c++)
+                {
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                }
+                foreach (NWidget child in container.Widgets)
+                {
+                    NLayoutInfo li = child.LayoutInfo;
+                    if (li == null)
+                    {
+                        continue;
+                    }
+                    NLayoutInfo.SizePolicy policy = li.FillPolicy();
+                    if (policy == NLayoutInfo.SizePolicy.FILL_BOTH || policy == NLayoutInfo.SizePolicy.FILL_VER)
+                    {
+                        grid.RowDefinitions[li.Row].Height = new GridLength(1, GridUnitType.Star);
+                    }
+                    if (policy == NLayoutInfo.SizePolicy.FILL_BOTH || policy == NLayoutInfo.SizePolicy.FILL_HOR)
+                    {
+                        grid.ColumnDefinitions[li.Column].Width = new GridLength(1, GridUnitType.Star);
+                    }
+                }
+            }
+            foreach (NWidget child in container.Widgets)
+            {
+                AddWidget(panel, child);
+            }
+        }
+
+        /// <summary>
+        /// A form: its sections one under another.
+        /// </summary>
+        public FrameworkElement AddForm(Panel panel, NForm form)
+        {
+            PreloadedForm formPanel = new PreloadedForm();
+            if (form.Sections != null)
+            {
+                foreach (NSection section in form.Sections)
+                {
+                    AddSection(formPanel, section);
+                }
+                if (form.Preload != null)
+                {
+                    formPanel.Preload(form);
+                }
+            }
+            addToGrid(panel, formPanel, form);
+            return formPanel;
+        }
+
+        /// <summary>
+        /// A section: an expander with the section's widgets; opening or closing it by hand tells
+        /// the server.
+        /// </summary>
+        public FrameworkElement AddSection(Panel panel, NSection nSection)
+        {
+            Section section = new Section();
+            section.SectionGrid.ShowGridLines = ShowGridLines;
+            section.SectionExpander.IsExpanded = nSection.Expanded;
+            AddChildren(section.SectionGrid, nSection);
+            if (AddListeners)
+            {
+                RoutedEventHandler changed = (s, e) =>
+                {
+                    if (e.OriginalSource != section.SectionExpander)
+                    {
+                        return;
+                    }
+                    WidgetPath widgetPath = section.Tag as WidgetPath;
+                    if (widgetPath != null && !widgetPath.IsMute && !section.IsPreloading)
+                    {
+                        mainWindow.CommandManager.Run(new WidgetChangeCommand(mainWindow, widgetPath.PathTag, widgetPath.ViewTag,
+                            WidgetChangeCommand.ChangeWidgetType.SECTION, section.SectionExpander.IsExpanded.ToString()));
+                    }
+                };
+                section.SectionExpander.Expanded += changed;
+                section.SectionExpander.Collapsed += changed;
+            }
+            addToGrid(panel, section, nSection);
+            return section;
+        }
+
+        /// <summary>
+        /// Adds a tab (a container) to the tab pane: its header and the tab's widgets as its page.
+        /// </summary>
+        public void AddTabToTabbedPane(TabPane tabPane, NWidget tab)
+        {
+            TabItem tabItem = new TabItem();
+            TextBlock header = new TextBlock();
+            NAbstractContainer container = tab as NAbstractContainer;
+            header.Text = container != null && container.Title != null ? container.Title : "";
+            tabItem.Header = header;
+            tabItem.Name = WidgetUtil.GetWidgetName(tab.PathTag);
+            tabItem.Tag = new WidgetPath(viewTag, tab.Tag, tab.PathTag);
+            if (container != null)
+            {
+                Panel page = CreateLayoutPanel(container);
+                AddChildren(page, container);
+                tabItem.Content = page;
+            }
+            tabItem.IsEnabled = tab.IsEnabled;
+            tabItem.Visibility = tab.IsVisible ? Visibility.Visible : Visibility.Collapsed;
+            tabPane.Items.Add(tabItem);
+        }
+
+        /// <summary>
+        /// A multi-tree view of the tree. An expression tree (of the completion popup) takes no
+        /// drags and drops.
+        /// </summary>
+        public FrameworkElement AddTree(Panel panel, NTree tree, bool expressionTree)
+        {
+            bool single = "SINGLE".Equals(tree.SelectionMode, System.StringComparison.OrdinalIgnoreCase);
+            MultiTreeViewModel model = new MultiTreeViewModel(AddListeners && !expressionTree ? mainWindow : null, tree, viewTag, single);
+            MultiTreeView treeView = new MultiTreeView(GetDragDropHandler());
+            treeView.AllowDragDrop = AddListeners && !expressionTree;
+            treeView.ItemTemplate = CreateTreeItemTemplate();
+            treeView.DataContext = model;
+            treeView.ItemsSource = model.Children;
+            addToGrid(panel, treeView, tree);
+            return treeView;
+        }
+
+        /// <summary>
+        /// A tree item: its icon, main label, identifier in parentheses and additional text.
+        /// </summary>
+        private static HierarchicalDataTemplate CreateTreeItemTemplate()
+        {
+            HierarchicalDataTemplate template = new HierarchicalDataTemplate(typeof(TreeViewItemModel));
+            template.ItemsSource = new Binding("Children");
+            FrameworkElementFactory row = new FrameworkElementFactory(typeof(StackPanel));
+            row.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            row.SetBinding(FrameworkElement.ToolTipProperty, new Binding("ToolTipText"));
+            row.SetBinding(UIElement.IsEnabledProperty, new Binding("IsLabelEnabled"));
+            FrameworkElementFactory icon = new FrameworkElementFactory(typeof(Image));
+            icon.SetBinding(Image.SourceProperty, new Binding("Icon"));
+            icon.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 0, 3, 0));
+            icon.SetValue(Image.StretchProperty, Stretch.None);
+            row.AppendChild(icon);
+            FrameworkElementFactory label = new FrameworkElementFactory(typeof(TextBlock));
+            label.SetBinding(TextBlock.TextProperty, new Binding("MainLabel"));
+            row.AppendChild(label);
+            FrameworkElementFactory identifier = new FrameworkElementFactory(typeof(TextBlock));
+            identifier.SetBinding(TextBlock.TextProperty, new Binding("IdentifierLabel") { StringFormat = " ({0})" });
+            row.AppendChild(identifier);
+            FrameworkElementFactory additional = new FrameworkElementFactory(typeof(TextBlock));
+            additional.SetBinding(TextBlock.TextProperty, new Binding("AdditionalLabel") { StringFormat = " {0}" });
+            additional.SetValue(TextBlock.ForegroundProperty, SystemColors.GrayTextBrush);
+            row.AppendChild(additional);
+            template.VisualTree = row;
+            return template;
+        }
+
+        /// <summary>
+        /// Fills the toolbar with buttons for the menu's actions (and menus), separators between
+        /// groups.
+        /// </summary>
+        public void FillToolbar(SimpleToolBar toolBar, NMenu nMenu)
+        {
+            toolBar.ToolBarPanel.Children.Clear();
+            FillToolbarItems(toolBar, nMenu, nMenu);
+        }
+
+        private void FillToolbarItems(SimpleToolBar toolBar, NMenuItemContainer container, NMenu nMenu)
+        {
+            if (container.Items == null)
+            {
+                return;
+            }
+            foreach (NMenuItem item in container.Items)
+            {
+                if (item is NMenuSeparator)
+                {
+                    Separator separator = new Separator();
+                    if (toolBar.Orientation == Orientation.Horizontal)
+                    {
+                        separator.LayoutTransform = new RotateTransform(90);
+                    }
+                    toolBar.Add(separator);
+                }
+                else if (item is NMenuSection)
+                {
+                    FillToolbarItems(toolBar, (NMenuSection)item, nMenu);
+                }
+                else if (item is NMenuWithAction && ((NMenuWithAction)item).Action != null)
+                {
+                    ToolBarButton button = new ToolBarButton();
+                    setAction(button, nMenu.Tag, ((NMenuWithAction)item).Action, item, nMenu);
+                    toolBar.Add(button);
+                }
+                else if (item is NAction)
+                {
+                    ToolBarButton button = new ToolBarButton();
+                    setAction(button, nMenu.Tag, (NAction)item, item, nMenu);
+                    toolBar.Add(button);
+                }
+                else if (item is NMenu)
+                {
+                    NMenu submenu = (NMenu)item;
+                    ToolBarButton button = new ToolBarButton();
+                    button.ButtonType = ToolBarButton.Type.Menu;
+                    button.Name = WidgetUtil.GetWidgetName(submenu.FullName);
+                    button.Tag = new WidgetPath(viewTag, submenu.Tag, submenu.Tag);
+                    button.Icon = WidgetUtil.GetSmallImageSource(submenu.Icon);
+                    button.Text = submenu.Icon == null ? submenu.Text : null;
+                    button.HiddenText = submenu.Text;
+                    button.ToolTip = submenu.Text;
+                    button.IsEnabled = submenu.IsEnabled;
+                    button.Visibility = submenu.IsVisible ? Visibility.Visible : Visibility.Collapsed;
+                    button.OpenMenu += (s, e) =>
+                    {
+                        ContextMenu menu = new ContextMenu();
+                        WidgetUtil.GetContextMenu(mainWindow, menu, submenu, viewTag);
+                        menu.PlacementTarget = button;
+                        menu.Placement = PlacementMode.Bottom;
+                        button.ContextMenu = menu;
+                    };
+                    toolBar.Add(button);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Makes the button run the action: name, text or icon, tooltip, state, and the click that
+        /// sends the action (not again while it runs).
+        /// </summary>
+        public void setAction(ButtonBase button, string menuTag, NAction action, NMenuItem nMenuItem, NMenu nMenu)
+        {
+            button.Name = WidgetUtil.GetWidgetName(action, nMenu != null ? nMenu.FullName : menuTag, nMenuItem);
+            button.Tag = new WidgetPath(viewTag, action.Tag, action.Tag);
+            button.IsEnabled = action.IsEnabled;
+            button.Visibility = action.IsVisible ? Visibility.Visible : Visibility.Collapsed;
+            if (action.Tooltip != null || action.Text != null)
+            {
+                button.ToolTip = action.Tooltip ?? action.Text;
+            }
+            ToolBarButton toolBarButton = button as ToolBarButton;
+            if (toolBarButton != null)
+            {
+                toolBarButton.Icon = WidgetUtil.GetSmallImageSource(action.Icon);
+                toolBarButton.Text = action.Icon == null ? action.Text : null;
+                toolBarButton.HiddenText = action.Text;
+                if (action.GetActionType() == NAction.ActionType.Toggle)
+                {
+                    toolBarButton.ButtonType = ToolBarButton.Type.Toggle;
+                    toolBarButton.IsChecked = action.IsSelected == true;
+                }
+                toolBarButton.ReturnAfterCompletion = action.GetContextType() == NAction.ActionContextType.WIDGET_PATH;
+            }
+            else if (button is System.Windows.Controls.Ribbon.RibbonButton)
+            {
+                System.Windows.Controls.Ribbon.RibbonButton ribbonButton = (System.Windows.Controls.Ribbon.RibbonButton)button;
+                ribbonButton.Label = action.Text;
+                ribbonButton.SmallImageSource = WidgetUtil.GetSmallImageSource(action.Icon);
+            }
+            if (!AddListeners)
+            {
+                return;
+            }
+            string menuContext = nMenu != null ? nMenu.FullName : menuTag;
+            button.Click += (s, e) =>
+            {
+                if (AttachedProperties.GetRunningButtonCommand(button, mainWindow) != null)
+                {
+                    return;
+                }
+                FrameworkElement target = toolBarButton != null && toolBarButton.ReturnAddress != null ? toolBarButton.ReturnAddress : null;
+                string[] arguments = target != null ? WidgetUtil.GetArguments(mainWindow, action, target) : WidgetUtil.GetArguments(mainWindow, action);
+                WidgetUtil.RunAction(mainWindow, action.Tag, action.ViewTag ?? viewTag, action.Context, action.WidgetPathTag, menuContext,
+                    action.IsBlocking, arguments, false, false, null, cmd => WidgetUtil.preventDoubleClick(button, cmd, mainWindow));
+                if (toolBarButton != null && toolBarButton.ReturnAddress != null)
+                {
+                    toolBarButton.ReturnAddress.Focus();
+                    toolBarButton.ReturnAddress = null;
+                }
+            };
+        }
+
+        /// <summary>
+        /// Sets the items of a combo box: one item a value (its description shown, the value
+        /// when there is none); selection is by the item's name.
+        /// </summary>
+        public static void setComboItems(ComboBox comboBox, ObservableCollection<ItemModel> items, IList<string> values, IList<string> descriptions)
+        {
+            if (items == null)
+            {
+                items = new ObservableCollection<ItemModel>();
+                comboBox.ItemsSource = items;
+                comboBox.DisplayMemberPath = "Description";
+                comboBox.SelectedValuePath = "Name";
+            }
+            items.Clear();
+            if (values == null)
+            {
+                return;
+            }
+            for (int i = 0; i < values.Count; i++)
+            {
+                string description = descriptions != null && i < descriptions.Count && descriptions[i] != null ? descriptions[i] : values[i];
+                items.Add(new ItemModel(WidgetUtil.GetComboItemName(values[i], comboBox), values[i], description));
+            }
+        }
+
+        /// <summary>
+        /// Sets the items of a list box, as setComboItems does for a combo box.
+        /// </summary>
+        public static void setListItems(ListBox listBox, ObservableCollection<ItemModel> items, IList<string> values, IList<string> descriptions)
+        {
+            if (items == null)
+            {
+                items = new ObservableCollection<ItemModel>();
+                listBox.ItemsSource = items;
+                listBox.DisplayMemberPath = "Description";
+                listBox.SelectedValuePath = "Name";
+            }
+            items.Clear();
+            if (values == null)
+            {
+                return;
+            }
+            for (int i = 0; i < values.Count; i++)
+            {
+                string description = descriptions != null && i < descriptions.Count && descriptions[i] != null ? descriptions[i] : values[i];
+                items.Add(new ItemModel(WidgetUtil.GetListItemName(values[i], listBox), values[i], description));
+            }
+        }
+
+        /// <summary>
+        /// Appends text columns of the headers to the table's grid (and to its model's columns);
+        /// a column's tooltip, when given, shows on its header.
+        /// </summary>
+        public void AddDisplayTableColumns(IList<string> headers, IList<string> toolTips, Table table, TableDataGrid grid, TableModel model)
+        {
+            for (int i = 0; i < headers.Count; i++)
+            {
+                int index = grid.Columns.Count;
+                TableColumnInfo info = new TableColumnInfo(headers[i], TableModel.ColumnType.TEXT, false);
+                if (model.ColumnInfo.Count <= index)
+                {
+                    model.ColumnInfo.Add(info);
+                }
+                DataGridTextColumn column = new DataGridTextColumn();
+                column.Header = headers[i];
+                column.IsReadOnly = true;
+                column.Binding = new Binding("Data[" + index + "].Data");
+                Style cellStyle = new Style(typeof(TextBlock));
+                cellStyle.Setters.Add(new Setter(TextBlock.ForegroundProperty, new Binding("Data[" + index + "].Foreground")));
+                cellStyle.Setters.Add(new Setter(FrameworkElement.ToolTipProperty, new Binding("Data[" + index + "].ToolTip")));
+                cellStyle.Setters.Add(new Setter(ToolTipBehavior.TableColumnIndexProperty, index));
+                column.ElementStyle = cellStyle;
+                if (toolTips != null && i < toolTips.Count && toolTips[i] != null)
+                {
+                    Style headerStyle = new Style(typeof(System.Windows.Controls.Primitives.DataGridColumnHeader));
+                    headerStyle.Setters.Add(new Setter(FrameworkElement.ToolTipProperty, toolTips[i]));
+                    column.HeaderStyle = headerStyle;
+                }
+                column.Width = DataGridLength.Auto;
+                grid.Columns.Add(column);
+            }
+        }
+    }
+}
