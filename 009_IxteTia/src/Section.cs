@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace IxteTia.Controls
+namespace IxteTia
 {
     /// <summary>
     /// A section of a form: an expander (SectionExpander) with the section's label as its header

@@ -4,8 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using IxteTia.Bridge;
+using IxteTia.Controls;
 
-namespace IxteTia.Controls
+namespace IxteTia
 {
     /// <summary>
     /// A server table: a grid over a TableModel (its DataContext). Edited cells, the selected rows
@@ -19,7 +20,9 @@ namespace IxteTia.Controls
         {
             this.mainWindow = mainWindow;
             TableGrid = new TableDataGrid();
-            Content = TableGrid;
+            MainGrid = new Grid();
+            MainGrid.Children.Add(TableGrid);
+            Content = MainGrid;
             TableGrid.CellEditEnding += OnCellEditEnding;
             TableGrid.SelectionChanged += OnSelectionChanged;
             TableGrid.HeaderClicked += (s, e) =>
@@ -27,6 +30,11 @@ namespace IxteTia.Controls
         }
 
         public TableDataGrid TableGrid { get; private set; }
+
+        /// <summary>
+        /// The grid that holds the table's grid (what takes the focus).
+        /// </summary>
+        public Grid MainGrid { get; private set; }
 
         private TableModel Model
         {
