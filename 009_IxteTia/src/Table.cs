@@ -99,6 +99,31 @@ namespace IxteTia
         }
 
         /// <summary>
+        /// Marks the column the server sorted by (0 none, column index + 1 ascending, negated
+        /// descending).
+        /// </summary>
+        public void SetSortedColumn(int sortedColumn)
+        {
+            TableGrid.SortedColumn = sortedColumn;
+            for (int i = 0; i < TableGrid.Columns.Count; i++)
+            {
+                DataGridColumn column = TableGrid.Columns[i];
+                if (sortedColumn == i + 1)
+                {
+                    column.SortDirection = System.ComponentModel.ListSortDirection.Ascending;
+                }
+                else if (sortedColumn == -(i + 1))
+                {
+                    column.SortDirection = System.ComponentModel.ListSortDirection.Descending;
+                }
+                else
+                {
+                    column.SortDirection = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// Puts the cell of the row and column into editing.
         /// </summary>
         public void StartEditing(int row, int column)

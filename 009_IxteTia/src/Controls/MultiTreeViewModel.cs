@@ -265,7 +265,7 @@ namespace IxteTia.Controls
         /// <summary>
         /// The server's selection: nothing is sent back.
         /// </summary>
-        public void SetSelectionFromServer(string[] tags)
+        public void SetSelectionFromServer(IEnumerable<string> tags)
         {
             SetSelection(tags, true, false);
         }
