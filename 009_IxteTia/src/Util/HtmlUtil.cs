@@ -3,6 +3,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using Rennetor.NData;
 using System;
+using System.Windows;
 using Communication.Util;
 using IxteTia.Controls;
 using Color = System.Windows.Media.Color;

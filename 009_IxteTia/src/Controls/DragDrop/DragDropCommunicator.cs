@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Rennetor.Command;
+using Rennetor.NData;
 using Rennetor.Communication.Util;
 
 namespace IxteTia.Controls.DragDrop
