@@ -1656,8 +1656,8 @@ namespace IxteTia
                     }
                     break;
                 case NWidgetChange.WidgetType.card_pack:
-                    Panel p = (Panel)control;
-                    foreach (FrameworkElement element in p.Children)
+                    Panel cardPack = (Panel)control;
+                    foreach (FrameworkElement element in cardPack.Children)
                     {
                         FrameworkElement card = (FrameworkElement)element;
                         if (card != null)
