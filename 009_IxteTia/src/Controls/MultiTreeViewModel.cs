@@ -220,6 +220,7 @@ namespace IxteTia.Controls
         /// </summary>
         public void SetSelection(IEnumerable<string> tags, bool clearOthers, bool notifyServer)
         {
+            List<TreeViewItemModel> before = SelectedItems.ToList();
             bool mute = muteServer;
             muteServer = true;
             try
@@ -256,7 +257,8 @@ namespace IxteTia.Controls
             {
                 muteServer = mute;
             }
-            if (notifyServer)
+            // The server hears of a change only (a click on the selected item sends nothing).
+            if (notifyServer && !before.SequenceEqual(SelectedItems))
             {
                 SendSelection();
             }
