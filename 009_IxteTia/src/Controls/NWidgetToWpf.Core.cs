@@ -78,11 +78,19 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// Builds the widget (and the widgets in it) into the panel, by its kind; null for a kind
-        /// this builder has no control for.
+        /// Builds the widget into the panel, by its kind; null for a kind this builder has no
+        /// control for. The widget goes under its parent when the panel holds it (the server adds
+        /// the widgets of a view one by one, each naming its place by its path tag), else into
+        /// the panel itself.
         /// </summary>
         public FrameworkElement AddWidget(Panel panel, NWidget widget)
         {
+            panel = FindParentPanel(panel, widget);
+            Grid grid = panel as Grid;
+            if (grid != null && widget.LayoutInfo != null)
+            {
+                EnsureGridCells(grid, widget.LayoutInfo);
+            }
             if (widget is NTextField)
             {
                 return AddTextField(panel, widget);
@@ -124,94 +132,142 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// A grid holding the container's widgets, in a scroll viewer when the container may grow
-        /// beyond its place (fill), on a canvas when its widgets have fixed places.
+        /// The panel under root that the widget belongs in. Path tags nest with "__" (a form's
+        /// section "geomsection" holds "form__geom__..."): the longest leading part of the path
+        /// that names a control under root gives the parent; a section without a named parent
+        /// goes to the form of the view. Root itself when nothing is found.
         /// </summary>
-        public FrameworkElement AddPanel(Panel panel, NAbstractContainer container)
+        private static Panel FindParentPanel(Panel root, NWidget widget)
         {
-            Panel inner = CreateLayoutPanel(container);
-            AddChildren(inner, container);
-            addToGrid(panel, inner, container);
-            return inner;
-        }
-
-        private Panel CreateLayoutPanel(NAbstractContainer container)
-        {
-            bool fixedLayout = false;
-            if (container.Widgets != null)
+            string path = widget.PathTag;
+            int cut = path == null ? -1 : path.LastIndexOf("__", System.StringComparison.Ordinal);
+            while (cut > 0)
             {
-                foreach (NWidget child in container.Widgets)
+                path = path.Substring(0, cut);
+                Panel parent = GetInnerPanel(WidgetUtil.FindLogicalNode(root, path));
+                if (parent == null)
                 {
-                    if (child.FixedLayoutInfo != null)
+                    // The content of a form's section "x" is named "form__x" while the section is
+                    // "xsection".
+                    int last = path.LastIndexOf("__", System.StringComparison.Ordinal);
+                    if (last > 0)
                     {
-                        fixedLayout = true;
-                        break;
+                        parent = GetInnerPanel(WidgetUtil.FindLogicalNode(root, path.Substring(last + 2) + "section"));
                     }
                 }
+                if (parent != null)
+                {
+                    return parent;
+                }
+                cut = path.LastIndexOf("__", System.StringComparison.Ordinal);
             }
-            if (fixedLayout)
+            if (widget is NSection)
             {
-                return new Canvas();
+                PreloadedForm form = FindFirst<PreloadedForm>(root);
+                if (form != null)
+                {
+                    return form;
+                }
             }
-            Grid grid = new Grid();
-            grid.ShowGridLines = ShowGridLines;
-            return grid;
+            return root;
         }
 
         /// <summary>
-        /// Builds the container's widgets into the panel; a grid gets as many rows and columns
-        /// as its widgets take (a growing widget's row or column takes the rest of the space).
+        /// The panel that holds a container control's widgets (inside its frame, section or
+        /// scroll viewer), or null for no container.
         /// </summary>
-        private void AddChildren(Panel panel, NAbstractContainer container)
+        private static Panel GetInnerPanel(FrameworkElement control)
         {
-            if (container.Widgets == null)
+            if (control is Section)
             {
-                return;
+                return ((Section)control).SectionGrid;
             }
-            Grid grid = panel as Grid;
-            if (grid != null)
+            object content = null;
+            if (control is BorderPanel)
             {
-                int rows = 0;
-                int columns = 0;
-                foreach (NWidget child in container.Widgets)
-                {
-                    if (child.LayoutInfo == null)
-                    {
-                        continue;
-                    }
-                    rows = System.Math.Max(rows, child.LayoutInfo.Row + System.Math.Max(1, child.LayoutInfo.RowSpan));
-                    columns = System.Math.Max(columns, child.LayoutInfo.Column + System.Math.Max(1, child.LayoutInfo.ColumnSpan));
-                }
-                for (int r = grid.RowDefinitions.Count; r < rows; r++)
-                {
-                    grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-                }
-                for (int c = grid.ColumnDefinitions.Count; c < columns; c++)
-                {
-                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-                }
-                foreach (NWidget child in container.Widgets)
-                {
-                    NLayoutInfo li = child.LayoutInfo;
-                    if (li == null)
-                    {
-                        continue;
-                    }
-                    NLayoutInfo.SizePolicy policy = li.FillPolicy();
-                    if (policy == NLayoutInfo.SizePolicy.FILL_BOTH || policy == NLayoutInfo.SizePolicy.FILL_VER)
-                    {
-                        grid.RowDefinitions[li.Row].Height = new GridLength(1, GridUnitType.Star);
-                    }
-                    if (policy == NLayoutInfo.SizePolicy.FILL_BOTH || policy == NLayoutInfo.SizePolicy.FILL_HOR)
-                    {
-                        grid.ColumnDefinitions[li.Column].Width = new GridLength(1, GridUnitType.Star);
-                    }
-                }
+                content = ((BorderPanel)control).PanelContent;
             }
-            foreach (NWidget child in container.Widgets)
+            else if (control is CheckBorderPanel)
             {
-                AddWidget(panel, child);
+                content = ((CheckBorderPanel)control).PanelContent;
             }
+            else if (control is UntitledBorderPanel)
+            {
+                content = ((UntitledBorderPanel)control).PanelBorder.Child;
+            }
+            else if (control is TabItem)
+            {
+                content = ((TabItem)control).Content;
+            }
+            else
+            {
+                content = control;
+            }
+            if (content is ScrollViewer)
+            {
+                content = ((ScrollViewer)content).Content;
+            }
+            return content as Panel;
+        }
+
+        private static T FindFirst<T>(DependencyObject element) where T : DependencyObject
+        {
+            foreach (object child in LogicalTreeHelper.GetChildren(element))
+            {
+                DependencyObject d = child as DependencyObject;
+                if (d == null)
+                {
+                    continue;
+                }
+                if (d is T)
+                {
+                    return (T)d;
+                }
+                T found = FindFirst<T>(d);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gives the grid the rows and columns the widget's place needs (Auto sized); the row and
+        /// column of a widget that fills that way take the rest of the space.
+        /// </summary>
+        private static void EnsureGridCells(Grid grid, NLayoutInfo li)
+        {
+            int rows = li.Row + System.Math.Max(1, li.RowSpan);
+            int columns = li.Column + System.Math.Max(1, li.ColumnSpan);
+            while (grid.RowDefinitions.Count < rows)
+            {
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            }
+            while (grid.ColumnDefinitions.Count < columns)
+            {
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            }
+            NLayoutInfo.SizePolicy policy = li.FillPolicy();
+            if (policy == NLayoutInfo.SizePolicy.FILL_BOTH || policy == NLayoutInfo.SizePolicy.FILL_VER)
+            {
+                grid.RowDefinitions[li.Row].Height = new GridLength(1, GridUnitType.Star);
+            }
+            if (policy == NLayoutInfo.SizePolicy.FILL_BOTH || policy == NLayoutInfo.SizePolicy.FILL_HOR)
+            {
+                grid.ColumnDefinitions[li.Column].Width = new GridLength(1, GridUnitType.Star);
+            }
+        }
+
+        /// <summary>
+        /// A grid for the container's widgets (which the server adds into it afterwards).
+        /// </summary>
+        public FrameworkElement AddPanel(Panel panel, NAbstractContainer container)
+        {
+            Grid grid = new Grid();
+            grid.ShowGridLines = ShowGridLines;
+            addToGrid(panel, grid, container);
+            return grid;
         }
 
         /// <summary>
@@ -236,7 +292,7 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// A section: an expander with the section's widgets; opening or closing it by hand tells
+        /// A section: an expander over a grid for the section's widgets; opening or closing it by hand tells
         /// the server.
         /// </summary>
         public FrameworkElement AddSection(Panel panel, NSection nSection)
@@ -244,7 +300,6 @@ namespace IxteTia.Controls
             Section section = new Section();
             section.SectionGrid.ShowGridLines = ShowGridLines;
             section.SectionExpander.IsExpanded = nSection.Expanded;
-            AddChildren(section.SectionGrid, nSection);
             if (AddListeners)
             {
                 RoutedEventHandler changed = (s, e) =>
@@ -268,23 +323,18 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// Adds a tab (a container) to the tab pane: its header and the tab's widgets as its page.
+        /// Adds a tab to the tab pane: its header (its title comes as a change) and a grid as its
+        /// page for the tab's widgets.
         /// </summary>
         public void AddTabToTabbedPane(TabPane tabPane, NWidget tab)
         {
             TabItem tabItem = new TabItem();
-            TextBlock header = new TextBlock();
-            NAbstractContainer container = tab as NAbstractContainer;
-            header.Text = container != null && container.Title != null ? container.Title : "";
-            tabItem.Header = header;
+            tabItem.Header = new TextBlock();
             tabItem.Name = WidgetUtil.GetWidgetName(tab.PathTag);
             tabItem.Tag = new WidgetPath(viewTag, tab.Tag, tab.PathTag);
-            if (container != null)
-            {
-                Panel page = CreateLayoutPanel(container);
-                AddChildren(page, container);
-                tabItem.Content = page;
-            }
+            Grid page = new Grid();
+            page.ShowGridLines = ShowGridLines;
+            tabItem.Content = page;
             tabItem.IsEnabled = tab.IsEnabled;
             tabItem.Visibility = tab.IsVisible ? Visibility.Visible : Visibility.Collapsed;
             tabPane.Items.Add(tabItem);
