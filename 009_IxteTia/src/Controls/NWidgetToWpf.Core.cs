@@ -292,8 +292,8 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// A section: an expander over a grid for the section's widgets; opening or closing it by hand tells
-        /// the server.
+        /// A section: an expander over a grid for the section's widgets; opening or closing it
+        /// by hand tells the server.
         /// </summary>
         public FrameworkElement AddSection(Panel panel, NSection nSection)
         {
