@@ -4,26 +4,20 @@ using System.Windows.Controls;
 namespace IxteTia.Controls
 {
     /// <summary>
-    /// A text field that keeps the width it was laid out with: typing does not widen it (the
-    /// outer control takes the size and the Tag, the inner TextField the text).
+    /// A text field that keeps the width it was first laid out with: typing does not widen it
+    /// (the outer control takes the size and the Tag, the inner TextField the text).
     /// </summary>
     public class NonGrowingTextBox : ContentControl
     {
-        private readonly Border border = new Border();
+        private double firstWidth = double.NaN;
 
         public NonGrowingTextBox()
         {
             TextField = new TextBox();
-            border.Child = TextField;
-            Content = border;
+            TextField.HorizontalAlignment = HorizontalAlignment.Stretch;
+            Content = TextField;
             Focusable = false;
             HorizontalContentAlignment = HorizontalAlignment.Stretch;
-            // The inner box is as wide as the space given, never as its text.
-            TextField.HorizontalAlignment = HorizontalAlignment.Stretch;
-            SizeChanged += (s, e) =>
-            {
-                TextField.Width = System.Math.Max(0, e.NewSize.Width - Padding.Left - Padding.Right);
-            };
         }
 
         public TextBox TextField { get; private set; }
@@ -31,8 +25,12 @@ namespace IxteTia.Controls
         protected override Size MeasureOverride(Size constraint)
         {
             Size size = base.MeasureOverride(constraint);
-            // The text's width is not asked for: the box takes the width it is given.
-            return new Size(double.IsNaN(Width) ? MinWidth : Width, size.Height);
+            // The width the first text needed is kept; longer text scrolls inside it.
+            if (double.IsNaN(firstWidth))
+            {
+                firstWidth = size.Width;
+            }
+            return new Size(System.Math.Min(firstWidth, constraint.Width), size.Height);
         }
     }
 }
