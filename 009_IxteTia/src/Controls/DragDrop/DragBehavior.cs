@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace IxteTia.Controls.DragDrop
 {
@@ -20,16 +21,31 @@ namespace IxteTia.Controls.DragDrop
         {
             this.element = element;
             this.draggable = (IDraggable)element;
-            element.PreviewMouseLeftButtonDown += OnMouseLeftButtonDown;
+            element.MouseLeftButtonDown += OnMouseLeftButtonDown;
             element.PreviewMouseLeftButtonUp += (s, e) => mouseDown = false;
-            element.PreviewMouseMove += OnMouseMove;
+            element.MouseMove += OnMouseMove;
             element.GiveFeedback += OnGiveFeedback;
         }
 
         private void OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            // A press on a nested drag source (an inner tree item) is that source's, not this
+            // element's, though it comes by here too.
+            if (NearestDraggable(e.OriginalSource as DependencyObject) != element)
+            {
+                return;
+            }
             startPoint = e.GetPosition(null);
             mouseDown = true;
+        }
+
+        private static DependencyObject NearestDraggable(DependencyObject d)
+        {
+            while (d != null && !(d is IDraggable))
+            {
+                d = (d is Visual) ? VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d);
+            }
+            return d;
         }
 
         private void OnMouseMove(object sender, MouseEventArgs e)
@@ -45,7 +61,7 @@ namespace IxteTia.Controls.DragDrop
                 return;
             }
             mouseDown = false;
-            // Nested items see the same move; only the innermost source starts the drag.
+            // The move bubbles on to the enclosing sources; it is this one's.
             e.Handled = true;
             if (!draggable.DragStart(e.GetPosition(draggable.VisualSource)))
             {
