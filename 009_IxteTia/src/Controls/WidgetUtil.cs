@@ -254,8 +254,14 @@ namespace IxteTia.Controls
             {
                 return null;
             }
-            FrameworkElement owner = textBox.Tag is WidgetPath ? textBox : GetParentOfType<ExpressionCompletionBox>(textBox);
-            if (owner == null || !(owner.Tag is WidgetPath))
+            // The field's widget: the field, or the wrapper (non-growing box, completion box) that
+            // carries its path.
+            FrameworkElement owner = textBox;
+            while (owner != null && !(owner.Tag is WidgetPath))
+            {
+                owner = (owner.Parent ?? VisualTreeHelper.GetParent(owner)) as FrameworkElement;
+            }
+            if (owner == null)
             {
                 return null;
             }
