@@ -320,9 +320,9 @@ namespace IxteTia.Controls
                         items.Add(new Separator());
                     }
                 }
-                else if (item is NMenuWithAction)
+                else if (item is NMenuWithAction || item is NAction)
                 {
-                    NAction action = ((NMenuWithAction)item).Action;
+                    NAction action = item is NAction ? (NAction)item : ((NMenuWithAction)item).Action;
                     if (action == null || !action.IsVisible)
                     {
                         continue;
