@@ -7,6 +7,7 @@ using System.Windows.Controls.Ribbon;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Controls.Primitives;
 using IxteTia.Bridge;
 using MineLia;
 using MineLia.Controls;
@@ -1655,8 +1656,8 @@ namespace IxteTia
                     }
                     break;
                 case NWidgetChange.WidgetType.card_pack:
-                    Panel p = (Panel)control;
-                    foreach (FrameworkElement element in p.Children)
+                    Panel cardPack = (Panel)control;
+                    foreach (FrameworkElement element in cardPack.Children)
                     {
                         FrameworkElement card = (FrameworkElement)element;
                         if (card != null)
