@@ -9,6 +9,7 @@ using System.Windows.Media.Imaging;
 using IxteTia.Bridge;
 using IxteTia.Controls;
 using Rennetor.Command;
+using Rennetor.NData;
 using Rennetor.Logging;
 
 namespace IxteTia.XFiles
