@@ -1392,7 +1392,7 @@ public class MainWindow
             {
                 if (disconnectInfo.ModelPath != "")
                 {
-                    CommandManager.Run(new OpenModelCommand(this, disconnectInfo.ModelPath));
+                    CommandManager.Run(new OpenModelCommand(this, disconnectInfo.ModelPath, null, true));
                 }
                 else
                 {
@@ -1421,7 +1421,7 @@ public class MainWindow
             // edit and run properties are cleared afterwards, so later connects do not reopen it.
             if (cmlString != null && SystemUtil.GetProperty("cs.client", "off").Equals("off"))
             {
-                CommandManager.Run(new OpenModelCommand(this, cmlString[0], cmlString[1]));
+                CommandManager.Run(new OpenModelCommand(this, cmlString[0], cmlString[1], false));
                 SystemUtil.ClearProperty("cs.open");
                 SystemUtil.ClearProperty("cs.edit");
                 SystemUtil.ClearProperty("cs.run");

@@ -11,9 +11,9 @@ namespace IxteTia
     {
         private readonly byte[] data;
         private readonly bool blocking;
-        private readonly string messageMergeId;
+        private readonly int messageMergeId;
 
-        public RendererMessage(int messageType, byte[] data, bool blocking, string messageMergeId)
+        public RendererMessage(int messageType, byte[] data, bool blocking, int messageMergeId)
         {
             MessageType = messageType;
             this.data = data ?? new byte[0];
@@ -28,7 +28,7 @@ namespace IxteTia
             return blocking;
         }
 
-        public string getMessageMergeId()
+        public int getMessageMergeId()
         {
             return messageMergeId;
         }

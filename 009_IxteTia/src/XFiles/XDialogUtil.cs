@@ -1296,7 +1296,7 @@ namespace IxteTia.XFiles
 
                 StackPanel form = xDlg.GetStackPanel(formTag);
 
-                IEnumerable<IxteTia.Controls.Section> sections = form.Children.OfType<IxteTia.Controls.Section>();
+                IEnumerable<IxteTia.Section> sections = form.Children.OfType<IxteTia.Section>();
 
                 output = new string[sections.Count()];
                 int i = 0;

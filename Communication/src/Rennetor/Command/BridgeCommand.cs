@@ -172,11 +172,13 @@ namespace Rennetor.Command
         }
 
         /// <summary>
-        /// A parameter added again under the same name replaces the earlier value.
+        /// A parameter added again under the same name replaces the earlier value. Returns the
+        /// command, so that parameters can be added in a chain.
         /// </summary>
-        public void AddParameter(string name, object value)
+        public BridgeCommand AddParameter(string name, object value)
         {
             Parameters[name] = value;
+            return this;
         }
 
         public void AddAttachment(string tag)

@@ -73,6 +73,15 @@ namespace Rennetor.NData
             return actionType;
         }
 
+        /// <summary>
+        /// A copy of the action whose properties can be set without changing this one (the icon is
+        /// shared until one is set).
+        /// </summary>
+        public NAction GetCopy()
+        {
+            return (NAction)MemberwiseClone();
+        }
+
         public ActionContextType GetContextType()
         {
             return GetContextType(Context);

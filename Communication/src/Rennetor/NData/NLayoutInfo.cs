@@ -54,9 +54,11 @@ namespace Rennetor.NData
 
         public int VerticalMargin { get; set; }
 
-        public bool Fill { get; set; }
+        /// <summary>The directions the widget fills its cell in: "H", "V" or "B" (both).</summary>
+        public string Fill { get; set; }
 
-        public bool Grow { get; set; }
+        /// <summary>The directions the widget's cell grows in: "H", "V" or "B" (both).</summary>
+        public string Grow { get; set; }
 
         public SizePolicy FillPolicy()
         {

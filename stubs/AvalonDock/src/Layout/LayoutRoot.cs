@@ -80,6 +80,12 @@ namespace Xceed.Wpf.AvalonDock.Layout
             }
         }
 
+        /// <summary>Every element below the root, depth first (callers need not import the extensions).</summary>
+        public IEnumerable<ILayoutElement> Descendents()
+        {
+            return LayoutExtensions.Descendents(this);
+        }
+
         public int ChildrenCount
         {
             get { return Children.Count(); }
