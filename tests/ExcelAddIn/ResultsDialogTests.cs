@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Rennetor.LiveLink.Excel.Ribbon;
@@ -116,6 +117,43 @@ namespace Tests.ExcelAddIn
                 using (Ui.Script(form => { shown = Message(form); return true; }))
                     loaded.Click("results_particle");
                 Assert.Contains("No particle data set available", shown);
+            }
+        }
+
+        [Fact]
+        public void ParticleDialogShowsTheCountAndTimesOfTheDataSetChosen()
+        {
+            using (var connection = new ApiConnection())
+            using (var loaded = new LoadedAddIn())
+            {
+                Model model = loaded.Link().Model;
+                model.physics().create("pt", "ParticleTracing", "geom1", new[] { "qx", "qy" });
+                var times = new[] { new[] { "0", "1" }, new[] { "0", "0.5", "1" } };
+                for (int i = 1; i <= 2; i++)
+                {
+                    model.physics("pt").selection().set(Enumerable.Range(1, i + 1).ToArray());
+                    model.study().create("std" + i).create("time", "Time");
+                    model.study("std" + i).run();
+                    model.sol("sol" + i).create("t1", "Time").set("tlist", times[i - 1]);
+                    model.result().dataset().create("part" + i, "Particle");
+                    model.result().dataset("part" + i).set("solution", "sol" + i).set("posdof", new[] { "qx", "qy" });
+                }
+
+                var shown = new List<string>();
+                using (Ui.Script(form =>
+                {
+                    if (!(form is ParticlesForm))
+                        return false;
+                    var count = Ui.Find<TextBox>(form, "text_size");
+                    var listed = Ui.Find<ListBox>(form, "timesListBox");
+                    shown.Add(count.Text + ": " + string.Join(" ", listed.Items.Cast<string>()));
+                    Ui.Find<ComboBox>(form, "comboBox_dataset").SelectedIndex = 1;
+                    shown.Add(count.Text + ": " + string.Join(" ", listed.Items.Cast<string>()));
+                    form.Close();
+                    return true;
+                }))
+                    loaded.Click("results_particle");
+                Assert.Equal(new[] { "2 points: 0 1", "3 points: 0 0.5 1" }, shown);
             }
         }
     }

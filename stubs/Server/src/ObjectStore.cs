@@ -146,6 +146,8 @@ namespace Rennetor.Server
                     case "clearTableData":
                     case "addInput":
                     case "rename":
+                    case "active":
+                    case "isActive":
                     case "author":
                     case "comments":
                     case "version":

@@ -16,9 +16,14 @@ namespace Rennetor.Server
         private readonly Dictionary<StoreObject, Dictionary<string, string>> solutions = new();
 
         /// <summary>
+        /// The name of each dof of each solution, as the model's physics were at the run.
+        /// </summary>
+        private readonly Dictionary<StoreObject, string[]> dofs = new();
+
+        /// <summary>
         /// The calls that compute, from the stored model: a parameter's value and unit, a study's
         /// run, the study a solution belongs to and a study's solutions of a type, a numerical feature's
-        /// results and its result into its table, a selection's entities, a free tag, a label, a table's row.
+        /// results and its result into its table, a solution's dofs, a selection's entities, a free tag, a label, a table's row.
         /// Null for every other call. Nothing is simulated: a solution holds the model's parameters
         /// and variables as they were at the run, and an expression is evaluated from them.
         /// </summary>
@@ -63,6 +68,10 @@ namespace Rennetor.Server
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_ARRAY3D, Results(target).Select(values => new[] { values }).ToArray()));
                 case "getData" when InList(target, "numerical"):
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_MATRIX, new[] { Results(target)[(int)args[0].Data] }));
+                case "dofNames" when SolutionDofs(target) is string[] names:
+                    return Primitive(new Value(DataTypeSerializer.CLASS_STRING_ARRAY, names.Distinct().ToArray()));
+                case "nameInds" when SolutionDofs(target) is string[] names:
+                    return Primitive(new Value(DataTypeSerializer.CLASS_INT_ARRAY, names.Select(n => Array.IndexOf(names.Distinct().ToArray(), n)).ToArray()));
                 case "getRealRow":
                     return Primitive(new Value(DataTypeSerializer.CLASS_DOUBLE_ARRAY, DescribedOf(target).Rows[(int)args[0].Data]));
             }
@@ -100,6 +109,7 @@ namespace Rennetor.Server
             sol.Properties["study"] = new Value(DataTypeSerializer.CLASS_STRING, study.Tag);
             sol.Type = step.Type;
             solutions[sol] = Definitions(model);
+            dofs[sol] = Dofs(model);
             StoreObject datasets = ListOf(ListOf(model, "result"), "dataset");
             if (!datasets.Children.Any(d => d.Type == "Solution" && Property(d, "solution") == sol.Tag))
             {
@@ -107,6 +117,33 @@ namespace Rennetor.Server
                 dataset.Properties["solution"] = new Value(DataTypeSerializer.CLASS_STRING, sol.Tag);
                 dataset.Properties["geom"] = new Value(DataTypeSerializer.CLASS_STRING, ListOf(model, "geom").Children.FirstOrDefault()?.Tag);
             }
+        }
+
+        /// <summary>
+        /// The dofs of a solution of the model as it is now, the name of each: for each physics
+        /// interface, a dof of each field component it was created with (its default field names)
+        /// at each entity of its selection (the entities stand for the mesh's nodes).
+        /// </summary>
+        private string[] Dofs(StoreObject model)
+        {
+            IEnumerable<StoreObject> Tree(StoreObject node) => node.Lists.Values.Concat(node.Children).SelectMany(Tree).Prepend(node);
+            return Tree(model).Where(physics => InList(physics, "physics") && createdWith.ContainsKey(physics))
+                .SelectMany(physics => Points(physics).SelectMany(entity => createdWith[physics]
+                    .SelectMany(arg => arg.Data as string[] ?? (arg.Data as string[][])?.SelectMany(names => names).ToArray() ?? new string[0])))
+                .ToArray();
+        }
+
+        /// <summary>
+        /// The dof names of the solution whose xmeshInfo().dofs() the target is; null for another object.
+        /// </summary>
+        private string[] SolutionDofs(StoreObject target)
+        {
+            StoreObject sol = target.Tag == "dofs" && target.Parent?.Tag == "xmeshInfo" ? target.Parent.Parent : null;
+            if (sol == null || !InList(sol, "sol"))
+            {
+                return null;
+            }
+            return dofs.TryGetValue(sol, out string[] names) ? names : throw new StandInException("No_solution_computed_for " + sol.Tag);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace Rennetor.Server
         /// the expressions set on it (set(name, expression) makes a name of varnames), and a
         /// table's columns and rows as they were added, the renaming and clearing of the names, and
         /// the information a model entity gives (author, comments, version as set, the dates and
-        /// user of its creation and last change).
+        /// user of its creation and last change, whether it is active).
         /// </summary>
         private JsonObject CallDescribed(StoreObject target, string method, List<Value> args)
         {
@@ -118,6 +118,11 @@ namespace Rennetor.Server
                     target.Properties.Clear();
                     more.Descriptions.Clear();
                     return Entity(target);
+                case "active":
+                    more.Info[method] = args[0].Data.ToString();
+                    return Entity(target);
+                case "isActive":
+                    return Primitive(new Value(DataTypeSerializer.CLASS_BOOLEAN, more.Info.GetValueOrDefault("active", "True") == "True"));
                 case "author" or "comments" or "version" when args.Count == 1:
                     more.Info[method] = Text(args, 0);
                     return Entity(target);
