@@ -95,11 +95,6 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
             get { return 0L; }
         }
 
-        /// <summary>
-        /// Filled only by ReadBytes; no read method returns its contents.
-        /// </summary>
-        private List<byte> _Buffer = new List<byte>();
-
         private List<bool> _WriteBoolean = new List<bool>();
         private List<Int16> _WriteInt16 = new List<Int16>();
         private List<Int32> _WriteInt32 = new List<Int32>();
@@ -157,16 +152,12 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
         }
 
         /// <summary>
-        /// Unlike the other reads this consumes nothing: it copies the bytes of the passed array
-        /// into the internal buffer and leaves the array unchanged, so bytes stored by WriteBytes
-        /// are never handed back.
+        /// Fills the passed array with the next bytes stored by WriteBytes.
         /// </summary>
         public override void ReadBytes(byte[] value)
         {
-            foreach (byte b in value)
-            {
-               _Buffer.Add(b);
-            }
+            _WriteBytes[numOfReadBytes].CopyTo(value, 0);
+            numOfReadBytes++;
         }
 
         public override double ReadDouble()

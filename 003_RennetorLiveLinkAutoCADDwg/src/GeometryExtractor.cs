@@ -902,8 +902,6 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                 if (objectTypeCurve == false)
                 {
                     int colourIndex = 0;
-                    // This second pass adds each face again under the same material, so the lists
-                    // hold duplicates. FaceSel then repeats indices.
                     allSubEntityFaceIds.ToList().ForEach(x =>
                     {
                         // Numbering starts at 1, so no face is given colour (0,0,0). Faces and
@@ -911,35 +909,6 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                         colourIndex++;
                         Autodesk.AutoCAD.Colors.Color newColour = CreateRgbColour(colourIndex);
                         solid.SetSubentityColor(x, newColour);
-
-                        try
-                        {
-                            // need to access the materials via getsubentitymaterial in order to get material information of the faces
-                            ObjectId matId = solid.GetSubentityMaterial(x);
-                            Material matter = (Material)transaction.GetObject(matId, OpenMode.ForRead);
-                            string faceMaterialName = matter.Name;
-
-                            if (((blockLayerName == string.Empty) && (faceMaterialName == "ByLayer")) || ((blockLayerName == string.Empty) && (faceMaterialName == "ByBlock")))
-                            {
-                                faceMaterialName = GetMaterialNameFromLayer(database, solid.Layer);
-                            }
-                            else if ((faceMaterialName == "ByLayer") || (faceMaterialName == "ByBlock"))
-                            {
-                                faceMaterialName = GetMaterialNameFromLayer(database, blockLayerName);
-                            }
-
-                            if ((materialSubentityDictionary != null) && (faceMaterialName != "") && (!materialSubentityDictionary.ContainsKey(faceMaterialName)))
-                            {
-                                materialSubentityDictionary.Add(faceMaterialName, new List<SubentityId> { x });
-                            }
-                            else if ((materialSubentityDictionary != null) && (faceMaterialName != "") && (materialSubentityDictionary.ContainsKey(faceMaterialName)))
-                            {
-                                materialSubentityDictionary[faceMaterialName].Add(x);
-                            }
-                        }
-                        catch (Autodesk.AutoCAD.Runtime.Exception ex)
-                        {
-                        }
                     });
                     // Edges restart at 1 and so reuse the face colours. The file tells them apart
                     // by the FaceId or EdgeId line, not by colour.
@@ -1303,15 +1272,14 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
         }
 
         /// <summary>
-        /// Writes the matrix row by row as 16 numbers separated by commas. The numbers use the
-        /// current culture, so a comma decimal separator would clash with the separator.
+        /// Writes the matrix row by row as 16 numbers separated by commas, in the invariant culture.
         /// </summary>
         private string TransformToString(Matrix3d transform)
         {
             string transformString = string.Empty;
-            double[] data = new double[16];
+            string[] data = new string[16];
 
-            data = transform.ToArray();
+            data = Array.ConvertAll(transform.ToArray(), d => d.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
             transformString = "Transform: ";
             for (int j = 0; j < 3; j++)

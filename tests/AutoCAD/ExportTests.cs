@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Reflection;
+using System.Threading;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Geometry;
 using Rennetor.LiveLink.AutoCAD.Dwg;
 using Xunit;
 using Application = Autodesk.AutoCAD.ApplicationServices.Core.Application;
@@ -33,7 +36,7 @@ namespace Tests.AutoCAD
             // Face 300 would be colour (0,1,44); face 2 is (0,0,2), so its true colour is the base + 2.
             Assert.Contains("FaceId: 2, 2, -1040187390", box);
             Assert.Contains("SelectionId: Copper ACAD surface", box);
-            Assert.Contains("FaceSel: 1 1", box);
+            Assert.Contains("FaceSel: 1" + Environment.NewLine, box);
             Assert.Contains("SelectionId: Steel ACAD ", box);
             Assert.Contains("BodySel: BodyMinEdge$1", box);
             // The face's colour in the body file is the one its id line gives.
@@ -71,6 +74,45 @@ namespace Tests.AutoCAD
             Document copy = Application.DocumentManager.Open(files[0], false);
             Assert.Equal(box.Handle.Value, ModelSpaceEntity<Solid3d>(s => s.Layer == "Parts").Handle.Value);
             copy.CloseAndDiscard();
+        }
+
+        [Fact]
+        public void TheTransformIsWrittenInTheInvariantCulture()
+        {
+            Database db = ActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var blocks = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                var space = (BlockTableRecord)tr.GetObject(db.CurrentSpaceId, OpenMode.ForWrite);
+                space.AppendEntity(new BlockReference(new Point3d(12.5, 0, 0), blocks["Bracket"]));
+                tr.Commit();
+            }
+            Bridge.setObjectTypeFilter(12);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            List<string> files;
+            try
+            {
+                files = Bridge.exportModel2(SimulationPath("assoc.txt"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Contains(files.Where(f => f.EndsWith(".txt")).Select(File.ReadAllText), t => t.Contains("Transform: 1,0,0,12.5,0,1,0,0,0,0,1,0,0,0,0,1"));
+            WaitForCommandLine(ActiveDocument);
+        }
+
+        [Fact]
+        public void AFilerReadsBackTheBytesWrittenIntoIt()
+        {
+            var filer = new Filer();
+            filer.WriteBytes(new byte[] { 1, 2, 3 });
+            filer.WriteBytes(new byte[] { 4, 5 });
+            byte[] first = new byte[3], second = new byte[2];
+            filer.ReadBytes(first);
+            filer.ReadBytes(second);
+            Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, first.Concat(second));
         }
 
         private static Dictionary<Filer, IntPtr> PersistentIds(Entity entity)
