@@ -31,14 +31,16 @@ namespace Tests.SolidEdge
         }
 
         [Fact]
-        public void RefreshingTheUserInterfacePutsBackTheButtonsEnabledState()
+        public void TheEnabledStateActsOnTheButtonOfEachEnvironmentAndARefreshPutsItBack()
         {
-            var button = Session.Button("RennetorParameters", "DMSheetMetal");
+            var button = Session.Button("RennetorParameters", "Part");
             button.Enabled = false;
             button.PerformUpdateUI();
             Assert.True(button.Enabled);
 
             AddIn._RibbonUI.ParametersButton.Enabled = false;
+            foreach (string environment in new[] { "Part", "DMPart", "Assembly", "SheetMetal", "DMSheetMetal" })
+                Assert.False(Session.Button("RennetorParameters", environment).Enabled);
             button.Enabled = true;
             button.PerformUpdateUI();
             Assert.False(button.Enabled);

@@ -32,7 +32,7 @@ namespace Tests.SolidEdge
                                  "SelectionLevel: 3", "InstanceIDSel: Obj1", "BodySel: BodyMinVertex$3" }, File.ReadAllLines(ids));
 
             // Faces alone: the lowest face; all bodies: the hidden sheet too, without material.
-            Service.setAssocFlags(1);
+            Service.setAssocFlags(4);
             Service.exportModel2(ids);
             Assert.Equal(new[] { "BodySel: BodyMinFace$7", "BodyId: Sheet" }, File.ReadAllLines(ids).Skip(5));
 

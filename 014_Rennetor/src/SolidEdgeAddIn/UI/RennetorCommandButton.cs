@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SolidEdgeFramework;
 
 namespace SolidEdgeAddIn.UI
@@ -17,7 +18,7 @@ namespace SolidEdgeAddIn.UI
 
         private readonly Application _SolidedgeApplication;
         private readonly AddIn _Addin;
-        private ISECommandBarButton _PopupButton;
+        private readonly List<ISECommandBarButton> _PopupButtons = new List<ISECommandBarButton>();
         private bool _enabled = true;
         private readonly DISEApplicationEvents_Event _Events;
 
@@ -32,21 +33,20 @@ namespace SolidEdgeAddIn.UI
             get { return _enabled; }
             set {
                 _enabled = value;
-                // Throws if this is set before AddButton has created the button.
-                _PopupButton.Enabled = _enabled;
+                _PopupButtons.ForEach(b => b.Enabled = _enabled);
             }
         }
 
         /// <summary>
-        /// Each call replaces _PopupButton, so Enabled and UpdateUI act only on the most recently
-        /// added button.
+        /// Each button made is kept, so Enabled and UpdateUI act on all of them.
         /// </summary>
         internal void AddButton(CommandBar myCommandBars, string docType, string imagePath, Action ButtonClickAction, string tag, string caption, string descriptionText=null, string tooltipText=null, bool beginGroup=false)
         {
-            _PopupButton = (ISECommandBarButton)myCommandBars.Controls.Add(SeControlType.seControlTypeCommandBarButton, System.Type.Missing, System.Type.Missing, true);
+            var _PopupButton = (ISECommandBarButton)myCommandBars.Controls.Add(SeControlType.seControlTypeCommandBarButton, System.Type.Missing, System.Type.Missing, true);
 
             if (_PopupButton != null)
             {
+                _PopupButtons.Add(_PopupButton);
                 _PopupButton.Style = SeButtonStyle.seButtonCaptionAndImage;
                 _PopupButton.State = SeButtonState.seButtonUp;
                 _PopupButton.Caption = caption;
@@ -111,7 +111,7 @@ namespace SolidEdgeAddIn.UI
         void buttonEvent_UpdateUI()
         {
             //Update Enabled-/Disabled-State of the Button
-            _PopupButton.Enabled = _enabled;
+            _PopupButtons.ForEach(b => b.Enabled = _enabled);
         }
     }
 }

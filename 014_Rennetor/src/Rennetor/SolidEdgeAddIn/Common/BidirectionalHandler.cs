@@ -255,12 +255,12 @@ namespace Rennetor.SolidEdgeAddIn.Common
             m_ObjectTypeFilterSolids = (objectTypeFilterFlag & 8) > 0;
         }
 
-        /// <summary>Bit flags of the entities that the export associates: 1 faces, 2 edges, 4 vertices.</summary>
+        /// <summary>Bit flags of the entities that the export associates: 1 vertices, 2 edges, 4 faces.</summary>
         public override void setAssocFlags(int assocFlags)
         {
-            m_AssocFaces = (assocFlags & 1) > 0;
+            m_AssocVertices = (assocFlags & 1) > 0;
             m_AssocEdges = (assocFlags & 2) > 0;
-            m_AssocVertices = (assocFlags & 4) > 0;
+            m_AssocFaces = (assocFlags & 4) > 0;
         }
 
         /// <summary>The active document's unit of type 1 (length) or 2 (angle); empty with the error set otherwise.</summary>
