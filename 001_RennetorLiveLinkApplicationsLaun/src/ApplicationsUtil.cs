@@ -161,7 +161,7 @@ namespace Rennetor.LiveLink.ApplicationsLaunching
             {
                 // Any exception here is only traced, and the lookup then falls through to the
                 // root-based path below.
-                using (var rennetorClientClassKey = Registry.ClassesRoot.OpenSubKey(@"\comsolclient\shell\open\command"))
+                using (var rennetorClientClassKey = Registry.ClassesRoot.OpenSubKey(@"comsolclient\shell\open\command"))
                 {
                     if (rennetorClientClassKey != null)
                     {

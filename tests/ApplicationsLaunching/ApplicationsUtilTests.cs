@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Rennetor.LiveLink.ApplicationsLaunching;
 using RallaVik;
 using Tests.RallaVik;
@@ -114,6 +115,27 @@ namespace Tests.ApplicationsLaunching
 
             new ApplicationsUtil();
             Assert.Equal(Path.Combine(SystemUtil.GetCsRoot(), client.Substring(_install.Length + 1)), ApplicationsUtil.GetRennetorClientFileName());
+        }
+
+        [Fact]
+        public void TheDesktopClientRegisteredForLinksComesFirst()
+        {
+            new ApplicationsUtil(_install);
+            string name = ApplicationsUtil.GetRennetorClientFileName().Split('\\').Last();
+            string registered = Path.Combine(_empty, name);
+            File.WriteAllText(registered, "");
+            using (RegistryKey command = Registry.ClassesRoot.CreateSubKey(Path.GetFileNameWithoutExtension(name) + @"\shell\open\command"))
+            {
+                command.SetValue("", "\"" + registered + "\" \"%1\"");
+                try
+                {
+                    Assert.Equal(registered, ApplicationsUtil.GetRennetorClientFileName());
+                }
+                finally
+                {
+                    command.DeleteValue("");
+                }
+            }
         }
 
         [Fact]
