@@ -35,5 +35,30 @@ namespace Tests.RallaVik
                 File.Delete(Path.Combine(root, SystemUtil.GetInstallDefaultPrefsFileName()));
             }
         }
+
+        [Fact]
+        public void MigrationCopiesTheOldVersionsFoldersAndRecordsEachCopy()
+        {
+            Assert.NotNull(TestInstall.Root);
+            string current = Path.GetDirectoryName(SystemUtil.GetPreferencesFilename());
+            string old = Path.Combine(Path.GetDirectoryName(current), "v52a");
+            Directory.CreateDirectory(Path.Combine(old, "materials"));
+            File.WriteAllText(Path.Combine(old, "materials", "steel.txt"), "");
+            SystemUtil.SetProperty("cs.migration", "on");
+            try
+            {
+                LightweightPreferences.getInstance(forceLoadPrefs: true);
+                string record = File.ReadAllText(Path.Combine(old, "rennetorfiles.migr"));
+                Assert.Contains("Directory at " + Path.Combine(old, "materials") + " was migrated to " + Path.Combine(current, "materials") + ".", record);
+                Assert.Contains("File at " + Path.Combine(old, "materials", "steel.txt") + " was migrated to " + Path.Combine(current, "materials", "steel.txt") + ".", record);
+            }
+            finally
+            {
+                SystemUtil.ClearProperty("cs.migration");
+                Directory.Delete(old, true);
+                Directory.Delete(Path.Combine(current, "materials"), true);
+                LightweightPreferences.getInstance(forceLoadPrefs: true);
+            }
+        }
     }
 }

@@ -853,7 +853,7 @@ namespace RallaVik
             if (!Directory.Exists(destionationDirectoryName))
             {
                 Directory.CreateDirectory(destionationDirectoryName);
-                log.AppendFormat("File at {0} was Migrated to {1}.{2}", destionationDirectoryName, destionationDirectoryName, Environment.NewLine);
+                log.AppendFormat("Directory at {0} was migrated to {1}.{2}", sourceDirectoryName, destionationDirectoryName, Environment.NewLine);
             }
 
             FileInfo[] sourceFiles = sourceDirectory.GetFiles();
@@ -862,7 +862,7 @@ namespace RallaVik
             {
                 string destinationFileName = Path.Combine(destionationDirectoryName, file.Name);
                 File.Copy(file.FullName, destinationFileName, overwrite: true);
-                log.AppendFormat("Directory at {0} was Migrated to {1}.{2}", destionationDirectoryName, destionationDirectoryName, Environment.NewLine);
+                log.AppendFormat("File at {0} was migrated to {1}.{2}", file.FullName, destinationFileName, Environment.NewLine);
             }
 
             DirectoryInfo[] sourceDirectories = sourceDirectory.GetDirectories();
