@@ -143,7 +143,7 @@ namespace Rennetor.CadInterface
             }
             catch (System.Exception ex)
             {
-                setLastError("Internal_Error");
+                setLastError("Internal_error");
                 // Error details are double-null terminated, the same framing as every other detail
                 // and warning string in this class.
                 _lastErrorDetails = "Unsupported geometry detected.\0\0";

@@ -35,10 +35,16 @@ namespace Tests.Inventor
         }
 
         [Fact]
-        public void ExportWithoutDocumentReportsIt()
+        public void ExportWithoutDocumentOrThatFailsReportsIt()
         {
             Assert.Empty(Service.exportModel3(File("ids.txt"), 1));
             Assert.Equal("No_document_open_in_Inventor", Service.getLastError());
+
+            // The bodies would go into a folder that cannot be made.
+            Open("Bracket.ipt");
+            System.IO.File.WriteAllText(File("taken"), "");
+            Assert.Empty(Service.exportModel3(Path.Combine(File("taken"), "ids.txt"), 1));
+            Assert.Equal("Internal_error", Service.getLastError());
         }
 
         [Fact]
