@@ -22,11 +22,24 @@ namespace RENNETOR.LiveLink.Revit
         public SynchronizationOptions SynchronizationOptions { get; } = new SynchronizationOptions();
 
         /// <summary>
-        /// Compiles the active configuration of the association XML for the document. Without XML
-        /// yet, the configurations stored in the document are used, else the default one. No active
+        /// Compiles the active configuration of the association XML for the document. No active
         /// configuration gives a NullReferenceException.
         /// </summary>
         public static void SetActiveConfiguration(Document document)
+        {
+            LoadConfigurations(document);
+
+            ConfigurationSettings settings = AssocHandler.Configurations.Values.FirstOrDefault(c => c.Selected).Settings;
+            IConfigurationSettingsElementsCompiler compiler = new ConfigurationSettingsElementsCompiler(document);
+            settings.CompileElementsForSynchronization(ref compiler);
+            ActiveConfiguration = settings;
+        }
+
+        /// <summary>
+        /// Without association XML yet, makes it with the configurations stored in the document,
+        /// else the default one.
+        /// </summary>
+        public static void LoadConfigurations(Document document)
         {
             if (AssocHandler.XMLAssocInformation == null)
             {
@@ -39,11 +52,6 @@ namespace RENNETOR.LiveLink.Revit
                     AssocHandler.XMLAssocInformation = xml;
                 }
             }
-
-            ConfigurationSettings settings = AssocHandler.Configurations.Values.FirstOrDefault(c => c.Selected).Settings;
-            IConfigurationSettingsElementsCompiler compiler = new ConfigurationSettingsElementsCompiler(document);
-            settings.CompileElementsForSynchronization(ref compiler);
-            ActiveConfiguration = settings;
         }
 
         /// <summary>The next pair of temporary file names of this export (any old file of that name is removed).</summary>

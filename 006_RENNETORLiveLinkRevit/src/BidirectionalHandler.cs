@@ -30,7 +30,10 @@ namespace RENNETOR.LiveLink.Revit
 
         public override List<string> getParameterInfo(string[] inNames, ref string warning)
         {
-            return (List<string>)Run(new GetParameterInfoRequest(inNames, ref warning, backgroundHandler));
+            var request = new GetParameterInfoRequest(inNames, ref warning, backgroundHandler);
+            var info = (List<string>)Run(request);
+            warning = request.Warning;
+            return info;
         }
 
         public override int setEquations(int nEquations, string[] names, string[] values)

@@ -31,6 +31,23 @@ namespace Tests.Revit
         }
 
         [Fact]
+        public void ParameterInfoOfNamesListsOnlyThoseAndWarnsWhenNoneIsFound()
+        {
+            string warning = string.Empty;
+            Assert.Equal(new[] { "Occupancy", "", "12" }, session.Host.Request(() => Service.getParameterInfo(new[] { "Occupancy" }, ref warning)));
+            Assert.Equal(string.Empty, warning);
+            Assert.Empty(session.Host.Request(() => Service.getParameterInfo(new[] { "Width" }, ref warning)));
+            Assert.Equal("no matching parameters", warning);
+        }
+
+        [Fact]
+        public void SetEquationsReportsAValueThatCannotBeSet()
+        {
+            session.Host.Request(() => Service.setEquations(1, new[] { "Occupancy" }, new[] { "many" }));
+            Assert.Equal("Occupancy = many cannot be set. ", Service.getLastError());
+        }
+
+        [Fact]
         public void SetEquationsSkipsTheLocationAndWarnsOfUnknownNames()
         {
             int result = session.Host.Request(() => Service.setEquations(3, new[] { "Latitude", "Occupancy", "Width" }, new[] { "1", "20", "3" }));

@@ -140,7 +140,7 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
         /// <param name="uiapp">The uiapp.</param>
         internal void ExportModel(UIApplication uiapp)
         {
-            // These are declared outside the try so the cleanup after it can delete temporary
+            // These are declared outside the try so the cleanup in its finally can delete temporary
             // views and restore settings.
             string synchronizationView = string.Empty;
             string massSynchronizationView = string.Empty;
@@ -468,88 +468,87 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
             finally
             {
                 // This runs even on the early returns above, so the associativity XML is always
-                // rebuilt before ExportModel2 saves it.
+                // rebuilt before ExportModel2 saves it, and the settings are restored.
                 AssocHandler.LastSynchronization = DateTime.Now;
                 AssocHandler.CreateXmlAssocInformation();
-            }
 
-            try
-            {
-                // Each group of temporary views is deleted in its own transaction, and a failure
-                // in any step skips the steps after it.
-                if (uiapp != null && !string.IsNullOrEmpty(massSynchronizationView))
+                try
                 {
-                    var doc = uiapp.ActiveUIDocument.Document;
-                    using (Transaction transaction = new Transaction(doc))
-                    {
-                        transaction.Start("Delete temporary view for synchronization of masses");
-                        doc.Delete(doc.GetElement(massSynchronizationView).Id);
-                        foreach (var temporaryView in temporaryViews)
-                        {
-                            doc.Delete(temporaryView);
-                        }
-
-                        transaction.Commit();
-                    }
-                }
-
-                if (uiapp != null && temporaryViews.Any())
-                {
-                    var doc = uiapp.ActiveUIDocument.Document;
-                    using (Transaction transaction = new Transaction(doc))
-                    {
-                        transaction.Start("Delete temporary view for synchronization of view");
-                        foreach (var temporaryView in temporaryViews)
-                        {
-                            doc.Delete(temporaryView);
-                        }
-
-                        transaction.Commit();
-                    }
-                }
-
-                if (uiapp != null && !string.IsNullOrEmpty(synchronizationView))
-                {
-                    var doc = uiapp.ActiveUIDocument.Document;
-                    using (Transaction transaction = new Transaction(doc))
-                    {
-                        transaction.Start("Delete temporary view for synchronization");
-                        doc.Delete(doc.GetElement(synchronizationView).Id);
-                        transaction.Commit();
-                    }
-                }
-
-                {
-                    // The volume setting is restored whether or not the export succeeded, as long
-                    // as the early returns above were not taken.
-                    using (Transaction transaction = new Transaction(uiapp.ActiveUIDocument.Document))
+                    // Each group of temporary views is deleted in its own transaction, and a failure
+                    // in any step skips the steps after it.
+                    if (uiapp != null && !string.IsNullOrEmpty(massSynchronizationView))
                     {
                         var doc = uiapp.ActiveUIDocument.Document;
-                        transaction.Start("Reset volume computation settings");
-                        AreaVolumeSettings avs = AreaVolumeSettings.GetAreaVolumeSettings(doc);
-                        avs.ComputeVolumes = volumesSetting;
-                        transaction.Commit();
-                    }
-                }
+                        using (Transaction transaction = new Transaction(doc))
+                        {
+                            transaction.Start("Delete temporary view for synchronization of masses");
+                            doc.Delete(doc.GetElement(massSynchronizationView).Id);
+                            foreach (var temporaryView in temporaryViews)
+                            {
+                                doc.Delete(temporaryView);
+                            }
 
-                // The override is restored only when it was changed at the start.
-                if (changedMassDisplaySetting)
-                {
-                    string msg = "Resetting show mass settings";
-                    Logger.Log(msg);
-                    using (Transaction transaction = new Transaction(uiapp.ActiveUIDocument.Document))
+                            transaction.Commit();
+                        }
+                    }
+
+                    if (uiapp != null && temporaryViews.Any())
                     {
                         var doc = uiapp.ActiveUIDocument.Document;
-                        transaction.Start(msg);
+                        using (Transaction transaction = new Transaction(doc))
+                        {
+                            transaction.Start("Delete temporary view for synchronization of view");
+                            foreach (var temporaryView in temporaryViews)
+                            {
+                                doc.Delete(temporaryView);
+                            }
 
-                        doc.MassDisplayTemporaryOverride = originalMassDisplayTemporaryOverrideType;
-                        transaction.Commit();
+                            transaction.Commit();
+                        }
+                    }
+
+                    if (uiapp != null && !string.IsNullOrEmpty(synchronizationView))
+                    {
+                        var doc = uiapp.ActiveUIDocument.Document;
+                        using (Transaction transaction = new Transaction(doc))
+                        {
+                            transaction.Start("Delete temporary view for synchronization");
+                            doc.Delete(doc.GetElement(synchronizationView).Id);
+                            transaction.Commit();
+                        }
+                    }
+
+                    {
+                        // The volume setting is restored whether or not the export succeeded.
+                        using (Transaction transaction = new Transaction(uiapp.ActiveUIDocument.Document))
+                        {
+                            var doc = uiapp.ActiveUIDocument.Document;
+                            transaction.Start("Reset volume computation settings");
+                            AreaVolumeSettings avs = AreaVolumeSettings.GetAreaVolumeSettings(doc);
+                            avs.ComputeVolumes = volumesSetting;
+                            transaction.Commit();
+                        }
+                    }
+
+                    // The override is restored only when it was changed at the start.
+                    if (changedMassDisplaySetting)
+                    {
+                        string msg = "Resetting show mass settings";
+                        Logger.Log(msg);
+                        using (Transaction transaction = new Transaction(uiapp.ActiveUIDocument.Document))
+                        {
+                            var doc = uiapp.ActiveUIDocument.Document;
+                            transaction.Start(msg);
+
+                            doc.MassDisplayTemporaryOverride = originalMassDisplayTemporaryOverrideType;
+                            transaction.Commit();
+                        }
                     }
                 }
-            }
-            catch (Exception e)
-            {
-                Logger.LogException(e);
+                catch (Exception e)
+                {
+                    Logger.LogException(e);
+                }
             }
         }
     }

@@ -2,6 +2,7 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
 
     using Autodesk.Revit.DB;
     using Autodesk.Revit.UI;
@@ -20,9 +21,9 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
         private readonly string[] _InNames;
 
         /// <summary>
-        /// The warning
+        /// The warning, handed back to the caller
         /// </summary>
-        private readonly string _Warning;
+        public string Warning { get; private set; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="GetParameterInfoRequest"/> class.
@@ -35,7 +36,7 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
         {
             // The warning argument is only copied here; changes the caller makes to it later are
             // not seen by this request.
-            this._Warning = warning;
+            this.Warning = warning;
             this._InNames = inNames;
         }
 
@@ -75,6 +76,16 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
                     if (null != ss)
                     {
                         output.AddRange(ss);
+                    }
+
+                    // Only the entries of the names given, with a warning when none is found.
+                    if (null != this._InNames)
+                    {
+                        output = Enumerable.Range(0, output.Count / 3).Where(i => this._InNames.Contains(output[3 * i])).SelectMany(i => output.GetRange(3 * i, 3)).ToList();
+                        if (output.Count == 0)
+                        {
+                            this.Warning = "no matching parameters";
+                        }
                     }
 
                     transaction.Commit();

@@ -92,11 +92,10 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
                     {
                         result = ParameterInfoHandler.SetParameters(uiApplication.ActiveUIDocument.Document);
 
-                        // On errors the returned result is replaced with a fresh one and LastError
-                        // is left as it was.
+                        // On errors LastError tells which values could not be set.
                         if (result.HasErrors)
                         {
-                            result = new SetParameterInfoResult();
+                            this.LastError = result.ErrorDescription;
                         }
                         else
                         {

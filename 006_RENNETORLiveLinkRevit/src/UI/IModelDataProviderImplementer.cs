@@ -115,11 +115,11 @@ namespace RENNETOR.LiveLink.Revit.UI
 
         public XElement GetConfigurationNodes()
         {
-            // On first use the shared association XML is created before it is read.
+            // On first use the shared association XML is made with the document's stored
+            // configurations before it is read.
             if (AssocHandler.XMLAssocInformation == null)
             {
-                GetDefaultConfigurationNode();
-                AssocHandler.CreateXmlAssocInformation();
+                BidirectionalBaseHandler.LoadConfigurations(document);
             }
             // Returns null when there is no Configurations element.
             return AssocHandler.XMLAssocInformation.Descendants("Configurations").FirstOrDefault();
