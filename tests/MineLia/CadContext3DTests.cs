@@ -104,9 +104,16 @@ namespace Tests.MineLia
                 MgdRendererEventType.MGD_EVT_MARK_PARTS, MgdEventTargetType.MGD_TARGET_SCENE, scene);
         }
 
+        private static int RendererListeners()
+        {
+            var listeners = (Delegate)typeof(MgdRendererEventManager).GetField("OnMgdRendererEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MgdRendererEventManager.GetInstance());
+            return listeners == null ? 0 : listeners.GetInvocationList().Length;
+        }
+
         [Fact]
         public void RendererEventsReachTheCadCallback()
         {
+            int listeners = RendererListeners();
             var unhandled = new List<object>();
             UnhandledExceptionEventHandler onUnhandled = (s, e) => unhandled.Add(e.ExceptionObject);
             AppDomain.CurrentDomain.UnhandledException += onUnhandled;
@@ -126,8 +133,10 @@ namespace Tests.MineLia
             context.Dispose();
             AppDomain.CurrentDomain.UnhandledException -= onUnhandled;
 
-            // Stopping the event thread interrupts its wait; the thread ends without a fault.
+            // Stopping the event thread interrupts its wait; the thread ends without a fault. The
+            // disposed context no longer listens to the renderer.
             Assert.Empty(unhandled);
+            Assert.Equal(listeners, RendererListeners());
             Assert.Equal(new[] { "mode 0", "mode 1", "highlight 1 [7,4] True 3 False", "filter 1", "mouse addlistener",
                 "mouse removelistener", "symbols True", "repaint ''", "repaint ''" }, callback.WaitFor(9));
             lock (handler.Calls)

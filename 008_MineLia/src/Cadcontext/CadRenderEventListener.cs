@@ -107,6 +107,7 @@ namespace Cadcontext
 		/// </summary>
 		public void Dispose()
 		{
+			mgdeventapi.MgdRendererEventManager.GetInstance().OnMgdRendererEvent -= CadRenderEventListener_OnMgdRendererEvent;
 			if (m_eventThead != null)
 				m_eventThead.Stop();
 		}
