@@ -165,15 +165,15 @@ namespace mgdeventapi
 		MGD_EVT_PICK_PARAMETERS									= 23,
 		MGD_EVT_MOUSE_MANAGER									= 24,
 		MGD_EVT_RENDER_MASK										= 25,
-		MGD_RENDER_SCENE										= 26,
-		MGD_SET_DIM_PICKING_POINT								= 27,
-		MGD_SET_DIM_PICKING_EDGE								= 28,
-		MGD_SET_DIM_PICKING_SURFACE								= 29,
-		MGD_SET_AUTO_HIGHLIGHT_POINT							= 30,
-		MGD_SET_AUTO_HIGHLIGHT_EDGE								= 31,
-		MGD_SET_AUTO_HIGHLIGHT_SURFACE							= 32,
-		MGD_SET_AUTO_HIGHLIGHT_SOLID							= 33,
-		MGD_EVT_UNDEFINED										= 34,
+		MGD_EVT_UNDEFINED										= 26,
+		MGD_RENDER_SCENE										= 27,
+		MGD_SET_DIM_PICKING_POINT								= 28,
+		MGD_SET_DIM_PICKING_EDGE								= 29,
+		MGD_SET_DIM_PICKING_SURFACE								= 30,
+		MGD_SET_AUTO_HIGHLIGHT_POINT							= 31,
+		MGD_SET_AUTO_HIGHLIGHT_EDGE								= 32,
+		MGD_SET_AUTO_HIGHLIGHT_SURFACE							= 33,
+		MGD_SET_AUTO_HIGHLIGHT_SOLID							= 34,
 		// The names 008 uses; points and edges both come as draw data.
 		MGD_CREATE_SCENE = MGD_EVT_CREATE_SCENE, MGD_DESTROY_SCENE = MGD_EVT_DESTROY_SCENE,
 		MGD_CONNECT_SCENE = MGD_EVT_CONNECT_SCENE, MGD_CLEAR_SCENE = MGD_EVT_SCENE_ACTION,
@@ -338,7 +338,7 @@ namespace mgdeventapi
 		}
 	
 	/// <summary>
-	/// MGD_SCENE_UNDEFINED is the highest value, so any valid scene type is below 15.
+	/// MGD_SCENE_UNDEFINED is the highest value, so any valid scene type is below 13.
 	/// </summary>
 	public enum MgdSceneType
 	{
@@ -355,9 +355,9 @@ namespace mgdeventapi
 		MGD_SCENE_POST_3D			= 10,		//for post scene in 3d
 		MGD_SCENE_DIAGRAM			= 11,		//for diagram scene
 		MGD_SCENE_WORKPLANE			= 12,		//for work plane scene
-		MGD_MESH_EVENT				= 13,		//for mesh scene
-		MGD_GEOMETRICENTITYMODE_EVENT	= 14,	//for geometric entity mode scene
-		MGD_SCENE_UNDEFINED			= 15,		//for undefined scene
+		MGD_SCENE_UNDEFINED			= 13,		//for undefined scene
+		MGD_MESH_EVENT				= 14,		//for mesh scene
+		MGD_GEOMETRICENTITYMODE_EVENT	= 15,	//for geometric entity mode scene
 		// The names 008 uses.
 		MGD_GEOMETRY_EVENT = MGD_SCENE_GEOM_3D, MGD_SOLVING_EVENT = MGD_SCENE_POST_3D
 	}
@@ -373,9 +373,9 @@ namespace mgdeventapi
 		MGD_FOCUS_DRAW_ON_WORKPLANE		= 3,
 		MGD_STOP_FOCUS_DRAW_ON_WORKPLANE= 4,
 		MGD_SCENE_ACTION_CLEAR_PROJECTION = 5,
-		Collect							= 6,
-		Delete							= 7,
-		MGD_SCENE_ACTION_UNDEFINED		= 8,
+		MGD_SCENE_ACTION_UNDEFINED		= 6,
+		Collect							= 7,
+		Delete							= 8,
 		// The name 017 uses.
 		Clear = MGD_SCENE_ACTION_CLEAR_SCENE
 	}
