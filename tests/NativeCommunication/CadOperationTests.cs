@@ -224,8 +224,11 @@ namespace Tests.NativeCommunication
         }
 
         [Fact]
-        public void AnUnknownLinkOrAFailingPlugInIsAnsweredOnceEach()
+        public void AnUnknownOperationOrLinkOrAFailingPlugInIsAnsweredOnceEach()
         {
+            // An operation of a type this client has no class of is answered with its name alone,
+            // and the connection stays.
+            Assert.Equal(new[] { "Operation" }, Ask(new { Type = "NCadFutureOperation", LinkName = "LiveLinkSOLIDWORKS" }).Properties().Select(p => p.Name));
             Assert.False((bool)Ask(new { Type = "NGetActiveDocument", LinkName = "LiveLinkInventor" })["HasResult"]);
             JObject failed = Ask(new { Type = "NCadTestFunction", LinkName = "LiveLinkSOLIDWORKS", TestFunc = 1, Path = Path.Combine(root, "none.sldprt") });
             Assert.Equal("Model_file_not_found", (string)failed["Error"]);

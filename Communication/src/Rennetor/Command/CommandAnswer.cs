@@ -66,7 +66,8 @@ namespace Rennetor.Command
         }
 
         /// <summary>
-        /// A CAD operation is named by its "Type", the name of its class in Rennetor.NData.
+        /// A CAD operation is named by its "Type", the name of its class in Rennetor.NData; one of
+        /// another name comes as a plain NCadOperation of that name.
         /// </summary>
         public static CommandAnswer FromJson(string json)
         {
@@ -78,7 +79,7 @@ namespace Rennetor.Command
                 Type type = typeof(NCadOperation).Assembly.GetType("Rennetor.NData." + (string)operation["Type"]);
                 if (type == null || !typeof(NCadOperation).IsAssignableFrom(type))
                 {
-                    throw new ArgumentException("Unknown CAD operation " + operation["Type"]);
+                    type = typeof(NCadOperation);
                 }
                 answer.CadOperation = (NCadOperation)operation.ToObject(type);
             }

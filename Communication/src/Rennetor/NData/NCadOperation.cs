@@ -3,14 +3,19 @@ namespace Rennetor.NData
     /// <summary>
     /// A CAD operation the server asks the client to run; the subclass names the operation.
     /// </summary>
-    public abstract class NCadOperation
+    public class NCadOperation
     {
+        /// <summary>
+        /// The name the server sent the operation under.
+        /// </summary>
+        public string Type { get; set; }
+
         /// <summary>
         /// The operation's name, under which the server sent it and expects the reply.
         /// </summary>
         public string GetOperationType()
         {
-            return GetType().Name;
+            return Type ?? GetType().Name;
         }
     }
 }
