@@ -150,7 +150,8 @@ namespace Rennetor.NData
         }
 
         /// <summary>
-        /// A CAD operation is named by its "Type", the name of its class in Rennetor.NData.
+        /// A CAD operation is named by its "Type", the name of its class in Rennetor.NData; one of
+        /// another name comes as a plain NCadOperation of that name.
         /// </summary>
         public static CommandAnswer FromJson(string json)
         {
@@ -162,7 +163,7 @@ namespace Rennetor.NData
                 Type type = typeof(NCadOperation).Assembly.GetType("Rennetor.NData." + (string)operation["Type"]);
                 if (type == null || !typeof(NCadOperation).IsAssignableFrom(type))
                 {
-                    throw new ArgumentException("Unknown CAD operation " + operation["Type"]);
+                    type = typeof(NCadOperation);
                 }
                 answer.CadOperation = (NCadOperation)operation.ToObject(type);
             }
