@@ -1,6 +1,10 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using Cadcontext;
 using Inventor;
+using MineLia;
 using RallaVik;
 using Rennetor.ComAddIn.AddIn;
 using Rennetor.ComAddIn.AddIn.CommandHandling;
@@ -125,14 +129,22 @@ namespace Rennetor.InventorOneWindowAddIn
         }
 
         /// <summary>
-        /// Shows the desktop view (WPF).
+        /// Shows the desktop view (WPF). The first time, the CAD graphics are set up and the
+        /// desktop client (IxteTia in the installation's bin folder) starts on the view's
+        /// dispatcher, in Inventor's process, with the view handed in as its main window view.
         /// </summary>
         internal void ShowDesktop()
         {
             if (m_desktopView == null)
             {
-                m_desktopView = new InventorMainWindowView(new InventorCadCallback());
+                CadContext3D.initContext("");
+                CadServiceProvider.CreateInstance(new RendererMessageHandler());
+                m_desktopView = new InventorMainWindowView(new InventorCadCallback(), m_commandsHandler);
                 m_desktopView.SetMainCanvasProperties("inventor", "", "", "");
+                ExternalBridge.SetCommandLineArgs(new string[0]);
+                ExternalBridge.PushMainWindowView(m_desktopView);
+                Assembly desktop = Assembly.LoadFrom(Path.Combine(SystemUtil.GetCsRoot(), "bin", SystemUtil.GetArch(), "IxteTia.exe"));
+                m_desktopView.GetDispatcher().BeginInvoke(new Action(() => desktop.EntryPoint.Invoke(null, null)));
             }
             m_desktopView.PostApplicationStartup(false, true);
         }

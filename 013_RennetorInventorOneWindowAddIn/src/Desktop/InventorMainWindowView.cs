@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using MineLia;
 using MineLia.Controls;
+using Rennetor.ComAddIn.AddIn.CommandHandling;
 
 namespace Rennetor.InventorOneWindowAddIn.Desktop
 {
@@ -26,6 +27,7 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         private bool m_fullWindow;
         private PerspectiveUtil.PerspectiveType? m_perspective;
         private PerspectiveUtil.PerspectiveType? m_lastPerspective;
+        private readonly CommandsHandler m_commandsHandler;
 
         private class DesktopView : IDesktopView
         {
@@ -57,13 +59,22 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
             public bool BlockingClosing() { return false; }
         }
 
-        public InventorMainWindowView(CadCallback callback) : base(callback)
+        public InventorMainWindowView(CadCallback callback, CommandsHandler commandsHandler) : base(callback)
         {
+            m_commandsHandler = commandsHandler;
             m_window.Content = m_panels;
             m_window.Closed += (s, e) => m_closed = true;
+            // The desktop puts its progress panel into this view as it starts.
+            MakeDesktopView("progress", null, GetProgressGrid());
         }
 
-        public override void InitExternalBridge() { }
+        /// <summary>
+        /// The server's commands for the CAD add-in run the add-in's command of that name.
+        /// </summary>
+        public override void InitExternalBridge()
+        {
+            ExternalBridge.ServerCommand += (command, parameters, intMatrix) => m_commandsHandler.ExecuteCommandAction(command);
+        }
 
         public override void PostApplicationStartup(bool shareWithPrimary, bool show)
         {
