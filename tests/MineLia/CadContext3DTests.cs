@@ -4,37 +4,18 @@ using System.Threading;
 using Cadcontext;
 using mgdeventapi;
 using MineLia;
+using Rennetor.InventorOneWindowAddIn.Graphics;
 using Xunit;
 
 namespace Tests.MineLia
 {
     /// <summary>
     /// Renderer events reach the CAD callback through CadContext3D and its event thread, created
-    /// as CadMainWindowView.CreateGraphicsContext creates them; the test fires the events as the
-    /// renderer does.
+    /// as CadMainWindowView.CreateGraphicsContext creates them, registered with the Inventor
+    /// add-in's renderer message handler; the test fires the events as the renderer does.
     /// </summary>
     public class CadContext3DTests
     {
-        /// <summary>The CAD add-in's message handler, which it hands to CadServiceProvider.</summary>
-        private class Handler : ILocalRendererMessageHandler
-        {
-            public readonly List<string> Calls = new List<string>();
-
-            public ILocalRendererMessage GetNextLocalRendererMessage() { return null; }
-
-            public void HandleLocalRendererMessage(ILocalRendererMessage message) { }
-
-            public void RegisterContext3D(string targetAxis, ICanvasContext3DListener listener)
-            {
-                lock (Calls) Calls.Add("Register " + targetAxis);
-            }
-
-            public void DeregisterContext3D(string targetAxis)
-            {
-                lock (Calls) Calls.Add("Deregister " + targetAxis);
-            }
-        }
-
         /// <summary>The CAD add-in's callback; records each call.</summary>
         private class Callback : CadCallback
         {
@@ -72,16 +53,15 @@ namespace Tests.MineLia
             public override void Repaint(string desktop) { Add("repaint '" + desktop + "'"); }
         }
 
-        private class Notification : IContext3DMessage
+        private class Notification : IContext3DMessage, ILocalRendererMessage
         {
             public MessageTypeContext3D GetMessageType() { return MessageTypeContext3D.GraphicsNotification; }
         }
 
-        private static readonly Handler handler = new Handler();
-
         static CadContext3DTests()
         {
-            CadServiceProvider.CreateInstance(handler);
+            // As the Inventor add-in's Desktop button does, before the desktop creates a context.
+            CadServiceProvider.CreateInstance(new RendererMessageHandler());
         }
 
         private static void Fire(MgdRendererEvent e, MgdRendererEventType type, MgdEventTargetType target, string tag)
@@ -122,16 +102,17 @@ namespace Tests.MineLia
             Fire(new MgdEventMouseManager { ActionType = MgdMouseManagerAction.MGD_MOUSEBEHAVIOR_REMOVE }, MgdRendererEventType.MGD_EVT_MOUSE_MANAGER, MgdEventTargetType.MGD_MOUSEMANAGER_EVENT, "");
             Fire(new MgdEventGeomOverlayBool { Type = MgdEventOverlayBoolType.MGD_ShowPhysicsMarkers, Flag = true }, MgdRendererEventType.MGD_EVT_GEOM_OVERLAY_BOOL, MgdEventTargetType.MGD_TARGET_SCENE, "geom1");
             callback.WaitFor(7);
-            context.HandleContext3DMessage(new Notification());
+            CadServiceProvider.GetInstance().HandleLocalRendererMessage(new Notification());
             context.Dispose();
+            CadServiceProvider.GetInstance().HandleLocalRendererMessage(new Notification());
             AppDomain.CurrentDomain.UnhandledException -= onUnhandled;
 
-            // Stopping the event thread interrupts its wait; the thread ends without a fault.
+            // The renderer's notification reaches the context registered for its canvas, until
+            // the context is disposed. Stopping the event thread interrupts its wait; the thread
+            // ends without a fault.
             Assert.Empty(unhandled);
             Assert.Equal(new[] { "mode 0", "mode 1", "highlight 1 [7,4] True 3 False", "filter 1", "mouse addlistener",
                 "mouse removelistener", "symbols True", "repaint ''", "repaint ''" }, callback.WaitFor(9));
-            lock (handler.Calls)
-                Assert.Equal(new[] { "Register axis1", "Deregister axis1" }, handler.Calls.GetRange(handler.Calls.Count - 2, 2));
         }
 
         [Fact]
