@@ -79,6 +79,12 @@ namespace IxteTia.Bridge
 		/// </summary>
 		public void HandleEventData(BridgeCommand command, CommandAnswer data, bool runAndWait)
 		{
+			// The server has started its graphics (step 1) or dropped them: the renderer's port
+			// reports its graphics connected or disconnected, after the dispatcher's current work.
+			if (command is InitializeGraphicsCommand && 1.Equals(command.Parameters["Step"]) || command is DisconnectGraphicsCommand)
+			{
+				desktopApp.WindowManager.GetDispatcher().BeginInvoke(command is DisconnectGraphicsCommand ? (Action)desktopApp.RendererEventClientPort.GraphicsDisconnected : desktopApp.RendererEventClientPort.GraphicsInitialized);
+			}
 			if (data.HasGUIData == "False") return;
 
 			if (System.Threading.Thread.CurrentThread != desktopApp.WindowManager.GetDispatcher().Thread)
