@@ -9,8 +9,9 @@ namespace Rennetor
     public static class LibraryManager
     {
         /// <summary>
-        /// The app catalog's folder in a product's library, with the separator before it.
+        /// The app catalog's folder in a product's library, with the separator before it (a name
+        /// that the applications roots, ".../applications", don't hold).
         /// </summary>
-        public static readonly string APP_CATALOG = Path.DirectorySeparatorChar + "applications";
+        public static readonly string APP_CATALOG = Path.DirectorySeparatorChar + "apps";
     }
 }
