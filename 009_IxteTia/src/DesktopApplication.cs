@@ -142,13 +142,14 @@ namespace IxteTia
 
         /// <summary>
         /// The desktop-wide part of an answer, after its windows have their changes: the licence
-        /// server's connection events.
+        /// server's connection events, on the dispatcher (their dialog is a window; a server
+        /// command without GUI data is applied on a worker thread).
         /// </summary>
         public void ApplyChanges(CommandAnswer data)
         {
             if (data.LicenseConnection != null)
             {
-                licenseServerConnectionLostHandler.HandleLicenseServerConnection(data.LicenseConnection);
+                RunOnDispatcher(() => licenseServerConnectionLostHandler.HandleLicenseServerConnection(data.LicenseConnection));
             }
         }
 

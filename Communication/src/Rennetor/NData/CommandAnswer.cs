@@ -11,7 +11,7 @@ namespace Rennetor.NData
 {
     /// <summary>
     /// The server's answer to a command, or a command the server pushes (Id 0), as read from one
-    /// JSON message. Fields the server leaves out stay null.
+    /// JSON message. Fields the server leaves out stay null; main windows' changes left out are none.
     /// </summary>
     public class CommandAnswer
     {
@@ -81,7 +81,7 @@ namespace Rennetor.NData
         /// <summary>
         /// The changes of the client's main windows.
         /// </summary>
-        public List<NMainWindow> MainWindows { get; set; }
+        public List<NMainWindow> MainWindows { get; set; } = new List<NMainWindow>();
 
         public NNewWindow NewWindow { get; set; }
 
