@@ -94,6 +94,19 @@ namespace Tests.Communication
         }
 
         [Fact]
+        public void ALicenceServerNoticeReachesTheHandlersAsAServerCommandWithoutWindowChanges()
+        {
+            server.WriteLine("GUI {\"LicenseConnection\":{\"EventType\":\"LOST\",\"RunningSelf\":true}}");
+
+            Assert.True(gui.Handled.Wait(10000));
+            CommandAnswer answer = gui.Queued[1];
+            Assert.Equal(ServerCommandType.NON_GUI, answer.ServerCommand());
+            Assert.Equal(NLicenseConnection.EventType.LOST, answer.LicenseConnection.GetEventType());
+            Assert.True(answer.LicenseConnection.RunningSelf);
+            Assert.Empty(answer.MainWindows);
+        }
+
+        [Fact]
         public void TheGraphicsConnectAtTheFirstStepOfTheirInitializationAsARendererEvent()
         {
             manager.RunAndWait(new DesktopCommand(BridgeCommand.CommandType.INITIALIZEGRAPHICS, BridgeCommand.Channel.CONTROL).With("Step", 1));
