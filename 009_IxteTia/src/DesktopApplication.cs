@@ -117,11 +117,13 @@ namespace IxteTia
         }
 
         /// <summary>
-        /// Starts the renderer for a window whose view is set: the view creates its graphics
-        /// context, which connects to the renderer's client port.
+        /// Starts the renderer for a window whose view is set: the text renderer with the
+        /// installation's fonts (once), and the view's graphics context, which connects to the
+        /// renderer's client port.
         /// </summary>
         public void InitRenderer(MainWindow mainWindow)
         {
+            TextRenderer.CsTextRenderer.Init(RallaVik.SystemUtil.GetCsRoot());
             mainWindow.MainView.CreateGraphicsContext();
         }
 
