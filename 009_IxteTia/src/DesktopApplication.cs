@@ -117,11 +117,13 @@ namespace IxteTia
         }
 
         /// <summary>
-        /// Starts the renderer for a window whose view is set: the view creates its graphics
-        /// context, which connects to the renderer's client port.
+        /// Starts the renderer for a window whose view is set: the text renderer with the
+        /// installation's fonts (once), and the view's graphics context, which connects to the
+        /// renderer's client port.
         /// </summary>
         public void InitRenderer(MainWindow mainWindow)
         {
+            TextRenderer.CsTextRenderer.Init(RallaVik.SystemUtil.GetCsRoot());
             mainWindow.MainView.CreateGraphicsContext();
         }
 
@@ -142,13 +144,14 @@ namespace IxteTia
 
         /// <summary>
         /// The desktop-wide part of an answer, after its windows have their changes: the licence
-        /// server's connection events.
+        /// server's connection events, on the dispatcher (their dialog is a window; a server
+        /// command without GUI data is applied on a worker thread).
         /// </summary>
         public void ApplyChanges(CommandAnswer data)
         {
             if (data.LicenseConnection != null)
             {
-                licenseServerConnectionLostHandler.HandleLicenseServerConnection(data.LicenseConnection);
+                RunOnDispatcher(() => licenseServerConnectionLostHandler.HandleLicenseServerConnection(data.LicenseConnection));
             }
         }
 
