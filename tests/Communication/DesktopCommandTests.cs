@@ -106,15 +106,6 @@ namespace Tests.Communication
             Assert.Empty(answer.MainWindows);
         }
 
-        [Fact]
-        public void TheGraphicsConnectAtTheFirstStepOfTheirInitializationAsARendererEvent()
-        {
-            manager.RunAndWait(new DesktopCommand(BridgeCommand.CommandType.INITIALIZEGRAPHICS, BridgeCommand.Channel.CONTROL).With("Step", 1));
-
-            Assert.True(gui.RendererEventEnded.Wait(10000));
-            Assert.Equal(new[] { "type 1", "block 0" }, gui.RendererTraffic);
-        }
-
         /// <summary>
         /// A command as the desktop's commands are made: its type, channel and parameters, dropped
         /// after dispose or for a closed view where it says so.
@@ -161,8 +152,6 @@ namespace Tests.Communication
         {
             public readonly List<CommandAnswer> Queued = new List<CommandAnswer>();
             public readonly ManualResetEventSlim Handled = new ManualResetEventSlim();
-            public readonly List<string> RendererTraffic = new List<string>();
-            public readonly ManualResetEventSlim RendererEventEnded = new ManualResetEventSlim();
 
             public void QueueAnswer(CommandAnswer data)
             {
@@ -177,16 +166,8 @@ namespace Tests.Communication
 
             public void HandleConnection(CommandAnswer answer) { }
             public void HandleEventData(BridgeCommand command, CommandAnswer data, bool runAndWait) { }
-            public void HandleRendererEventType(int eventType, byte[] bytes)
-            {
-                RendererTraffic.Add("type " + eventType);
-            }
-
-            public void HandleRendererDataBlock(byte[] bytes)
-            {
-                RendererTraffic.Add("block " + bytes.Length);
-                RendererEventEnded.Set();
-            }
+            public void HandleRendererEventType(int eventType, byte[] bytes) { }
+            public void HandleRendererDataBlock(byte[] bytes) { }
             public void HandleConflict(List<NConflict> conflicts) { }
             public void HandleServerLocked(ICommunicationErrorHandler communicationErrorHandler, BridgeCommand command, NServerLockedInfo lockedInfo, bool runAndWait) { }
             public void HandleLowPriorityError(BridgeCommand command, Exception exception) { }

@@ -11,13 +11,6 @@ namespace IxteTia.Event
     /// </summary>
     public class RendererEventClientPort
     {
-        /// <summary>
-        /// The renderer's events that report its graphics connected (after the first step of the
-        /// graphics' initialization) and disconnected (after the disconnect request).
-        /// </summary>
-        public const int GraphicsInitializedEvent = 1;
-        public const int GraphicsDisconnectedEvent = 2;
-
         private readonly DesktopApplication desktopApp;
         private readonly List<Action<IRendererEvent>> receivers = new List<Action<IRendererEvent>>();
 
@@ -52,14 +45,6 @@ namespace IxteTia.Event
             foreach (Action<IRendererEvent> receiver in current)
             {
                 receiver(rendererEvent);
-            }
-            if (rendererEvent.EventType == GraphicsInitializedEvent)
-            {
-                GraphicsInitialized();
-            }
-            else if (rendererEvent.EventType == GraphicsDisconnectedEvent)
-            {
-                GraphicsDisconnected();
             }
         }
 

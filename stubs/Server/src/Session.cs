@@ -261,16 +261,6 @@ namespace Rennetor.Server
                 case "LOOP":
                     answer["APIReturnValue"] = store.Item((int)parameters["ModelID"], (int)parameters["ObjectID"], (int)parameters["OrigSize"], (int)parameters["Item"]);
                     return;
-                case "INITIALIZEGRAPHICS":
-                case "DISCONNECT_GRAPHICS_REQUEST":
-                    RecordDesktopCommand(type, channel, parameters);
-                    // The plain renderer's graphics connect at the first step of their initialization
-                    // and disconnect on request; the client's renderer hears it as an event (1, 2).
-                    if (type == "DISCONNECT_GRAPHICS_REQUEST" || (int)parameters["Step"] == 1)
-                    {
-                        followUp = new JsonObject { ["Id"] = 0, ["RendererEventType"] = type == "INITIALIZEGRAPHICS" ? 1 : 2 };
-                    }
-                    return;
                 default:
                     RecordDesktopCommand(type, channel, parameters);
                     return;

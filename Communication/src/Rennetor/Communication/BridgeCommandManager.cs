@@ -122,19 +122,6 @@ namespace Rennetor.Communication
             });
         }
 
-        /// <summary>
-        /// A renderer event of the server, in the order it came: its type with its data, then the
-        /// empty block that ends it.
-        /// </summary>
-        protected void HandleRendererEvent(int eventType, byte[] data)
-        {
-            foreach (ICommandAnswerHandler handler in answerHandlers)
-            {
-                handler.HandleRendererEventType(eventType, data);
-                handler.HandleRendererDataBlock(new byte[0]);
-            }
-        }
-
         private void HandleUnrequested(CommandAnswer answer, Action<ICommandAnswerHandler> handle)
         {
             try

@@ -216,11 +216,6 @@ namespace Rennetor.Communication
         protected void Receive(string message)
         {
             CommandAnswer answer = CommandAnswer.FromJson(message);
-            if (answer.RendererEventType != null)
-            {
-                HandleRendererEvent(answer.RendererEventType.Value, answer.RendererData ?? new byte[0]);
-                return;
-            }
             TaskCompletionSource<CommandAnswer> waiter;
             BridgeCommand command;
             lock (waiting)

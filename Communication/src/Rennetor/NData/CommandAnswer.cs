@@ -111,13 +111,6 @@ namespace Rennetor.NData
         public NTestData TestData { get; set; }
 
         /// <summary>
-        /// An event of the server's renderer for the client's renderer, with its data.
-        /// </summary>
-        public int? RendererEventType { get; set; }
-
-        public byte[] RendererData { get; set; }
-
-        /// <summary>
         /// An event of the licence server's connection.
         /// </summary>
         public NLicenseConnection LicenseConnection { get; set; }
