@@ -15,32 +15,17 @@ namespace Tests.Communication
     /// The desktop's traffic through the transport, with the server stand-in: the commands it
     /// receives (written out as "COMMAND type channel parameters") and the GUI data it pushes.
     /// </summary>
-    public class DesktopCommandTests : IDisposable
+    public class DesktopCommandTests : SignedInDesktop
     {
-        private readonly ServerStandIn server = new ServerStandIn();
-        private readonly GuiHandler gui = new GuiHandler();
-        private readonly WebSocketBridgeCommandManager manager;
+        private readonly GuiHandler gui;
 
-        public DesktopCommandTests()
+        public DesktopCommandTests() : this(new GuiHandler())
         {
-            manager = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[] { gui }, null, new RecordingErrorHandler());
-            manager.NewClient(CsServerLocator.of("localhost", server.Port, false), ClientType.NORMAL, null);
-            manager.Username = "alice";
-            manager.PasswordHash = new string(SecurityUtil.Encrypt("secret".ToCharArray()));
-            manager.RunAndWait(new ConnectCommand());
-            manager.RunAndWait(AutenticateCommandBase.create(manager, null, null));
         }
 
-        public void Dispose()
+        private DesktopCommandTests(GuiHandler gui) : base(gui)
         {
-            manager.Dispose();
-            server.Dispose();
-        }
-
-        private string[] Received()
-        {
-            string[] line = server.ReadLine(10000).Split(new[] { ' ' }, 4);
-            return new[] { line[1], line[2], line[3] };
+            this.gui = gui;
         }
 
         [Fact]

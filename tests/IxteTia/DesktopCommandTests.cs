@@ -18,33 +18,8 @@ namespace Tests.IxteTia
     /// Mono can't load), sent through the transport to the server stand-in, which writes each one
     /// out as "COMMAND type channel parameters".
     /// </summary>
-    public class DesktopCommandTests : IDisposable
+    public class DesktopCommandTests : SignedInDesktop
     {
-        private readonly ServerStandIn server = new ServerStandIn();
-        private readonly WebSocketBridgeCommandManager manager;
-
-        public DesktopCommandTests()
-        {
-            manager = new WebSocketBridgeCommandManager(new ICommandAnswerHandler[0], null, new RecordingErrorHandler());
-            manager.NewClient(CsServerLocator.of("localhost", server.Port, false), ClientType.NORMAL, null);
-            manager.Username = "alice";
-            manager.PasswordHash = new string(SecurityUtil.Encrypt("secret".ToCharArray()));
-            manager.RunAndWait(new ConnectCommand());
-            manager.RunAndWait(AutenticateCommandBase.create(manager, null, null));
-        }
-
-        public void Dispose()
-        {
-            manager.Dispose();
-            server.Dispose();
-        }
-
-        private string[] Received()
-        {
-            string[] line = server.ReadLine(10000).Split(new[] { ' ' }, 4);
-            return new[] { line[1], line[2], line[3] };
-        }
-
         [Fact]
         public void ARendererMessageGoesOnItsChannelWithItsDataInChunksOfAMegabyte()
         {
