@@ -8,7 +8,7 @@ namespace IxteTia.Controls
 {
     /// <summary>
     /// Fills a widget's context menu from the server when it opens: the menu is asked for with the
-    /// widget's path tag (its Tag) and shown only when the server gives one. While the menu is
+    /// widget's path tag (its Tag, a WidgetPath, or the tag itself on a canvas) and shown only when the server gives one. While the menu is
     /// open the window's keyboard shortcuts are off.
     /// </summary>
     public class ContextMenuHandler
@@ -24,7 +24,7 @@ namespace IxteTia.Controls
 
         public void WidgetContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
-            string pathTag = control.Tag as string;
+            string pathTag = control.Tag is WidgetPath ? ((WidgetPath)control.Tag).PathTag : control.Tag as string;
             if (pathTag == null || control.ContextMenu == null)
             {
                 e.Handled = true;
