@@ -14,28 +14,14 @@ namespace IxteTia.Controls
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(StyledTextArea),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnTextChanged));
 
-        private readonly Grid grid = new Grid();
-        private readonly Thumb resizer = new Thumb();
+        private readonly Thumb resizer;
         private bool updating;
 
         public StyledTextArea()
         {
             TextAreaBox = new RichTextBox();
             TextAreaBox.AcceptsReturn = true;
-            grid.Children.Add(TextAreaBox);
-            resizer.Width = 8;
-            resizer.Height = 8;
-            resizer.Cursor = System.Windows.Input.Cursors.SizeNWSE;
-            resizer.HorizontalAlignment = HorizontalAlignment.Right;
-            resizer.VerticalAlignment = VerticalAlignment.Bottom;
-            resizer.Visibility = Visibility.Collapsed;
-            resizer.DragDelta += (s, e) =>
-            {
-                Width = System.Math.Max(MinWidth, (double.IsNaN(Width) ? ActualWidth : Width) + e.HorizontalChange);
-                Height = System.Math.Max(MinHeight, (double.IsNaN(Height) ? ActualHeight : Height) + e.VerticalChange);
-            };
-            grid.Children.Add(resizer);
-            Content = grid;
+            resizer = TextArea.Resizable(this, TextAreaBox);
             Focusable = false;
             TextAreaBox.LostFocus += (s, e) =>
             {

@@ -10,15 +10,26 @@ namespace IxteTia.Controls
     /// </summary>
     public class TextArea : ContentControl
     {
-        private readonly Grid grid = new Grid();
-        private readonly Thumb resizer = new Thumb();
+        private readonly Thumb resizer;
 
         public TextArea()
         {
             TextAreaBox = new TextBox();
             TextAreaBox.AcceptsReturn = true;
             TextAreaBox.AcceptsTab = false;
-            grid.Children.Add(TextAreaBox);
+            resizer = Resizable(this, TextAreaBox);
+            Focusable = false;
+        }
+
+        /// <summary>
+        /// Shows the box in the area with a grip at its lower right corner (hidden until the area
+        /// is made resizable) that resizes the area, no smaller than its minimum size.
+        /// </summary>
+        internal static Thumb Resizable(ContentControl area, Control box)
+        {
+            var grid = new Grid();
+            var resizer = new Thumb();
+            grid.Children.Add(box);
             resizer.Width = 8;
             resizer.Height = 8;
             resizer.Cursor = System.Windows.Input.Cursors.SizeNWSE;
@@ -27,12 +38,12 @@ namespace IxteTia.Controls
             resizer.Visibility = Visibility.Collapsed;
             resizer.DragDelta += (s, e) =>
             {
-                Width = System.Math.Max(MinWidth, (double.IsNaN(Width) ? ActualWidth : Width) + e.HorizontalChange);
-                Height = System.Math.Max(MinHeight, (double.IsNaN(Height) ? ActualHeight : Height) + e.VerticalChange);
+                area.Width = System.Math.Max(area.MinWidth, (double.IsNaN(area.Width) ? area.ActualWidth : area.Width) + e.HorizontalChange);
+                area.Height = System.Math.Max(area.MinHeight, (double.IsNaN(area.Height) ? area.ActualHeight : area.Height) + e.VerticalChange);
             };
             grid.Children.Add(resizer);
-            Content = grid;
-            Focusable = false;
+            area.Content = grid;
+            return resizer;
         }
 
         public TextBox TextAreaBox { get; private set; }
