@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -9,7 +8,6 @@ using System.Windows.Media.Imaging;
 using IxteTia.Bridge;
 using IxteTia.Controls;
 using Rennetor.Command;
-using Rennetor.NData;
 using Rennetor.Logging;
 
 namespace IxteTia.XFiles
@@ -101,19 +99,20 @@ namespace IxteTia.XFiles
         /// <summary>
         /// Sends the command from the GUI thread and waits for the server's answer.
         /// </summary>
-        internal CommandAnswer RunAndWait(BridgeCommand command)
+        internal void RunAndWait(BridgeCommand command)
         {
-            CommandAnswer answer = null;
             Player.Execute(() =>
             {
-                answer = MainWindow.CommandManager.RunAndWait(command);
+                MainWindow.CommandManager.RunAndWait(command);
             });
-            return answer;
         }
 
         internal void RunAction(string tag, string viewTag, string context, string widgetTag, string menuContext)
         {
-            RunAndWait(new RunActionCommand(MainWindow, tag, viewTag, context, widgetTag, menuContext, true, null, false, true));
+            Player.Execute(() =>
+            {
+                WidgetUtil.RunAction(MainWindow, tag, viewTag, context, widgetTag, menuContext, true, null, false, true, null, null, true);
+            });
         }
 
         public void action(string tag)
@@ -272,7 +271,7 @@ namespace IxteTia.XFiles
         {
             Player.Execute(() =>
             {
-                RibbonTab tab = WidgetUtil.FindLogicalNode(DesktopWindow(), tag) as RibbonTab;
+                RibbonTab tab = WidgetUtil.FindLogicalNode(MainWindow.MainView.GetOwner(), tag) as RibbonTab;
                 if (tab == null)
                 {
                     throw new ArgumentException("Failed to find toolbar context '" + tag + "'.");
@@ -296,7 +295,7 @@ namespace IxteTia.XFiles
         {
             Player.Execute(() =>
             {
-                SaveImage(DesktopWindow(), XInfo.getDocFigFilePath(filename));
+                SaveImage(MainWindow.MainView.GetOwner(), XInfo.getDocFigFilePath(filename));
             });
         }
 
@@ -346,22 +345,12 @@ namespace IxteTia.XFiles
             });
         }
 
-        private List<FrameworkElement> MainWindowElements()
-        {
-            return MainWindow.MainView.GetViewPanels();
-        }
-
-        private Window DesktopWindow()
-        {
-            return Window.GetWindow(MainWindowElements().First());
-        }
-
         /// <summary>
         /// The canvas of the main axis in the desktop's views.
         /// </summary>
         private FrameworkElement GetMainCanvas()
         {
-            foreach (FrameworkElement panel in MainWindowElements())
+            foreach (FrameworkElement panel in MainWindow.MainView.GetViewPanels())
             {
                 foreach (CsCustom.Canvas3D canvas in WidgetUtil.GetAllVisualChildrenOfType<CsCustom.Canvas3D>(panel))
                 {

@@ -290,13 +290,13 @@ namespace IxteTia.XFiles
                 if (textBox != null)
                 {
                     textBox.Text = text;
-                    textBox.RaiseEvent(new RoutedEventArgs(UIElement.LostFocusEvent));
+                    WidgetUtil.TriggerFocusLost(textBox, false);
                 }
                 else
                 {
                     PasswordBox passwordBox = (PasswordBox)control;
                     passwordBox.Password = text;
-                    passwordBox.RaiseEvent(new RoutedEventArgs(UIElement.LostFocusEvent));
+                    WidgetUtil.TriggerFocusLost(passwordBox, false);
                 }
             });
         }

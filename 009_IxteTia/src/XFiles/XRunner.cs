@@ -33,11 +33,7 @@ namespace IxteTia.XFiles
                 int step = 0;
                 do
                 {
-                    MainWindow mainWindow = x.MainWindow;
-                    x.Player.Execute(() =>
-                    {
-                        mainWindow.CommandManager.RunAndWait(new InitXCommand(mainWindow, xInfo.Reset, step));
-                    });
+                    x.RunAndWait(new InitXCommand(x.MainWindow, xInfo.Reset, step));
                     x.Run();
                     step++;
                 }

@@ -8,11 +8,6 @@ namespace Xceed.Wpf.AvalonDock.Controls
 {
     public class LayoutDocumentItem : FrameworkElement
     {
-        public LayoutDocumentItem(LayoutDocument document)
-        {
-            LayoutElement = document;
-        }
-
         /// <summary>The document this item stands for.</summary>
         public LayoutDocument LayoutElement { get; }
     }

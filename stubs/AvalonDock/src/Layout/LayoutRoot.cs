@@ -61,7 +61,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
         }
 
         /// <summary>The hidden anchorables; Show() puts one back where it was.</summary>
-        public ObservableCollection<LayoutAnchorable> Hidden
+        internal ObservableCollection<LayoutAnchorable> Hidden
         {
             get { return hidden; }
         }
