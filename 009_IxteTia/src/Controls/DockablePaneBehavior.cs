@@ -3,8 +3,8 @@ using System.Windows;
 namespace IxteTia.Controls
 {
     /// <summary>
-    /// What a docked view pane carries besides its title: the description shown for it (as the
-    /// pane's tooltip) and whether it is a stand-alone view.
+    /// What a docked view pane carries besides its title: its description and whether it is a
+    /// stand-alone view.
     /// </summary>
     public static class DockablePaneBehavior
     {
@@ -14,19 +14,9 @@ namespace IxteTia.Controls
         public static readonly DependencyProperty IsStandaloneProperty =
             DependencyProperty.RegisterAttached("IsStandalone", typeof(bool), typeof(DockablePaneBehavior), new PropertyMetadata(false));
 
-        public static string GetDescription(DependencyObject pane)
-        {
-            return (string)pane.GetValue(DescriptionProperty);
-        }
-
         public static void SetDescription(DependencyObject pane, string value)
         {
             pane.SetValue(DescriptionProperty, value);
-        }
-
-        public static bool GetIsStandalone(DependencyObject pane)
-        {
-            return (bool)pane.GetValue(IsStandaloneProperty);
         }
 
         public static void SetIsStandalone(DependencyObject pane, bool value)

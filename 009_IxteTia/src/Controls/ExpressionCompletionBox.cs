@@ -41,8 +41,6 @@ namespace IxteTia.Controls
         /// </summary>
         public TextBox ExpressionEdit { get; private set; }
 
-        public NTextField.ExpressionCompletionType CompletionType { get; private set; }
-
         /// <summary>
         /// Takes the field in (it must not be in a panel yet); pathTag names the field to the
         /// server, name the menu of completions.
@@ -58,7 +56,6 @@ namespace IxteTia.Controls
             ExpressionEdit = textBox;
             this.pathTag = pathTag;
             this.menuName = name;
-            CompletionType = completionType;
             Grid.SetColumn(outer, 0);
             grid.Children.Add(outer);
             textBox.PreviewKeyDown += (s, e) =>

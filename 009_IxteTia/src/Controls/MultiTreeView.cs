@@ -24,16 +24,7 @@ namespace IxteTia.Controls
                 {
                     return 0;
                 }
-                int[] a = x.SortKey;
-                int[] b = y.SortKey;
-                for (int i = 0; i < a.Length && i < b.Length; i++)
-                {
-                    if (a[i] != b[i])
-                    {
-                        return a[i].CompareTo(b[i]);
-                    }
-                }
-                int c = a.Length.CompareTo(b.Length);
+                int c = MultiTreeViewModel.CompareSortKeys(x.SortKey, y.SortKey);
                 return c != 0 ? c : x.GetHashCode().CompareTo(y.GetHashCode());
             }
         }

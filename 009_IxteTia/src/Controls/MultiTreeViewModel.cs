@@ -18,19 +18,25 @@ namespace IxteTia.Controls
         {
             public int Compare(TreeViewItemModel x, TreeViewItemModel y)
             {
-                int[] a = x.SortKey;
-                int[] b = y.SortKey;
-                for (int i = 0; i < a.Length && i < b.Length; i++)
-                {
-                    if (a[i] != b[i])
-                    {
-                        return a[i].CompareTo(b[i]);
-                    }
-                }
-                int c = a.Length.CompareTo(b.Length);
+                int c = CompareSortKeys(x.SortKey, y.SortKey);
                 // Equal keys of two different items (a stale cached key) must not merge them.
                 return c != 0 ? c : (ReferenceEquals(x, y) ? 0 : string.CompareOrdinal(x.Tag, y.Tag));
             }
+        }
+
+        /// <summary>
+        /// Tree order of two sort keys: entry by entry, a parent before its children.
+        /// </summary>
+        internal static int CompareSortKeys(int[] a, int[] b)
+        {
+            for (int i = 0; i < a.Length && i < b.Length; i++)
+            {
+                if (a[i] != b[i])
+                {
+                    return a[i].CompareTo(b[i]);
+                }
+            }
+            return a.Length.CompareTo(b.Length);
         }
 
         private readonly MainWindow mainWindow;
@@ -353,7 +359,7 @@ namespace IxteTia.Controls
                     {
                         ApplyChildChange(node, child);
                     }
-                    else if (node != null && !(child is NAddedTreeItem))
+                    else if (node != null)
                     {
                         ApplyChange(node.GetChild(child.Tag), child);
                     }

@@ -38,21 +38,16 @@ namespace IxteTia.Controls
         /// </summary>
         protected readonly bool forDialogBox;
 
-        private readonly IDesktopView desktopView;
-        private readonly string viewContainer;
         private DragDropHandler dragDropHandler;
 
         /// <param name="mainWindow">the desktop the controls send their commands to</param>
-        /// <param name="desktopView">the view the controls go into (its canvas cache keeps the
-        /// graphics), or null</param>
+        /// <param name="desktopView">the view the controls go into, or null</param>
         /// <param name="viewContainer">the container of the view</param>
         /// <param name="viewTag">the view's tag</param>
         /// <param name="forDialogBox">built into a dialog</param>
         public NWidgetToWpf(MainWindow mainWindow, IDesktopView desktopView, string viewContainer, string viewTag, bool forDialogBox)
         {
             this.mainWindow = mainWindow;
-            this.desktopView = desktopView;
-            this.viewContainer = viewContainer;
             this.viewTag = viewTag;
             this.forDialogBox = forDialogBox;
             AddListeners = true;
@@ -562,8 +557,7 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// Appends text columns of the headers to the table's grid (and to its model's columns);
-        /// a column's tooltip, when given, shows on its header.
+        /// Appends text columns of the headers to the table's grid (and to its model's columns).
         /// </summary>
         public void AddDisplayTableColumns(IList<string> headers, IList<string> toolTips, Table table, TableDataGrid grid, TableModel model)
         {
@@ -584,12 +578,6 @@ namespace IxteTia.Controls
                 cellStyle.Setters.Add(new Setter(FrameworkElement.ToolTipProperty, new Binding("Data[" + index + "].ToolTip")));
                 cellStyle.Setters.Add(new Setter(ToolTipBehavior.TableColumnIndexProperty, index));
                 column.ElementStyle = cellStyle;
-                if (toolTips != null && i < toolTips.Count && toolTips[i] != null)
-                {
-                    Style headerStyle = new Style(typeof(System.Windows.Controls.Primitives.DataGridColumnHeader));
-                    headerStyle.Setters.Add(new Setter(FrameworkElement.ToolTipProperty, toolTips[i]));
-                    column.HeaderStyle = headerStyle;
-                }
                 column.Width = DataGridLength.Auto;
                 grid.Columns.Add(column);
             }

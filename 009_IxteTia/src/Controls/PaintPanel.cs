@@ -11,12 +11,6 @@ namespace IxteTia.Controls
     {
         private readonly Dictionary<string, Painter> painters = new Dictionary<string, Painter>();
 
-        public void AddPainter(Painter painter)
-        {
-            painters[painter.PaintableTag] = painter;
-            Repaint();
-        }
-
         public bool HasPainter(string paintableTag)
         {
             return paintableTag != null && painters.ContainsKey(paintableTag);

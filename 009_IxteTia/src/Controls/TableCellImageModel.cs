@@ -9,11 +9,8 @@ namespace IxteTia.Controls
     {
         public TableCellImageModel(string iconName)
         {
-            IconName = iconName;
             Image = WidgetUtil.GetSmallImageSource(iconName);
         }
-
-        public string IconName { get; private set; }
 
         public ImageSource Image { get; private set; }
     }

@@ -10,10 +10,7 @@ namespace IxteTia.Controls
         public TableCellTextModel(TableModel model, string text, bool editable, Brush foreground)
             : base(text, editable)
         {
-            Model = model;
             Foreground = foreground;
         }
-
-        public TableModel Model { get; private set; }
     }
 }

@@ -25,12 +25,11 @@ namespace IxteTia.Controls
     {
         /// <summary>
         /// How a widget takes the desktop's blocking while a blocking command runs: as its parent
-        /// does (the default), blocked, or never blocked.
+        /// does (the default), or never blocked.
         /// </summary>
         public enum WidgetBlockingMethod
         {
             DEFAULT_NON_BLOCKED,
-            BLOCKED,
             NON_BLOCKED
         }
 
@@ -129,8 +128,7 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// A widget that sends its changes in a blocking command is blocked with the desktop;
-        /// others follow their parent.
+        /// The server gives a single widget no blocking method: it follows its parent.
         /// </summary>
         public static WidgetBlockingMethod GetWidgetBlockingMethod(NWidget widget)
         {

@@ -8,7 +8,6 @@ namespace IxteTia.Controls.DragDrop
         None,
         Before,
         After,
-        Into,
-        Forbidden
+        Into
     }
 }
