@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Rennetor.Command;
 using Rennetor.NData;
 using IxteTia.Bridge;
 

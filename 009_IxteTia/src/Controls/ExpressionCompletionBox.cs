@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Rennetor.Command;
 using Rennetor.NData;
 using IxteTia.Bridge;
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Input;
 
 namespace IxteTia.Controls.DragDrop
 {
