@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Rennetor.Command;
 using Rennetor.NData;
 using IxteTia.Bridge;
 
@@ -41,8 +40,6 @@ namespace IxteTia.Controls
         /// </summary>
         public TextBox ExpressionEdit { get; private set; }
 
-        public NTextField.ExpressionCompletionType CompletionType { get; private set; }
-
         /// <summary>
         /// Takes the field in (it must not be in a panel yet); pathTag names the field to the
         /// server, name the menu of completions.
@@ -58,7 +55,6 @@ namespace IxteTia.Controls
             ExpressionEdit = textBox;
             this.pathTag = pathTag;
             this.menuName = name;
-            CompletionType = completionType;
             Grid.SetColumn(outer, 0);
             grid.Children.Add(outer);
             textBox.PreviewKeyDown += (s, e) =>
