@@ -33,8 +33,6 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         {
             public FrameworkElement Content;
             public string Tag;
-            public string Title;
-            public string Icon;
 
             /// <summary>
             /// The grid replaces the view's content, in its panel too when it is shown.
@@ -52,8 +50,8 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
 
             public Grid GetMainGrid() { return Content as Grid; }
             public string GetViewContainerTag() { return Tag; }
-            public void SetIcon(string image) { Icon = image; }
-            public void SetTitle(string title) { Title = title; }
+            public void SetIcon(string image) { }
+            public void SetTitle(string title) { }
             public void SetFocus() { Content.Focus(); }
             public bool IsViewVisible() { return Content.Parent != null; }
             public bool BlockingClosing() { return false; }
