@@ -6,8 +6,7 @@ namespace MineLia
     /// <summary>
     /// The link between the desktop and the program that hosts it; a CAD main window creates its
     /// own. Before the desktop starts, the host gives it the start's arguments and the main
-    /// window view it shows; the desktop then hands back the utilities the host calls into and
-    /// tells the host the server's commands for it and the tool bar context.
+    /// window view it shows; the desktop then tells the host the server's commands for it.
     /// </summary>
     public class ExternalBridge
     {
@@ -47,13 +46,10 @@ namespace MineLia
         }
 
         /// <summary>
-        /// The desktop's utilities for the host.
+        /// The desktop's utilities for the host; no host here calls into them.
         /// </summary>
-        public IDesktopUtils DesktopUtils { get; private set; }
-
         public void SetDesktopUtils(IDesktopUtils desktopUtils)
         {
-            DesktopUtils = desktopUtils;
         }
 
         /// <summary>
@@ -70,15 +66,10 @@ namespace MineLia
         }
 
         /// <summary>
-        /// The tool bar context the desktop switched to.
+        /// The tool bar context the desktop switched to; no host here follows it.
         /// </summary>
-        public event Action<String> ToolBarContext;
-
         public void ToolBarContextChanged(String context)
         {
-            var handler = ToolBarContext;
-            if (handler != null)
-                handler(context);
         }
     }
 }

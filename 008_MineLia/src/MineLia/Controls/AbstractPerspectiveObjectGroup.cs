@@ -11,8 +11,8 @@ namespace MineLia.Controls
     {
         public List<PerspectiveObjectView> Views { get; } = new List<PerspectiveObjectView>();
 
-        public Double[] AbsoluteSize { get; set; } = { 0, 0 };
+        public Double[] AbsoluteSize { get; } = { 0, 0 };
 
-        public Double[] RelativeSize { get; set; } = { 1, 1 };
+        public Double[] RelativeSize { get; } = { 1, 1 };
     }
 }

@@ -20,7 +20,7 @@ namespace MineLia.Controls
 
         public PerspectiveUtil.PerspectiveType Type { get; set; }
 
-        public PerspectiveData Data { get; set; } = new PerspectiveData();
+        public PerspectiveData Data { get; } = new PerspectiveData();
 
         /// <summary>
         /// The temporary views by tag prefix, each with its title.

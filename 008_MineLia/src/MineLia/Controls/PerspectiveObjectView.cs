@@ -8,13 +8,13 @@ namespace MineLia.Controls
     public class PerspectiveObjectView
     {
         /// <summary>
-        /// Whether the view starts docked or floating.
+        /// How the view starts: docked.
         /// </summary>
         public enum Floating
         {
-            NONE, FLOATING
+            NONE
         }
 
-        public String ViewTag { get; set; }
+        public String ViewTag { get; }
     }
 }
