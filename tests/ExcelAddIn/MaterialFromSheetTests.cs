@@ -47,7 +47,7 @@ namespace Tests.ExcelAddIn
         /// Fills the material sheet of a linked model, clicks the id, picks the file in its file
         /// dialog and checks that nothing else was shown.
         /// </summary>
-        private static void Clicked(string id, string button, Action<string> before, Action<string> check, params Func<Form, bool>[] first)
+        private static void Clicked(string id, string button, Action<string> before, Action<string> check)
         {
             var file = Path.Combine(Path.GetTempPath(), "materials_" + Guid.NewGuid().ToString("N") + ".mph");
             try
@@ -60,7 +60,7 @@ namespace Tests.ExcelAddIn
                     MaterialSheet(loaded);
                     string shown = null;
 
-                    using (Ui.Script(first.Concat(new Func<Form, bool>[] { global::Tests.ExcelAddIn.Shown.FileDialog(button, file), form => { shown = Shown(form); form.Close(); return true; } }).ToArray()))
+                    using (Ui.Script(global::Tests.ExcelAddIn.Shown.FileDialog(button, file), form => { shown = Shown(form); form.Close(); return true; }))
                         loaded.Click(id);
 
                     Assert.True(shown == null, shown);
@@ -84,13 +84,6 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("44.5[W/(m*K)]", model.material("mat1").propertyGroup("def").getString("k"));
                 Assert.Equal("110[GPa]", model.material("mat2").propertyGroup("Enu").getString("E"));
             });
-        }
-
-        [Fact]
-        public void BatchSavesItsMaterialFileWhereTheSaveDialogSays()
-        {
-            Clicked("material_batch", "Save", file => { }, file => Assert.True(File.Exists(file)), form => form is MaterialsMultipleForm
-                && form.BeginInvoke((Action)(() => { Ui.Find<Button>(form, "run").PerformClick(); form.Close(); })) != null);
         }
 
         [Fact]
@@ -143,6 +136,7 @@ namespace Tests.ExcelAddIn
                         loaded.Click("material_batch");
                         Assert.Empty(shown.Texts);
                     }
+                    Assert.True(File.Exists(Path.Combine(folder, "batch.mph")));
                     var model = ModelUtil.model("Model_mat");
                     Assert.Equal(new[] { "Brass", "Glass", "Tin", "Zinc" }, model.material().tags().Select(tag => model.material(tag).name()).OrderBy(n => n));
                     Assert.Equal("44.5[W/(m*K)]", model.material("mat1").propertyGroup("def").getString("k"));
