@@ -166,6 +166,7 @@ namespace mgdeventapi
 		MGD_EVT_MOUSE_MANAGER									= 24,
 		MGD_EVT_RENDER_MASK										= 25,
 		MGD_EVT_UNDEFINED										= 26,
+		// The kinds 008 handles besides, numbered after the sentinel, whose number stays.
 		MGD_RENDER_SCENE										= 27,
 		MGD_SET_DIM_PICKING_POINT								= 28,
 		MGD_SET_DIM_PICKING_EDGE								= 29,
@@ -356,6 +357,7 @@ namespace mgdeventapi
 		MGD_SCENE_DIAGRAM			= 11,		//for diagram scene
 		MGD_SCENE_WORKPLANE			= 12,		//for work plane scene
 		MGD_SCENE_UNDEFINED			= 13,		//for undefined scene
+		// The scene types 008 handles besides, numbered after the sentinel, whose number stays.
 		MGD_MESH_EVENT				= 14,		//for mesh scene
 		MGD_GEOMETRICENTITYMODE_EVENT	= 15,	//for geometric entity mode scene
 		// The names 008 uses.
@@ -374,6 +376,7 @@ namespace mgdeventapi
 		MGD_STOP_FOCUS_DRAW_ON_WORKPLANE= 4,
 		MGD_SCENE_ACTION_CLEAR_PROJECTION = 5,
 		MGD_SCENE_ACTION_UNDEFINED		= 6,
+		// The actions 017 handles besides, numbered after the sentinel, whose number stays.
 		Collect							= 7,
 		Delete							= 8,
 		// The name 017 uses.
