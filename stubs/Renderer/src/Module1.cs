@@ -197,7 +197,6 @@ public static unsafe class Module1
     {
         flboost.TextRenderer* renderer = New<flboost.TextRenderer>();
         renderer->resolution = resolution;
-        renderer->style = style;
         renderer->size = size;
         return renderer;
     }

@@ -70,6 +70,6 @@ namespace flboost
     /// </summary>
     public struct TextRenderer
     {
-        public int resolution, style, size, paddingX, paddingY, lines, columns;
+        public int resolution, size, paddingX, paddingY, lines, columns;
     }
 }
