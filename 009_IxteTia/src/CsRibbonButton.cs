@@ -2,14 +2,8 @@ using System.Windows.Controls.Ribbon;
 
 namespace IxteTia
 {
-    /// <summary>
-    /// CsRibbonButton
-    /// </summary>
     public class CsRibbonButton : RibbonButton
     {
-        /// <summary>
-        /// BlockWithGUI
-        /// </summary>
         public bool BlockWithGUI { get; set; }
 
         /// <summary>

@@ -2,14 +2,8 @@ using System.Windows.Controls.Ribbon;
 
 namespace IxteTia
 {
-    /// <summary>
-    /// CsRibbonToggleButton
-    /// </summary>
     public class CsRibbonToggleButton : RibbonToggleButton
     {
-        /// <summary>
-        /// BlockWithGUI
-        /// </summary>
         public bool BlockWithGUI { get; set; }
 
         /// <summary>

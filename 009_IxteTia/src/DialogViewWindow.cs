@@ -25,9 +25,6 @@ namespace IxteTia
         {
             this.mainWindow = mainWindow;
             ViewTag = viewTag;
-            ViewContainer = viewContainer;
-            ShowAsWindow = showAsWindow;
-            Documentation = documentation;
             this.runPostShow = runPostShow;
             this.runPostShowBlocking = runPostShowBlocking;
 
@@ -44,12 +41,6 @@ namespace IxteTia
         }
 
         public string ViewTag { get; private set; }
-
-        public string ViewContainer { get; private set; }
-
-        public bool ShowAsWindow { get; private set; }
-
-        public string Documentation { get; private set; }
 
         /// <summary>
         /// The path tag of the widget that gets the focus when the dialog first shows; null for

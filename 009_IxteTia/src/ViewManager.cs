@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -35,11 +34,6 @@ namespace IxteTia
                 return mainWindow.DialogViewManager != null && mainWindow.DialogViewManager.IsDialogViewShown() ? GUIContext.Dialog : GUIContext.Desktop;
             }
         }
-
-        /// <summary>
-        /// The form editor of the window takes its changes here, once it is open.
-        /// </summary>
-        public Action<NWidgetChange> FormEditorChangeHandler { get; set; }
 
         public bool IsDialogContainer(string viewContainer)
         {
@@ -135,12 +129,11 @@ namespace IxteTia
             }
         }
 
+        /// <summary>
+        /// A form property change for the form editor; no form editor of this desktop takes one.
+        /// </summary>
         public void ApplyFormEditorChanges(NWidgetChange change)
         {
-            if (FormEditorChangeHandler != null)
-            {
-                FormEditorChangeHandler(change);
-            }
         }
 
         public FrameworkElement GetLogicalControl(string pathTag, string viewContainer)

@@ -128,8 +128,6 @@ namespace IxteTia.ControlsImpl
         /// </summary>
         public bool MuteHelpContextChange { get; set; }
 
-        public bool IsRecordingCode { get; private set; }
-
         #region Views
 
         /// <returns>the view with the id, shown or not; null when there is none</returns>
@@ -593,12 +591,12 @@ namespace IxteTia.ControlsImpl
             }
         }
 
-        public new Object FindResource(String resourceKey)
+        public Object FindResource(String resourceKey)
         {
             return base.FindResource(resourceKey);
         }
 
-        public new Object TryFindResource(String resourceKey)
+        public Object TryFindResource(String resourceKey)
         {
             return base.TryFindResource(resourceKey);
         }
@@ -664,7 +662,7 @@ namespace IxteTia.ControlsImpl
 
         public void SetIsRecordingCode(Boolean isRecordingCode)
         {
-            IsRecordingCode = isRecordingCode;
+            SetValue(AttachedProperties.IsRecordingCode, isRecordingCode);
         }
 
         public void ForceClose(Boolean mayContactServer)
@@ -849,15 +847,13 @@ namespace IxteTia.ControlsImpl
         }
 
         /// <summary>
-        /// An action's accelerator is global when the window itself answers it (the action's key
-        /// is one of the window's input gestures).
+        /// An action's accelerator is global when the window itself answers it; this window
+        /// answers none (HandleDialogKeypress sends every accelerator to the server).
         /// </summary>
         public bool hasGlobalAccelerator(NAction nAction)
         {
-            return nAction.AcceleratorDescription != null && globalAccelerators.Contains(nAction.AcceleratorDescription);
+            return false;
         }
-
-        private readonly HashSet<string> globalAccelerators = new HashSet<string>();
 
         /// <summary>
         /// Key presses in the window and its dialogs: a key with Ctrl or Alt, or a function key,
@@ -874,13 +870,10 @@ namespace IxteTia.ControlsImpl
                 return;
             }
             string description = new KeyGesture(key, Keyboard.Modifiers).GetDisplayStringForCulture(System.Globalization.CultureInfo.InvariantCulture);
-            if (globalAccelerators.Count == 0 || globalAccelerators.Contains(description))
-            {
-                KeyboardAcceleratorCommand command = new KeyboardAcceleratorCommand(mainWindow, !mainWindow.IsBlocked());
-                command.AddParameter("Key", description);
-                mainWindow.CommandManager.Run(command);
-                e.Handled = true;
-            }
+            KeyboardAcceleratorCommand command = new KeyboardAcceleratorCommand(mainWindow, !mainWindow.IsBlocked());
+            command.AddParameter("Key", description);
+            mainWindow.CommandManager.Run(command);
+            e.Handled = true;
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ namespace IxteTia.Help
     public enum GUIContext
     {
         Desktop,
-        Dialog,
-        Application
+        Dialog
     }
 }

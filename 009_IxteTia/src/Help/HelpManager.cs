@@ -66,12 +66,6 @@ namespace IxteTia.Help
             helpViews[perspective] = helpView;
         }
 
-        public DesktopView GetHelpView(PerspectiveUtil.PerspectiveType perspective)
-        {
-            DesktopView view;
-            return helpViews.TryGetValue(perspective, out view) ? view : null;
-        }
-
         private void Run(bool refreshOnly, bool focusChanged, string docMarker, string synchWithHelpInThisWindow, bool forceUpdate)
         {
             GUIContext context = mainWindow.ViewManager != null ? mainWindow.ViewManager.GUIContext : GUIContext.Desktop;

@@ -26,7 +26,6 @@ namespace IxteTia.Util
 
         public LicenseServerConnectionLostView(Type type)
         {
-            ViewType = type;
             bool shutdown = type == Type.SHUTDOWN || type == Type.SHUTDOWN_NO_FAILOVER;
             TitleText = shutdown ? "License_server_shut_down" : "Connection_to_license_server_lost";
             Title = FlLocale.getString(TitleText, true);
@@ -37,8 +36,8 @@ namespace IxteTia.Util
 
             StackPanel panel = new StackPanel { Margin = new Thickness(12) };
             panel.Children.Add(new TextBlock { Text = FlLocale.getString(TitleText), FontWeight = FontWeights.Bold, Margin = new Thickness(0, 0, 0, 8) });
-            Message = new TextBlock { TextWrapping = TextWrapping.Wrap, MaxWidth = 400, Margin = new Thickness(0, 0, 0, 12), Text = FlLocale.getString(MessageResource(type)) };
-            panel.Children.Add(Message);
+            TextBlock message = new TextBlock { TextWrapping = TextWrapping.Wrap, MaxWidth = 400, Margin = new Thickness(0, 0, 0, 12), Text = FlLocale.getString(MessageResource(type)) };
+            panel.Children.Add(message);
 
             StackPanel buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
             Save = new Button { Content = FlLocale.getString("Save"), MinWidth = 75, Margin = new Thickness(0, 0, 8, 0) };
@@ -52,14 +51,10 @@ namespace IxteTia.Util
             Content = panel;
         }
 
-        public Type ViewType { get; private set; }
-
         /// <summary>
         /// The resource id of the title.
         /// </summary>
         public string TitleText { get; private set; }
-
-        public TextBlock Message { get; private set; }
 
         public Button Save { get; private set; }
 
