@@ -26,7 +26,7 @@ namespace IxteTia
         {
             WindowManager = new WindowManager();
             MainWindow primary = new MainWindow("MAINWINDOW", false);
-            primary.ModelBuilder = new ModelBuilder(primary);
+            primary.ModelBuilder = new ModelBuilder();
             WindowManager.AddWindow(primary);
             FileManager = new FileManager(this);
             CommandManager = new NullBridgeCommandManager();
@@ -136,7 +136,7 @@ namespace IxteTia
             MainWindow window = new MainWindow(windowType, secondary);
             window.Tag = newWindow.WindowTag;
             window.XTag = newWindow.XTag;
-            window.ModelBuilder = new ModelBuilder(window);
+            window.ModelBuilder = new ModelBuilder();
             window.Init(ControlsImpl.MainWindowView.CreateMainWindowView(window, secondary));
             WindowManager.AddWindow(window);
             InitRenderer(window);

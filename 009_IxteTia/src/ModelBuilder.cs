@@ -8,13 +8,6 @@ namespace IxteTia
     /// </summary>
     public class ModelBuilder
     {
-        private readonly MainWindow mainWindow;
-
-        public ModelBuilder(MainWindow mainWindow)
-        {
-            this.mainWindow = mainWindow;
-        }
-
         /// <summary>
         /// Null until the server names the window's model.
         /// </summary>

@@ -7,7 +7,7 @@ namespace IxteTia
     /// <summary>
     /// Protects data with the local data protection of the current user (the password of an
     /// encrypted connection in ConnectWindow). The result is Base64 text; only the same user on
-    /// the same machine can turn it back.
+    /// the same machine can read it.
     /// </summary>
     public static class ProtectedDataUtil
     {
@@ -15,12 +15,6 @@ namespace IxteTia
         {
             byte[] bytes = Encoding.UTF8.GetBytes(data);
             return Convert.ToBase64String(ProtectedData.Protect(bytes, null, DataProtectionScope.CurrentUser));
-        }
-
-        public static string decryptLocalData(string data)
-        {
-            byte[] bytes = ProtectedData.Unprotect(Convert.FromBase64String(data), null, DataProtectionScope.CurrentUser);
-            return Encoding.UTF8.GetString(bytes);
         }
     }
 }

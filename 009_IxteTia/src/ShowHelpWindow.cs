@@ -10,7 +10,7 @@ namespace IxteTia
     /// </summary>
     public class ShowHelpWindow : Window
     {
-        public const string Usage =
+        private const string Usage =
             "IxteTia [-h | -v] [-D<name>=<value> ...] [<JVM argument> ...] [client | mphclient | appclient | application <file> | test]\n" +
             "\n" +
             "  -h, -help           show this help\n" +
