@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using MineLia;
@@ -10,7 +9,7 @@ namespace IxteTia.Help
     /// <summary>
     /// The context help of one main window. Controls carry a help key (SetHelpKey); a help request
     /// sends the key of the focused control, or of its nearest parent that has one, as the
-    /// documentation marker. The help view each perspective shows is remembered.
+    /// documentation marker.
     /// </summary>
     public class HelpManager
     {
@@ -18,7 +17,6 @@ namespace IxteTia.Help
             DependencyProperty.RegisterAttached("HelpKey", typeof(string), typeof(HelpManager), new PropertyMetadata(null));
 
         private readonly MainWindow mainWindow;
-        private readonly Dictionary<PerspectiveUtil.PerspectiveType, DesktopView> helpViews = new Dictionary<PerspectiveUtil.PerspectiveType, DesktopView>();
 
         public HelpManager(MainWindow mainWindow)
         {
@@ -61,9 +59,11 @@ namespace IxteTia.Help
             Run(false, true, FocusedHelpKey(), null, false);
         }
 
+        /// <summary>
+        /// The help view shown in the perspective; nothing asks for it again.
+        /// </summary>
         public void AddHelpView(PerspectiveUtil.PerspectiveType perspective, DesktopView helpView)
         {
-            helpViews[perspective] = helpView;
         }
 
         private void Run(bool refreshOnly, bool focusChanged, string docMarker, string synchWithHelpInThisWindow, bool forceUpdate)
