@@ -1,7 +1,7 @@
 using System;
 using Rennetor.Command;
-using Rennetor.NData;
 using Rennetor.Logging;
+using Rennetor.NData;
 using Util;
 
 namespace Rennetor.Communication

@@ -6,8 +6,8 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using RallaVik;
 using Rennetor.Command;
-using Rennetor.NData;
 using Rennetor.Logging;
+using Rennetor.NData;
 
 namespace Rennetor.Communication
 {

@@ -6,8 +6,8 @@ using System.Text;
 using System.Threading;
 using RallaVik;
 using Rennetor.Command;
-using Rennetor.NData;
 using Rennetor.Logging;
+using Rennetor.NData;
 using Util;
 
 namespace Rennetor.Communication

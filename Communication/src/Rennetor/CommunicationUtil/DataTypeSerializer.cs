@@ -173,15 +173,10 @@ namespace Rennetor.CommunicationUtil
         public static float[][] readFloatMatrix(Stream stream) { return readArray(stream, readFloatArray); }
 
         /// <summary>
-        /// Reads one value that starts with its type code and the set marker; a single null marker
-        /// is null.
+        /// Reads one value that starts with its type code and the set marker.
         /// </summary>
         public static object Deserialize(byte[] value)
         {
-            if (value.Length == 1 && value[0] == DATA_NULL)
-            {
-                return null;
-            }
             MemoryStream stream = new MemoryStream(value);
             int type = readInt(stream);
             stream.ReadByte();

@@ -5,10 +5,9 @@ namespace Rennetor.NData
     /// </summary>
     public enum BgImageHorizontalMode
     {
-            NONE,
-            LEFT,
-            CENTER,
-            RIGHT,
-            FILL
+        NONE,
+        LEFT,
+        RIGHT,
+        FILL
     }
 }

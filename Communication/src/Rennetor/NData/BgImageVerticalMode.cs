@@ -5,10 +5,9 @@ namespace Rennetor.NData
     /// </summary>
     public enum BgImageVerticalMode
     {
-            NONE,
-            TOP,
-            CENTER,
-            BOTTOM,
-            FILL
+        NONE,
+        TOP,
+        BOTTOM,
+        FILL
     }
 }

@@ -54,10 +54,14 @@ namespace Rennetor.NData
 
         public int VerticalMargin { get; set; }
 
-        /// <summary>The directions the widget fills its cell in: "H", "V" or "B" (both).</summary>
+        /// <summary>
+        /// The directions the widget fills its cell in: "H", "V" or "B" (both).
+        /// </summary>
         public string Fill { get; set; }
 
-        /// <summary>The directions the widget's cell grows in: "H", "V" or "B" (both).</summary>
+        /// <summary>
+        /// The directions the widget's cell grows in: "H", "V" or "B" (both).
+        /// </summary>
         public string Grow { get; set; }
 
         public SizePolicy FillPolicy()

@@ -6,10 +6,10 @@ namespace Rennetor.NData
     /// </summary>
     public enum ProgressTarget
     {
-            NONE,
-            STATUS_BAR,
-            USER,
-            RENNETOR,
-            TEXT
+        NONE,
+        STATUS_BAR,
+        USER,
+        RENNETOR,
+        TEXT
     }
 }
