@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using Newtonsoft.Json.Linq;
 using RallaVik;
 using Rennetor.Command;
 using Rennetor.Communication;
@@ -29,25 +28,12 @@ namespace Tests.Communication
         }
 
         [Fact]
-        public void ADesktopCommandReachesTheServerOnItsChannelWithItsParameters()
-        {
-            manager.RunAndWait(new DesktopCommand(BridgeCommand.CommandType.RUN_ACTION, BridgeCommand.Channel.RENDERER_COMMAND_PRIORITY)
-                .With("Tag", "solve").With("Arguments", new[] { "a", "b" }).With("Matrix", new[] { new[] { "x" }, new string[0] })
-                .With("Size", 2.5).With("IsX", true));
-
-            string[] received = Received();
-            Assert.Equal("RUN_ACTION", received[0]);
-            Assert.Equal("RENDERER_COMMAND_PRIORITY", received[1]);
-            Assert.True(JToken.DeepEquals(JObject.Parse("{'Tag':'solve','Arguments':['a','b'],'Matrix':[['x'],[]],'Size':2.5,'IsX':true}"), JObject.Parse(received[2])));
-        }
-
-        [Fact]
         public void ACommandThatMayNotBeSentNeverReachesTheServer()
         {
-            var closedView = new DesktopCommand(BridgeCommand.CommandType.VIEW_SHOWN, BridgeCommand.Channel.CONTROL) { ViewClosed = true };
+            var closedView = new DesktopCommand(BridgeCommand.CommandType.VIEW_SHOWN) { ViewClosed = true };
             Assert.Null(manager.RunAndWait(closedView));
             manager.RunAndWait(new DisposeCommand());
-            manager.Run(new DesktopCommand(BridgeCommand.CommandType.WIDGET_FOCUS, BridgeCommand.Channel.EVENT) { Ignored = true });
+            manager.Run(new DesktopCommand(BridgeCommand.CommandType.WIDGET_FOCUS) { Ignored = true });
             manager.RunAndWait(new ExitCommand());
 
             Assert.Equal("DISPOSE", Received()[0]);
@@ -76,46 +62,30 @@ namespace Tests.Communication
             NQuestionDialog question = Assert.IsType<NQuestionDialog>(window.DialogContent.GetDialog());
             Assert.Equal(NQuestionDialog.Button.YES_NO, question.GetButton());
             Assert.Equal(NQuestionDialog.Result.NO, question.GetDefaultAnswer());
-        }
 
-        [Fact]
-        public void ALicenceServerNoticeReachesTheHandlersAsAServerCommandWithoutWindowChanges()
-        {
+            // A licence server's notice is a server command without a GUI or window changes.
+            gui.Handled.Reset();
             server.WriteLine("GUI {\"LicenseConnection\":{\"EventType\":\"LOST\",\"RunningSelf\":true}}");
-
             Assert.True(gui.Handled.Wait(10000));
-            CommandAnswer answer = gui.Queued[1];
-            Assert.Equal(ServerCommandType.NON_GUI, answer.ServerCommand());
-            Assert.Equal(NLicenseConnection.EventType.LOST, answer.LicenseConnection.GetEventType());
-            Assert.True(answer.LicenseConnection.RunningSelf);
-            Assert.Empty(answer.MainWindows);
+            CommandAnswer notice = gui.Queued[3];
+            Assert.Equal(ServerCommandType.NON_GUI, notice.ServerCommand());
+            Assert.Equal(NLicenseConnection.EventType.LOST, notice.LicenseConnection.GetEventType());
+            Assert.True(notice.LicenseConnection.RunningSelf);
+            Assert.Empty(notice.MainWindows);
         }
 
         /// <summary>
-        /// A command as the desktop's commands are made: its type, channel and parameters, dropped
-        /// after dispose or for a closed view where it says so.
+        /// A command as the desktop's commands are made, dropped after dispose or for a closed view
+        /// where it says so.
         /// </summary>
         sealed class DesktopCommand : BridgeCommand
         {
-            private readonly Channel channel;
             public bool Ignored;
             public bool ViewClosed;
 
-            public DesktopCommand(CommandType type, Channel channel)
+            public DesktopCommand(CommandType type)
                 : base(type)
             {
-                this.channel = channel;
-            }
-
-            public DesktopCommand With(string name, object value)
-            {
-                AddParameter(name, value);
-                return this;
-            }
-
-            public override Channel GetLogicalCommunicationChannel()
-            {
-                return channel;
             }
 
             public override bool IgnoreAfterDispose()

@@ -23,16 +23,13 @@ namespace Tests.Communication
 
         public JavaBridgeCommandManagerTests()
         {
-            // tests/bin/<configuration>/net48/ -> stubs/Server/bin/<configuration>/net10.0/
-            DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-            string server = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
             string bin = Path.Combine(install, "bin", SystemUtil.GetArch());
             Directory.CreateDirectory(bin);
             File.WriteAllText(Path.Combine(install, "settings.json"), "{\"users\": {}, \"local\": \"alice\", \"preferences\": {}}");
             string backEnd = Path.Combine(bin, "rennetorbackend.exe");
             File.WriteAllText(backEnd, "#!/bin/sh\necho $$ \"$@\" > '" + install + "/started'\n"
                 + "while [ $# -gt 1 ]; do [ \"$1\" = -port ] && port=$2; shift; done\n"
-                + "exec dotnet '" + server + "' $port '" + install + "/settings.json'\n");
+                + "exec dotnet '" + ServerStandIn.Program + "' $port '" + install + "/settings.json'\n");
             Process.Start("chmod", "+x " + backEnd).WaitForExit();
             SystemUtil.SetProperty("cs.root", install);
         }

@@ -28,6 +28,19 @@ namespace Tests.Communication
             get { return settingsFile; }
         }
 
+        /// <summary>
+        /// The stand-in's program: tests/bin/&lt;configuration&gt;/net48/ ->
+        /// stubs/Server/bin/&lt;configuration&gt;/net10.0/Server.dll.
+        /// </summary>
+        internal static string Program
+        {
+            get
+            {
+                DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+                return Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
+            }
+        }
+
         public ServerStandIn()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -35,10 +48,7 @@ namespace Tests.Communication
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             File.WriteAllText(settingsFile, "{\"users\": {\"alice\": \"secret\", \"bob\": \"pw\"}, \"preferences\": {}}");
-            // tests/bin/<configuration>/net48/ -> stubs/Server/bin/<configuration>/net10.0/
-            DirectoryInfo output = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
-            string server = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Server", "bin", output.Parent.Name, "net10.0", "Server.dll");
-            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + server + "\" " + Port + " \"" + settingsFile + "\" \"" + Path.Combine(output.FullName, "VelteLix.dll") + "\"")
+            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + Program + "\" " + Port + " \"" + settingsFile + "\" \"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VelteLix.dll") + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
