@@ -138,16 +138,11 @@ namespace Rennetor.Command
             Server
         }
 
-        public CommandType Type { get; private set; }
+        public CommandType CommandName { get; private set; }
 
         public Dictionary<string, object> Parameters { get; private set; }
 
         public List<string> Attachments { get; private set; }
-
-        public CommandType CommandName
-        {
-            get { return Type; }
-        }
 
         /// <summary>
         /// Renderer messages with the same id may be merged by the server.
@@ -166,7 +161,7 @@ namespace Rennetor.Command
 
         public BridgeCommand(CommandType type)
         {
-            Type = type;
+            CommandName = type;
             Parameters = new Dictionary<string, object>();
             Attachments = new List<string>();
         }
@@ -231,7 +226,7 @@ namespace Rennetor.Command
 
         public string ToCommandString()
         {
-            return Type + " " + Newtonsoft.Json.JsonConvert.SerializeObject(Parameters);
+            return CommandName + " " + Newtonsoft.Json.JsonConvert.SerializeObject(Parameters);
         }
     }
 }

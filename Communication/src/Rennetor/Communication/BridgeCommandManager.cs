@@ -80,7 +80,7 @@ namespace Rennetor.Communication
                 {
                     handler.HandleServerLocked(errorHandler, command, answer.ServerLockedInfo, true);
                 }
-                if (command.Type == BridgeCommand.CommandType.CONNECT)
+                if (command.CommandName == BridgeCommand.CommandType.CONNECT)
                 {
                     handler.HandleConnection(answer);
                 }

@@ -283,7 +283,7 @@ namespace Rennetor.Communication
             }
             JObject message = new JObject();
             message["Id"] = id;
-            message["Type"] = command.Type.ToString();
+            message["Type"] = command.CommandName.ToString();
             message["Channel"] = command.GetLogicalCommunicationChannel().ToString();
             message["Parameters"] = JObject.FromObject(command.Parameters);
             message["Attachments"] = attachments;
