@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Rennetor.NData
 {
     /// <summary>
@@ -8,14 +10,15 @@ namespace Rennetor.NData
         /// <summary>
         /// The name the server sent the operation under.
         /// </summary>
-        public string Type { get; set; }
+        [JsonProperty("Type")]
+        private string type;
 
         /// <summary>
         /// The operation's name, under which the server sent it and expects the reply.
         /// </summary>
         public string GetOperationType()
         {
-            return Type ?? GetType().Name;
+            return type ?? GetType().Name;
         }
     }
 }

@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Rennetor.NData
 {
     /// <summary>
@@ -5,18 +7,19 @@ namespace Rennetor.NData
     /// </summary>
     public class NDialogContent
     {
-        public NDialog Dialog { get; set; }
+        [JsonProperty("Dialog")]
+        private NDialog dialog;
 
         public NDialogView DialogView { get; set; }
 
         public NDialog GetDialog()
         {
-            return Dialog;
+            return dialog;
         }
 
         public bool HasDialog()
         {
-            return Dialog != null || DialogView != null;
+            return dialog != null || DialogView != null;
         }
 
         public bool IsDialogView()
