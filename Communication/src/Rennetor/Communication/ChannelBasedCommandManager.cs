@@ -6,8 +6,8 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using RallaVik;
 using Rennetor.Command;
-using Rennetor.NData;
 using Rennetor.Logging;
+using Rennetor.NData;
 
 namespace Rennetor.Communication
 {
@@ -283,7 +283,7 @@ namespace Rennetor.Communication
             }
             JObject message = new JObject();
             message["Id"] = id;
-            message["Type"] = command.Type.ToString();
+            message["Type"] = command.CommandName.ToString();
             message["Channel"] = command.GetLogicalCommunicationChannel().ToString();
             message["Parameters"] = JObject.FromObject(command.Parameters);
             message["Attachments"] = attachments;
