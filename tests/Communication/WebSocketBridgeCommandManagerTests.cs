@@ -17,6 +17,7 @@ namespace Tests.Communication
         private readonly ServerStandIn server = new ServerStandIn();
         private readonly RecordingErrorHandler errors = new RecordingErrorHandler();
         private readonly string prefsDir = Path.Combine(Path.GetTempPath(), "rennetor-prefs-" + Guid.NewGuid().ToString("N"));
+        private readonly string previousPrefsDir = SystemUtil.GetProperty("cs.prefsdir");
         private readonly WebSocketBridgeCommandManager manager;
 
         public WebSocketBridgeCommandManagerTests()
@@ -29,7 +30,10 @@ namespace Tests.Communication
         {
             manager.Dispose();
             server.Dispose();
-            SystemUtil.ClearProperty("cs.prefsdir");
+            if (previousPrefsDir == null)
+                SystemUtil.ClearProperty("cs.prefsdir");
+            else
+                SystemUtil.SetProperty("cs.prefsdir", previousPrefsDir);
             if (Directory.Exists(prefsDir))
                 Directory.Delete(prefsDir, true);
         }
