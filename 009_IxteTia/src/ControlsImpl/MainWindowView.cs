@@ -703,7 +703,7 @@ namespace IxteTia.ControlsImpl
 
         /// <summary>
         /// Everything before the window itself closes: its open views are saved, it leaves the
-        /// window manager, and when it was the last window the command manager is dropped (after
+        /// window manager, and when it was the last window the command manager is disposed (after
         /// the exit command, if the back end may be contacted).
         /// </summary>
         /// <returns>true when this was the last window</returns>
@@ -723,11 +723,12 @@ namespace IxteTia.ControlsImpl
                 {
                     IBridgeCommandManager mgr = App.DesktopApplication.CommandManager;
                     App.DesktopApplication.CommandManager = new NullBridgeCommandManager();
-                    if (mayContactServer && mgr != null && !mgr.IsNull())
+                    if (mgr != null && !mgr.IsNull())
                     {
                         try
                         {
-                            mgr.RunAndWait(new ExitCommand(clientShutdownDecision));
+                            if (mayContactServer)
+                                mgr.RunAndWait(new ExitCommand(clientShutdownDecision));
                         }
                         finally
                         {
