@@ -72,6 +72,12 @@ namespace Tests.Communication
             Assert.Equal(NLicenseConnection.EventType.LOST, notice.LicenseConnection.GetEventType());
             Assert.True(notice.LicenseConnection.RunningSelf);
             Assert.Empty(notice.MainWindows);
+
+            // One with GUI data and no command type is a GUI one, as it is queued: applied once.
+            gui.Handled.Reset();
+            server.WriteLine("GUI {\"HasGUIData\":\"True\",\"MainWindows\":[{\"Tag\":\"desktop1\"}]}");
+            Assert.True(gui.Handled.Wait(10000));
+            Assert.Equal(ServerCommandType.GUI, gui.Queued[5].ServerCommand());
         }
 
         /// <summary>

@@ -32,14 +32,15 @@ namespace IxteTia.Bridge
 		}
 
 		/// <summary>
-		/// Only answers that carry GUI data are queued, and only when they have no command type or
-		/// are GUI server commands; every other answer is dropped here and never reaches the queue.
+		/// Only answers that carry GUI data are queued, and only when they are GUI ones (without a
+		/// command type, as CommandAnswer.ServerCommand takes them, or GUI server commands); every
+		/// other answer is dropped here and never reaches the queue.
 		/// </summary>
 		public void QueueAnswer(CommandAnswer data)
 		{
 			if (data.HasGUIData == "True")
 			{
-				if (data.CommandType == null || data.ServerCommand() == ServerCommandType.GUI)
+				if (data.ServerCommand() == ServerCommandType.GUI)
 				{
 					answerQueue.Enqueue(data);
 				}

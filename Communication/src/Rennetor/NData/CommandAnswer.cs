@@ -132,11 +132,13 @@ namespace Rennetor.NData
         }
 
         /// <summary>
-        /// Without a CommandType, a command of the server changes no GUI.
+        /// Without a CommandType, a command of the server is a GUI one when it has GUI data (as
+        /// such answers are queued), else it changes no GUI.
         /// </summary>
         public ServerCommandType ServerCommand()
         {
-            return CommandType == null ? ServerCommandType.NON_GUI : (ServerCommandType)Enum.Parse(typeof(ServerCommandType), CommandType);
+            return CommandType != null ? (ServerCommandType)Enum.Parse(typeof(ServerCommandType), CommandType)
+                : HasGUIData == "True" ? ServerCommandType.GUI : ServerCommandType.NON_GUI;
         }
 
         public NMainWindow GetMainWindow(string tag)
