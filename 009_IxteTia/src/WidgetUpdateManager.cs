@@ -2078,10 +2078,9 @@ namespace IxteTia
             {
                 if (NWidgetChange.WidgetType.formview == change.GetWidgetType())
                 {
-                    FrameworkElement logicalControl = mainWindow.ViewManager.GetLogicalControl(change.ViewTag, change.ViewContainer);
-                    if (logicalControl != null)
+                    StackPanel stackPanel = mainWindow.ViewManager.GetLogicalControl(change.PathTag, change.ViewTag, change.ViewContainer) as StackPanel;
+                    if (stackPanel != null)
                     {
-                        StackPanel stackPanel = (StackPanel)LogicalTreeHelper.FindLogicalNode(logicalControl, "wpf_form_panel");
                         if (change.GetChangeType() == NWidgetChange.ChangeType.cycle_tab_focus_forward)
                         {
                             CycleSection(stackPanel, true);

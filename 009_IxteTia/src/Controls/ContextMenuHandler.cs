@@ -29,7 +29,7 @@ namespace IxteTia.Controls
                 e.Handled = true;
                 return;
             }
-            CommandAnswer answer = mainWindow.CommandManager.RunAndWait(new GetContextMenuCommand(mainWindow, pathTag, control.Name, null));
+            CommandAnswer answer = mainWindow.CommandManager.RunAndWait(new GetContextMenuCommand(mainWindow, pathTag, control.Name, control.Tag is WidgetPath ? ((WidgetPath)control.Tag).ViewTag : null));
             if (answer == null || answer.Menu == null || !WidgetUtil.GetContextMenu(mainWindow, control.ContextMenu, answer.Menu, null))
             {
                 e.Handled = true;
