@@ -1133,7 +1133,8 @@ public class MainWindow
 
     /// <summary>
     /// Routes progress by target. USER and RENNETOR use the pop-up window and the taskbar. TEXT
-    /// updates named controls in a view. Any other target closes a non-RENNETOR pop-up.
+    /// updates named controls in a view. Any other target closes a non-RENNETOR pop-up, and shows
+    /// the progress in the status bar (STATUS_BAR) or hides it there.
     /// </summary>
     private void UpdateProgressWindow(NProgressInfo info)
     {
@@ -1311,6 +1312,17 @@ public class MainWindow
         }
         else
         {
+            ControlsImpl.StatusBar statusBar = MainView.GetStatusBar() as ControlsImpl.StatusBar;
+            if (statusBar != null && info.ProgressTarget() == ProgressTarget.STATUS_BAR && !info.FullCloseUserProgress)
+            {
+                statusBar.ShowProgress((int)Math.Max(0, info.Work));
+                statusBar.SetCancel(info.CancelVisible, info.CancelEnabled, null, info.CancelTooltip, info.WindowTitle);
+                statusBar.ProgressMessage(info.Message);
+            }
+            else if (statusBar != null)
+            {
+                statusBar.HideProgress();
+            }
             // A RENNETOR pop-up is kept open when progress of another target arrives. Only a USER
             // pop-up is closed here.
             if (this.progressWindow != null && this.progressWindow.CurrentTarget != ProgressTarget.RENNETOR)
