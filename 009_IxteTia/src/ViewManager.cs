@@ -142,24 +142,26 @@ namespace IxteTia
         }
 
         /// <summary>
-        /// The widget with the path tag under the container's grid: the desktop view's, or for a
-        /// dialog container the dialog window's (the one of the view tag, else the container's
-        /// non-modal window, else the top modal one). Null when there is none.
+        /// The widget with the path tag: a ribbon control for the ribbon's view tag, else the one
+        /// under the container's grid: the desktop view's, or for a dialog container the open
+        /// dialog window's (the view tag's; without a view tag the container's non-modal window,
+        /// else the top modal one). Null when there is none.
         /// </summary>
         public FrameworkElement GetLogicalControl(string pathTag, string viewTag, string viewContainer)
         {
             FrameworkElement root = null;
+            DialogViewWindow window;
+            if (ControlsImpl.RibbonManager.MAINCORETOOLBAR == viewTag)
+            {
+                return pathTag != null ? mainWindow.MainView.GetRibbonControl(pathTag) : null;
+            }
             if (IsDialogContainer(viewContainer))
             {
                 var dialogs = mainWindow.DialogViewManager;
-                string tag = viewTag;
-                if (tag == null || !dialogs.Windows.ContainsKey(tag))
+                string tag = viewTag ?? (dialogs.NonModalWindows.ContainsKey(viewContainer) ? dialogs.NonModalWindows[viewContainer] : dialogs.GetCurrentDialogViewTag());
+                if (tag != null && dialogs.Windows.TryGetValue(tag, out window) && !window.IsClosed)
                 {
-                    tag = dialogs.NonModalWindows.ContainsKey(viewContainer) ? dialogs.NonModalWindows[viewContainer] : dialogs.GetCurrentDialogViewTag();
-                }
-                if (tag != null && dialogs.Windows.ContainsKey(tag))
-                {
-                    root = dialogs.Windows[tag].ViewPanel;
+                    root = window.ViewPanel;
                 }
             }
             else

@@ -22,7 +22,8 @@ namespace IxteTia.Bridge
 		/// <summary>
 		/// Modal dialog views are stacked by view tag, with the top being the active one.
 		/// NonModalWindows maps a view container to a view tag. Windows maps a view tag to its
-		/// window and is never pruned here.
+		/// window; closed windows are dropped when the next dialog view shows, but those whose tag
+		/// is still on the stack.
 		/// </summary>
 		public Stack<string> DialogWindowStack { get; private set; }
 		public Dictionary<string,string> NonModalWindows { get; private set; }
@@ -143,6 +144,15 @@ namespace IxteTia.Bridge
    
 		private void ShowDialogViewWindow(DialogViewWindow dialog, NView view, List<NWidgetChange> widgetChanges) 
         {
+			foreach (string tag in Windows.Where(w => w.Value.IsClosed && !DialogWindowStack.Contains(w.Key)).Select(w => w.Key).ToList())
+			{
+				Windows.Remove(tag);
+			}
+			foreach (string container in NonModalWindows.Where(n => !Windows.ContainsKey(n.Value)).Select(n => n.Key).ToList())
+			{
+				NonModalWindows.Remove(container);
+			}
+
 			// - If DialogView is not created, create a new one.
 			if (dialog == null)
             {

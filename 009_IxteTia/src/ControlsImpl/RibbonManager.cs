@@ -122,7 +122,7 @@ namespace IxteTia.ControlsImpl
             // so this prefix routes the search to the toolbar instead of the tabs.
             if (name.StartsWith(((NAction.ActionContextType)NAction.ActionContextType.Toolbar).ToString() + QUICKMENU))
             {
-                return LogicalTreeHelper.FindLogicalNode(ribbon.QuickAccessToolBar, name) as FrameworkElement;
+                return WidgetUtil.FindLogicalNode(ribbon.QuickAccessToolBar, name);
             }
             if (name == QUICKMENU)
             {
@@ -136,7 +136,7 @@ namespace IxteTia.ControlsImpl
             {
                 if (ribbon.ApplicationMenu != null)
                 { 
-                    return LogicalTreeHelper.FindLogicalNode(ribbon.ApplicationMenu, name) as FrameworkElement;
+                    return WidgetUtil.FindLogicalNode(ribbon.ApplicationMenu, name);
                 }
                 return null;
             }
@@ -149,14 +149,15 @@ namespace IxteTia.ControlsImpl
         }
 
         /// <summary>
-        /// Returns the first logical descendant with the given name, searching tabs in ribbon
-        /// order; if a name occurs in more than one tab, the earlier tab wins.
+        /// Returns the first logical descendant with the given name (or the widget name made of
+        /// that path tag), searching tabs in ribbon order; if a name occurs in more than one tab,
+        /// the earlier tab wins.
         /// </summary>
         private FrameworkElement GetControlInTabs(string name)
         {
             foreach (CsRibbonTab tab in ribbon.Items.OfType<CsRibbonTab>())
             {
-                FrameworkElement element = LogicalTreeHelper.FindLogicalNode(tab, name) as FrameworkElement;
+                FrameworkElement element = WidgetUtil.FindLogicalNode(tab, name);
                 if (element != null)
                     return element;
             }
