@@ -37,7 +37,7 @@ namespace IxteTia
 
             ContentRendered += (s, e) => OnFirstShown();
             Closed += (s, e) => IsClosed = true;
-            PreviewKeyDown += (s, e) => mainWindow.MainView.HandleDialogKeypress(s, e);
+            KeyDown += (s, e) => mainWindow.MainView.HandleDialogKeypress(s, e);
         }
 
         public string ViewTag { get; private set; }

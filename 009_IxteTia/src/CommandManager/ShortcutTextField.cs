@@ -44,7 +44,7 @@ namespace IxteTia.CommandManager
             e.Handled = true;
         }
 
-        private static string ToText(Key key, ModifierKeys modifiers)
+        internal static string ToText(Key key, ModifierKeys modifiers)
         {
             string text = "";
             if ((modifiers & ModifierKeys.Control) != 0) text += "Ctrl+";

@@ -84,7 +84,7 @@ namespace IxteTia.ControlsImpl
             ProgressViewButton.Click += (s, e) => statusBar.GoToView();
 
             Loaded += (s, e) => ribbonManager.OnLoad();
-            PreviewKeyDown += HandleDialogKeypress;
+            KeyDown += HandleDialogKeypress;
         }
 
         /// <summary>
@@ -849,31 +849,39 @@ namespace IxteTia.ControlsImpl
 
         /// <summary>
         /// An action's accelerator is global when the window itself answers it; this window
-        /// answers none (HandleDialogKeypress sends every accelerator to the server).
+        /// answers those of its ribbon's actions (HandleDialogKeypress).
         /// </summary>
         public bool hasGlobalAccelerator(NAction nAction)
         {
-            return false;
+            return true;
         }
 
         /// <summary>
-        /// Key presses in the window and its dialogs: a key with Ctrl or Alt, or a function key,
-        /// goes to the server as a keyboard accelerator unless shortcuts are blocked.
+        /// Key presses in the window and its dialogs that no control took (a text field keeps its
+        /// Ctrl+C, AltGr and Alt+F4 go on), unless shortcuts are blocked: F1 asks for the context
+        /// help, the accelerator of an enabled ribbon action runs that action.
         /// </summary>
         public void HandleDialogKeypress(object sender, KeyEventArgs e)
         {
             Key key = e.Key == Key.System ? e.SystemKey : e.Key;
-            bool function = key >= Key.F1 && key <= Key.F24;
-            bool modified = (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Alt)) != 0;
-            if (e.Handled || mainWindow.BlockKeyboardShortcuts || !(function || modified)
-                || key == Key.LeftCtrl || key == Key.RightCtrl || key == Key.LeftAlt || key == Key.RightAlt || key == Key.LeftShift || key == Key.RightShift)
+            Tuple<Control, NAction> accelerator;
+            if (e.Handled || mainWindow.BlockKeyboardShortcuts)
             {
                 return;
             }
-            string description = new KeyGesture(key, Keyboard.Modifiers).GetDisplayStringForCulture(System.Globalization.CultureInfo.InvariantCulture);
-            KeyboardAcceleratorCommand command = new KeyboardAcceleratorCommand(mainWindow, !mainWindow.IsBlocked());
-            command.AddParameter("Key", description);
-            mainWindow.CommandManager.Run(command);
+            if (key == Key.F1 && Keyboard.Modifiers == ModifierKeys.None)
+            {
+                mainWindow.HelpManager.GetContextHelp(false);
+            }
+            else if (ribbonManager.Accelerators.TryGetValue(IxteTia.CommandManager.ShortcutTextField.ToText(key, Keyboard.Modifiers), out accelerator) && accelerator.Item1.IsEnabled)
+            {
+                NAction action = accelerator.Item2;
+                WidgetUtil.RunAction(mainWindow, action.Tag, action.ViewTag, action.Context, action.WidgetPathTag, null, action.IsBlocking, null, true, false, null);
+            }
+            else
+            {
+                return;
+            }
             e.Handled = true;
         }
 

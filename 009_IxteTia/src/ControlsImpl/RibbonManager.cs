@@ -99,6 +99,11 @@ namespace IxteTia.ControlsImpl
         internal bool HasOpenTabs = false;
         internal bool AllowNextContextualTabSwitch;
 
+        /// <summary>
+        /// The ribbon's actions by their accelerator (as "Ctrl+Shift+S"), each with its control.
+        /// </summary>
+        internal readonly Dictionary<string, Tuple<Control, NAction>> Accelerators = new Dictionary<string, Tuple<Control, NAction>>();
+
         public RibbonManager(MainWindow mainWindow, MainWindowView mainWindowView, RibbonControls.Ribbon ribbon)
         {
             this.mainWindow = mainWindow;
@@ -609,6 +614,7 @@ namespace IxteTia.ControlsImpl
                 }
             }
             ribbon.Items.Clear();
+            Accelerators.Clear();
             HasOpenTabs = false;
             TimerGroup timers = new TimerGroup("RibbonManager.FillRibbon");
             {
@@ -1175,10 +1181,15 @@ namespace IxteTia.ControlsImpl
 
         /// <summary>
         /// Modes: "DISABLED" sets no tooltip; "TEXT" prefers the accelerated tooltip when it is
-        /// non-empty; any other mode builds an enhanced ribbon tooltip.
+        /// non-empty; any other mode builds an enhanced ribbon tooltip. The action is kept by its
+        /// accelerator, which the tooltip names.
         /// </summary>
         private void SetUpTooltip(Control control, NAction nAction)
         {
+            if (nAction.AcceleratorDescription != null)
+            {
+                Accelerators[nAction.AcceleratorDescription] = Tuple.Create(control, nAction);
+            }
             string tooltipMode = nAction.TooltipMode;
             if (tooltipMode == "DISABLED")
             {
