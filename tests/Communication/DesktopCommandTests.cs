@@ -74,6 +74,28 @@ namespace Tests.Communication
             Assert.Empty(notice.MainWindows);
         }
 
+        [Fact]
+        public void AFormEditorAndTheServersStateOfItAreDecoded()
+        {
+            server.WriteLine(("GUI {'CommandType':'GUI','HasGUIData':'True','MainWindows':[{'Tag':'desktop1',"
+                + "'WidgetAdded':{'ViewContainer':'editor1','ViewTag':'form1','Widget':{'Type':'NFormView','PathTag':'form1','HorizontalMargin':10,'VerticalMargin':5}},"
+                + "'WidgetChanges':[{'ChangeType':'set_value','WidgetType':'formproperty','PathTag':'form1','ViewContainer':'editor1',"
+                + "'FormProperty':{'EntityPaths':['form1__b1'],'Selected':['on'],'Xpos':[30],'Ypos':[40],'Zpos':[1],'Width':[80],'Height':[20],'SelectedCells':[[2,1]]}}]}]}").Replace('\'', '"'));
+
+            Assert.True(gui.Handled.Wait(10000));
+            NMainWindow window = gui.Queued[0].GetMainWindow("desktop1");
+            NFormView formView = Assert.IsType<NFormView>(window.WidgetAdded.Widget);
+            Assert.Equal(10, formView.HorizontalMargin);
+            NWidgetChange change = window.WidgetChanges[0];
+            Assert.Equal(NWidgetChange.WidgetType.formproperty, change.GetWidgetType());
+            NFormProperty state = change.FormProperty;
+            Assert.Equal(new[] { "form1__b1" }, state.EntityPaths);
+            Assert.Equal(new[] { 30 }, state.Xpos);
+            Assert.Equal(new[] { 2, 1 }, state.SelectedCells[0]);
+            Assert.Null(state.HorizontalMargin);
+            Assert.Null(state.SelectedRows);
+        }
+
         /// <summary>
         /// A command as the desktop's commands are made, dropped after dispose or for a closed view
         /// where it says so.

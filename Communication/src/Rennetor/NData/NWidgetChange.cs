@@ -90,6 +90,11 @@ namespace Rennetor.NData
         public NPerspective Perspective { get; set; }
 
         /// <summary>
+        /// The form editor's state, of a formproperty change.
+        /// </summary>
+        public NFormProperty FormProperty { get; set; }
+
+        /// <summary>
         /// The tree's added, removed and moved items.
         /// </summary>
         public List<NTreeItem> TreeChange { get; set; }
