@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using MineLia;
 using Rennetor.NData;
 using IxteTia.Controls;
+using IxteTia.FormEditor;
 using IxteTia.Help;
 
 namespace IxteTia
@@ -130,10 +131,16 @@ namespace IxteTia
         }
 
         /// <summary>
-        /// A form property change for the form editor; no form editor of this desktop takes one.
+        /// A form property change: the form editor named by its path tag takes the state sent.
+        /// Nothing when the editor is not shown.
         /// </summary>
         public void ApplyFormEditorChanges(NWidgetChange change)
         {
+            FrameworkElement editor = GetLogicalControl(change.PathTag, change.ViewTag, change.ViewContainer);
+            if (editor != null && editor.DataContext is FormEditorManager && change.FormProperty != null)
+            {
+                ((FormEditorManager)editor.DataContext).Apply(change.FormProperty);
+            }
         }
 
         public FrameworkElement GetLogicalControl(string pathTag, string viewContainer)

@@ -9,6 +9,7 @@ using MineLia;
 using Rennetor.NData;
 using IxteTia.Bridge;
 using IxteTia.Controls.DragDrop;
+using IxteTia.FormEditor;
 
 namespace IxteTia.Controls
 {
@@ -38,6 +39,11 @@ namespace IxteTia.Controls
         /// </summary>
         protected readonly bool forDialogBox;
 
+        /// <summary>
+        /// The container of the view (the desktop view's ID), by which a form editor names its view.
+        /// </summary>
+        private readonly string viewContainer;
+
         private DragDropHandler dragDropHandler;
 
         /// <param name="mainWindow">the desktop the controls send their commands to</param>
@@ -49,6 +55,7 @@ namespace IxteTia.Controls
         {
             this.mainWindow = mainWindow;
             this.viewTag = viewTag;
+            this.viewContainer = viewContainer;
             this.forDialogBox = forDialogBox;
             AddListeners = true;
         }
@@ -85,6 +92,10 @@ namespace IxteTia.Controls
             if (grid != null && widget.LayoutInfo != null)
             {
                 EnsureGridCells(grid, widget.LayoutInfo);
+            }
+            if (widget is NFormView)
+            {
+                return AddFormView(panel, (NFormView)widget);
             }
             if (widget is NTextField)
             {
@@ -284,6 +295,23 @@ namespace IxteTia.Controls
             }
             addToGrid(panel, formPanel, form);
             return formPanel;
+        }
+
+        /// <summary>
+        /// A form editor: its sketch canvas, scrolled, with the editor's data (the form's margins)
+        /// as its DataContext; the form's widgets are then added onto the canvas.
+        /// </summary>
+        public FrameworkElement AddFormView(Panel panel, NFormView formView)
+        {
+            FormEditorManager manager = new FormEditorManager(mainWindow, viewContainer);
+            manager.HorizontalMargin = formView.HorizontalMargin;
+            manager.VerticalMargin = formView.VerticalMargin;
+            ScrollViewer scrollViewer = new ScrollViewer();
+            scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
+            scrollViewer.DataContext = manager;
+            scrollViewer.Content = new FormEditorView(mainWindow, manager);
+            addToGrid(panel, scrollViewer, formView);
+            return scrollViewer;
         }
 
         /// <summary>

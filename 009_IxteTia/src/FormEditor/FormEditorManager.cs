@@ -3,13 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using IxteTia.Bridge;
+using Rennetor.NData;
 
 namespace IxteTia.FormEditor
 {
     /// <summary>
     /// The data of a form editor's editing surface: its widgets, the selected ones, the margins and
     /// the grid (TableLayoutManager). Each step updates them and tells the server, as the form
-    /// editor does after a change. The form editor's view sets it as its DataContext.
+    /// editor does after a change; the server's formproperty changes set them. The form editor's
+    /// view (FormEditorView, built for a formview widget) is shown with it as its DataContext.
     /// </summary>
     public class FormEditorManager
     {
@@ -106,6 +108,43 @@ namespace IxteTia.FormEditor
         {
             GetWidget(entityPath).Width = width;
             mainWindow.CommandManager.Run(new FormEditorGridSelectCommand(mainWindow, viewID, entityPath, width, FormEditorGridSelectCommand.Select.RECORD_WIDGET_WIDTH));
+        }
+
+        /// <summary>
+        /// The form editor as the server sets it (a formproperty change): its widgets' places and
+        /// sizes, shown at once, and their selection (a widget not in the editor is skipped), its
+        /// margins and its grid's selection; what is not sent stays.
+        /// </summary>
+        public void Apply(NFormProperty property)
+        {
+            HorizontalMargin = property.HorizontalMargin ?? HorizontalMargin;
+            VerticalMargin = property.VerticalMargin ?? VerticalMargin;
+            if (property.Selected != null)
+            {
+                SelectedWidgets.Clear();
+            }
+            for (int i = 0; property.EntityPaths != null && i < property.EntityPaths.Count; i++)
+            {
+                FormEditorWidget widget = Widgets.FirstOrDefault(w => w.EntityPath == property.EntityPaths[i]);
+                if (widget == null)
+                {
+                    continue;
+                }
+                if (property.Xpos != null)
+                {
+                    widget.XPos = property.Xpos[i];
+                    widget.YPos = property.Ypos[i];
+                    widget.ZPos = property.Zpos[i];
+                    widget.Width = property.Width[i];
+                    widget.Height = property.Height[i];
+                    FormEditorView.Place(widget);
+                }
+                if (property.Selected != null && property.Selected[i] == "on")
+                {
+                    SelectedWidgets.Add(widget);
+                }
+            }
+            TableLayoutManager.Apply(property);
         }
 
         private FormEditorWidget GetWidget(string entityPath)

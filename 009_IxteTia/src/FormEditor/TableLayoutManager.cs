@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using IxteTia.Bridge;
+using Rennetor.NData;
 
 namespace IxteTia.FormEditor
 {
@@ -26,6 +28,16 @@ namespace IxteTia.FormEditor
         public List<int> SelectedColumns { get; private set; }
 
         public List<KeyValuePair<int, int>> SelectedCells { get; private set; }
+
+        /// <summary>
+        /// The selection as the server sets it; a part not sent stays.
+        /// </summary>
+        public void Apply(NFormProperty property)
+        {
+            SelectedRows = property.SelectedRows != null ? property.SelectedRows.ToList() : SelectedRows;
+            SelectedColumns = property.SelectedColumns != null ? property.SelectedColumns.ToList() : SelectedColumns;
+            SelectedCells = property.SelectedCells != null ? property.SelectedCells.Select(c => new KeyValuePair<int, int>(c[0], c[1])).ToList() : SelectedCells;
+        }
 
         public void SetTableHeight(int height)
         {
