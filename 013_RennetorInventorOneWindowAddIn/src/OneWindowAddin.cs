@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using Cadcontext;
 using Inventor;
-using MineLia;
 using RallaVik;
 using Rennetor.ComAddIn.AddIn;
 using Rennetor.ComAddIn.AddIn.CommandHandling;
@@ -20,10 +18,12 @@ namespace Rennetor.InventorOneWindowAddIn
     /// <summary>
     /// The one-window add-in that Inventor loads: the simulation desktop embedded in Inventor's
     /// window. It reaches the link add-in ("LiveLink for RENNETOR (5.3)") late-bound, shows
-    /// progress on Inventor's progress bar, and carries out scripted tests (TestRunner).
+    /// progress on Inventor's progress bar, and carries out scripted tests (TestRunner). The
+    /// desktop, in an application domain of its own, reaches it through a proxy that does not
+    /// expire.
     /// </summary>
     [Guid("6F1E2B7D-58C4-4E0B-A2F3-9D7C41B5E820"), ComVisible(true)]
-    public class OneWindowAddin : ApplicationAddInServer
+    public class OneWindowAddin : MarshalByRefObject, ApplicationAddInServer
     {
         public const string VersionIdentifier = "5.3";
 
@@ -36,7 +36,8 @@ namespace Rennetor.InventorOneWindowAddIn
         private SelectionHandler m_selectionHandler;
         private PlotExportGraphicsHandler m_plotExportGraphicsHandler;
         private InventorProgressHandler m_progressHandler;
-        private InventorMainWindowView m_desktopView;
+        private CsResources m_csResources;
+        private DesktopStarter m_desktop;
 
         internal RibbonHandler m_ribbonHandler;
         internal GraphicsHandler m_graphicsHandler;
@@ -56,7 +57,9 @@ namespace Rennetor.InventorOneWindowAddIn
             m_selectionHandler = new SelectionHandler(m_liveLinkAutomationHandler, m_fileHandler);
             m_graphicsHandler = new GraphicsHandler(new TargetModellingDocument(m_fileHandler));
             m_plotExportGraphicsHandler = new PlotExportGraphicsHandler(m_inventorApplication, m_selectionHandler, m_graphicsHandler, m_fileHandler, () => { });
-            m_progressHandler = new InventorProgressHandler(new InventorProgressBarHandler(m_inventorApplication), new CsResources(SystemUtil.GetCsRoot()));
+            // The installation is found as the link add-in finds it, from where the add-ins are.
+            m_csResources = new CsResources(Bidirectional.Base.BidirectionalBase.GetRENNETORRoot().FullName);
+            m_progressHandler = new InventorProgressHandler(new InventorProgressBarHandler(m_inventorApplication), m_csResources);
             m_ribbonHandler = new RibbonHandler(m_inventorApplication, this, clsid);
 
             m_commandsHandler.RegisterCommandAction("new", m_fileHandler.NewModel);
@@ -83,6 +86,11 @@ namespace Rennetor.InventorOneWindowAddIn
 
         public void ExecuteCommand(int commandID)
         {
+        }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
         }
 
         /// <summary>
@@ -129,24 +137,37 @@ namespace Rennetor.InventorOneWindowAddIn
         }
 
         /// <summary>
-        /// Shows the desktop view (WPF). The first time, the CAD graphics are set up and the
-        /// desktop client (IxteTia in the installation's bin folder) starts on the view's
-        /// dispatcher, in Inventor's process, with the view handed in as its main window view.
+        /// The desktop's graphics are drawn in Inventor's active view: it is redrawn (none
+        /// without a document).
+        /// </summary>
+        public void UpdateActiveView()
+        {
+            View view = m_inventorApplication.ActiveView;
+            if (view != null)
+            {
+                view.Update();
+            }
+        }
+
+        /// <summary>
+        /// Shows the desktop view (WPF). The first time, the desktop client (IxteTia in the
+        /// installation's bin folder) starts in Inventor's process, in an application domain of
+        /// its own based at that folder, as a program of its own would (its entry assembly, its
+        /// base directory); the view is made there (DesktopStarter). A desktop that can't be
+        /// loaded leaves nothing behind: the next click tries again.
         /// </summary>
         internal void ShowDesktop()
         {
-            if (m_desktopView == null)
+            if (m_desktop == null)
             {
-                CadContext3D.initContext("");
-                CadServiceProvider.CreateInstance(new RendererMessageHandler());
-                m_desktopView = new InventorMainWindowView(new InventorCadCallback(), m_commandsHandler);
-                m_desktopView.SetMainCanvasProperties("inventor", "", "", "");
-                ExternalBridge.SetCommandLineArgs(new string[0]);
-                ExternalBridge.PushMainWindowView(m_desktopView);
-                Assembly desktop = Assembly.LoadFrom(Path.Combine(SystemUtil.GetCsRoot(), "bin", SystemUtil.GetArch(), "IxteTia.exe"));
-                m_desktopView.GetDispatcher().BeginInvoke(new Action(() => desktop.EntryPoint.Invoke(null, null)));
+                string bin = Path.Combine(m_csResources.RennetorRoot, "bin", SystemUtil.GetArch());
+                AssemblyName desktop = AssemblyName.GetAssemblyName(Path.Combine(bin, "IxteTia.exe"));
+                AppDomain domain = AppDomain.CreateDomain("RENNETOR", null, new AppDomainSetup { ApplicationBase = bin });
+                DesktopStarter starter = (DesktopStarter)domain.CreateInstanceFromAndUnwrap(typeof(DesktopStarter).Assembly.Location, typeof(DesktopStarter).FullName);
+                starter.Start(desktop, this, m_commandsHandler, m_inventorApplication.MainFrameHWND);
+                m_desktop = starter;
             }
-            m_desktopView.PostApplicationStartup(false, true);
+            m_desktop.Show();
         }
     }
 }

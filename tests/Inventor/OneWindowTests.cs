@@ -1,9 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using Cadcontext;
 using Inventor;
 using Microsoft.Win32;
+using MineLia;
+using RallaVik;
+using Rennetor.Bidirectional.Base;
 using Rennetor.CadInterface.Selections;
+using Rennetor.InventorOneWindowAddIn.Desktop;
+using Rennetor.InventorOneWindowAddIn.Graphics;
+using Tests.MineLia;
 using Xunit;
 
 namespace Tests.Inventor
@@ -90,6 +97,31 @@ namespace Tests.Inventor
             Run("test:ExitCad");
 
             Assert.True(App.HasQuit);
+        }
+
+        [Fact]
+        public void TheDesktopIsLookedForInTheAddInsInstallationAtEachClick()
+        {
+            // Where the link's installation is (the first folder above it with plugins and lib),
+            // not where cs.root points (the tests' installation).
+            string desktop = Path.Combine(Path.GetDirectoryName(typeof(BidirectionalBase).Assembly.Location), "bin", SystemUtil.GetArch(), "IxteTia.exe");
+
+            Assert.Equal(desktop, Assert.Throws<FileNotFoundException>(() => Run("click:Rennetor:OneWindow:Desktop")).FileName);
+            Assert.Equal(desktop, Assert.Throws<FileNotFoundException>(() => Run("click:Rennetor:OneWindow:Desktop")).FileName);
+        }
+
+        [Fact]
+        public void TheDesktopsGraphicsRepaintInventorsActiveView()
+        {
+            Open("Bracket.ipt");
+            CadServiceProvider.CreateInstance(new RendererMessageHandler());
+            var context = new CadContext3D("", "inventor", new InventorCadCallback(InventorHost.Program.OneWindow(App)));
+
+            CadServiceProvider.GetInstance().HandleLocalRendererMessage(new CadContext3DTests.Notification());
+            context.Dispose();
+
+            // The renderer's notification, then the context's release.
+            Assert.Equal(2, App.ActiveView.Updates);
         }
 
         [Fact]

@@ -53,7 +53,7 @@ namespace Tests.MineLia
             public override void Repaint(string desktop) { Add("repaint '" + desktop + "'"); }
         }
 
-        private class Notification : IContext3DMessage, ILocalRendererMessage
+        internal class Notification : IContext3DMessage, ILocalRendererMessage
         {
             public MessageTypeContext3D GetMessageType() { return MessageTypeContext3D.GraphicsNotification; }
         }

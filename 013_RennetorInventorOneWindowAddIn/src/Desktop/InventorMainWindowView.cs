@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Interop;
 using System.Windows.Threading;
 using MineLia;
 using MineLia.Controls;
@@ -11,11 +12,11 @@ using Rennetor.ComAddIn.AddIn.CommandHandling;
 namespace Rennetor.InventorOneWindowAddIn.Desktop
 {
     /// <summary>
-    /// The simulation desktop in Inventor's window: a WPF window whose named grids hold the
-    /// desktop's panels, and whose graphics go to Inventor through the CAD context (WPF: built,
-    /// not run under Mono).
+    /// The simulation desktop in Inventor's window: a WPF window owned by Inventor's main window,
+    /// whose named grids hold the desktop's panels, and whose graphics go to Inventor through the
+    /// CAD context (WPF: built, not run under Mono). It holds the perspective definitions itself.
     /// </summary>
-    internal class InventorMainWindowView : CadMainWindowView
+    internal class InventorMainWindowView : CadMainWindowView, IPerspectiveDefinitionContainer
     {
         private readonly Window m_window = new Window { Title = "RENNETOR" };
         private readonly Dictionary<string, Grid> m_grids = new Dictionary<string, Grid>();
@@ -23,6 +24,7 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         private readonly StackPanel m_panels = new StackPanel();
         private string m_activeView = "";
         private bool m_closed;
+        private bool m_forceClosing;
         private bool m_blocked;
         private bool m_fullWindow;
         private PerspectiveUtil.PerspectiveType? m_perspective;
@@ -35,10 +37,16 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
             public string Tag;
 
             /// <summary>
-            /// The grid replaces the view's content, in its panel too when it is shown.
+            /// The grid replaces the view's content, in its panel too when it is shown; a grid that
+            /// is the content of a control (the progress panel's) leaves it first.
             /// </summary>
             public void Connect(Grid grid)
             {
+                ContentControl owner = grid.Parent as ContentControl;
+                if (owner != null)
+                {
+                    owner.Content = null;
+                }
                 Panel parent = Content == null ? null : Content.Parent as Panel;
                 if (parent != null)
                 {
@@ -57,10 +65,23 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
             public bool BlockingClosing() { return false; }
         }
 
-        public InventorMainWindowView(CadCallback callback, CommandsHandler commandsHandler) : base(callback)
+        /// <summary>
+        /// The user's close hides the window, which the Desktop button shows again; the desktop's
+        /// own close (ForceClose) closes it.
+        /// </summary>
+        public InventorMainWindowView(CadCallback callback, CommandsHandler commandsHandler, IntPtr inventorWindow) : base(callback)
         {
             m_commandsHandler = commandsHandler;
+            new WindowInteropHelper(m_window).Owner = inventorWindow;
             m_window.Content = m_panels;
+            m_window.Closing += (s, e) =>
+            {
+                if (!m_forceClosing)
+                {
+                    e.Cancel = true;
+                    m_window.Hide();
+                }
+            };
             m_window.Closed += (s, e) => m_closed = true;
             // The desktop puts its progress panel into this view as it starts.
             MakeDesktopView("progress", null, GetProgressGrid());
@@ -106,7 +127,7 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         public override double GetTop() { return m_window.Top; }
         public override WindowState GetWindowState() { return m_window.WindowState; }
         public override void BlockingChanged(bool blocked) { m_blocked = blocked; m_panels.IsEnabled = !blocked; }
-        public override void ForceClose(bool mayContactServer) { m_window.Close(); }
+        public override void ForceClose(bool mayContactServer) { m_forceClosing = true; m_window.Close(); }
         public override List<FrameworkElement> GetBlockingElements() { return new List<FrameworkElement> { m_panels }; }
         public override List<FrameworkElement> GetViewPanels() { return m_grids.Values.Cast<FrameworkElement>().ToList(); }
         public override List<string> GetOpenOptionalViews() { return m_views.Keys.ToList(); }
@@ -260,7 +281,8 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
 
         public override PerspectiveUtil.PerspectiveType? GetPerspective() { return m_perspective; }
         public override PerspectiveUtil.PerspectiveType? GetLastPerspective() { return m_lastPerspective; }
-        public override IPerspectiveDefinitionContainer GetPerspectiveDefinitionContainer() { return null; }
+        public Dictionary<PerspectiveUtil.PerspectiveType, PerspectiveDefinition> PerspectiveDefinition { get; } = new Dictionary<PerspectiveUtil.PerspectiveType, PerspectiveDefinition>();
+        public override IPerspectiveDefinitionContainer GetPerspectiveDefinitionContainer() { return this; }
         public override bool IsFullWindowPerspective() { return m_fullWindow; }
 
         public override void ShowDialog(Window window)

@@ -45,6 +45,9 @@ namespace Inventor
             }
         }
 
+        /// <summary>The active document's view; none without a document.</summary>
+        public View ActiveView { get { return activeDocument == null ? null : activeDocument.View; } }
+
         public ProgressBar CreateProgressBar(bool displayInStatusBar, int numberOfSteps, string title, bool allowCancel = false)
         {
             LastProgressBar = new ProgressBar(numberOfSteps, title);

@@ -16,6 +16,7 @@ namespace Inventor
         [NonSerialized] internal Application App;
         [NonSerialized] private ReferenceKeyManager keyManager;
         [NonSerialized] private SelectSet selectSet;
+        [NonSerialized] private View view;
         internal readonly Dictionary<string, Dictionary<string, byte[]>> Storages = new Dictionary<string, Dictionary<string, byte[]>>();
         internal string NewName;
 
@@ -41,6 +42,7 @@ namespace Inventor
         public GraphicsDataSetsCollection GraphicsDataSetsCollection { get; } = new GraphicsDataSetsCollection();
         public Views Views { get; } = new Views();
         public SelectSet SelectSet { get { return selectSet ?? (selectSet = new SelectSet()); } }
+        internal View View { get { return view ?? (view = new View()); } }
         public ReferenceKeyManager ReferenceKeyManager { get { return keyManager ?? (keyManager = new ReferenceKeyManager((Document)this)); } }
 
         public void Activate()
@@ -426,4 +428,12 @@ namespace Inventor
 
     [Serializable]
     public class Views : InventorCollection<object> { }
+
+    /// <summary>A document's window; nothing is drawn, Update counts the redraws asked for.</summary>
+    public class View
+    {
+        public int Updates { get; private set; }
+
+        public void Update() { Updates++; }
+    }
 }
