@@ -5,6 +5,7 @@ namespace Rennetor.NData
     /// <summary>
     /// The changes of one main window of the client, in the order the client applies them: views,
     /// widgets, ribbon, dialogs, progress, size, and what else the server asks of the window.
+    /// Lists the server leaves out are empty; a width or height left out is -1 (no size).
     /// </summary>
     public class NMainWindow
     {
@@ -21,17 +22,17 @@ namespace Rennetor.NData
 
         public bool CloseDesktop { get; set; }
 
-        public List<NView> Views { get; set; }
+        public List<NView> Views { get; set; } = new List<NView>();
 
-        public List<NWidgetChange> WidgetChanges { get; set; }
+        public List<NWidgetChange> WidgetChanges { get; set; } = new List<NWidgetChange>();
 
-        public List<NWidgetBinaryData> WidgetBinaryData { get; set; }
+        public List<NWidgetBinaryData> WidgetBinaryData { get; set; } = new List<NWidgetBinaryData>();
 
         public NWidgetAdded WidgetAdded { get; set; }
 
         public NSectionAdded SectionAdded { get; set; }
 
-        public List<NPerspective> Perspectives { get; set; }
+        public List<NPerspective> Perspectives { get; set; } = new List<NPerspective>();
 
         public NRibbon Ribbon { get; set; }
 
@@ -49,9 +50,9 @@ namespace Rennetor.NData
 
         public bool Maximize { get; set; }
 
-        public double Width { get; set; }
+        public double Width { get; set; } = -1;
 
-        public double Height { get; set; }
+        public double Height { get; set; } = -1;
 
         public bool ExactSize { get; set; }
 

@@ -12,6 +12,6 @@ namespace Rennetor.NData
         /// </summary>
         public string FullName { get; set; }
 
-        public List<NMenuItem> Items { get; set; }
+        public List<NMenuItem> Items { get; set; } = new List<NMenuItem>();
     }
 }

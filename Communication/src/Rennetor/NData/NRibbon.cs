@@ -8,7 +8,7 @@ namespace Rennetor.NData
     /// </summary>
     public class NRibbon
     {
-        public List<NMenu> Tabs { get; set; }
+        public List<NMenu> Tabs { get; set; } = new List<NMenu>();
 
         public bool ShowStandardMenus { get; set; }
 
