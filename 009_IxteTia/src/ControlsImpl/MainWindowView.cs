@@ -839,6 +839,7 @@ namespace IxteTia.ControlsImpl
 
         public void FillRibbon(object nMainWindow)
         {
+            ribbonManager.ensureApplicationMenuCreated(false);
             ribbonManager.FillRibbon(((NMainWindow)nMainWindow).Ribbon);
         }
 
