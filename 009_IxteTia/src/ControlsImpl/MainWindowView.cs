@@ -195,10 +195,15 @@ namespace IxteTia.ControlsImpl
 
         /// <summary>
         /// Shows the view with the grid as its content; an unknown view is made first. The
-        /// canvas, progress and help views keep the content of their kind.
+        /// canvas, progress and help views keep the content of their kind. A window that shows no
+        /// perspective yet shows the default one, so the view is placed.
         /// </summary>
         public void ShowView(String viewID, Grid grid, ViewUtil.ShowViewOperation operation)
         {
+            if (GetPerspective() == null)
+            {
+                SetPerspective(PerspectiveUtil.PerspectiveType.defaultPerspective);
+            }
             DesktopView view = GetStoredView(viewID) ?? MakeView(viewID, grid);
             if (grid != null && !Object.Equals(view.MainGrid, grid) && !ownContentViews.ContainsKey(viewID))
             {

@@ -6,6 +6,6 @@ namespace MineLia.Controls
     /// </summary>
     public class PerspectiveObjectEditorArea : AbstractPerspectiveObjectGroup
     {
-        public PerspectiveObjectView[] SingletonViews { get; } = new PerspectiveObjectView[0];
+        public PerspectiveObjectView[] SingletonViews { get; set; } = new PerspectiveObjectView[0];
     }
 }

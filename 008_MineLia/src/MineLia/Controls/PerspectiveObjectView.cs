@@ -15,6 +15,11 @@ namespace MineLia.Controls
             NONE
         }
 
+        public PerspectiveObjectView(String viewTag)
+        {
+            ViewTag = viewTag;
+        }
+
         public String ViewTag { get; }
     }
 }
