@@ -1053,11 +1053,11 @@ namespace IxteTia.ControlsImpl
                             NColor nc = new NColor();
                             if (menuItem.IsEnabled)
                             {
-                                nc.Type = NColor.SystemType.Text.ToString();
+                                nc.Type = NColor.SystemType.TEXT_SYSCOLOR.ToString();
                             }
                             else
                             {
-                                nc.Type = NColor.SystemType.TextDisabled.ToString();
+                                nc.Type = NColor.SystemType.TEXTINACTIVE_SYSCOLOR.ToString();
                             }
                             textBlock.Foreground = NWidgetToWpf.GetColorBrush(mainWindow, nc);
                         }
