@@ -74,6 +74,58 @@ namespace Tests.Communication
             Assert.Empty(notice.MainWindows);
         }
 
+        [Fact]
+        public void EveryWidgetKindComesDecodedAsItsClassAndAnUnknownOneAsAPlainWidget()
+        {
+            server.WriteLine(("GUI {'CommandType':'GUI','HasGUIData':'True','MainWindows':[{'Tag':'desktop1','WidgetAdded':{'ViewContainer':'settings','ViewTag':'geom1',"
+                + "'Widget':{'Type':'NCard','Tag':'card1','Title':'Size','CardPackToVisible':true,'Children':["
+                + "{'Type':'NButton','BigButton':true,'Icon':{'Name':'build.png'}},{'Type':'NToggleButton','Selected':true},{'Type':'NCheckBox','Text':'Auto'},{'Type':'NRadioButton','Tag':'linear'},"
+                + "{'Type':'NCheckBorderPanel','Selected':true,'Children':[{'Type':'NLabel','Text':'Limit'}]},"
+                + "{'Type':'NComboBox','Values':['mm','m'],'Descriptions':['Millimetre','Metre'],'Value':'m','IsEditable':true},{'Type':'NListBox','Values':['a','b'],'Selection':[1],'SelectionMode':'MULTIPLE'},"
+                + "{'Type':'NLabel','Icon':{'Name':'info.png'}},{'Type':'NHyperlink','Url':'http://localhost/doc'},{'Type':'NDivider','Text':'Mesh'},{'Type':'NEquationLabel','Text':'x^2'},"
+                + "{'Type':'NTable','Headers':['Name','On'],'ColumnTypes':['TEXT','BOOLEAN'],'EditableColumns':[false,true],'Content':[['a','True']],'SelectionMode':'SINGLE'},{'Type':'NDisplayTable','IsBlocking':true},"
+                + "{'Type':'NTabbedPane','Preload':true,'Tabs':[{'Type':'NAbstractContainer','Tag':'tab1','Children':[{'Type':'NSlider','Minimum':1,'Maximum':5}]}]},"
+                + "{'Type':'NCardPack','Children':[{'Type':'NCard','Tag':'card2'}]},{'Type':'NCardStack','Border':true},{'Type':'NSingleCard'},"
+                + "{'Type':'NColorPicker','Color':{'Red':255,'Alpha':255}},{'Type':'NProgressBar','Value':40,'Maximum':100},{'Type':'NCanvas3D','TargetAxis':'graphics1'},"
+                + "{'Type':'NPaintPanel','Width':200,'Paintables':[{'Type':'NQualityHistogramPainter','PaintableTag':'quality'}]},{'Type':'NFromANewerServer','Tag':'later'}]}}}]}").Replace('\'', '"'));
+
+            Assert.True(gui.Handled.Wait(10000));
+            NCard card = Assert.IsType<NCard>(gui.Queued[0].GetMainWindow("desktop1").WidgetAdded.Widget);
+            Assert.Equal("Size", card.Title);
+            Assert.True(card.CardPackToVisible);
+            List<NWidget> w = card.Children;
+            Assert.Equal(new[] { typeof(NButton), typeof(NToggleButton), typeof(NCheckBox), typeof(NRadioButton), typeof(NCheckBorderPanel), typeof(NComboBox), typeof(NListBox),
+                typeof(NLabel), typeof(NHyperlink), typeof(NDivider), typeof(NEquationLabel), typeof(NTable), typeof(NDisplayTable), typeof(NTabbedPane),
+                typeof(NCardPack), typeof(NCardStack), typeof(NSingleCard), typeof(NColorPicker), typeof(NProgressBar), typeof(NCanvas3D), typeof(NPaintPanel), typeof(NWidget) },
+                w.ConvertAll(x => x.GetType()));
+            Assert.True(((NButton)w[0]).BigButton && ((NToggleButton)w[1]).Selected && ((NCheckBorderPanel)w[4]).Selected);
+            Assert.Equal("build.png", ((NButton)w[0]).Icon.Name);
+            Assert.IsType<NLabel>(((NCheckBorderPanel)w[4]).Children[0]);
+            NComboBox combo = (NComboBox)w[5];
+            Assert.Equal(new[] { "mm", "m" }, combo.Values);
+            Assert.Equal("Metre", combo.Descriptions[1]);
+            Assert.True(combo.IsEditable);
+            Assert.Equal(new[] { 1 }, ((NListBox)w[6]).Selection);
+            Assert.Equal("info.png", ((NLabel)w[7]).Icon.Name);
+            Assert.Equal("http://localhost/doc", ((NHyperlink)w[8]).Url);
+            NTable table = (NTable)w[11];
+            Assert.Equal("BOOLEAN", table.ColumnTypes[1]);
+            Assert.Equal(new[] { false, true }, table.EditableColumns);
+            Assert.Equal("True", table.Content[0][1]);
+            Assert.True(((NDisplayTable)w[12]).IsBlocking);
+            NTabbedPane pane = (NTabbedPane)w[13];
+            Assert.True(pane.Preload);
+            NSlider slider = Assert.IsType<NSlider>(((NAbstractContainer)pane.Tabs[0]).Children[0]);
+            Assert.Equal(5, slider.Maximum);
+            Assert.Equal("card2", Assert.IsType<NCard>(((NCardPack)w[14]).Children[0]).Tag);
+            Assert.True(((NCardStack)w[15]).Border);
+            Assert.Equal(255, ((NColorPicker)w[17]).Color.Red);
+            Assert.Equal(40, ((NProgressBar)w[18]).Value);
+            Assert.Equal("graphics1", ((NCanvas3D)w[19]).TargetAxis);
+            Assert.Equal("quality", Assert.IsType<NQualityHistogramPainter>(((NPaintPanel)w[20]).Paintables[0]).PaintableTag);
+            Assert.Equal("later", w[21].Tag);
+        }
+
         /// <summary>
         /// A command as the desktop's commands are made, dropped after dispose or for a closed view
         /// where it says so.

@@ -1,12 +1,20 @@
 using System;
+using System.Collections.Generic;
 
 namespace Rennetor.NData
 {
     /// <summary>
-    /// A widget that holds others, with an optional background image and how it is placed.
+    /// A widget that holds others (those sent with it, and those added to it later), in a frame
+    /// with or without a title, with an optional background image and how it is placed.
     /// </summary>
     public class NAbstractContainer : NWidget
     {
+        public List<NWidget> Children { get; set; }
+
+        public string Title { get; set; }
+
+        public bool Border { get; set; }
+
         public string BgImage { get; set; }
 
         public string BgImageHorMode { get; set; }

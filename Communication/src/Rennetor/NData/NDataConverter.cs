@@ -6,7 +6,9 @@ namespace Rennetor.NData
 {
     /// <summary>
     /// Reads GUI data whose JSON names its class in "Type", a class of Rennetor.NData deriving from
-    /// the one declared, as the CAD operations are named; without "Type", the declared class.
+    /// the one declared, as the CAD operations are named; without "Type", or with a name of no such
+    /// class, the declared class (which the client then leaves aside, e.g. a widget it has no
+    /// control for).
     /// </summary>
     public class NDataConverter : JsonConverter
     {
@@ -34,7 +36,7 @@ namespace Rennetor.NData
                 type = typeof(NDataConverter).Assembly.GetType("Rennetor.NData." + name);
                 if (type == null || !objectType.IsAssignableFrom(type))
                 {
-                    throw new JsonSerializationException("Unknown " + objectType.Name + " " + name);
+                    type = objectType;
                 }
             }
             object value = Activator.CreateInstance(type);
