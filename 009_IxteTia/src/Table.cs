@@ -10,7 +10,8 @@ namespace IxteTia
 {
     /// <summary>
     /// A server table: a grid over a TableModel (its DataContext). Edited cells, the selected rows
-    /// and header clicks go to the server as table changes of the widget its Tag names.
+    /// and header clicks go to the server as table changes (a display table's as display table
+    /// changes) of the widget its Tag names.
     /// </summary>
     public class Table : ContentControl
     {
@@ -26,8 +27,16 @@ namespace IxteTia
             TableGrid.CellEditEnding += OnCellEditEnding;
             TableGrid.SelectionChanged += OnSelectionChanged;
             TableGrid.HeaderClicked += (s, e) =>
-                Send(WidgetTableChangeCommand.ChangeType.CLICKED_COLUMN_HEADER, -1, e.Column, TableGrid.SortedColumn.ToString());
+                Send(WidgetTableChangeCommand.ChangeType.CLICKED_COLUMN_HEADER, -1, e.Column, TableGrid.SortedColumn.ToString(), new List<int>());
         }
+
+        /// <summary>
+        /// A table that only shows its rows: its selection and header clicks go as display table
+        /// changes, blocking ones when IsBlocking.
+        /// </summary>
+        public bool IsDisplayTable { get; set; }
+
+        public bool IsBlocking { get; set; }
 
         public TableDataGrid TableGrid { get; private set; }
 
@@ -41,11 +50,18 @@ namespace IxteTia
             get { return DataContext as TableModel; }
         }
 
-        private void Send(WidgetTableChangeCommand.ChangeType type, int row, int column, string value)
+        private void Send(WidgetTableChangeCommand.ChangeType type, int row, int column, string value, List<int> rows = null)
         {
             WidgetPath widgetPath = Tag as WidgetPath;
             if (TableGrid.IsMute || widgetPath == null || widgetPath.IsMute || mainWindow == null)
             {
+                return;
+            }
+            if (IsDisplayTable && rows != null)
+            {
+                WidgetDisplayTableChangeCommand.ChangeType displayType = type == WidgetTableChangeCommand.ChangeType.SELECT
+                    ? WidgetDisplayTableChangeCommand.ChangeType.SELECT : WidgetDisplayTableChangeCommand.ChangeType.CLICKED_COLUMN_HEADER;
+                mainWindow.CommandManager.Run(new WidgetDisplayTableChangeCommand(mainWindow, widgetPath.PathTag, widgetPath.ViewTag, displayType, rows, value, IsBlocking));
                 return;
             }
             mainWindow.CommandManager.Run(new WidgetTableChangeCommand(mainWindow, widgetPath.PathTag, widgetPath.ViewTag, type, row, column, value));
@@ -95,7 +111,7 @@ namespace IxteTia
                 }
             }
             rows.Sort();
-            Send(WidgetTableChangeCommand.ChangeType.SELECT, rows.Count > 0 ? rows[0] : -1, -1, string.Join(",", rows));
+            Send(WidgetTableChangeCommand.ChangeType.SELECT, rows.Count > 0 ? rows[0] : -1, -1, string.Join(",", rows), rows);
         }
 
         /// <summary>

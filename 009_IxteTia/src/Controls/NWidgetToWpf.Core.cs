@@ -73,8 +73,8 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// Builds the widget into the panel, by its kind; null for a kind this builder has no
-        /// control for. The widget goes under its parent when the panel holds it (the server adds
+        /// Builds the widget into the panel, by its kind (a container with the widgets sent with
+        /// it); null for a kind this builder has no control for. The widget goes under its parent when the panel holds it (the server adds
         /// the widgets of a view one by one, each naming its place by its path tag), else into
         /// the panel itself.
         /// </summary>
@@ -121,6 +121,11 @@ namespace IxteTia.Controls
             if (widget is NAbstractContainer)
             {
                 return AddPanel(panel, (NAbstractContainer)widget);
+            }
+            FrameworkElement control = AddControl(panel, widget);
+            if (control != null)
+            {
+                return control;
             }
             Rennetor.Logging.Logger.Log("No control for widget " + widget.PathTag + " (" + widget.GetType().Name + ")");
             return null;
@@ -255,14 +260,61 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// A grid for the container's widgets (which the server adds into it afterwards).
+        /// A container: a grid for its widgets (a stack panel for a card stack, a canvas when its
+        /// widgets have fixed places), in a check box's frame, a titled frame or an untitled one
+        /// as it asks; a card's WidgetPath carries its card tag. The widgets sent with it are
+        /// built into it; the server may add more afterwards. Checking the check box's frame
+        /// tells the server.
         /// </summary>
         public FrameworkElement AddPanel(Panel panel, NAbstractContainer container)
         {
-            Grid grid = new Grid();
-            grid.ShowGridLines = ShowGridLines;
-            addToGrid(panel, grid, container);
-            return grid;
+            Panel inner;
+            if (container is NCardStack)
+            {
+                inner = new StackPanel();
+            }
+            else if (container.Children != null && container.Children.Exists(c => c.FixedLayoutInfo != null))
+            {
+                inner = new FixedPanelCanvas();
+            }
+            else
+            {
+                inner = new Grid { ShowGridLines = ShowGridLines };
+            }
+            FrameworkElement control = inner;
+            NCheckBorderPanel nCheckBorderPanel = container as NCheckBorderPanel;
+            if (nCheckBorderPanel != null)
+            {
+                CheckBorderPanel checkBorderPanel = new CheckBorderPanel();
+                checkBorderPanel.CheckBoxContent = container.Title;
+                checkBorderPanel.IsCheckBoxChecked = nCheckBorderPanel.Selected;
+                checkBorderPanel.PanelContent = inner;
+                RoutedEventHandler changed = (s, e) => SendChange(checkBorderPanel, WidgetChangeCommand.ChangeWidgetType.CHECKBORDERPANEL,
+                    checkBorderPanel.IsCheckBoxChecked.ToString());
+                checkBorderPanel.BorderCheckBox.Checked += changed;
+                checkBorderPanel.BorderCheckBox.Unchecked += changed;
+                control = checkBorderPanel;
+            }
+            else if (container.Title != null)
+            {
+                // Underscores doubled, as in a title changed later: no access keys.
+                control = new BorderPanel { LabelContent = container.Title.Replace("_", "__"), PanelContent = inner };
+            }
+            else if (container.Border)
+            {
+                UntitledBorderPanel untitledBorderPanel = new UntitledBorderPanel();
+                untitledBorderPanel.PanelBorder.Child = inner;
+                control = untitledBorderPanel;
+            }
+            addToGrid(panel, control, container);
+            NCard card = container as NCard;
+            if (card != null)
+            {
+                ((WidgetPath)control.Tag).CardTag = card.Tag;
+                ((WidgetPath)control.Tag).CardPackToVisible = card.CardPackToVisible;
+            }
+            AddChildren(inner, container);
+            return control;
         }
 
         /// <summary>
@@ -314,12 +366,13 @@ namespace IxteTia.Controls
                 section.SectionExpander.Collapsed += changed;
             }
             addToGrid(panel, section, nSection);
+            AddChildren(section.SectionGrid, nSection);
             return section;
         }
 
         /// <summary>
         /// Adds a tab to the tab pane: its header (its title comes as a change) and a grid as its
-        /// page for the tab's widgets.
+        /// page for the tab's widgets (those sent with it built into it).
         /// </summary>
         public void AddTabToTabbedPane(TabPane tabPane, NWidget tab)
         {
@@ -333,6 +386,7 @@ namespace IxteTia.Controls
             tabItem.IsEnabled = tab.IsEnabled;
             tabItem.Visibility = tab.IsVisible ? Visibility.Visible : Visibility.Collapsed;
             tabPane.Items.Add(tabItem);
+            AddChildren(page, tab as NAbstractContainer);
         }
 
         /// <summary>

@@ -11,6 +11,11 @@ namespace IxteTia.Controls
     {
         private readonly Dictionary<string, Painter> painters = new Dictionary<string, Painter>();
 
+        public void AddPainter(Painter painter)
+        {
+            painters[painter.PaintableTag] = painter;
+        }
+
         public bool HasPainter(string paintableTag)
         {
             return paintableTag != null && painters.ContainsKey(paintableTag);

@@ -31,8 +31,8 @@ namespace IxteTia.Controls
         public bool BigButton { get; set; }
 
         /// <summary>
-        /// For a card of a card pack: the card's tag, and whether the pack shows when the card is
-        /// selected.
+        /// For a card of a card pack: the card's tag, and whether it gives up its space (collapses)
+        /// while another card is selected, else it keeps it hidden.
         /// </summary>
         public string CardTag { get; set; }
 
