@@ -81,31 +81,11 @@ namespace Tests.Communication
         }
 
         [Fact]
-        public void AFormEditorAndTheServersStateOfItAreDecoded()
-        {
-            server.WriteLine(("GUI {'CommandType':'GUI','HasGUIData':'True','MainWindows':[{'Tag':'desktop1',"
-                + "'WidgetAdded':{'ViewContainer':'editor1','ViewTag':'form1','Widget':{'Type':'NFormView','PathTag':'form1','HorizontalMargin':10,'VerticalMargin':5}},"
-                + "'WidgetChanges':[{'ChangeType':'set_value','WidgetType':'formproperty','PathTag':'form1','ViewContainer':'editor1',"
-                + "'FormProperty':{'EntityPaths':['form1__b1'],'Selected':['on'],'Xpos':[30],'Ypos':[40],'Zpos':[1],'Width':[80],'Height':[20],'SelectedCells':[[2,1]]}}]}]}").Replace('\'', '"'));
-
-            Assert.True(gui.Handled.Wait(10000));
-            NMainWindow window = gui.Queued[0].GetMainWindow("desktop1");
-            NFormView formView = Assert.IsType<NFormView>(window.WidgetAdded.Widget);
-            Assert.Equal(10, formView.HorizontalMargin);
-            NWidgetChange change = window.WidgetChanges[0];
-            Assert.Equal(NWidgetChange.WidgetType.formproperty, change.GetWidgetType());
-            NFormProperty state = change.FormProperty;
-            Assert.Equal(new[] { "form1__b1" }, state.EntityPaths);
-            Assert.Equal(new[] { 30 }, state.Xpos);
-            Assert.Equal(new[] { 2, 1 }, state.SelectedCells[0]);
-            Assert.Null(state.HorizontalMargin);
-            Assert.Null(state.SelectedRows);
-        }
-
-        [Fact]
         public void EveryWidgetKindComesDecodedAsItsClassAndAnUnknownOneAsAPlainWidget()
         {
-            server.WriteLine(("GUI {'CommandType':'GUI','HasGUIData':'True','MainWindows':[{'Tag':'desktop1','WidgetAdded':{'ViewContainer':'settings','ViewTag':'geom1',"
+            server.WriteLine(("GUI {'CommandType':'GUI','HasGUIData':'True','MainWindows':[{'Tag':'desktop1',"
+                + "'WidgetChanges':[{'ChangeType':'set_value','WidgetType':'formproperty','PathTag':'form1','ViewContainer':'editor1',"
+                + "'FormProperty':{'EntityPaths':['form1__b1'],'Xpos':[30],'SelectedCells':[[2,1]]}}],'WidgetAdded':{'ViewContainer':'settings','ViewTag':'geom1',"
                 + "'Widget':{'Type':'NCard','Tag':'card1','Title':'Size','CardPackToVisible':true,'Children':["
                 + "{'Type':'NButton','BigButton':true,'Icon':{'Name':'build.png'}},{'Type':'NToggleButton','Selected':true},{'Type':'NCheckBox','Text':'Auto'},{'Type':'NRadioButton','Tag':'linear'},"
                 + "{'Type':'NCheckBorderPanel','Selected':true,'Children':[{'Type':'NLabel','Text':'Limit'}]},"
@@ -115,7 +95,7 @@ namespace Tests.Communication
                 + "{'Type':'NTabbedPane','Preload':true,'Tabs':[{'Type':'NAbstractContainer','Tag':'tab1','Children':[{'Type':'NSlider','Minimum':1,'Maximum':5}]}]},"
                 + "{'Type':'NCardPack','Children':[{'Type':'NCard','Tag':'card2'}]},{'Type':'NCardStack','Border':true},{'Type':'NSingleCard'},"
                 + "{'Type':'NColorPicker','Color':{'Red':255,'Alpha':255}},{'Type':'NProgressBar','Value':40,'Maximum':100},{'Type':'NCanvas3D','TargetAxis':'graphics1'},"
-                + "{'Type':'NPaintPanel','Width':200,'Paintables':[{'Type':'NQualityHistogramPainter','PaintableTag':'quality'}]},{'Type':'NFromANewerServer','Tag':'later'}]}}}]}").Replace('\'', '"'));
+                + "{'Type':'NPaintPanel','Width':200,'Paintables':[{'Type':'NQualityHistogramPainter','PaintableTag':'quality'}]},{'Type':'NFormView','HorizontalMargin':10},{'Type':'NFromANewerServer','Tag':'later'}]}}}]}").Replace('\'', '"'));
 
             Assert.True(gui.Handled.Wait(10000));
             NCard card = Assert.IsType<NCard>(gui.Queued[0].GetMainWindow("desktop1").WidgetAdded.Widget);
@@ -124,7 +104,7 @@ namespace Tests.Communication
             List<NWidget> w = card.Children;
             Assert.Equal(new[] { typeof(NButton), typeof(NToggleButton), typeof(NCheckBox), typeof(NRadioButton), typeof(NCheckBorderPanel), typeof(NComboBox), typeof(NListBox),
                 typeof(NLabel), typeof(NHyperlink), typeof(NDivider), typeof(NEquationLabel), typeof(NTable), typeof(NDisplayTable), typeof(NTabbedPane),
-                typeof(NCardPack), typeof(NCardStack), typeof(NSingleCard), typeof(NColorPicker), typeof(NProgressBar), typeof(NCanvas3D), typeof(NPaintPanel), typeof(NWidget) },
+                typeof(NCardPack), typeof(NCardStack), typeof(NSingleCard), typeof(NColorPicker), typeof(NProgressBar), typeof(NCanvas3D), typeof(NPaintPanel), typeof(NFormView), typeof(NWidget) },
                 w.ConvertAll(x => x.GetType()));
             Assert.True(((NButton)w[0]).BigButton && ((NToggleButton)w[1]).Selected && ((NCheckBorderPanel)w[4]).Selected);
             Assert.Equal("build.png", ((NButton)w[0]).Icon.Name);
@@ -151,7 +131,18 @@ namespace Tests.Communication
             Assert.Equal(40, ((NProgressBar)w[18]).Value);
             Assert.Equal("graphics1", ((NCanvas3D)w[19]).TargetAxis);
             Assert.Equal("quality", Assert.IsType<NQualityHistogramPainter>(((NPaintPanel)w[20]).Paintables[0]).PaintableTag);
-            Assert.Equal("later", w[21].Tag);
+            Assert.Equal(10, ((NFormView)w[21]).HorizontalMargin);
+            Assert.Equal("later", w[22].Tag);
+
+            // The server's state of a form editor comes with a formproperty change; what it leaves out stays null.
+            NWidgetChange change = gui.Queued[0].GetMainWindow("desktop1").WidgetChanges[0];
+            Assert.Equal(NWidgetChange.WidgetType.formproperty, change.GetWidgetType());
+            NFormProperty state = change.FormProperty;
+            Assert.Equal(new[] { "form1__b1" }, state.EntityPaths);
+            Assert.Equal(new[] { 30 }, state.Xpos);
+            Assert.Equal(new[] { 2, 1 }, state.SelectedCells[0]);
+            Assert.Null(state.HorizontalMargin);
+            Assert.Null(state.SelectedRows);
         }
 
         /// <summary>
