@@ -92,6 +92,7 @@ namespace IxteTia.ControlsImpl
         private RibbonControls.Ribbon ribbon;
 
         private string selectedTab;
+        private string applicationMenuTag;
         private bool restoreSelectedTab = false;
 
         private bool minimizeMute = false;
@@ -415,16 +416,19 @@ namespace IxteTia.ControlsImpl
                     }
                 }
             }
-            // A new DropDownOpened handler is added each time the menu is filled, while
-            // ensureApplicationMenuCreated keeps the same menu object; the backend menu state is
+            // The menu object is kept by ensureApplicationMenuCreated, so its DropDownOpened
+            // handler is hooked once, for the menu last filled; the backend menu state is
             // refreshed synchronously before the dropdown shows.
-            ribbon.ApplicationMenu.DropDownOpened += delegate (object s, System.EventArgs a)
-            {
-                Command cmd = new UpdateDesktopMenuCommand(mainWindow, nMenu.Tag);
-                mainWindow.CommandManager.RunAndWait(cmd);
-            };
+            applicationMenuTag = nMenu.Tag;
+            ribbon.ApplicationMenu.DropDownOpened -= ApplicationMenu_DropDownOpened;
+            ribbon.ApplicationMenu.DropDownOpened += ApplicationMenu_DropDownOpened;
 
             return numMenuItems;
+        }
+
+        private void ApplicationMenu_DropDownOpened(object sender, EventArgs e)
+        {
+            mainWindow.CommandManager.RunAndWait(new UpdateDesktopMenuCommand(mainWindow, applicationMenuTag));
         }
 
 
