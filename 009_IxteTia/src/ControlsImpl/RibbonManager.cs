@@ -120,6 +120,7 @@ namespace IxteTia.ControlsImpl
             }
 
             addEventHandlers();
+            AddRibbonContextMenu(ribbon);
         }
 
         public FrameworkElement GetControl (string name)
@@ -605,7 +606,6 @@ namespace IxteTia.ControlsImpl
 
         public void FillRibbon(NRibbon nRibbon)
         {
-            AddRibbonContextMenu(ribbon);
             bool hasAppTabs = false;
             List<NMenu> tabs = nRibbon.Tabs;
             // If an application file menu is present, the plain file menu is skipped below, so
