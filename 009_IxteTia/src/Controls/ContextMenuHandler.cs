@@ -7,8 +7,8 @@ namespace IxteTia.Controls
 {
     /// <summary>
     /// Fills a widget's context menu from the server when it opens: the menu is asked for with the
-    /// widget's path tag (its Tag, a WidgetPath, or the tag itself on a canvas) and shown only
-    /// when the server gives one. While the menu is open the window's keyboard shortcuts are off.
+    /// widget's path tag (its Tag, a WidgetPath, or the tag itself on a canvas) and view tag, which
+    /// its actions are run with, and shown only when the server gives one. While the menu is open the window's keyboard shortcuts are off.
     /// </summary>
     public class ContextMenuHandler
     {
@@ -29,8 +29,9 @@ namespace IxteTia.Controls
                 e.Handled = true;
                 return;
             }
-            CommandAnswer answer = mainWindow.CommandManager.RunAndWait(new GetContextMenuCommand(mainWindow, pathTag, control.Name, control.Tag is WidgetPath ? ((WidgetPath)control.Tag).ViewTag : null));
-            if (answer == null || answer.Menu == null || !WidgetUtil.GetContextMenu(mainWindow, control.ContextMenu, answer.Menu, null))
+            string viewTag = control.Tag is WidgetPath ? ((WidgetPath)control.Tag).ViewTag : null;
+            CommandAnswer answer = mainWindow.CommandManager.RunAndWait(new GetContextMenuCommand(mainWindow, pathTag, control.Name, viewTag));
+            if (answer == null || answer.Menu == null || !WidgetUtil.GetContextMenu(mainWindow, control.ContextMenu, answer.Menu, viewTag))
             {
                 e.Handled = true;
             }
