@@ -125,9 +125,11 @@ namespace IxteTia.ControlsImpl
 
         public FrameworkElement GetControl (string name)
         {
-            // Quick access toolbar items are named with the Toolbar context prefix plus QUICKMENU,
-            // so this prefix routes the search to the toolbar instead of the tabs.
-            if (name.StartsWith(((NAction.ActionContextType)NAction.ActionContextType.Toolbar).ToString() + QUICKMENU))
+            // Quick access toolbar items are named with the Toolbar (or quick access menu button)
+            // context prefix plus QUICKMENU, so this prefix routes the search to the toolbar
+            // instead of the tabs.
+            if (name.StartsWith(((NAction.ActionContextType)NAction.ActionContextType.Toolbar).ToString() + QUICKMENU)
+                    || name.StartsWith(NAction.ActionContextType.quickaccessmenubutton.ToString() + QUICKMENU))
             {
                 return WidgetUtil.FindLogicalNode(ribbon.QuickAccessToolBar, name);
             }
