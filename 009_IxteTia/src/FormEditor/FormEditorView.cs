@@ -54,8 +54,9 @@ namespace IxteTia.FormEditor
             manager.Widgets.RemoveAll(w => w.Widget == visualRemoved);
             manager.SelectedWidgets.RemoveAll(w => w.Widget == visualRemoved);
             FrameworkElement control = visualAdded as FrameworkElement;
-            // A widget hidden in the editor stands in a wrapper.
-            FrameworkElement inner = control is ContentControl ? ((ContentControl)control).Content as FrameworkElement : control;
+            // A widget hidden in the editor stands in a wrapper (buttons, labels, tables... are
+            // content controls themselves).
+            FrameworkElement inner = control != null && "FormObjectInvisibleWrapper".Equals(control.Tag) ? ((ContentControl)control).Content as FrameworkElement : control;
             WidgetPath path = inner != null ? inner.Tag as WidgetPath : null;
             if (path == null)
             {
