@@ -273,7 +273,8 @@ namespace IxteTia.Controls
         /// <summary>
         /// A container: a grid for its widgets (a stack panel for a card stack, a canvas when its
         /// widgets have fixed places), in a check box's frame, a titled frame or an untitled one
-        /// as it asks; a card's WidgetPath carries its card tag. The widgets sent with it are
+        /// as it asks (not a card pack, stack or single card: the updates take its cards as the
+        /// panel's children); a card's WidgetPath carries its card tag. The widgets sent with it are
         /// built into it; the server may add more afterwards. Checking the check box's frame
         /// tells the server.
         /// </summary>
@@ -293,6 +294,7 @@ namespace IxteTia.Controls
                 inner = new Grid { ShowGridLines = ShowGridLines };
             }
             FrameworkElement control = inner;
+            bool cardHolder = container is NCardPack || container is NCardStack || container is NSingleCard;
             NCheckBorderPanel nCheckBorderPanel = container as NCheckBorderPanel;
             if (nCheckBorderPanel != null)
             {
@@ -306,12 +308,12 @@ namespace IxteTia.Controls
                 checkBorderPanel.BorderCheckBox.Unchecked += changed;
                 control = checkBorderPanel;
             }
-            else if (container.Title != null)
+            else if (container.Title != null && !cardHolder)
             {
                 // Underscores doubled, as in a title changed later: no access keys.
                 control = new BorderPanel { LabelContent = container.Title.Replace("_", "__"), PanelContent = inner };
             }
-            else if (container.Border)
+            else if (container.Border && !cardHolder)
             {
                 UntitledBorderPanel untitledBorderPanel = new UntitledBorderPanel();
                 untitledBorderPanel.PanelBorder.Child = inner;
