@@ -353,7 +353,7 @@ namespace IxteTia.Controls
 
         /// <summary>
         /// A form editor: its sketch canvas, scrolled, with the editor's data (the form's margins)
-        /// as its DataContext; the form's widgets are then added onto the canvas.
+        /// as its DataContext; the form's widgets (sent with it, or added later) go onto the canvas.
         /// </summary>
         public FrameworkElement AddFormView(Panel panel, NFormView formView)
         {
@@ -365,6 +365,7 @@ namespace IxteTia.Controls
             scrollViewer.DataContext = manager;
             scrollViewer.Content = new FormEditorView(mainWindow, manager);
             addToGrid(panel, scrollViewer, formView);
+            AddChildren((Panel)scrollViewer.Content, formView);
             return scrollViewer;
         }
 
