@@ -52,7 +52,7 @@ namespace IxteTia.XFiles
 
             xDlg.X.Player.Execute(() =>
             {
-                Control widget = xDlg.GetControl(widgetTag);
+                FrameworkElement widget = xDlg.GetFrameworkElement(widgetTag);
                 output = widget.IsEnabled;
             });
 
@@ -303,7 +303,7 @@ namespace IxteTia.XFiles
 
             xDlg.X.Player.Execute(() =>
             {
-                Control widget = xDlg.GetControl(widgetTag);
+                FrameworkElement widget = xDlg.GetFrameworkElement(widgetTag);
 
                 Object temp = widget.ToolTip;
                 // Only a ToolTip object with string content gives text. A plain string tooltip, or
