@@ -36,11 +36,6 @@ namespace Rennetor.Communication
             get { return connected; }
         }
 
-        public override bool SingleProcess
-        {
-            get { return true; }
-        }
-
         /// <summary>
         /// The listener hears when the connection is lost, after the error handler.
         /// </summary>

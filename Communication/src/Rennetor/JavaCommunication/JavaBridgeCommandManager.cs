@@ -24,11 +24,12 @@ namespace Rennetor.JavaCommunication
         private readonly Process backEnd;
 
         /// <summary>
-        /// A reconnect starts a new local back end rather than going through the connect dialog.
+        /// The desktop and its back end on one machine: a server-requested disconnect goes through
+        /// the connect dialog to a server, leaving the local back end.
         /// </summary>
         public override bool SingleProcess
         {
-            get { return false; }
+            get { return true; }
         }
 
         public JavaBridgeCommandManager(ICommandAnswerHandler[] answerHandlers, IClientBlocker[] blockers, ICommunicationErrorHandler errorHandler, bool devPlugins, List<string> jvmArgs)
