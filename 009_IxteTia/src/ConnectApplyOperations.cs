@@ -88,9 +88,9 @@ namespace IxteTia
                 return ApplyResult.CLOSEDIALOG;
             }
 
-            // Server busy?
+            // Server busy, or held by another client? Its callback runs once this step is over.
             ServerAnswerType authServerAnswer = authAnswer.ServerAnswer();
-            if (authServerAnswer == ServerAnswerType.ServerBusy)
+            if (authServerAnswer == ServerAnswerType.ServerBusy || authServerAnswer == ServerAnswerType.Locked)
             {
                 return ApplyResult.SERVER_BUSY;
             }

@@ -187,6 +187,39 @@ namespace Tests.Communication
             }
         }
 
+        /// <summary>
+        /// The desktop's connect step: the sign-in carries the callbacks, and the Locked answer
+        /// runs the take-over with the holder's session, which a new client names to end it.
+        /// </summary>
+        [Fact]
+        public void ASignInToAHeldServerRunsItsTakeOverWhichEndsTheHoldersSession()
+        {
+            Connect("secret");
+            CsServerLocator locator = CsServerLocator.of("localhost", server.Port, false);
+            using (var bob = new WebSocketBridgeCommandManager(null, null, errors))
+            using (var takingOver = new WebSocketBridgeCommandManager(null, null, errors))
+            {
+                var tookOver = new ManualResetEventSlim();
+                var unlock = new UnlockServerCallback(session =>
+                {
+                    bob.Dispose();
+                    takingOver.NewClient(locator, ClientType.NORMAL, null, null, session);
+                    tookOver.Set();
+                }, null);
+                bob.NewClient(locator, ClientType.NORMAL, null);
+                bob.Username = takingOver.Username = "bob";
+                bob.PasswordHash = takingOver.PasswordHash = new string(SecurityUtil.Encrypt("pw".ToCharArray()));
+                bob.RunAndWait(new ConnectCommand());
+                CommandAnswer answer = bob.RunAndWait(AutenticateCommandBase.create(bob, new ServerBusyCallback(null, null), unlock));
+
+                Assert.Equal(ServerAnswerType.Locked, answer.ServerAnswer());
+                Assert.True(tookOver.Wait(5000));
+                Assert.True(SpinWait.SpinUntil(() => !manager.IsConnected, 5000));
+                takingOver.RunAndWait(new ConnectCommand());
+                Assert.Equal(ServerAnswerType.Done, takingOver.RunAndWait(AutenticateCommandBase.create(takingOver, null, null)).ServerAnswer());
+            }
+        }
+
         private CommandAnswer Item(NAPIReturnValue list, int origSize, int item)
         {
             BridgeCommand loop = new BridgeCommand(BridgeCommand.CommandType.LOOP);

@@ -43,6 +43,8 @@ namespace Tests.ModelApi
             fileManager.CommandManager = Manager;
             typeof(APIEngine).GetField("fileManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, fileManager);
             typeof(APIEngine).GetField("commandAnswerHandler", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, answerHandler);
+            // A busy handler set before connecting goes to the new answer handler, as APIEngine.Connect copies it.
+            APIEngine.ServerBusyHandler = APIEngine.ServerBusyHandler;
             APIEngine.CommandManager = Manager;
 
             CsServerLocator locator = CsServerLocator.of("localhost", Server.Port, false);

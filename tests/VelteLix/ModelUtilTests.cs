@@ -135,9 +135,10 @@ namespace Tests.ModelApi
             ModelUtil.disconnect();
             using (connection.SignIn("bob", "pw"))
             {
-                connection.Connect();
+                // The sign-in already hears that bob holds the server; with a busy handler it goes on.
                 var busy = new RecordingBusyHandler();
                 ModelUtil.setServerBusyHandler(busy);
+                connection.Connect();
 
                 CsException inUse = Assert.Throws<CsException>(() => ModelUtil.tags());
 

@@ -15,10 +15,11 @@ namespace Rennetor.Server
     /// Reads the client's commands (JSON: Id, Type, Parameters, Attachments in Base64) and answers
     /// each with a message of the same Id. Only NEW_CLIENT, CONNECT and AUTHENTICATE are taken
     /// before the user has signed in; a refusal is an answer with an Error. The first user signed
-    /// in holds the server: other users' API calls are answered Locked while that session is
-    /// open. A change of a model is pushed (Id 0) as a conflict to the other sessions that asked
-    /// for conflict notices; clearing it brings the model's tag to refresh. Any other command (the
-    /// desktop's) is acknowledged and written out.
+    /// in holds the server: other users' sign-ins and API calls are answered Locked (with the
+    /// holder's session) while that session is open, and a new client that names that session to
+    /// disconnect ends it. A change of a model is pushed (Id 0) as a conflict to the other
+    /// sessions that asked for conflict notices; clearing it brings the model's tag to refresh.
+    /// Any other command (the desktop's) is acknowledged and written out.
     /// </summary>
     public partial class Session
     {
@@ -141,8 +142,23 @@ namespace Rennetor.Server
                 return false;
             }
             answer["ServerAnswer"] = "Locked";
-            answer["ServerLockedInfo"] = new JsonObject { ["HostName"] = holder.hostName, ["UserName"] = holder.user };
+            answer["ServerLockedInfo"] = new JsonObject { ["HostName"] = holder.hostName, ["UserName"] = holder.user, ["Session"] = holder.sessionToken };
             return true;
+        }
+
+        /// <summary>
+        /// Ends the session of that token, as a new client that takes the server over asks: it no
+        /// longer holds the server, and its connection is closed.
+        /// </summary>
+        private static void End(string token)
+        {
+            Session ended;
+            lock (open)
+            {
+                ended = open.FirstOrDefault(session => session.sessionToken == token);
+                signedIn.Remove(ended);
+            }
+            ended?.socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None).Wait();
         }
 
         private void PushConflict(int modelId)
@@ -164,6 +180,10 @@ namespace Rennetor.Server
             {
                 case "NEW_CLIENT":
                     clientType = (string)parameters["ClientType"];
+                    if ((string)parameters["DisconnectSessionToken"] is string taken)
+                    {
+                        End(taken);
+                    }
                     answer["SessionToken"] = sessionToken;
                     // The stand-in renders plots itself (an image export draws them), as a graphics server.
                     answer["IsGraphicsServer"] = true;
@@ -199,6 +219,8 @@ namespace Rennetor.Server
                     {
                         signedIn.Add(this);
                     }
+                    // Signed in, but told when another user holds the server, as its calls will be.
+                    Locked(answer);
                     return;
             }
             RequireUser();

@@ -1,4 +1,5 @@
 using Rennetor.Communication;
+using Rennetor.CommunicationUtil;
 
 namespace Rennetor.Command
 {
@@ -7,9 +8,9 @@ namespace Rennetor.Command
     /// </summary>
     public class AutenticateCommandBase : BridgeCommand
     {
-        public object ServerBusyCallback { get; private set; }
+        public ServerBusyCallback ServerBusyCallback { get; private set; }
 
-        public object UnlockServerCallback { get; private set; }
+        public UnlockServerCallback UnlockServerCallback { get; private set; }
 
         protected AutenticateCommandBase(string username, string passwordHash)
             : base(CommandType.AUTHENTICATE)
@@ -20,9 +21,9 @@ namespace Rennetor.Command
 
         /// <summary>
         /// The credentials are read from the manager when the command is made, so they must be
-        /// set on it first. The callbacks are kept for the caller that handles a busy server.
+        /// set on it first. The answer runs the callbacks (a busy or held server).
         /// </summary>
-        public static AutenticateCommandBase create(IBridgeCommandManager manager, object serverBusyCallback, object unlockServerCallback)
+        public static AutenticateCommandBase create(IBridgeCommandManager manager, ServerBusyCallback serverBusyCallback, UnlockServerCallback unlockServerCallback)
         {
             BridgeCommandManager bridgeManager = (BridgeCommandManager)manager;
             return new AutenticateCommandBase(bridgeManager.Username, bridgeManager.PasswordHash)

@@ -8,7 +8,7 @@ namespace Rennetor.Command
     public class ConnectCommand : BridgeCommand
     {
         /// <summary>
-        /// What to do when the server answers that it is busy; kept for the caller.
+        /// What to do when the server answers that it is busy; the answer runs it.
         /// </summary>
         public ServerBusyCallback ServerBusyCallback { get; set; }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Threading;
 using Rennetor.Command;
+using Rennetor.CommunicationUtil;
 using Rennetor.Logging;
 using Rennetor.NData;
 using Util;
@@ -62,7 +64,8 @@ namespace Rennetor.Communication
         /// <summary>
         /// Tells the handlers what the answer to a command they waited for holds beyond its result:
         /// an expired licence, a refusal, a locked server, the connection's first answer, and the
-        /// answer itself, to apply at once.
+        /// answer itself, to apply at once; then the callback of a connect or sign-in that found the
+        /// server busy or held.
         /// </summary>
         protected CommandAnswer HandleAnswer(BridgeCommand command, CommandAnswer answer)
         {
@@ -86,7 +89,37 @@ namespace Rennetor.Communication
                 }
                 handler.HandleEventData(command, answer, true);
             }
+            RunCallback(command, answer);
             return answer;
+        }
+
+        /// <summary>
+        /// A busy server runs the busy callback that the connect or sign-in carries; a server that
+        /// another client holds runs the sign-in's take-over with that client's session, or, with
+        /// none offered, the busy callback's cancel. The action runs once the caller's step is over
+        /// (on the caller's dispatcher, where it has one), as it may start the connect again.
+        /// </summary>
+        private static void RunCallback(BridgeCommand command, CommandAnswer answer)
+        {
+            AutenticateCommandBase signIn = command as AutenticateCommandBase;
+            ServerBusyCallback busy = (command as ConnectCommand)?.ServerBusyCallback ?? signIn?.ServerBusyCallback;
+            Action action = null;
+            if (answer.ServerAnswer() == ServerAnswerType.ServerBusy && busy != null)
+            {
+                action = busy.ServerBusy;
+            }
+            else if (answer.ServerAnswer() == ServerAnswerType.Locked && signIn?.UnlockServerCallback?.UnlockServer != null)
+            {
+                action = () => signIn.UnlockServerCallback.UnlockServer(answer.ServerLockedInfo.Session);
+            }
+            else if (answer.ServerAnswer() == ServerAnswerType.Locked && signIn != null && busy != null)
+            {
+                action = busy.Cancel;
+            }
+            if (action != null)
+            {
+                (SynchronizationContext.Current ?? new SynchronizationContext()).Post(state => action(), null);
+            }
         }
 
         /// <summary>
