@@ -1,17 +1,35 @@
+using System.Collections.Generic;
+
 namespace IxteTia
 {
     /// <summary>
-    /// The graphics canvases cached for one view, by the tag of the widget tree that holds them,
-    /// to be let go when that tree is removed or the view closes. No widget builder of this
-    /// desktop caches a canvas.
+    /// The graphics canvases built into one view, to be let go when the view closes or its
+    /// graphics context goes: the view's own canvas, under no widget tree's tag.
     /// </summary>
     public class CanvasCache
     {
+        private readonly List<CsCustom.Canvas3D> canvases = new List<CsCustom.Canvas3D>();
+
+        public void AddCanvas(CsCustom.Canvas3D canvas)
+        {
+            canvases.Add(canvas);
+        }
+
         /// <summary>
-        /// Lets go of the canvases of the view tag; a null tag, of every canvas of the view.
+        /// Disposes the canvases of the view tag; a null tag, every canvas of the view. None is
+        /// cached under a widget tree's tag.
         /// </summary>
         public void DisposeCanvases(string viewTag)
         {
+            if (viewTag != null)
+            {
+                return;
+            }
+            foreach (CsCustom.Canvas3D canvas in canvases)
+            {
+                canvas.Dispose();
+            }
+            canvases.Clear();
         }
     }
 }

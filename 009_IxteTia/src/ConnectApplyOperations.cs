@@ -212,11 +212,12 @@ namespace IxteTia
             // only inside the handler.
             connectWindow.MainWindow.CommandManager = this.oldCommandManager;
 
-            // The handler runs only once the graphics side reports disconnection, so the old
-            // manager is exited and disposed and the new manager installed only after the teardown
-            // commands below have gone through.
+            // The handler runs only once the graphics side reports disconnection, so the graphics
+            // context is made again, and the old manager is exited and disposed and the new manager
+            // installed, only after the teardown commands below have gone through.
             App.DesktopApplication.GraphicsDisconnectEventHandlers += delegate()
             {
+                connectWindow.MainWindow.MainView.CreateGraphicsContext();
                 oldCommandManager.RunAndWait(new ExitCommand());
                 oldCommandManager.Dispose();
 

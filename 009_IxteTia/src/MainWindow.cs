@@ -830,10 +830,12 @@ public class MainWindow
                 else
                 {
                     // This runs only once the server has processed DisconnectGraphicsCommand. The
+                    // graphics context destroyed below is made again (a CAD window view's too), the
                     // old manager is exited and disposed, and temporary files are removed, before
                     // a new backend is started. CAD window views do not start a new backend here.
                     App.DesktopApplication.GraphicsDisconnectEventHandlers += delegate ()
                     {
+                        MainView.CreateGraphicsContext();
                         oldMgr.RunAndWait(new ExitCommand(clientShutdownDecision));
                         oldMgr.Dispose();
                         App.DesktopApplication.FileManager.RemoveTemporaryFiles();

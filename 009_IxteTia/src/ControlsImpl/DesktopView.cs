@@ -154,6 +154,7 @@ namespace IxteTia.ControlsImpl {
 					canvas.Tag = widgetTag;
 					Grid.SetRow(canvas, 1);
 					blockingDesktop.Children.Add(canvas);
+					GetCanvasCache().AddCanvas(canvas);
 					Content = blockingDesktop;
 					break;
 				case ContentType.CANVAS_GRAPHICS_WPF:

@@ -1,6 +1,7 @@
 // Stand-in for the renderer's managed 3D canvas (CsCustom.Canvas3D), the control in which the
 // native renderer draws a desktop view's graphics. The renderer can't be had here: the canvas
 // draws nothing.
+using System;
 using System.Windows;
 using RallaVik;
 
@@ -10,7 +11,7 @@ namespace CsCustom
     /// The 3D canvas of a desktop view. It draws the renderer events that reach the desktop's
     /// event port for its target axis.
     /// </summary>
-    public class Canvas3D : FrameworkElement, ICanvas3D
+    public class Canvas3D : FrameworkElement, ICanvas3D, IDisposable
     {
         /// <param name="rendererEventClientPort">the desktop's port for the renderer's events</param>
         public Canvas3D(object rendererEventClientPort)
@@ -29,6 +30,13 @@ namespace CsCustom
         public static long LastRenderTimeMs { get; }
 
         public void SetCanvasCursor(int cursor, bool temporary)
+        {
+        }
+
+        /// <summary>
+        /// Lets go of the canvas's graphics; the stand-in holds none.
+        /// </summary>
+        public void Dispose()
         {
         }
     }
