@@ -74,6 +74,19 @@ namespace Tests.Communication
             Assert.Empty(notice.MainWindows);
         }
 
+        [Fact]
+        public void ARendererEventOfTheServerReachesTheHandlersAsItsTypeThenItsDataBlocks()
+        {
+            // The server sends the event's type with its first block, then a block, then the empty block that ends it.
+            server.WriteLine("GUI {\"RendererEventType\":7,\"RendererData\":\"AQID\"}");
+            server.WriteLine("GUI {\"RendererData\":\"BAU=\"}");
+            server.WriteLine("GUI {\"RendererData\":\"\"}");
+
+            Assert.True(gui.RendererEventEnded.Wait(10000));
+            Assert.Equal(new[] { "type 7: 1 2 3", "block: 4 5", "block: " }, gui.RendererTraffic);
+            Assert.Empty(gui.Queued);
+        }
+
         /// <summary>
         /// A command as the desktop's commands are made, dropped after dispose or for a closed view
         /// where it says so.
@@ -100,13 +113,15 @@ namespace Tests.Communication
         }
 
         /// <summary>
-        /// Records the answers queued, and the GUI command handled (queued first, as the desktop's
-        /// handler needs).
+        /// Records the answers queued, the GUI command handled (queued first, as the desktop's
+        /// handler needs), and the parts of renderer events.
         /// </summary>
         sealed class GuiHandler : ICommandAnswerHandler
         {
             public readonly List<CommandAnswer> Queued = new List<CommandAnswer>();
             public readonly ManualResetEventSlim Handled = new ManualResetEventSlim();
+            public readonly List<string> RendererTraffic = new List<string>();
+            public readonly ManualResetEventSlim RendererEventEnded = new ManualResetEventSlim();
 
             public void QueueAnswer(CommandAnswer data)
             {
@@ -121,8 +136,17 @@ namespace Tests.Communication
 
             public void HandleConnection(CommandAnswer answer) { }
             public void HandleEventData(BridgeCommand command, CommandAnswer data, bool runAndWait) { }
-            public void HandleRendererEventType(int eventType, byte[] bytes) { }
-            public void HandleRendererDataBlock(byte[] bytes) { }
+            public void HandleRendererEventType(int eventType, byte[] bytes)
+            {
+                RendererTraffic.Add("type " + eventType + ": " + string.Join(" ", bytes));
+            }
+
+            public void HandleRendererDataBlock(byte[] bytes)
+            {
+                RendererTraffic.Add("block: " + string.Join(" ", bytes));
+                if (bytes.Length == 0)
+                    RendererEventEnded.Set();
+            }
             public void HandleConflict(List<NConflict> conflicts) { }
             public void HandleServerLocked(ICommunicationErrorHandler communicationErrorHandler, BridgeCommand command, NServerLockedInfo lockedInfo, bool runAndWait) { }
             public void HandleLowPriorityError(BridgeCommand command, Exception exception) { }

@@ -15,11 +15,12 @@ namespace IxteTia.Event
         }
 
         /// <summary>
-        /// An event of the server's renderer, for the client's native renderer (its stand-in
-        /// takes none).
+        /// A finished event of the server's renderer goes to the client's renderer, which draws
+        /// the canvases made with this port.
         /// </summary>
         public void HandleEvent(IRendererEvent rendererEvent)
         {
+            CsCustom.Canvas3D.HandleEvent(rendererEvent.EventType, rendererEvent.Data);
         }
 
         public void GraphicsInitialized()

@@ -155,6 +155,27 @@ namespace Rennetor.Communication
             });
         }
 
+        /// <summary>
+        /// A part of a renderer event of the server, to the handlers: the part with the event's
+        /// type starts it with its first data block, each later part brings a block, and an empty
+        /// block ends it.
+        /// </summary>
+        protected void HandleRendererEvent(CommandAnswer answer)
+        {
+            byte[] block = answer.RendererData ?? new byte[0];
+            HandleUnrequested(answer, handler =>
+            {
+                if (answer.RendererEventType != null)
+                {
+                    handler.HandleRendererEventType(answer.RendererEventType.Value, block);
+                }
+                else
+                {
+                    handler.HandleRendererDataBlock(block);
+                }
+            });
+        }
+
         private void HandleUnrequested(CommandAnswer answer, Action<ICommandAnswerHandler> handle)
         {
             try

@@ -209,13 +209,19 @@ namespace Rennetor.Communication
         }
 
         /// <summary>
-        /// Takes one message of the server: the answer a command waits for, or else something for
-        /// the answer handlers, queued in the order it came and then handled apart from the
-        /// receiving, so that the handlers may send commands.
+        /// Takes one message of the server: a part of a renderer event, handed on at once so that
+        /// the parts stay in order; the answer a command waits for; or else something for the
+        /// answer handlers, queued in the order it came and then handled apart from the receiving,
+        /// so that the handlers may send commands.
         /// </summary>
         protected void Receive(string message)
         {
             CommandAnswer answer = CommandAnswer.FromJson(message);
+            if (answer.RendererEventType != null || answer.RendererData != null)
+            {
+                HandleRendererEvent(answer);
+                return;
+            }
             TaskCompletionSource<CommandAnswer> waiter;
             BridgeCommand command;
             lock (waiting)

@@ -111,6 +111,14 @@ namespace Rennetor.NData
         public NTestData TestData { get; set; }
 
         /// <summary>
+        /// A part of an event of the server's renderer for the client's renderer: the part that
+        /// starts it names its type, each part brings a block of its data, and an empty block ends it.
+        /// </summary>
+        public int? RendererEventType { get; set; }
+
+        public byte[] RendererData { get; set; }
+
+        /// <summary>
         /// An event of the licence server's connection.
         /// </summary>
         public NLicenseConnection LicenseConnection { get; set; }

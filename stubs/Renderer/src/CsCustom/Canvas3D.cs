@@ -34,6 +34,14 @@ namespace CsCustom
         }
 
         /// <summary>
+        /// The renderer that draws the canvases takes an event of the server's renderer (its
+        /// type and data); the stand-in draws nothing from it.
+        /// </summary>
+        public static void HandleEvent(int eventType, byte[] data)
+        {
+        }
+
+        /// <summary>
         /// Lets go of the canvas's graphics; the stand-in holds none.
         /// </summary>
         public void Dispose()
