@@ -91,15 +91,15 @@ namespace RallaVik
         }
 
         /// <summary>
-        /// The installation root: cs.root, else two folders above the program's own (its
-        /// programs lie in &lt;root&gt;/bin/&lt;arch&gt;).
+        /// The installation root: cs.root, else the folder above the program's own, as the
+        /// desktop's start takes it (&lt;root&gt;/lib/&lt;arch&gt;, &lt;root&gt;/bin/&lt;arch&gt;).
         /// </summary>
         public static string GetCsRoot()
         {
             string root = GetProperty("cs.root");
             if (root != null)
                 return root;
-            return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
+            return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
         }
 
         public static bool IsDevelop()
