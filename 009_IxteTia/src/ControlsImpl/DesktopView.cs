@@ -546,6 +546,13 @@ namespace IxteTia.ControlsImpl {
 			// nothing.
 			if (MainWindowView.PerspectiveHandler.CurrentPerspective != null) {
 				ILayoutPane placedLayoutPane = null;
+				if (NeedRecreate) {
+					NeedRecreate = false;
+					CreateGrid(contentType, style);
+					if (GetLayoutContent() != null) {
+						GetLayoutContent().Content = Content;
+					}
+				}
 				if (!ViewExists()) {
 					LayoutContent layoutContent = MainWindowView.PerspectiveHandler.CurrentPerspective.GetLayoutContent(ViewID);
 					if (layoutContent != null) {
@@ -925,6 +932,8 @@ namespace IxteTia.ControlsImpl {
 			// close started by HideSilently.
 			bool forceClose = ForceSilentClosing || (!IsOptional && !IsTemporary);
 			MainWindowView.mainWindow.CloseDesktopView(this, forceClose);
+			// Closing disposed the canvas of a canvas view: a later Show makes a new one.
+			NeedRecreate = NeedRecreate || contentType == ContentType.CANVAS;
 		}
     
 		private void LayoutContent_Closed(object sender, EventArgs e) {
@@ -934,6 +943,8 @@ namespace IxteTia.ControlsImpl {
 			}
 			bool forceClose = ForceSilentClosing || (!IsOptional && !IsTemporary);
 			MainWindowView.mainWindow.CloseDesktopView(this, forceClose);
+			// Closing disposed the canvas of a canvas view: a later Show makes a new one.
+			NeedRecreate = NeedRecreate || contentType == ContentType.CANVAS;
 			// Only documents give up their layout content after closing, so a later Show creates a
 			// new document. Anchorables keep theirs and can be shown again.
 			if (LayoutContent is LayoutDocument) {
