@@ -797,17 +797,15 @@ namespace IxteTia.ControlsImpl
         }
 
         /// <summary>
-        /// Canvas views whose canvas went with the last graphics context get a new one.
+        /// Canvas views whose canvas went with the last graphics context get a new one; a view
+        /// out of the layout (a closed document) keeps the mark, and gets it when it is shown.
         /// </summary>
         public void CreateGraphicsContext()
         {
-            foreach (DesktopView view in views.Values.Where(v => v.NeedRecreate).ToList())
+            foreach (DesktopView view in views.Values.Where(v => v.NeedRecreate && v.GetLayoutContent() != null).ToList())
             {
                 view.NeedRecreate = false;
-                if (view.GetLayoutContent() != null)
-                {
-                    view.RecreateGrid();
-                }
+                view.RecreateGrid();
             }
         }
 
