@@ -386,6 +386,8 @@ namespace IxteTia
 
                 bool startPluginDevServer = SystemUtil.GetProperty("cs.devplugins") != null;
                 currentMainWindow.StartJava(startPluginDevServer, jvmArgs);
+                // As after a client's start, the splash goes once the graphics have initialized.
+                DesktopApplication.GraphicsInitEventHandlers += ScreenSplasher.CloseSplash;
 
             }
 
