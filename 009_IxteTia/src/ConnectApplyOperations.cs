@@ -39,12 +39,22 @@ namespace IxteTia
                 mgr.Dispose();
             };
 
+            // The user is asked whether to disconnect the client that holds the server (its host
+            // and user come with the sign-in's answer) before the take-over, or else cancels.
+            NServerLockedInfo lockedInfo = null;
+            Action<string> askToUnlockServer = sessionToken => new UnlockDesktopDialog(lockedInfo.HostName, lockedInfo.UserName)
+            {
+                Owner = connectWindow.IsVisible ? connectWindow : null,
+                OkAction = () => unlockServerRunnable(sessionToken),
+                CancelAction = cancelRunnable
+            }.ShowDialog();
+
             Rennetor.CommunicationUtil.ServerBusyCallback serverBusyCallback = new Rennetor.CommunicationUtil.ServerBusyCallback(serverBusyRunnable, cancelRunnable);
             // A CAD-window view gets no unlock callback, so it cannot take the session over from
             // another client.
             Rennetor.CommunicationUtil.UnlockServerCallback unlockCallback = connectWindow.MainWindow.MainView.IsCadWindowView()
                     ? Rennetor.CommunicationUtil.UnlockServerCallback.NONE
-                    : new Rennetor.CommunicationUtil.UnlockServerCallback(unlockServerRunnable, cancelRunnable);
+                    : new Rennetor.CommunicationUtil.UnlockServerCallback(askToUnlockServer, cancelRunnable);
 
             ConnectCommand connectCmd = new ConnectCommand
             {
@@ -81,6 +91,7 @@ namespace IxteTia
 
             // Unlike the connect answer, this answer is not checked for null before use.
             CommandAnswer authAnswer = mgr.RunAndWait(authCmd);
+            lockedInfo = authAnswer.ServerLockedInfo;
 
             if (authAnswer.LicenseExpired != null)
             {

@@ -9,7 +9,8 @@ namespace IxteTia.CommandHandling
     /// <summary>
     /// Tells the user that a command was refused because another client holds the server: one
     /// message at a time, on the dispatcher, naming the host and user that hold it. A refused
-    /// command that was waited for is not run again.
+    /// command that was waited for is not run again. A sign-in that offers to take the server
+    /// over gets no message: its callback asks the user.
     /// </summary>
     public class ServerLockedHandler
     {
@@ -23,7 +24,7 @@ namespace IxteTia.CommandHandling
 
         public void Handle(BridgeCommand command, NServerLockedInfo lockedInfo, bool runAndWait)
         {
-            if (showing)
+            if (showing || (command as AutenticateCommandBase)?.UnlockServerCallback?.UnlockServer != null)
             {
                 return;
             }
