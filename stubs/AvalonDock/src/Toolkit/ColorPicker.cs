@@ -37,11 +37,8 @@ namespace Xceed.Wpf.Toolkit
         public ColorItem(Color color, string name)
         {
             Color = color;
-            Name = name;
         }
 
         public Color Color { get; set; }
-
-        public string Name { get; set; }
     }
 }
