@@ -3,33 +3,29 @@ using System.Collections.Generic;
 namespace IxteTia
 {
     /// <summary>
-    /// The graphics canvases built into one view, to be let go when the view closes or its
-    /// graphics context goes: the view's own canvas, under no widget tree's tag.
+    /// The graphics canvases built into one view, to be let go when the view closes, a widget tree
+    /// of it goes or its graphics context goes: the view's own canvas, under no tag, and the
+    /// canvases of widgets, under their widget tree's view tag.
     /// </summary>
     public class CanvasCache
     {
-        private readonly List<CsCustom.Canvas3D> canvases = new List<CsCustom.Canvas3D>();
+        private readonly List<KeyValuePair<string, CsCustom.Canvas3D>> canvases = new List<KeyValuePair<string, CsCustom.Canvas3D>>();
 
-        public void AddCanvas(CsCustom.Canvas3D canvas)
+        public void AddCanvas(CsCustom.Canvas3D canvas, string viewTag = null)
         {
-            canvases.Add(canvas);
+            canvases.Add(new KeyValuePair<string, CsCustom.Canvas3D>(viewTag, canvas));
         }
 
         /// <summary>
-        /// Disposes the canvases of the view tag; a null tag, every canvas of the view. None is
-        /// cached under a widget tree's tag.
+        /// Disposes the canvases of the view tag; a null tag, every canvas of the view.
         /// </summary>
         public void DisposeCanvases(string viewTag)
         {
-            if (viewTag != null)
+            foreach (KeyValuePair<string, CsCustom.Canvas3D> canvas in canvases.FindAll(c => viewTag == null || viewTag == c.Key))
             {
-                return;
+                canvas.Value.Dispose();
+                canvases.Remove(canvas);
             }
-            foreach (CsCustom.Canvas3D canvas in canvases)
-            {
-                canvas.Dispose();
-            }
-            canvases.Clear();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Tests.Communication
     public class GuiDataTests
     {
         [Fact]
-        public void WhatAMainWindowLeavesOutIsEmptyAndItHasNoSize()
+        public void WhatAMainWindowLeavesOutIsEmptyAndItHasNoSizeAndItsChangesComeAsTheirReadersTakeThem()
         {
             NMainWindow window = CommandAnswer.FromJson("{\"CommandType\":\"GUI\",\"MainWindows\":[{\"Tag\":\"desktop1\",\"Ribbon\":{\"Tabs\":[{\"Tag\":\"home\"}]}}]}").GetMainWindow("desktop1");
 
@@ -20,6 +20,15 @@ namespace Tests.Communication
             Assert.Empty(window.Ribbon.Tabs[0].Items);
             Assert.Equal(-1, window.Width);
             Assert.Equal(-1, window.Height);
+
+            // A table's content comes as its rows; a list change without binary data keeps its own values.
+            window = CommandAnswer.FromJson("{\"CommandType\":\"GUI\",\"MainWindows\":[{\"Tag\":\"desktop1\",\"WidgetChanges\":["
+                + "{\"ChangeType\":\"setTableContent\",\"WidgetType\":\"table\",\"TableDeltas\":[[\"a\",\"1\"],[\"b\",\"2\"]]},"
+                + "{\"ChangeType\":\"setSelectableValues\",\"WidgetType\":\"list\",\"ListBoxChange\":{\"AllItems\":true,\"AddedValues\":[\"x\"],\"Selection\":[0]}}]}]}").GetMainWindow("desktop1");
+            Assert.Equal(new[] { "b", "2" }, window.WidgetChanges[0].TableDeltas[1]);
+            NListBoxDelta delta = window.WidgetChanges[1].ListBoxChange;
+            delta.setSourceWidgetBinaryData(null);
+            Assert.Equal(new[] { "x" }, delta.AddedValues);
         }
     }
 }

@@ -44,6 +44,11 @@ namespace IxteTia.Controls
         /// </summary>
         private readonly string viewContainer;
 
+        /// <summary>
+        /// The desktop view the controls go into (its canvas cache keeps their graphics canvases), or null.
+        /// </summary>
+        private readonly IDesktopView desktopView;
+
         private DragDropHandler dragDropHandler;
 
         /// <param name="mainWindow">the desktop the controls send their commands to</param>
@@ -56,6 +61,7 @@ namespace IxteTia.Controls
             this.mainWindow = mainWindow;
             this.viewTag = viewTag;
             this.viewContainer = viewContainer;
+            this.desktopView = desktopView;
             this.forDialogBox = forDialogBox;
             AddListeners = true;
         }

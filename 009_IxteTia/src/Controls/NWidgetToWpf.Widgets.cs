@@ -415,7 +415,7 @@ namespace IxteTia.Controls
 
         /// <summary>
         /// A graphics canvas of the axis, drawn by the renderer (whose events carry the user's
-        /// actions).
+        /// actions), kept in its view's canvas cache under the widget tree's view tag.
         /// </summary>
         public FrameworkElement AddCanvas3D(Panel panel, NCanvas3D nCanvas3D)
         {
@@ -423,6 +423,11 @@ namespace IxteTia.Controls
             if (nCanvas3D.TargetAxis != null)
             {
                 canvas.TargetAxis = nCanvas3D.TargetAxis;
+            }
+            ICanvasCacheContainer canvasCacheContainer = desktopView as ICanvasCacheContainer;
+            if (canvasCacheContainer != null)
+            {
+                canvasCacheContainer.GetCanvasCache().AddCanvas(canvas, viewTag);
             }
             addToGrid(panel, canvas, nCanvas3D);
             return canvas;

@@ -82,12 +82,13 @@ namespace IxteTia.Controls
         }
 
         /// <summary>
-        /// The name of a menu item: the item's tag under the full name of its menu.
+        /// The name of a menu item: the action's context, then the item's tag under the full name of
+        /// its menu (quick access items are known by their context and menu, quickmenu).
         /// </summary>
         public static string GetWidgetName(NAction action, string menuFullName, NMenuItem menuItem)
         {
             string tag = menuItem != null && menuItem.Tag != null ? menuItem.Tag : action.Tag;
-            return GetWidgetName(menuFullName != null ? menuFullName + "/" + tag : tag);
+            return GetWidgetName(action.Context + (menuFullName != null ? menuFullName + "/" + tag : tag));
         }
 
         /// <summary>

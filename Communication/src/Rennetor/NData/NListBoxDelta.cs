@@ -21,10 +21,15 @@ namespace Rennetor.NData
         public bool SelectAll { get; set; }
 
         /// <summary>
-        /// The list's values and descriptions sent as binary data replace the added ones.
+        /// The list's values and descriptions sent as binary data replace the added ones; without
+        /// data the change keeps its own.
         /// </summary>
         public void setSourceWidgetBinaryData(string[][] data)
         {
+            if (data == null)
+            {
+                return;
+            }
             AddedValues = data[0];
             AddedDescrs = data[1];
         }

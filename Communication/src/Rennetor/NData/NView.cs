@@ -27,9 +27,9 @@ namespace Rennetor.NData
 
         public bool ResizableDialog { get; set; }
 
-        public double DialogWidth { get; set; }
+        public double DialogWidth { get; set; } = -1;
 
-        public double DialogHeight { get; set; }
+        public double DialogHeight { get; set; } = -1;
 
         public string DialogStyleTag { get; set; }
 

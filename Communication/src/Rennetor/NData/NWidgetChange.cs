@@ -100,9 +100,9 @@ namespace Rennetor.NData
         public List<NTreeItem> TreeChange { get; set; }
 
         /// <summary>
-        /// The changes of a table's and of the code editor's content, as the server sends them.
+        /// A table's content, as rows of cell values.
         /// </summary>
-        public object TableDeltas { get; set; }
+        public string[][] TableDeltas { get; set; }
 
         public object MethodEditor { get; set; }
 
