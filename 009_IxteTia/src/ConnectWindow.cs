@@ -275,8 +275,9 @@ namespace IxteTia
 
 		public bool TryConnectWithInitialSettings()
 		{
-			// Calls handleOkClick without showing the dialog; any failure is reported as false and
-			// the progress is always stopped.
+			// Calls handleOkClick without showing the dialog; any failure, a step that ends
+			// SERVER_BUSY (busy, or held by another client: isApplying cleared) included, is
+			// reported as false and the progress is always stopped.
 			StartProgress();
 			try {
 				this.handleOkClick();
@@ -287,7 +288,7 @@ namespace IxteTia
 				SeparateThreadProgressHandler.StopProgress();
 			}
 
-			return true;
+			return this.isApplying;
 		}
 
 		internal void DisconnectOtherClient(string disconnectSessionToken)
