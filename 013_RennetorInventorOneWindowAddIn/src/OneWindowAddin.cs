@@ -150,16 +150,17 @@ namespace Rennetor.InventorOneWindowAddIn
         }
 
         /// <summary>
-        /// Shows the desktop view (WPF). The first time, the desktop client (IxteTia in the
-        /// installation's bin/&lt;arch&gt; folder) starts in Inventor's process, in an application
-        /// domain of its own based at the installation's bin folder (probing its arch folder), as
-        /// a program of its own would (its entry assembly; its base directory, whose parent
-        /// App.SetPath and GetCsRoot take for the root); the view is made there (DesktopStarter).
-        /// A desktop that can't be loaded leaves nothing behind: the next click tries again.
+        /// Shows the desktop view (WPF). The first time, and after the desktop has closed its view
+        /// (and ended), the desktop client (IxteTia in the installation's bin/&lt;arch&gt; folder)
+        /// starts in Inventor's process, in an application domain of its own based at the
+        /// installation's bin folder (probing its arch folder), as a program of its own would (its
+        /// entry assembly; its base directory, whose parent App.SetPath and GetCsRoot take for the
+        /// root); the view is made there (DesktopStarter). A desktop that can't be loaded leaves
+        /// nothing behind: the next click tries again.
         /// </summary>
         internal void ShowDesktop()
         {
-            if (m_desktop == null)
+            if (m_desktop == null || m_desktop.IsClosed())
             {
                 string bin = Path.Combine(m_csResources.RennetorRoot, "bin", SystemUtil.GetArch());
                 AssemblyName desktop = AssemblyName.GetAssemblyName(Path.Combine(bin, "IxteTia.exe"));

@@ -42,5 +42,10 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         {
             m_view.PostApplicationStartup(false, true);
         }
+
+        public bool IsClosed()
+        {
+            return m_view.IsClosed();
+        }
     }
 }

@@ -67,7 +67,7 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
 
         /// <summary>
         /// The user's close hides the window, which the Desktop button shows again; the desktop's
-        /// own close (ForceClose) closes it.
+        /// own close (ForceClose) closes it and ends the desktop, and the button starts another.
         /// </summary>
         public InventorMainWindowView(CadCallback callback, CommandsHandler commandsHandler, IntPtr inventorWindow) : base(callback)
         {
@@ -127,7 +127,7 @@ namespace Rennetor.InventorOneWindowAddIn.Desktop
         public override double GetTop() { return m_window.Top; }
         public override WindowState GetWindowState() { return m_window.WindowState; }
         public override void BlockingChanged(bool blocked) { m_blocked = blocked; m_panels.IsEnabled = !blocked; }
-        public override void ForceClose(bool mayContactServer) { m_forceClosing = true; m_window.Close(); }
+        public override void ForceClose(bool mayContactServer) { m_forceClosing = true; m_window.Close(); Application.Current.Shutdown(); }
         public override List<FrameworkElement> GetBlockingElements() { return new List<FrameworkElement> { m_panels }; }
         public override List<FrameworkElement> GetViewPanels() { return m_grids.Values.Cast<FrameworkElement>().ToList(); }
         public override List<string> GetOpenOptionalViews() { return m_views.Keys.ToList(); }
