@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Inventor;
-using RallaVik;
 using Rennetor.ComAddIn.AddIn;
 using Rennetor.ComAddIn.AddIn.CommandHandling;
 using Rennetor.ComAddIn.AddIn.Test;
@@ -151,20 +150,19 @@ namespace Rennetor.InventorOneWindowAddIn
 
         /// <summary>
         /// Shows the desktop view (WPF). The first time, and after the desktop has closed its view
-        /// (and ended), the desktop client (IxteTia in the installation's bin/&lt;arch&gt; folder)
-        /// starts in Inventor's process, in an application domain of its own based at the
-        /// installation's bin folder (probing its arch folder), as a program of its own would (its
-        /// entry assembly; its base directory, whose parent App.SetPath and GetCsRoot take for the
-        /// root); the view is made there (DesktopStarter). A desktop that can't be loaded leaves
-        /// nothing behind: the next click tries again.
+        /// (and ended), the desktop client (IxteTia in the installation's bin folder) starts in
+        /// Inventor's process, in an application domain of its own based at that folder, as a
+        /// program of its own would (its entry assembly; its base directory, whose parent
+        /// App.SetPath and GetCsRoot take for the root); the view is made there (DesktopStarter).
+        /// A desktop that can't be loaded leaves nothing behind: the next click tries again.
         /// </summary>
         internal void ShowDesktop()
         {
             if (m_desktop == null || m_desktop.IsClosed())
             {
-                string bin = Path.Combine(m_csResources.RennetorRoot, "bin", SystemUtil.GetArch());
+                string bin = Path.Combine(m_csResources.RennetorRoot, "bin");
                 AssemblyName desktop = AssemblyName.GetAssemblyName(Path.Combine(bin, "IxteTia.exe"));
-                AppDomain domain = AppDomain.CreateDomain("RENNETOR", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(bin), PrivateBinPath = SystemUtil.GetArch() });
+                AppDomain domain = AppDomain.CreateDomain("RENNETOR", null, new AppDomainSetup { ApplicationBase = bin });
                 DesktopStarter starter = (DesktopStarter)domain.CreateInstanceFromAndUnwrap(typeof(DesktopStarter).Assembly.Location, typeof(DesktopStarter).FullName);
                 starter.Start(desktop, this, m_commandsHandler, m_inventorApplication.MainFrameHWND);
                 m_desktop = starter;

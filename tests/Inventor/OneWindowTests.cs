@@ -5,7 +5,6 @@ using Cadcontext;
 using Inventor;
 using Microsoft.Win32;
 using MineLia;
-using RallaVik;
 using Rennetor.Bidirectional.Base;
 using Rennetor.CadInterface.Selections;
 using Rennetor.InventorOneWindowAddIn.Desktop;
@@ -104,7 +103,7 @@ namespace Tests.Inventor
         {
             // Where the link's installation is (the first folder above it with plugins and lib),
             // not where cs.root points (the tests' installation).
-            string desktop = Path.Combine(Path.GetDirectoryName(typeof(BidirectionalBase).Assembly.Location), "bin", SystemUtil.GetArch(), "IxteTia.exe");
+            string desktop = Path.Combine(Path.GetDirectoryName(typeof(BidirectionalBase).Assembly.Location), "bin", "IxteTia.exe");
 
             Assert.Equal(desktop, Assert.Throws<FileNotFoundException>(() => Run("click:Rennetor:OneWindow:Desktop")).FileName);
             Assert.Equal(desktop, Assert.Throws<FileNotFoundException>(() => Run("click:Rennetor:OneWindow:Desktop")).FileName);
