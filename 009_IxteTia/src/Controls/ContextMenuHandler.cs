@@ -8,7 +8,8 @@ namespace IxteTia.Controls
     /// <summary>
     /// Fills a widget's context menu from the server when it opens: the menu is asked for with the
     /// widget's path tag (its Tag, a WidgetPath, or the tag itself on a canvas) and view tag, which
-    /// its actions are run with, and shown only when the server gives one. While the menu is open the window's keyboard shortcuts are off.
+    /// its actions are run with, and shown only when the server gives one. While the menu is open
+    /// the window's keyboard shortcuts are off.
     /// </summary>
     public class ContextMenuHandler
     {

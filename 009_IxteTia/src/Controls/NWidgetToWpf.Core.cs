@@ -87,9 +87,9 @@ namespace IxteTia.Controls
 
         /// <summary>
         /// Builds the widget into the panel, by its kind (a container with the widgets sent with
-        /// it); null for a kind this builder has no control for. The widget goes under its parent when the panel holds it (the server adds
-        /// the widgets of a view one by one, each naming its place by its path tag), else into
-        /// the panel itself.
+        /// it); null for a kind this builder has no control for. The widget goes under its parent
+        /// when the panel holds it (the server adds the widgets of a view one by one, each naming
+        /// its place by its path tag), else into the panel itself.
         /// </summary>
         public FrameworkElement AddWidget(Panel panel, NWidget widget)
         {

@@ -13,12 +13,9 @@ namespace Rennetor.CommunicationUtil
 
         public Action<string> UnlockServer { get; private set; }
 
-        public Action Cancel { get; private set; }
-
         public UnlockServerCallback(Action<string> unlockServer, Action cancel)
         {
             UnlockServer = unlockServer;
-            Cancel = cancel;
         }
     }
 }
