@@ -186,14 +186,13 @@ namespace IxteTia.XFiles
         }
 
         /// <summary>
-        /// The button of the action in the toolbar's menu, named as the toolbar names its items
-        /// (menu tag / action tag). The toolbar tag alone finds the toolbar, so the context is not
-        /// needed here.
+        /// The button of the action in the toolbar's menu, named as the toolbar names its items:
+        /// the action's context, then menu tag / action tag (or the action tag alone).
         /// </summary>
         public ToolBarButton GetToolbarButton(string context, string toolbarTag, string menuTag, string actionTag)
         {
             FrameworkElement toolbar = GetFrameworkElement(toolbarTag);
-            ToolBarButton button = (WidgetUtil.FindLogicalNode(toolbar, menuTag + "/" + actionTag) ?? WidgetUtil.FindLogicalNode(toolbar, actionTag)) as ToolBarButton;
+            ToolBarButton button = (WidgetUtil.FindLogicalNode(toolbar, context + menuTag + "/" + actionTag) ?? WidgetUtil.FindLogicalNode(toolbar, context + actionTag)) as ToolBarButton;
             if (button == null)
             {
                 throw new ArgumentException("Failed to find toolbar button '" + actionTag + "' in toolbar '" + toolbarTag + "' of dialog '" + tag + "'.");
