@@ -45,7 +45,8 @@ namespace IxteTia.Controls
         private readonly string viewContainer;
 
         /// <summary>
-        /// The desktop view the controls go into (its canvas cache keeps their graphics canvases), or null.
+        /// The desktop view the controls go into (its canvas cache keeps their graphics canvases),
+        /// or null.
         /// </summary>
         private readonly IDesktopView desktopView;
 
