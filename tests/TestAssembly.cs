@@ -40,7 +40,7 @@ namespace Tests
         /// Mono's named-pipe channel listener waits for its next client on two pool threads that the
         /// close of its service leaves waiting (one CAD service address each), and Mono can crash when
         /// it aborts them as the test domain unloads. A client connected to each pipe still served
-        /// (Mono's own list of them) ends both waits first.
+        /// (Mono's own list of them) ends both waits first, and the threads get a moment to return.
         /// </summary>
         private static void EndPipeWaits()
         {
