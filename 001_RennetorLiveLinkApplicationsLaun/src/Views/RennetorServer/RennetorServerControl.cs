@@ -368,9 +368,9 @@ namespace Rennetor.LiveLink.ApplicationsLaunching.Views.RennetorServer
 		{
 			var browser = sender as System.Windows.Forms.WebBrowser;
 
-			// The whole cookie string is compared, so the page is refreshed whenever that string
-			// is anything other than exactly this single cookie.
-			if (browser.Document.Cookie != "COMSOLCLIENT=true")
+			// Each cookie in the string is compared, so the page is refreshed only when this
+			// client cookie is not among them.
+			if (!(browser.Document.Cookie ?? string.Empty).Split(';').Any(c => c.Trim() == "COMSOLCLIENT=true"))
 			{
 				browser.Document.Cookie = "COMSOLCLIENT=true";
 				browser.Refresh();
