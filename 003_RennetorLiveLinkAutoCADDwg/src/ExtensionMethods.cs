@@ -157,7 +157,7 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
         public static IEnumerable<ObjectId> GetAll<T>(this IEnumerable<T> enumerable, Transaction transaction, OpenMode openMode = OpenMode.ForRead) where T : DBObject
         {
             var rxClass = RXObject.GetClass(typeof(T));
-            return enumerable.Cast<ObjectId>().Where(objectId => objectId.ObjectClass.IsDerivedFrom(rxClass));
+            return enumerable.Select(dbObject => dbObject.Id).Where(objectId => objectId.ObjectClass.IsDerivedFrom(rxClass));
         }
 
         /// <summary>
