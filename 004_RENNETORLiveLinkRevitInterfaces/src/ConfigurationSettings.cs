@@ -227,7 +227,13 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
             var massElements = new List<IMassElementForExport>();
             massElements.AddRange(settings.MassSynchronization.MassElements);
 
-            newSettings.MassSynchronization.MassElements = massElements;
+            newSettings.MassSynchronization = new MassSynchronizationImplementer
+            {
+                Synchronize = settings.MassSynchronization.Synchronize,
+                SynchronizeMassFloors = settings.MassSynchronization.SynchronizeMassFloors,
+                CreateSelections = settings.MassSynchronization.CreateSelections,
+                MassElements = massElements
+            };
 
             newSettings.ViewSynchronization = new ViewSynchronizationImplementer();
             newSettings.ViewSynchronization.SelectedView.Clear();
