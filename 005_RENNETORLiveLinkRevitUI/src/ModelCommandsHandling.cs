@@ -321,8 +321,8 @@ namespace RENNETOR.LiveLink.Revit.UI
         /// Creates a configuration with a fresh GUID and the next free numbered name, and appends
         /// its node to the temp XML. Without given settings, it selects all levels and categories.
         /// Example: "Configuration 1" and "Configuration 3" exist, so the new one is "Configuration
-        /// 4". A name matching "Prefix " followed by nothing matches the regex but makes int.Parse
-        /// throw.
+        /// 4". A name matching "Prefix " followed by nothing, or by a number too large for int,
+        /// counts as 0.
         /// </summary>
         private Configuration CreateNewConfiguration(string namePrefix = null, ConfigurationSettings configurationSettings = null)
         {
@@ -343,7 +343,7 @@ namespace RENNETOR.LiveLink.Revit.UI
             int i = 1;
             if (sameNameConfigs.Count() > 0)
             {
-                i = sameNameConfigs.Select((Configuration c) => { return int.Parse(c.Name.Replace((suggestedNamePrefix + " "), "")); }).Max() + 1;
+                i = sameNameConfigs.Select((Configuration c) => { int n; return int.TryParse(c.Name.Replace((suggestedNamePrefix + " "), ""), out n) ? n : 0; }).Max() + 1;
             }
             configuration.Name = string.Format("{0} {1}", suggestedNamePrefix, i);
             if (configurationSettings == null)
