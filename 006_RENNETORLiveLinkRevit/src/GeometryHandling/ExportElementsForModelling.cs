@@ -96,7 +96,6 @@ namespace RENNETOR.LiveLink.Revit.GeometryHandling
                         // If no file ended with this view name, temp is null and this throws. The
                         // inner catch logs it, and the element gets no association file.
                         var selTemp = temp.Replace(".sat", ".txt");
-                        allExportFiles.Add(selTemp.Replace(".sat", ".txt"));
                         // Puts the .txt directly after its .sat so the returned list holds sat/txt
                         // pairs. If temp is absent from the list, IndexOf gives -1 and the entry
                         // goes to the front.
@@ -498,14 +497,14 @@ namespace RENNETOR.LiveLink.Revit.GeometryHandling
             if (symbolGeometries.Count > 0)
             {
                 // Can't handle simplification of symbol geometries so add them to the nonsimplified handling
-                nonSimplifiedSymbols = elementAssocInfos.Where(eai => eai.IsSymbolGeoemtetry).ToList();
+                nonSimplifiedSymbols = elementAssocInfos.Where(eai => eai.IsSymbolGeoemtetry).Distinct(new ElementAssocInfoComparer()).ToList();
                 foreach (var symbol in nonSimplifiedSymbols)
                 {
                     symbol.UpdateOldLabels(AssocHandler.XMLAssocInformation);
                     AssocHandler.ElementAssocInfos.Add(symbol.UniqueId, symbol);
                     // nonSimplifiedSymbols is a separate list from ToList, so removing from
                     // elementAssocInfos inside this loop is allowed.
-                    elementAssocInfos.Remove(symbol); // Remove symbol and exporting the element list
+                    elementAssocInfos.RemoveAll(eai => eai.UniqueId == symbol.UniqueId); // Remove symbol and exporting the element list
                     createElementSelections.Remove(symbol.UniqueId); // Remove symbol and export file handling
                 }
 
@@ -957,9 +956,9 @@ namespace RENNETOR.LiveLink.Revit.GeometryHandling
                 {
                     try
                     {
-                        // A fixed quarter turn (π/2, 90°) about the Z axis through the origin. A
-                        // failure is logged and positioning continues.
-                        freeFormElement.Location.Rotate(Line.CreateUnbound(new XYZ(0, 0, 0), XYZ.BasisZ), Math.PI / 2.0);
+                        // Turns by the original instance's rotation about the Z axis through the
+                        // origin. A failure is logged and positioning continues.
+                        freeFormElement.Location.Rotate(Line.CreateUnbound(new XYZ(0, 0, 0), XYZ.BasisZ), originalLocation.Rotation);
                     }
                     catch (Exception ex)
                     {
