@@ -376,7 +376,8 @@ namespace LiveLinkForRevitUtils.AssocHandling
                 return;
             foreach (GeometryObject obj in geomSymbol)
             {
-                DebugUtils.PrintSolid(document,(Solid) obj, sb, logger);
+                if (obj is Solid)
+                    DebugUtils.PrintSolid(document,(Solid) obj, sb, logger);
             }
         }
 
@@ -427,7 +428,7 @@ namespace LiveLinkForRevitUtils.AssocHandling
                     }
                 }
 
-                var maxVolume = volumes.Max();
+                var maxVolume = volumes.DefaultIfEmpty(0).Max();
                 // For example, with a largest volume of 10 and a fraction of 0.1, only solids with
                 // volume above 1.0 are united. The comparison is strict.
                 maxVolumeForUnion = maxVolume * solidVolumeFractionForInclude.Value;
