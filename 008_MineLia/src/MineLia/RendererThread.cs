@@ -59,8 +59,8 @@ namespace MineLia
 		/// <param name="arg_"></param>
 		public void Start (object arg_)
 		{
-            // Arguments must be set before the thread starts. A null argument selects the
-            // parameterless Run, whichever constructor was used.
+            // Arguments must be set before the thread starts. The delegate given to the constructor
+            // selects which Run is called; without one, a null argument selects the parameterless Run.
             threadStarter.AddArgs (arg_);
 			thread.Start (threadStarter);
 		}
@@ -145,7 +145,7 @@ namespace MineLia
                 thread.managedThread.attachThread();
                 try
                 {
-                    if (parameters != null)
+                    if (thread.paramStart != null || (thread.start == null && parameters != null))
                     {
                         thread.Run(parameters);
                     }
