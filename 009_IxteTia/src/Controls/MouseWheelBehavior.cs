@@ -4,8 +4,8 @@ namespace IxteTia.Controls
 {
     /// <summary>
     /// Attached properties that stop a mouse-wheel event at an element and raise it again as a
-    /// bubbling MouseWheel from that element, so parents such as an outer ScrollViewer scroll
-    /// instead.
+    /// bubbling MouseWheel from that element (from its parent when the element is itself a
+    /// ScrollViewer), so parents such as an outer ScrollViewer scroll instead.
     /// </summary>
     public static class MouseWheelBehavior
     {
@@ -62,9 +62,10 @@ namespace IxteTia.Controls
                 System.Windows.Input.MouseWheelEventArgs mewArgs = new System.Windows.Input.MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
                 mewArgs.RoutedEvent = System.Windows.UIElement.MouseWheelEvent;
 
-                if (uie != null)
+                System.Windows.UIElement target = (uie is System.Windows.Controls.ScrollViewer) ? System.Windows.Media.VisualTreeHelper.GetParent(uie) as System.Windows.UIElement : uie;
+                if (target != null)
                 {
-                    uie.RaiseEvent(mewArgs);
+                    target.RaiseEvent(mewArgs);
                 }
             }
         }
@@ -132,9 +133,10 @@ namespace IxteTia.Controls
                     System.Windows.Input.MouseWheelEventArgs mewArgs = new System.Windows.Input.MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
                     mewArgs.RoutedEvent = System.Windows.UIElement.MouseWheelEvent;
 
-                    if (uie != null)
+                    System.Windows.UIElement target = (viewer == uie) ? System.Windows.Media.VisualTreeHelper.GetParent(uie) as System.Windows.UIElement : uie;
+                    if (target != null)
                     {
-                        uie.RaiseEvent(mewArgs);
+                        target.RaiseEvent(mewArgs);
                     }
                 }
             }
