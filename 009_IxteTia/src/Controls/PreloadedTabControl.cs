@@ -105,6 +105,10 @@ namespace IxteTia.Controls {
             // LayoutUpdated fires often; detaching first keeps this step from running more than
             // once.
             tabPane.LayoutUpdated -= tab_LayoutUpdated;
+            // Opacity back at one means the one-second path already finished the preload.
+            if (tabPane is PreloadedTabControl && tabPane.Opacity != 0) {
+                return;
+            }
             int nextTab = (tabIndex + 1) % tabPane.Items.Count;
             // Reaching the starting index ends the chain; that tab was never selected during
             // preload.
