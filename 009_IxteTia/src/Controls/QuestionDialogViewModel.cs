@@ -62,8 +62,11 @@ namespace IxteTia.Controls
         private ActionItem[] ToActionItems(MessageBoxButton button, MessageBoxResult defaultResult, bool isCustom) {
             // convert to MessageBoxResult array
             List<ActionItem> actions = new List<ActionItem>();
-            // MessageBoxButton.OK adds no buttons here, leaving the dialog without any button.
+            // MessageBoxButton.OK adds a single OK button.
             switch (button) {
+                case MessageBoxButton.OK:
+                    actions.Add(new ActionItem(MessageBoxResult.OK));
+                    break;
                 case MessageBoxButton.OKCancel:
                     actions.Add(new ActionItem(MessageBoxResult.OK));
                     actions.Add(new ActionItem(MessageBoxResult.Cancel));
