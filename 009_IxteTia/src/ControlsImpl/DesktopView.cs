@@ -765,7 +765,7 @@ namespace IxteTia.ControlsImpl {
 			if (viewOrParent != null) {
 				LayoutAnchorable anchorable = GetLayoutAnchorable();
 				LayoutAnchorable anchorableToSnapTo = viewOrParent.GetLayoutAnchorable();
-				if (viewOrParent.IsViewVisible()) {
+				if (anchorableToSnapTo != null && viewOrParent.IsViewVisible()) {
 					return PutAnchorableNextTo(anchorable, anchorableToSnapTo);
 				}
 			}
