@@ -1654,7 +1654,8 @@ public class MainWindow
         else if (control is ScrollViewer)
         {
             ScrollViewer scroll = control as ScrollViewer;
-            bool scrollFocus = SetFocus(scroll.Content as FrameworkElement, generous);
+            FrameworkElement scrollContent = scroll.Content as FrameworkElement;
+            bool scrollFocus = scrollContent != null && SetFocus(scrollContent, generous);
             if (scrollFocus || !generous)
             {
                 return scrollFocus;
