@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -37,13 +38,13 @@ namespace IxteTia.Util
         private static void showError(WebBrowser browser, Exception e, string msg, string uriString)
         {
             // The page is marked UTF-8 so the localized message displays correctly. The message
-            // text is inserted without HTML escaping.
-            string resource = "<html><meta http-equiv='Content-Type' content='text/html; charset=utf-8'><span style=\"color=red; font-family: Verdana,Arial,Helvetica;font-size: 10pt;\">" + msg;
+            // text is inserted with HTML escaping.
+            string resource = "<html><meta http-equiv='Content-Type' content='text/html; charset=utf-8'><span style=\"color=red; font-family: Verdana,Arial,Helvetica;font-size: 10pt;\">" + WebUtility.HtmlEncode(msg);
             if (e.Message != null)
             {
-                resource += "<p>" + e.Message;
+                resource += "<p>" + WebUtility.HtmlEncode(e.Message);
             }
-            resource += "<p>URI: " + uriString;
+            resource += "<p>URI: " + WebUtility.HtmlEncode(uriString);
             resource += "</span></html>";
             NavigateToStringSafe(browser, resource);
         }
