@@ -315,17 +315,17 @@ namespace IxteTia.XFiles
                 while (i > 0 && ProductTag.Length == 0)
                 {
                     i--;
-                    // The segment is already lower-cased here, so replacing "Coded" below can only
-                    // match if the segment contained uppercase text, which it no longer does.
+                    // The segment is already lower-cased here, so the "coded" suffix is matched
+                    // in lower case below.
                     String tag = path[i].ToLowerInvariant().Replace(".models", "");
                     if (SystemUtil.IsProductTag(tag))
                     {
                         ProductTag = tag;
                         NameSpace = ProductTag;
                     }
-                    else if (SystemUtil.IsProductTag(tag.Replace("Coded", "")))
+                    else if (SystemUtil.IsProductTag(tag.Replace("coded", "")))
                     {
-                        ProductTag = tag.Replace("Coded", "");
+                        ProductTag = tag.Replace("coded", "");
                         NameSpace = tag;
                     }
                 }
@@ -361,6 +361,10 @@ namespace IxteTia.XFiles
             }
             filename = Path.GetFileNameWithoutExtension(filename);
             String startDir = Path.Combine(applicationsRoot, productDir);
+            if (!Directory.Exists(startDir))
+            {
+                return "";
+            }
             Boolean isApp = false;
             // This scans the whole product tree on every call, including every call from the
             // constructor.
@@ -429,7 +433,7 @@ namespace IxteTia.XFiles
                     }
                 }
 
-                if (OutputSubdirectory.Length > 0)
+                if (!String.IsNullOrEmpty(OutputSubdirectory))
                 {
                     sb.Append(fs).Append(OutputSubdirectory);
                 }
