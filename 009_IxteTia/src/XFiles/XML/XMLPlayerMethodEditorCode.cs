@@ -50,7 +50,7 @@ namespace IxteTia.XFiles.XML
             String text = element.Value;
             // Strips a literal CDATA wrapper left in the element text: 9 characters at the start
             // and 3 at the end, so a 12-character total is removed.
-            if (text.StartsWith("<[!CDATA[")
+            if (text.StartsWith("<![CDATA[")
                 && text.EndsWith("]]>"))
                 text = text.Substring(9, text.Length - 12);
             switch (mode)
