@@ -746,9 +746,19 @@ namespace Rennetor.CadInterface
 
                             if (assemblyFactory != null)
                             {
-                                // Unlike the active-document branch, DefaultRow is read without a
-                                // guard, so a table read failure throws out of this method.
-                                iAssemblyTableRow currentRow = assemblyFactory.DefaultRow;
+                                // As in the active-document branch, a table read failure is
+                                // reported as Excel missing and ends the call.
+                                iAssemblyTableRow currentRow = null;
+                                try
+                                {
+                                    currentRow = assemblyFactory.DefaultRow;
+                                }
+                                catch (System.Exception)
+                                {
+                                    success = 0;
+                                    setLastError("Changing_table_record_requires_that_Excel_is_installed");
+                                    return success;
+                                }
                                 if (document[1] == currentRow.MemberName)
                                 {
                                     if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
@@ -818,7 +828,17 @@ namespace Rennetor.CadInterface
                             iPartFactory partFactory = partDoc.ComponentDefinition.iPartFactory;
                             if (partFactory != null)
                             {
-                                iPartTableRow currentRow = partFactory.DefaultRow;
+                                iPartTableRow currentRow = null;
+                                try
+                                {
+                                    currentRow = partFactory.DefaultRow;
+                                }
+                                catch (System.Exception)
+                                {
+                                    success = 0;
+                                    setLastError("Changing_table_record_requires_that_Excel_is_installed");
+                                    return success;
+                                }
                                 if (document[1] == currentRow.MemberName)
                                 {
                                     if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
