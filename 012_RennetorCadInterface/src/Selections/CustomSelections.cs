@@ -108,7 +108,7 @@ namespace Rennetor.CadInterface.Selections
                                         // body. Otherwise the record is cleared and dropped.
                                         if (documentDictionary[documentName][selectionObj][0].isLoadedFromComponent)
                                         {
-                                            if (surfaceBody.Parent is PartComponentDefinition && documentDictionary[documentName][selectionObj][0].entity == (PartComponentDefinition)surfaceBody.Parent)
+                                            if ((surfaceBody ?? surfaceBodyProxy.NativeObject).Parent is PartComponentDefinition && documentDictionary[documentName][selectionObj][0].entity == (PartComponentDefinition)(surfaceBody ?? surfaceBodyProxy.NativeObject).Parent)
                                             {
                                                 thisSelectionStrBuildr.Append("BodySel: ");
                                                 thisSelectionStrBuildr.Append(bodyMin);
@@ -316,8 +316,8 @@ namespace Rennetor.CadInterface.Selections
                 {
                     // The same transient key can occur in different parts. The component
                     // definition check keeps only faces of this body's own part. This line reads
-                    // surfaceBody, so it relies on surfaceBody being set on this path.
-                    if (((Face)selectionEntityObject.entity).SurfaceBody.ComponentDefinition == surfaceBody.ComponentDefinition)
+                    // surfaceBody, or the proxy's native body when no part body is given.
+                    if (((Face)selectionEntityObject.entity).SurfaceBody.ComponentDefinition == (surfaceBody ?? surfaceBodyProxy.NativeObject).ComponentDefinition)
                     {
                         featureStrBuildr.Append(((Face)selectionEntityObject.entity).TransientKey + " ");
                     }
@@ -371,7 +371,7 @@ namespace Rennetor.CadInterface.Selections
                 else if (selectionEntityObject.isLoadedFromComponent && transientKeyList.Contains(((Edge)selectionEntityObject.entity).TransientKey))
                 {
                     //for parts in same assembly loaded separately
-                    if (tempFace.SurfaceBody.ComponentDefinition == surfaceBody.ComponentDefinition)
+                    if (tempFace.SurfaceBody.ComponentDefinition == (surfaceBody ?? surfaceBodyProxy.NativeObject).ComponentDefinition)
                     {
                         featureStrBuildr.Append(((Edge)selectionEntityObject.entity).TransientKey + " ");
                     }
@@ -423,7 +423,7 @@ namespace Rennetor.CadInterface.Selections
                 else if (selectionEntityObject.isLoadedFromComponent && transientKeyList.Contains(((Vertex)selectionEntityObject.entity).TransientKey))
                 {
                     //for parts in same assembly loaded separately
-                    if (tempFace.SurfaceBody.ComponentDefinition == surfaceBody.ComponentDefinition)
+                    if (tempFace.SurfaceBody.ComponentDefinition == (surfaceBody ?? surfaceBodyProxy.NativeObject).ComponentDefinition)
                     {
                         featureStrBuildr.Append(((Vertex)selectionEntityObject.entity).TransientKey + " ");
                     }
