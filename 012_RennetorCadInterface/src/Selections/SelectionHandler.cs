@@ -593,7 +593,7 @@ namespace Rennetor.CadInterface.Selections
                     // The type of the first entity already stored under this name is compared with
                     // each loaded entity; after the first mismatch it follows the loaded type.
                     int previousEntityType = -1;
-                    if (newDocumentDictionary.ContainsKey(activeDocumentName) && newDocumentDictionary[activeDocumentName].ContainsKey(aSelectionNmae))
+                    if (newDocumentDictionary.ContainsKey(activeDocumentName) && newDocumentDictionary[activeDocumentName].ContainsKey(aSelectionNmae) && newDocumentDictionary[activeDocumentName][aSelectionNmae].Count > 0)
                     {
                         previousEntityType = newDocumentDictionary[activeDocumentName][aSelectionNmae][0].SelectionEntityType;
                     }
@@ -839,7 +839,8 @@ namespace Rennetor.CadInterface.Selections
                 {
                     if (seo.isLoadedFromComponent != true || seo.SelectionEntityType != SelectionEntityObject.OBJECT)
                     {
-                        selectionObjType = (ObjectTypeEnum)seo.entity.GetType().InvokeMember("Type", System.Reflection.BindingFlags.GetProperty, null, seo.entity, null);
+                        try { selectionObjType = (ObjectTypeEnum)seo.entity.GetType().InvokeMember("Type", System.Reflection.BindingFlags.GetProperty, null, seo.entity, null); }
+                        catch (Exception) { return false; }
 
                         switch (selectionObjType)
                         {
