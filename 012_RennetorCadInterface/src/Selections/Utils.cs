@@ -320,6 +320,7 @@ namespace Rennetor.CadInterface.Selections
             // Stale entries are collected and removed after the inner loop, because removing them
             // while iterating the same list would throw.
             List<SelectionEntityObject> objectForDeletion = new List<SelectionEntityObject>();
+            Inventor.ReferenceKeyManager rootKeyManager = referenceKeyManager;
             //  loop through all save selection list
             foreach (string selectionName in selectionsDictionary.Keys)
             {
@@ -333,6 +334,7 @@ namespace Rennetor.CadInterface.Selections
                     object objInDictionary = null;
                     object context = null;
 
+                    referenceKeyManager = rootKeyManager;
                     // Entries merged from a subcomponent file must be bound against that
                     // component's own key manager, since their keys were made in that document.
                     if (isLoadedFromComponent || entityObjectInDictionary.isLoadedFromComponent)
@@ -346,8 +348,8 @@ namespace Rennetor.CadInterface.Selections
                                 continue;
                             }
                             entityObjectInDictionary.isLoadedFromComponent = true;
-                            // The manager is swapped for all later entries of this call as well,
-                            // not only for this one.
+                            // The manager is swapped for this entry only; the next entry starts
+                            // from the root manager again.
                             referenceKeyManager = ((Document)componentDocument).ReferenceKeyManager;
                         }
                     }
@@ -382,7 +384,8 @@ namespace Rennetor.CadInterface.Selections
                             entityObjectInDictionary.entity = objInDictionary;
                             // The component document is recorded with the bound entity so later
                             // updates use the matching key manager.
-                            entityObjectInDictionary.componentDocument = componentDocument;
+                            if (componentDocument != null)
+                                entityObjectInDictionary.componentDocument = componentDocument;
                         }
                     }
                     else if (entityObjectInDictionary.DocumentGuid.Length != 0)
@@ -1170,8 +1173,8 @@ namespace Rennetor.CadInterface.Selections
                         }
                         else
                         {
-                            // Component entries are bound in their own file, but the new key below
-                            // is made in the given document.
+                            // Component entries are bound in their own file, and the new key for a
+                            // single entity below is made there as well.
                             convertContext = ((Document)selectionEntityObject.componentDocument).ReferenceKeyManager.LoadContextFromArray(ref contextData);
                             // Bind the key to an object to create the instance.
                             byte[] entityKey = selectionEntityObject.EntityId;
@@ -1222,7 +1225,7 @@ namespace Rennetor.CadInterface.Selections
                         else
                         {
                             //create a new Key
-                            byte[] tempKey = GetSelectionObjectReferenceKey(objInDictionary, document.ReferenceKeyManager, out contextData, out documentGuid);
+                            byte[] tempKey = GetSelectionObjectReferenceKey(objInDictionary, selectionEntityObject.isLoadedFromComponent ? ((Document)selectionEntityObject.componentDocument).ReferenceKeyManager : document.ReferenceKeyManager, out contextData, out documentGuid);
 
                             entityObjectList.Add(
                             new SelectionEntityObject
@@ -1232,7 +1235,8 @@ namespace Rennetor.CadInterface.Selections
                                                 BindingFlags.GetProperty, null, objInDictionary, null), objInDictionary),
                                 ContextData = contextData,
                                 EntityId = tempKey,
-                                isLoadedFromComponent = selectionEntityObject.isLoadedFromComponent
+                                isLoadedFromComponent = selectionEntityObject.isLoadedFromComponent,
+                                componentDocument = selectionEntityObject.componentDocument
                             }
                             );
                         }
