@@ -540,11 +540,11 @@ namespace garlalia.ManagedRenderEvents
                             if (Enum.TryParse(val, out MgdPlotGroupStyleDataDouble.MgdSettingType mgdSettingType))
                                 switch (mgdSettingType)
                                 {
-                                    // InteractiveLineSolidFrac is accepted and ignored.
                                     case MgdPlotGroupStyleDataDouble.MgdSettingType.InteractiveLineSolidFrac:
-                                        break;
-                                    case MgdPlotGroupStyleDataDouble.MgdSettingType.InteractiveElementFilter:
                                         managedRenderDataEventsHandler.InteractiveLineSolidFraction(mgdPlotStyleData.SettingValue);
+                                        break;
+                                    // InteractiveElementFilter is accepted and ignored.
+                                    case MgdPlotGroupStyleDataDouble.MgdSettingType.InteractiveElementFilter:
                                         break;
                                     default:
                                         throw new ArgumentOutOfRangeException();

@@ -69,7 +69,7 @@ namespace Tests.garlalia
             GroupStyle(new MgdPlotGroupStyleDataVoid { SettingType = MgdPlotGroupStyleDataVoid.MgdSettingType.InteractiveClear });
             GroupStyle(new MgdPlotGroupStyleDataDoubleMatrix { SettingType = MgdPlotGroupStyleDataDoubleMatrix.MgdSettingType.InteractivePoints,
                 SettingValue = new[] { new[] { 1.0, 2.0 } } });
-            GroupStyle(new MgdPlotGroupStyleDataDouble { SettingType = MgdPlotGroupStyleDataDouble.MgdSettingType.InteractiveElementFilter, SettingValue = 0.5 });
+            GroupStyle(new MgdPlotGroupStyleDataDouble { SettingType = MgdPlotGroupStyleDataDouble.MgdSettingType.InteractiveLineSolidFrac, SettingValue = 0.5 });
 
             Assert.Equal(new[]
             {
