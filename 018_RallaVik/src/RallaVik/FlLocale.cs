@@ -980,8 +980,8 @@ namespace RallaVik
                     }
                     contents.Add(effectiveLine);
                     // Lines that start with '#' are comments. Lines without '=' are kept in
-                    // contents but give no value. A repeated name throws from Add, and only
-                    // IOException is caught.
+                    // contents but give no value. A repeated name keeps the value of its last
+                    // line.
                     if (!effectiveLine.StartsWith("#"))
                     {
                         int eqInx = effectiveLine.IndexOf('=');
@@ -991,7 +991,7 @@ namespace RallaVik
                             string value = effectiveLine.Substring(eqInx+1);
                             // Removes backslash escapes: each "\x" becomes "x".
                             value = regex.Replace(value, "$1");
-                            nameToValue.Add(name, value);
+                            nameToValue[name] = value;
                         }
                     }
                 }
