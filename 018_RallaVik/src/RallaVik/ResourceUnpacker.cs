@@ -119,7 +119,7 @@ namespace RallaVik
             }
 
             // store timestamps for the files to avoid extraction several times
-            string timestampFile = targetDir + "/.timestamp";
+            string timestampFile = Path.GetFullPath(targetDir) + "/.timestamp";
             String timestamp = null;
             HashSet<String> cachedPrefixes = new HashSet<string>();
 
@@ -175,6 +175,7 @@ namespace RallaVik
 
             // Entries are extracted by bare name into the current directory, so this has to point
             // at targetDir. The finally block below restores it.
+            String zipFullPath = Path.GetFullPath(zipFilename);
             Directory.SetCurrentDirectory(targetDir);
 
             try {
@@ -193,8 +194,10 @@ namespace RallaVik
                     ntfzipFilename = new FileInfo(zipFilename).Name;
                     // The copy goes into the current directory, which is now targetDir, and keeps
                     // the original file name.
-                    File.Copy(zipFilename, ntfzipFilename, true /* overwrite */);
+                    File.Copy(zipFullPath, ntfzipFilename, true /* overwrite */);
                     zipFilename = ntfzipFilename;
+                } else {
+                    zipFilename = zipFullPath;
                 }
 
                 // Always update the timestamp in case the first file
