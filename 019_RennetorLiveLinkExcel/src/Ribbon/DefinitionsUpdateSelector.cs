@@ -304,6 +304,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                             return GetRangeListing(comment);
 
                         }).ToArray());
+                        _Settings.Save();
                     }
                 }
             }
