@@ -118,7 +118,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
             // The tag is captured once at construction, so a plot group chosen later on the ribbon
             // is not seen by this instance.
-            _PlotGroupTag = _Ribbon.PlotGroupTag;
+            _PlotGroupTag = plotGroupTag;
 
             _Constants = _Builder.CreateConstants();
             _Active = _Builder.CreateExcelActive();
@@ -170,6 +170,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             {
                 try
                 {
+                    File.Delete(imfilename);
                     System.Drawing.Bitmap plotGroupBitmap = graphicsExtractor.GetGraphics();
                     if (plotGroupBitmap == null)
                     {
@@ -184,8 +185,8 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 }
                 catch (Exception e)
                 {
-                    // Export failures are only logged; an image left from an earlier run may still
-                    // exist and then gets inserted below.
+                    // Export failures are only logged; the image from an earlier run was removed
+                    // before the export, so nothing stale is inserted below.
                     Debug.WriteLine(string.Format("Snapshot export files: {0}",e));
                 }
             }
