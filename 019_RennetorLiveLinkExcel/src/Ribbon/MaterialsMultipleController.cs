@@ -112,7 +112,16 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
       var searchOption = (_View.SubdirectoryCheckBoxChecked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
       // The pattern "*.xls*" takes .xls, .xlsx, .xlsm and similar workbook extensions.
-      var files = Directory.GetFiles(directory, "*.xls*", searchOption);
+      string[] files;
+      try
+      {
+        files = Directory.GetFiles(directory, "*.xls*", searchOption);
+      }
+      catch (UnauthorizedAccessException)
+      {
+        // A protected folder in the tree stops the scan; the file list stays as it was.
+        return;
+      }
       var list = _Command as MaterialBatch;
       // The old list is cleared before the new array is set, so files from the previous folder
       // never linger in it.
