@@ -122,6 +122,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
       {
         // Load work runs inside SetupModel's try, so its server errors reach the catch blocks
         // below.
+        RennetorModelService = null;
         var modelforsetup = GetModelForSetup();
         RennetorModelService = modelforsetup.RennetorModelService;
         var filepath = modelforsetup.Filepath;
@@ -255,16 +256,19 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
       var constants = _Builder.CreateConstants();
       var processname = constants.RennetorServerProcessName;
-      var result = RennetorModelService.Model.result();
-      var tags = result.tags();
-      if (tags.Length > 0)
+      if (RennetorModelService != null)
       {
-        var modelresult = (PropFeature)RennetorModelService.Model.result(tags[0]);
-        var title = modelresult.getString("title");
-        // The window title is taken as the first word of the model's "title" string, e.g. "Mixer
-        // setup" gives "Mixer".
-        var windowtitle = title.Trim().Split(' ')[0];
-        NativeMethods.CloseWindow(processname, windowtitle);
+        var result = RennetorModelService.Model.result();
+        var tags = result.tags();
+        if (tags.Length > 0)
+        {
+          var modelresult = (PropFeature)RennetorModelService.Model.result(tags[0]);
+          var title = modelresult.getString("title");
+          // The window title is taken as the first word of the model's "title" string, e.g. "Mixer
+          // setup" gives "Mixer".
+          var windowtitle = title.Trim().Split(' ')[0];
+          NativeMethods.CloseWindow(processname, windowtitle);
+        }
       }
 
       // When we unload the model, attempt to reconnect
