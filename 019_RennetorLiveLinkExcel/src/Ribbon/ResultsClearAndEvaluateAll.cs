@@ -69,6 +69,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 // Turned off for the whole run so the refresh can write its result cells without
                 // overwrite prompts. The finally block puts the previous value back.
                 _Settings.OverWriteCheck = false;
+                _Globals.EnableEvents = false;
 
                 // With no result tables there is nothing to refresh, so a warning is shown and
                 // evaluation is skipped. The finally block still runs.
