@@ -92,8 +92,8 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 					_Dialog.ShowWarningDialog("No_solution_data_available");
 					return;
 				}
-				// Captured before the dialog opens and used for the overlap check against the
-				// input range.
+				// Captured before the dialog opens, used for the overlap check against the input
+				// range and as the output cell.
 				var exRange = _Active.GetActiveCell();
 
 				// (4) Get a wrapper object from per location checks
@@ -128,7 +128,6 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
 				// (10) Declaration of Excel objects to classify excel sheet and range
 				var wsheet = _Active.GetOrAddActiveSheet();
-				var exRange1 = _Active.GetActiveCell();
 
 				// (11) pull the data from the range
 				object vals = null;
@@ -170,7 +169,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 				}
 
 				// (15) Interpole
-				_ResultAction.InterpolationAction(exRange1, _RennetorModelService, Range, CurrentTag, Expression, ParamSetSelected, IncludeHeader);
+				_ResultAction.InterpolationAction(exRange, _RennetorModelService, Range, CurrentTag, Expression, ParamSetSelected, IncludeHeader);
 			}
 
 			// (16) Catch exceptions
