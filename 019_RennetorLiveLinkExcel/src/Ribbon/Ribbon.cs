@@ -626,10 +626,14 @@ namespace Rennetor.LiveLink.Excel.Ribbon {
 
             // Get the label of the control except the part _value to compare it with the keys of model status description
             var controlKey = control.Id.Replace("model_status_", "").Replace("_value", "");
-            // This uses _Localisation without creating it first, so a label callback before any
-            // other localising callback would find it null. For example, the id
+            // _Localisation is created here if no other localising callback has created it yet.
+            // For example, the id
             // "model_status_nodes_value" becomes the key "nodes", which is localised and then
             // upper-cased for a case-insensitive match.
+            if (this._Localisation == null)
+            {
+                this._Localisation = this._Builder.CreateLocalisationResolver();
+            }
             var controlKeyUpper = _Localisation.Localize(controlKey).ToUpper();
 
             // Retrieve the keyValue pair
