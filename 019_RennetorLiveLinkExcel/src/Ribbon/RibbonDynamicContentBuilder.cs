@@ -3,6 +3,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
   using System;
   using System.Collections.Generic;
   using System.Linq;
+  using System.Security;
   using System.Text;
 
   using Rennetor.LiveLink.Excel.Core;
@@ -157,14 +158,14 @@ namespace Rennetor.LiveLink.Excel.Ribbon
               var name = this._RennetorModelService.Model.mesh(tag).name();
               var scope = this._RennetorModelService.Model.mesh(tag).scope();
               // An unnamed item is labelled by its tag alone; a named one reads e.g. "Mesh 1
-              // (comp1.mesh1)". Names and tags are inserted into the XML without escaping.
+              // (comp1.mesh1)". The label is escaped for the XML; tags are inserted as they are.
               var labelText = name.Length == 0 ? tag : string.Format("{0} ({1}.{2})", name, scope, tag);
 
               meshSchema.Append(
                 string.Format(
                   @"<button id=""dynamicmenu_mesh_{0}"" label=""{1}"" onAction=""DynamicMenuItemSelected"" tag=""{0}"" />",
                   tag,
-                  labelText));
+                  SecurityElement.Escape(labelText)));
             }
           }
 
@@ -203,7 +204,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
               string.Format(
                 @"<button id=""dynamicmenu_geom_{0}"" label=""{1}"" onAction=""DynamicMenuItemSelected"" tag=""{0}"" />",
                 tag,
-                labelText));
+                SecurityElement.Escape(labelText)));
           }
 
           geomSchema.Append("</menu>");
@@ -231,7 +232,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             string.Format(
               @"<button id=""dynamicmenu_study_{0}"" label=""{1}"" onAction=""DynamicMenuItemSelected"" tag=""{0}"" />",
               tag,
-              labelText));
+              SecurityElement.Escape(labelText)));
         }
 
         studySchema.Append("</menu>");
@@ -261,7 +262,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             string.Format(
               @"<button id=""dynamicmenu_plotgroups_{0}"" label=""{1}"" onAction=""DynamicMenuItemSelected"" tag=""{0}"" />",
               tag,
-              labelText));
+              SecurityElement.Escape(labelText)));
         }
 
         plotGroupsSchema.Append("</menu>");
