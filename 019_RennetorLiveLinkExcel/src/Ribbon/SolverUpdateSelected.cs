@@ -91,6 +91,11 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             {
                 // Reads the failing cell's comment to put its name and kind into the localized
                 // error, where #0 is replaced by "name kind" and #1 by the A1 address.
+                if (selectedCells == null || counter >= selectedCells.Length)
+                {
+                    _Dialog.ShowErrorDialog(ex);
+                    return;
+                }
                 _PropertiesUtil.Property = _ExcelUtil.GetComment(selectedCells[counter]);
                 string message = _Localisation.LocalizeError("Error_when_updating")
                     .Replace("#0", string.Format("{0} {1}", _PropertiesUtil.GetName(), _PropertiesUtil.GetKind()))
