@@ -9,7 +9,7 @@ namespace IxteTia.Controls
     /// A rich text box whose plain text is the bindable Text; the user's edits reach Text when the
     /// box loses the focus. StyleContext names the server's styling of the text.
     /// </summary>
-    public class StyledTextArea : ContentControl
+    public class StyledTextArea : UserControl
     {
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(StyledTextArea),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnTextChanged));
