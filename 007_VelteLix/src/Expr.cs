@@ -1,105 +1,33 @@
-// auto-generated class, do not edit
-// revision 5c638de5d80b2a4b259531f7f41b892449afbe7f
-
-using System;
-using VelteLix.Engine;
-
-namespace VelteLix {
-  public class ExpressionEntityImpl : SelectionEntityImpl, ExpressionEntity {
-    internal ExpressionEntityImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {
+using VelteLix.PhysicsPkg;
+namespace VelteLix
+{
+    /// <summary>
+    /// Expression table that can round-trip to delimited text or to spreadsheet sheet ranges.
+    /// </summary>
+    public interface Expr : ExpressionEntity, SelectionEntity, SelectionContainer, StudyContainer, ExpressionBase, ModelEntity, PrimitiveModelEntity
+    {
+        void loadFile(string path);
+        /// <summary>
+        /// A char delimiter selects delimited text; the sheet and range strings select a
+        /// spreadsheet region.
+        /// </summary>
+        void loadFile(string path, char delim);
+        void loadFile(string path, string sheet, string range);
+        /// <summary>
+        /// separateUnitColumns controls whether units are kept in their own columns. Pass the same
+        /// value to loadFile and saveFile for a matching round trip.
+        /// </summary>
+        void loadFile(string path, char delim, bool separateUnitColumns);
+        void loadFile(string path, string sheet, string range, bool separateUnitColumns);
+        void saveFile(string path);
+        void saveFile(string path, char delim);
+        void saveFile(string path, char delim, bool separateUnitColumns);
+        /// <summary>
+        /// includeHeaders and overwrite apply only to the sheet-based overloads; the text overloads
+        /// have no such flags.
+        /// </summary>
+        void saveFile(string path, string sheet, string range, bool includeHeaders, bool overwrite);
+        void saveFile(string path, string sheet, string range, bool includeHeaders, bool overwrite, bool separateUnitColumns);
+        XDLocalSelection selection();
     }
-    
-    public ExpressionBase descr(string var, string descr) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "descr", (Object) 0, (Object) var, (Object) 0, (Object) descr);
-    }
-    
-    public ExpressionBase remove(string var) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "remove", (Object) 0, (Object) var);
-    }
-    
-    public ExpressionBase set(string var, string expr) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "set", (Object) 0, (Object) var, (Object) 0, (Object) expr);
-    }
-    
-    public ExpressionBase set(string var, string expr, string descr) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "set", (Object) 0, (Object) var, (Object) 0, (Object) expr, (Object) 0, (Object) descr);
-    }
-
-    public ExpressionBase clear() {
-      return (ExpressionBase) APIEngine.RunMethod(this, "clear");
-    }
-    
-    public string descr(string var) {
-      return (string) APIEngine.RunMethod(this, "descr", (Object) 0, (Object) var);
-    }
-    
-    public string get(string var) {
-      return (string) APIEngine.RunMethod(this, "get", (Object) 0, (Object) var);
-    }
-    
-    public ExpressionBase rename(string oldName, string newName) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "rename", (Object) 0, (Object) oldName, (Object) 0, (Object) newName);
-    }
-    
-    public ExpressionBase set(string var, double expr) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "set", (Object) 0, (Object) var, (Object) 12, (Object) expr);
-    }
-    
-    public ExpressionBase set(string var, double expr, string descr) {
-      return (ExpressionBase) APIEngine.RunMethod(this, "set", (Object) 0, (Object) var, (Object) 12, (Object) expr, (Object) 0, (Object) descr);
-    }
-    
-    public string[] varnames() {
-      return (string[]) APIEngine.RunMethod(this, "varnames");
-    }
-  }
-  
-  public class ExprImpl : ExpressionEntityImpl, Expr {
-    internal ExprImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {
-    }
-    
-    public void loadFile(string path) {
-      APIEngine.RunMethod(this, "loadFile", (Object) 0, (Object) path);
-    }
-    
-    public void loadFile(string path, char delim) {
-      APIEngine.RunMethod(this, "loadFile", (Object) 0, (Object) path, (Object) 21, (Object) delim);
-    }
-
-    public void loadFile(string path, string sheet, string range) {
-      APIEngine.RunMethod(this, "loadFile", (Object) 0, (Object) path, (Object) 0, (Object) sheet, (Object) 0, (Object) range);
-    }
-    
-    public void loadFile(string path, char delim, bool separateUnitColumns) {
-      APIEngine.RunMethod(this, "loadFile", (Object) 0, (Object) path, (Object) 21, (Object) delim, (Object) 3, (Object) separateUnitColumns);
-    }
-    
-    public void loadFile(string path, string sheet, string range, bool separateUnitColumns) {
-      APIEngine.RunMethod(this, "loadFile", (Object) 0, (Object) path, (Object) 0, (Object) sheet, (Object) 0, (Object) range, (Object) 3, (Object) separateUnitColumns);
-    }
-    
-    public void saveFile(string path) {
-      APIEngine.RunMethod(this, "saveFile", (Object) 0, (Object) path);
-    }
-    
-    public void saveFile(string path, char delim) {
-      APIEngine.RunMethod(this, "saveFile", (Object) 0, (Object) path, (Object) 21, (Object) delim);
-    }
-    
-    public void saveFile(string path, char delim, bool separateUnitColumns) {
-      APIEngine.RunMethod(this, "saveFile", (Object) 0, (Object) path, (Object) 21, (Object) delim, (Object) 3, (Object) separateUnitColumns);
-    }
-    
-    public void saveFile(string path, string sheet, string range, bool includeHeaders, bool overwrite) {
-      APIEngine.RunMethod(this, "saveFile", (Object) 0, (Object) path, (Object) 0, (Object) sheet, (Object) 0, (Object) range, (Object) 3, (Object) includeHeaders, (Object) 3, (Object) overwrite);
-    }
-    
-    public void saveFile(string path, string sheet, string range, bool includeHeaders, bool overwrite, bool separateUnitColumns) {
-      APIEngine.RunMethod(this, "saveFile", (Object) 0, (Object) path, (Object) 0, (Object) sheet, (Object) 0, (Object) range, (Object) 3, (Object) includeHeaders, (Object) 3, (Object) overwrite, (Object) 3, (Object) separateUnitColumns);
-    }
-    
-    public XDLocalSelection selection() {
-      return (XDLocalSelection) APIEngine.RunMethod(this, "selection");
-    }
-  }
 }
