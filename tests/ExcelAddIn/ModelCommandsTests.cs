@@ -136,6 +136,7 @@ namespace Tests.ExcelAddIn
             using (var loaded = new LoadedAddIn())
             {
                 loaded.Link().Model.comments("Heat sink");
+                Assert.Equal(new string('*', 80), loaded.Ribbon.GetModelStatusLabel(new RibbonControl("model_status_author_value")));
                 loaded.Click("model_status");
                 Assert.Equal("Heat sink", loaded.Ribbon.GetModelStatusLabel(new RibbonControl("model_status_description")));
                 Assert.Equal("alice", loaded.Ribbon.GetModelStatusLabel(new RibbonControl("model_status_author_value")));

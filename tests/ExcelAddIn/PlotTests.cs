@@ -56,6 +56,7 @@ namespace Tests.ExcelAddIn
                 model.geom().create("geom1", 2);
                 model.geom().create("geom2", 3);
                 model.geom("geom2").name("Part");
+                model.geom("geom1").name("Base & lid");
 
                 Assert.Null(Shown(() =>
                 {
@@ -66,7 +67,7 @@ namespace Tests.ExcelAddIn
                 Assert.Equal("geom1", model.result("llexcel_geom").feature("geom1").getString("geom"));
 
                 var content = loaded.Ribbon.GetContent(new RibbonControl("dynamicmenu_geom"));
-                Assert.Contains("id=\"dynamicmenu_geom_geom1\"", content);
+                Assert.Contains("id=\"dynamicmenu_geom_geom1\" label=\"Base &amp; lid (root.geom1)\"", content);
                 Assert.Contains("id=\"dynamicmenu_geom_geom2\" label=\"Part (root.geom2)\"", content);
                 Assert.False(loaded.Ribbon.GetVisibilityState(new RibbonControl("plot_geom")));
 

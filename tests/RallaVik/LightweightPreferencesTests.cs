@@ -12,7 +12,7 @@ namespace Tests.RallaVik
             string root = TestInstall.Root;
             string user = SystemUtil.GetPreferencesFilename();
             Directory.CreateDirectory(Path.GetDirectoryName(user));
-            File.WriteAllLines(user, new[] { "# user", "installer.installer.uuid=1", "general.language.language=de_DE", "path=C\\:\\\\data", "list=a$cb,$n,c", "empty=" });
+            File.WriteAllLines(user, new[] { "# user", "installer.installer.uuid=1", "general.language.language=en_US", "general.language.language=de_DE", "path=C\\:\\\\data", "list=a$cb,$n,c", "empty=" });
             File.WriteAllLines(Path.Combine(root, SystemUtil.GetInstallDefaultPrefsFileName()), new[] { "installer.installer.uuid=2", "path=inst", "extra=1" });
             File.WriteAllLines(SystemUtil.GetInstallSecurityPrefsFile(), new[] { "extra=secure" });
             try

@@ -38,7 +38,9 @@ namespace Tests.RevitInterfaces
             var settings = Edited();
             var copy = ConfigurationSettings.CopySettings(settings);
             copy.SelectedRooms.Add("r3");
+            copy.MassSynchronization.MassElements.Clear();
             Assert.Equal(new[] { "r1", "r2" }, settings.SelectedRooms);
+            Assert.Single(settings.MassSynchronization.MassElements);
             Assert.Equal("v-1", Assert.Single(copy.ViewSynchronization.SelectedView).UniqueId);
 
             var shallow = ConfigurationSettings.CopySettings(settings, shallowCopy: true);
