@@ -100,9 +100,9 @@ namespace Rennetor.CadInterface
             return ParameterUi.ParameterHandler;
         }
 
-        public void InitializeParameterSelection(bool isHighestLiveLinkVerison)
+        public void InitializeParameterSelection(bool isHighestLiveLinkVersion)
         {
-            ParameterUi.SetState(isHighestLiveLinkVerison, true);
+            ParameterUi.SetState(isHighestLiveLinkVersion, true);
         }
 
         #endregion Public interface for One-Window features
@@ -504,7 +504,7 @@ namespace Rennetor.CadInterface
             _lastErrorDetails = "";
             int success = 0;
             RepresentationUtils repUtils = new RepresentationUtils();
-            RepresentationsManager representaitonManager = null;
+            RepresentationsManager representationsManager = null;
 
             _Document doc = m_inventorApplication.ActiveDocument;
 
@@ -540,7 +540,7 @@ namespace Rennetor.CadInterface
                 {
                     case DocumentTypeEnum.kAssemblyDocumentObject:
                         AssemblyDocument assemblyDoc = doc as AssemblyDocument;
-                        representaitonManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
+                        representationsManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
                         iAssemblyFactory assemblyFactory = assemblyDoc.ComponentDefinition.iAssemblyFactory;
 
                         if (assemblyFactory != null)
@@ -563,7 +563,7 @@ namespace Rennetor.CadInterface
                             // need setting.
                             if (document[1] == currentRow.MemberName)
                             {
-                                if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                 {
                                     success = 1;
                                 }
@@ -583,7 +583,7 @@ namespace Rennetor.CadInterface
                                     if (row.MemberName == document[1])
                                     {
                                         assemblyFactory.DefaultRow = row;
-                                        if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                        if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                         {
                                             success = 1;
                                             break;
@@ -604,7 +604,7 @@ namespace Rennetor.CadInterface
                             // name falls through to the follow-up error report.
                             if (document[1] == " ")
                             {
-                                if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                 {
                                     success = 1;
                                 }
@@ -619,7 +619,7 @@ namespace Rennetor.CadInterface
                     case DocumentTypeEnum.kPartDocumentObject:
                         PartDocument partDoc = doc as PartDocument;
                         iPartFactory partFactory = partDoc.ComponentDefinition.iPartFactory;
-                        representaitonManager = partDoc.ComponentDefinition.RepresentationsManager;
+                        representationsManager = partDoc.ComponentDefinition.RepresentationsManager;
                         if (partFactory != null)
                         {
                             iPartTableRow currentRow = null;
@@ -636,7 +636,7 @@ namespace Rennetor.CadInterface
 
                             if (document[1] == currentRow.MemberName)
                             {
-                                if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                 {
                                     success = 1;
                                 }
@@ -654,7 +654,7 @@ namespace Rennetor.CadInterface
                                     if (row.MemberName == document[1])
                                     {
                                         partFactory.DefaultRow = row;
-                                        if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                        if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                         {
                                             success = 1;
                                             break;
@@ -673,7 +673,7 @@ namespace Rennetor.CadInterface
                         {
                             if (document[1] == " ")
                             {
-                                if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                 {
                                     success = 1;
                                 }
@@ -692,7 +692,7 @@ namespace Rennetor.CadInterface
                 // effect.
                 if (success == 0 && document[1] != " ")
                 {
-                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                     {
                         success = 0;
                         setLastError("The_specified_table_record_cannot_be_found_in_the_Inventor_document");
@@ -710,15 +710,15 @@ namespace Rennetor.CadInterface
                     {
                         case DocumentTypeEnum.kAssemblyDocumentObject:
                             AssemblyDocument assemblyDoc = doc as AssemblyDocument;
-                            representaitonManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
+                            representationsManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
                             break;
                         case DocumentTypeEnum.kPartDocumentObject:
                             PartDocument partDoc = doc as PartDocument;
-                            representaitonManager = partDoc.ComponentDefinition.RepresentationsManager;
+                            representationsManager = partDoc.ComponentDefinition.RepresentationsManager;
                             break;
                     }
 
-                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                     {
                         success = 1;
                     }
@@ -741,7 +741,7 @@ namespace Rennetor.CadInterface
                     {
                         case DocumentTypeEnum.kAssemblyDocumentObject:
                             AssemblyDocument assemblyDoc = doc2 as AssemblyDocument;
-                            representaitonManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
+                            representationsManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
                             iAssemblyFactory assemblyFactory = assemblyDoc.ComponentDefinition.iAssemblyFactory;
 
                             if (assemblyFactory != null)
@@ -761,7 +761,7 @@ namespace Rennetor.CadInterface
                                 }
                                 if (document[1] == currentRow.MemberName)
                                 {
-                                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                     {
                                         success = 1;
                                     }
@@ -773,7 +773,7 @@ namespace Rennetor.CadInterface
                                 }
                                 else if (document[1] == " ")
                                 {
-                                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                     {
                                         success = 1;
                                     }
@@ -791,7 +791,7 @@ namespace Rennetor.CadInterface
                                         if (row.MemberName == document[1])
                                         {
                                             assemblyFactory.DefaultRow = row;
-                                            if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                            if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                             {
                                                 success = 1;
                                                 break;
@@ -810,7 +810,7 @@ namespace Rennetor.CadInterface
                             {
                                 if (document[1] == " ")
                                 {
-                                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                     {
                                         success = 1;
                                     }
@@ -824,7 +824,7 @@ namespace Rennetor.CadInterface
                             break;
                         case DocumentTypeEnum.kPartDocumentObject:
                             PartDocument partDoc = doc2 as PartDocument;
-                            representaitonManager = partDoc.ComponentDefinition.RepresentationsManager;
+                            representationsManager = partDoc.ComponentDefinition.RepresentationsManager;
                             iPartFactory partFactory = partDoc.ComponentDefinition.iPartFactory;
                             if (partFactory != null)
                             {
@@ -841,7 +841,7 @@ namespace Rennetor.CadInterface
                                 }
                                 if (document[1] == currentRow.MemberName)
                                 {
-                                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                     {
                                         success = 1;
                                     }
@@ -853,7 +853,7 @@ namespace Rennetor.CadInterface
                                 }
                                 else if (document[1] == " ")
                                 {
-                                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                     {
                                         success = 1;
                                     }
@@ -871,7 +871,7 @@ namespace Rennetor.CadInterface
                                         if (row.MemberName == document[1])
                                         {
                                             partFactory.DefaultRow = row;
-                                            if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                            if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                             {
                                                 success = 1;
                                                 break;
@@ -890,7 +890,7 @@ namespace Rennetor.CadInterface
                             {
                                 if (document[1] == " ")
                                 {
-                                    if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                                    if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                                     {
                                         success = 1;
                                     }
@@ -907,7 +907,7 @@ namespace Rennetor.CadInterface
                     // Same failure classification as for the active document.
                     if (success == 0)
                     {
-                        if (repUtils.checkAndSetActiveRepresentations(representaitonManager, document))
+                        if (repUtils.checkAndSetActiveRepresentations(representationsManager, document))
                         {
                             success = 0;
                             setLastError("The_specified_table_record_cannot_be_found_in_the_Inventor_document");
@@ -1012,30 +1012,30 @@ namespace Rennetor.CadInterface
                 {
                     case DocumentTypeEnum.kAssemblyDocumentObject:
                         AssemblyDocument assemblyDoc = doc as AssemblyDocument;
-                        RepresentationsManager representaitonManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
-                        if (representaitonManager != null)
+                        RepresentationsManager assemblyRepresentationsManager = assemblyDoc.ComponentDefinition.RepresentationsManager;
+                        if (assemblyRepresentationsManager != null)
                         {
-                            if (representaitonManager.ActiveDesignViewRepresentation != null)
+                            if (assemblyRepresentationsManager.ActiveDesignViewRepresentation != null)
                             {
-                                if (representaitonManager.ActiveDesignViewRepresentation.Name != "")
+                                if (assemblyRepresentationsManager.ActiveDesignViewRepresentation.Name != "")
                                 {
-                                    designVar = representaitonManager.ActiveDesignViewRepresentation.Name;
+                                    designVar = assemblyRepresentationsManager.ActiveDesignViewRepresentation.Name;
                                 }
                             }
 
-                            if (representaitonManager.ActivePositionalRepresentation != null)
+                            if (assemblyRepresentationsManager.ActivePositionalRepresentation != null)
                             {
-                                if (representaitonManager.ActivePositionalRepresentation.Name != "")
+                                if (assemblyRepresentationsManager.ActivePositionalRepresentation.Name != "")
                                 {
-                                    posVar = representaitonManager.ActivePositionalRepresentation.Name;
+                                    posVar = assemblyRepresentationsManager.ActivePositionalRepresentation.Name;
                                 }
                             }
 
-                            if (representaitonManager.ActiveLevelOfDetailRepresentation != null)
+                            if (assemblyRepresentationsManager.ActiveLevelOfDetailRepresentation != null)
                             {
-                                if (representaitonManager.ActiveLevelOfDetailRepresentation.Name != "")
+                                if (assemblyRepresentationsManager.ActiveLevelOfDetailRepresentation.Name != "")
                                 {
-                                    detailVar = representaitonManager.ActiveLevelOfDetailRepresentation.Name;
+                                    detailVar = assemblyRepresentationsManager.ActiveLevelOfDetailRepresentation.Name;
                                 }
                             }
                         }
@@ -1077,30 +1077,30 @@ namespace Rennetor.CadInterface
 
                     case DocumentTypeEnum.kPartDocumentObject:
                         PartDocument partDoc = doc as PartDocument;
-                        RepresentationsManager representaitonManager1 = partDoc.ComponentDefinition.RepresentationsManager;
-                        if (representaitonManager1 != null)
+                        RepresentationsManager partRepresentationsManager = partDoc.ComponentDefinition.RepresentationsManager;
+                        if (partRepresentationsManager != null)
                         {
-                            if (representaitonManager1.ActiveDesignViewRepresentation != null)
+                            if (partRepresentationsManager.ActiveDesignViewRepresentation != null)
                             {
-                                if (representaitonManager1.ActiveDesignViewRepresentation.Name != "")
+                                if (partRepresentationsManager.ActiveDesignViewRepresentation.Name != "")
                                 {
-                                    designVar = representaitonManager1.ActiveDesignViewRepresentation.Name;
+                                    designVar = partRepresentationsManager.ActiveDesignViewRepresentation.Name;
                                 }
                             }
 
-                            if (representaitonManager1.ActivePositionalRepresentation != null)
+                            if (partRepresentationsManager.ActivePositionalRepresentation != null)
                             {
-                                if (representaitonManager1.ActivePositionalRepresentation.Name != "")
+                                if (partRepresentationsManager.ActivePositionalRepresentation.Name != "")
                                 {
-                                    posVar = representaitonManager1.ActivePositionalRepresentation.Name;
+                                    posVar = partRepresentationsManager.ActivePositionalRepresentation.Name;
                                 }
                             }
 
-                            if (representaitonManager1.ActiveLevelOfDetailRepresentation != null)
+                            if (partRepresentationsManager.ActiveLevelOfDetailRepresentation != null)
                             {
-                                if (representaitonManager1.ActiveLevelOfDetailRepresentation.Name != "")
+                                if (partRepresentationsManager.ActiveLevelOfDetailRepresentation.Name != "")
                                 {
-                                    detailVar = representaitonManager1.ActiveLevelOfDetailRepresentation.Name;
+                                    detailVar = partRepresentationsManager.ActiveLevelOfDetailRepresentation.Name;
                                 }
                             }
                         }

@@ -395,9 +395,9 @@ namespace Rennetor.CadInterface.CADParameters
         /// Sets the version and initialization state directly. Passing isInitialized true makes the
         /// startup handlers skip the version check.
         /// </summary>
-        public void SetState(bool isHighestLiveLinkVerison, bool isInitialized)
+        public void SetState(bool isHighestLiveLinkVersion, bool isInitialized)
         {
-            _IsHighestLiveLinkVersion = isHighestLiveLinkVerison;
+            _IsHighestLiveLinkVersion = isHighestLiveLinkVersion;
             _IsInitialized = isInitialized;
         }
 
