@@ -588,18 +588,18 @@ namespace Rennetor.CadInterface.Selections
             {
                 Rennetor.CadInterface.Selections.SelectionsDictionary selectionList = loadedDocumentDictionary[documentName];
 
-                foreach (string aSelectionNmae in selectionList.Keys)
+                foreach (string aSelectionName in selectionList.Keys)
                 {
                     // The type of the first entity already stored under this name is compared with
                     // each loaded entity; after the first mismatch it follows the loaded type.
                     int previousEntityType = -1;
-                    if (newDocumentDictionary.ContainsKey(activeDocumentName) && newDocumentDictionary[activeDocumentName].ContainsKey(aSelectionNmae) && newDocumentDictionary[activeDocumentName][aSelectionNmae].Count > 0)
+                    if (newDocumentDictionary.ContainsKey(activeDocumentName) && newDocumentDictionary[activeDocumentName].ContainsKey(aSelectionName) && newDocumentDictionary[activeDocumentName][aSelectionName].Count > 0)
                     {
-                        previousEntityType = newDocumentDictionary[activeDocumentName][aSelectionNmae][0].SelectionEntityType;
+                        previousEntityType = newDocumentDictionary[activeDocumentName][aSelectionName][0].SelectionEntityType;
                     }
 
-                    string selectionName = aSelectionNmae;
-                    foreach (SelectionEntityObject seo in selectionList[aSelectionNmae])
+                    string selectionName = aSelectionName;
+                    foreach (SelectionEntityObject seo in selectionList[aSelectionName])
                     {
                         if (seo.SelectionEntityType == SelectionEntityObject.UNKNOWN && seo.entity != null)
                         {
