@@ -20,11 +20,11 @@ namespace Cadcontext
         /// </summary>
         private BlockingCollection<mgdeventapi.MgdRendererEvent> Events = new BlockingCollection<mgdeventapi.MgdRendererEvent>();
 
-        protected IRendererExceptionHandler exceptionHanlder { get; set; }
+        protected IRendererExceptionHandler exceptionHandler { get; set; }
 
-        public delegate void CadRenderEventHanlder(mgdeventapi.MgdRendererEvent rendererEvent);
+        public delegate void CadRenderEventHandler(mgdeventapi.MgdRendererEvent rendererEvent);
 
-        public CadRenderEventHanlder RenderEventHandler { get; set; }
+        public CadRenderEventHandler RenderEventHandler { get; set; }
 
         /// <summary>
         /// Construct a CadRenderEventThread used to dispatch renderer events
@@ -33,7 +33,7 @@ namespace Cadcontext
         public CadRenderEventThread(string name)
             : base(name)
         {
-            exceptionHanlder = new RendererExceptionLogger();
+            exceptionHandler = new RendererExceptionLogger();
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Cadcontext
                     }
                     catch (Exception e)
                     {
-                        exceptionHanlder.handleException(e);
+                        exceptionHandler.handleException(e);
                     }
                 }
             }
