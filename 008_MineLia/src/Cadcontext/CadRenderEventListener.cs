@@ -30,7 +30,7 @@ namespace Cadcontext
 		/// Thread that handles events. The actual event handling meight not be done in 
 		/// this thread
 		/// </summary>
-		private CadRenderEventThread m_eventThead;
+		private CadRenderEventThread m_eventThread;
 
 		/// <summary>
 		/// The callback object used to perform actions in the CAD view.
@@ -84,11 +84,11 @@ namespace Cadcontext
 			m_sceneTypes = new Dictionary<string, mgdeventapi.MgdSceneType>();
 			m_sceneMaps = new Dictionary<string, Dictionary<int, int>[]>();
 
-			m_eventThead = new CadRenderEventThread("CadEvtThread");
+			m_eventThread = new CadRenderEventThread("CadEvtThread");
 			// The handler is attached before Start and before the subscription, so no queued event
 			// is taken without a handler.
-			m_eventThead.RenderEventHandler += handleRenderEventWithCatch;
-			m_eventThead.Start();
+			m_eventThread.RenderEventHandler += handleRenderEventWithCatch;
+			m_eventThread.Start();
 
             mgdeventapi.MgdRendererEventManager.GetInstance().OnMgdRendererEvent += new mgdeventapi.MgdRendererEventHandler(CadRenderEventListener_OnMgdRendererEvent);
         }
@@ -98,7 +98,7 @@ namespace Cadcontext
 		{
 			// Runs on the renderer's thread; it only enqueues, so callback work never blocks the
 			// caller.
-			m_eventThead.AddRenderEvent(evt);
+			m_eventThread.AddRenderEvent(evt);
 		}
 
 		/// <summary>
@@ -108,8 +108,8 @@ namespace Cadcontext
 		public void Dispose()
 		{
 			mgdeventapi.MgdRendererEventManager.GetInstance().OnMgdRendererEvent -= CadRenderEventListener_OnMgdRendererEvent;
-			if (m_eventThead != null)
-				m_eventThead.Stop();
+			if (m_eventThread != null)
+				m_eventThread.Stop();
 		}
 
 		/// <summary>
