@@ -111,7 +111,7 @@ namespace cscontext3d
         /// <summary>
         /// Native client port owned by this wrapper and released on Dispose.
         /// </summary>
-        private readonly NativeRendererEventClientPortHandle m_rendererRventClientPort;
+        private readonly NativeRendererEventClientPortHandle m_rendererEventClientPort;
 
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -125,7 +125,7 @@ namespace cscontext3d
                 }
                 finally
                 {
-                    if(m_rendererRventClientPort!=null) m_rendererRventClientPort.Dispose();
+                    if(m_rendererEventClientPort!=null) m_rendererEventClientPort.Dispose();
                 }
             }
         }
