@@ -322,14 +322,14 @@ namespace IxteTia.ControlsImpl
             {
                 return;
             }
-            UIElementCollection childern = stackPanel.Children;
-            childern.RemoveAt(0);
+            UIElementCollection children = stackPanel.Children;
+            children.RemoveAt(0);
             TextBlock item = new TextBlock
             {
                 Text = FlLocale.getString("File"),
                 Foreground = System.Windows.Media.Brushes.White
             };
-            childern.Insert(0, item);
+            children.Insert(0, item);
         }
 
         public void UpdateQuickAccessPosition(bool above)
