@@ -24,7 +24,7 @@ namespace Rennetor.InventorOneWindowAddIn
         /// <summary>
         /// A second start while a bar is open is ignored, including its range and title.
         /// </summary>
-        public void StartProgressBar(int start, int end, string titel)
+        public void StartProgressBar(int start, int end, string title)
         {
             lock (m_progressBarLock)
             {
@@ -37,7 +37,7 @@ namespace Rennetor.InventorOneWindowAddIn
                     // One bar step per hundredth of the range: start 0, end 200 gives steps of 2.
                     m_currentProgressIncrementValue = ((double) (end - start)) / 100;
                     m_currentProgressValue = 0;
-                    m_progressBar = m_inventorApplication.CreateProgressBar(true, 100, titel);
+                    m_progressBar = m_inventorApplication.CreateProgressBar(true, 100, title);
                 }
             }
         }

@@ -5,7 +5,7 @@ namespace Rennetor.ComAddIn.AddIn.ProgressHandling
     /// </summary>
     public interface IProgressBarHandler
     {
-        void StartProgressBar(int start, int end, string titel);
+        void StartProgressBar(int start, int end, string title);
 
         void EndProgressBar();
 
