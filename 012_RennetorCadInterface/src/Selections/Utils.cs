@@ -457,12 +457,12 @@ namespace Rennetor.CadInterface.Selections
                 {
                     SurfaceBodyProxy sparentBody = surface as SurfaceBodyProxy;
                     List<string> parentNames = new List<string>();
-                    bool flag = false;
+                    bool reachedTop = false;
                     // A proxy body's parent is the occurrence holding it; the walk then climbs to
                     // the top of the assembly.
                     ComponentOccurrence pOccurance = (ComponentOccurrence)sparentBody.Parent;
                     string name = pOccurance.Name;
-                    while (!flag)
+                    while (!reachedTop)
                     {
                         pOccurance = pOccurance.ParentOccurrence;
                         if (pOccurance != null)
@@ -471,7 +471,7 @@ namespace Rennetor.CadInterface.Selections
                         }
                         else
                         {
-                            flag = true;
+                            reachedTop = true;
                         }
                     }
                     // Parent names are joined innermost first, for example "Sub1:1.Top:1" when
@@ -504,11 +504,11 @@ namespace Rennetor.CadInterface.Selections
             else if (selectSetObject is SurfaceBodyProxy)
             {
                 List<string> parentNames = new List<string>();
-                bool flag = false;
+                bool reachedTop = false;
                 // The body's own occurrence is the start, but its name is added separately in the
                 // format below, not to the parent list.
                 ComponentOccurrence pOccurance = (ComponentOccurrence)((SurfaceBodyProxy)selectSetObject).Parent;
-                while (!flag)
+                while (!reachedTop)
                 {
                     pOccurance = pOccurance.ParentOccurrence;
                     if (pOccurance != null)
@@ -517,7 +517,7 @@ namespace Rennetor.CadInterface.Selections
                     }
                     else
                     {
-                        flag = true;
+                        reachedTop = true;
                     }
                 }
                 string lvlPropaName = "";
@@ -544,9 +544,9 @@ namespace Rennetor.CadInterface.Selections
             else if (selectSetObject is ComponentOccurrence)
             {
                 List<string> parentNames = new List<string>();
-                bool flag = false;
+                bool reachedTop = false;
                 ComponentOccurrence pOccurance = (ComponentOccurrence)selectSetObject;
-                while (!flag)
+                while (!reachedTop)
                 {
                     pOccurance = pOccurance.ParentOccurrence;
                     if (pOccurance != null)
@@ -555,7 +555,7 @@ namespace Rennetor.CadInterface.Selections
                     }
                     else
                     {
-                        flag = true;
+                        reachedTop = true;
                     }
                 }
                 string lvlPropaName = "";
