@@ -15,7 +15,7 @@ public partial class ManagedTextRenderer : IDisposable
 		Module1.fltxtSetShowBoundingBoxes(flag_);
 	}
 
-	private void gm()
+	private void doOnDispose()
 	{
 		m_textRenderer.reset();
 	}
@@ -26,16 +26,16 @@ public partial class ManagedTextRenderer : IDisposable
 	}
 
 	[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool p)
+	protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 		// With false nothing is released.
-		if (p)
+		if (disposing)
 		{
 			// The finally disposes the native renderer even when reset throws, so its resources
 			// are not left held.
 			try
 			{
-				gm();
+				doOnDispose();
 			}
 			finally
 			{
