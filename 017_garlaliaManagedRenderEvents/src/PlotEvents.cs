@@ -448,12 +448,12 @@ namespace garlalia.ManagedRenderEvents
             {
                 // Group-style events follow the same pattern as plot styles: exact type match,
                 // name round-trip and a throwing default. None of these blocks catches exceptions.
-                if (mgdRendererEvent is MgdEventPlotGroupStyle eventPlotDataStyle)
+                if (mgdRendererEvent is MgdEventPlotGroupStyle eventPlotGroupStyle)
                 {
                     //-----------------------------------------------------------------------------------
-                    if (eventPlotDataStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataString)))
+                    if (eventPlotGroupStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataString)))
                     {
-                        var mgdPlotStyleData = eventPlotDataStyle.StyleData as MgdPlotGroupStyleDataString;
+                        var mgdPlotStyleData = eventPlotGroupStyle.StyleData as MgdPlotGroupStyleDataString;
                         if (mgdPlotStyleData != null)
                         {
                             var val = mgdPlotStyleData.SettingType.ToString();
@@ -481,9 +481,9 @@ namespace garlalia.ManagedRenderEvents
                     }
 
                     //-----------------------------------------------------------------------------------
-                    if (eventPlotDataStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataVoid)))
+                    if (eventPlotGroupStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataVoid)))
                     {
-                        var mgdPlotStyleData = eventPlotDataStyle.StyleData as MgdPlotGroupStyleDataVoid;
+                        var mgdPlotStyleData = eventPlotGroupStyle.StyleData as MgdPlotGroupStyleDataVoid;
                         if (mgdPlotStyleData != null)
                         {
                             var val = mgdPlotStyleData.SettingType.ToString();
@@ -504,9 +504,9 @@ namespace garlalia.ManagedRenderEvents
                     }
 
                     //-----------------------------------------------------------------------------------
-                    if (eventPlotDataStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataDoubleMatrix)))
+                    if (eventPlotGroupStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataDoubleMatrix)))
                     {
-                        var mgdPlotStyleData = eventPlotDataStyle.StyleData as MgdPlotGroupStyleDataDoubleMatrix;
+                        var mgdPlotStyleData = eventPlotGroupStyle.StyleData as MgdPlotGroupStyleDataDoubleMatrix;
                         if (mgdPlotStyleData != null)
                         {
                             var val = mgdPlotStyleData.SettingType.ToString();
@@ -531,9 +531,9 @@ namespace garlalia.ManagedRenderEvents
                     }
 
                     //-----------------------------------------------------------------------------------
-                    if (eventPlotDataStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataDouble)))
+                    if (eventPlotGroupStyle.StyleData.GetType().Equals(typeof(MgdPlotGroupStyleDataDouble)))
                     {
-                        var mgdPlotStyleData = eventPlotDataStyle.StyleData as MgdPlotGroupStyleDataDouble;
+                        var mgdPlotStyleData = eventPlotGroupStyle.StyleData as MgdPlotGroupStyleDataDouble;
                         if (mgdPlotStyleData != null)
                         {
                             var val = mgdPlotStyleData.SettingType.ToString();
