@@ -46,7 +46,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
 
         bool SynchronizeRoomBoundingElements { get; }
 
-        bool SyncrhonizeRoomInteriorWalls { get; }
+        bool SynchronizeRoomInteriorWalls { get; }
 
         bool InteriorWallsAsSurfaces { get; set; }
 
@@ -150,7 +150,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
             bool synchronizeRoomBoundingElements = true;
             bool synchronizeSurfaceRoomBoundingElements = false;
             bool synchronizeSurfaceOpenings = true;
-            bool syncrhonizeRoomInteriorWalls = true;
+            bool synchronizeRoomInteriorWalls = true;
             bool interiorWallsAsSurfaces = false;
             bool createBoundarySelections = true;
             bool createElementsSelections = true;
@@ -171,7 +171,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
                 synchronizeRoomBoundingElements,
                 synchronizeSurfaceRoomBoundingElements,
                 synchronizeSurfaceOpenings,
-                syncrhonizeRoomInteriorWalls,
+                synchronizeRoomInteriorWalls,
                 interiorWallsAsSurfaces,
                 createBoundarySelections,
                 createElementsSelections,
@@ -259,7 +259,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
             bool synchronizeRoomBoundingElements,
             bool synchronizeSurfacesForRoomBoundingElements,
             bool synchronizeSurfacesForOpenings,
-            bool syncrhonizeRoomInteriorWalls,
+            bool synchronizeRoomInteriorWalls,
             bool interiorWallsAsSurfaces,
             bool createBoundarySelections,
             bool createElementsSelections,
@@ -281,7 +281,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
                 synchronizeRoomBoundingElements,
                 synchronizeSurfacesForRoomBoundingElements,
                 synchronizeSurfacesForOpenings,
-                syncrhonizeRoomInteriorWalls,
+                synchronizeRoomInteriorWalls,
                 interiorWallsAsSurfaces,
                 createBoundarySelections,
                 createElementsSelections,
@@ -362,7 +362,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
 
         public bool SynchronizeSurfaceOpenings { get; private set; }
 
-        public bool SyncrhonizeRoomInteriorWalls { get; private set; }
+        public bool SynchronizeRoomInteriorWalls { get; private set; }
 
         public bool InteriorWallsAsSurfaces { get; set; }
 
@@ -403,7 +403,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
             bool synchronizeRoomBoundingElements,
             bool synchronizeSurfacesForRoomBoundingElements,
             bool synchronizeSurfaceOpenings,
-            bool syncrhonizeRoomInteriorWalls,
+            bool synchronizeRoomInteriorWalls,
             bool interiorWallsAsSurfaces,
             bool createBoundarySelections,
             bool createElementsSelections,
@@ -428,7 +428,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
             this.SelectedElements = selectedElements;
             this.CreateElementsSelections = createElementsSelections;
             this.CreateBoundarySelections = createBoundarySelections;
-            this.SyncrhonizeRoomInteriorWalls = syncrhonizeRoomInteriorWalls;
+            this.SynchronizeRoomInteriorWalls = synchronizeRoomInteriorWalls;
             this.InteriorWallsAsSurfaces = interiorWallsAsSurfaces;
             this.SynchronizeSurfaceOpenings = synchronizeSurfaceOpenings;
             this.SynchronizeRoomBoundingElements = synchronizeRoomBoundingElements;
@@ -475,7 +475,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
                     // boundary selections
                     new XElement("CreateBoundarySelections", this.CreateBoundarySelections),
                     // synchronize room interior walls
-                    new XElement("SyncrhonizeRoomInteriorWalls", this.SyncrhonizeRoomInteriorWalls),
+                    new XElement("SyncrhonizeRoomInteriorWalls", this.SynchronizeRoomInteriorWalls),
                     // interior walls as surfaces
                     new XElement("InteriorWallsAsSurfaces", this.InteriorWallsAsSurfaces),
 
@@ -585,7 +585,7 @@ namespace RENNETOR.LiveLink.Revit.Interfaces
 
             this.CreateBoundarySelections = bool.Parse(settingsNode.Element("CreateBoundarySelections").Value);
 
-            this.SyncrhonizeRoomInteriorWalls = bool.Parse(settingsNode.Element("SyncrhonizeRoomInteriorWalls").Value);
+            this.SynchronizeRoomInteriorWalls = bool.Parse(settingsNode.Element("SyncrhonizeRoomInteriorWalls").Value);
 
             this.InteriorWallsAsSurfaces = bool.Parse(settingsNode.Element("InteriorWallsAsSurfaces").Value);
 
