@@ -226,7 +226,7 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
             // after this call has returned.
             if (!objectTypeCurve)
             {
-                _Timer = new System.Threading.Timer(ComputeBoundOperation, (object)null, UNDO_DELAY, -1);
+                _Timer = new System.Threading.Timer(ComputeBoundOperation, null, UNDO_DELAY, -1);
             }
             return _GeometryFiles;
         }

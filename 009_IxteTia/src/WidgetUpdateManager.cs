@@ -1659,7 +1659,7 @@ namespace IxteTia
                     Panel cardPack = (Panel)control;
                     foreach (FrameworkElement element in cardPack.Children)
                     {
-                        FrameworkElement card = (FrameworkElement)element;
+                        FrameworkElement card = element;
                         if (card != null)
                         {
                             // Only the selected card is shown. The others are collapsed or hidden

@@ -496,7 +496,7 @@ namespace IxteTia.XFiles
 					// items view shows the model in the same order.
 					for (int i = 0; i < listModelCount; i++)
 					{
-						if (selectedItems.Contains(listBox.Items.GetItemAt((int)i)))
+						if (selectedItems.Contains(listBox.Items.GetItemAt(i)))
 						{
 							selectedIndices.Add(i);
 						}

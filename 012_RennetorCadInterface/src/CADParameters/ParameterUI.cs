@@ -115,7 +115,7 @@ namespace Rennetor.CadInterface.CADParameters
 
             public WindowsWrapper(IntPtr handle)
             {
-                _hwnd = (IntPtr)handle;
+                _hwnd = handle;
             }
 
             public IntPtr Handle

@@ -134,7 +134,7 @@ namespace Rennetor.CadInterface.Selections
         {
             var componentDocuments = new List<Document>();
             AssemblyDocument assemblyDocument = (AssemblyDocument)topLevelDocument;
-            AssemblyComponentDefinition asmDef = ((AssemblyDocument)assemblyDocument).ComponentDefinition;
+            AssemblyComponentDefinition asmDef = assemblyDocument.ComponentDefinition;
 
             IStream istream = null;
 
@@ -415,7 +415,7 @@ namespace Rennetor.CadInterface.Selections
         {
             List<Document> componentDocuments = new List<Document>();
             AssemblyDocument assemblyDocument = (AssemblyDocument)topLevelDocument;
-            AssemblyComponentDefinition asmDef = ((AssemblyDocument)assemblyDocument).ComponentDefinition;
+            AssemblyComponentDefinition asmDef = assemblyDocument.ComponentDefinition;
 
             IStream istream = null;
 

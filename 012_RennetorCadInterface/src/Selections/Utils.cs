@@ -574,7 +574,7 @@ namespace Rennetor.CadInterface.Selections
                 // name.
                 if (lvlPropaName.Length > 0)
                 {
-                    return ((ComponentOccurrence)selectSetObject).Name + "." + (string)(lvlPropaName + "." + ((Document)m_InventorApplication.ActiveDocument).DisplayName);
+                    return ((ComponentOccurrence)selectSetObject).Name + "." + lvlPropaName + "." + ((Document)m_InventorApplication.ActiveDocument).DisplayName;
 
                 }
                 else
