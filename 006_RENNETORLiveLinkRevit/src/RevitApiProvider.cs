@@ -87,8 +87,7 @@ namespace RENNETOR.LiveLink.Revit
 
         public string GetAddInName()
         {
-            string addInName = this.application.ActiveAddInId.GetAddInName();
-            return addInName;
+            return this.application.ActiveAddInId.GetAddInName();
         }
 
         public void CreateRibbonTab(string ribbonName)
@@ -98,8 +97,7 @@ namespace RENNETOR.LiveLink.Revit
 
         public IRibbonPanel CreateRibbonPanel(string tabName, string panelName)
         {
-            IRibbonPanel ribbonPanel = new RevitRibbonPanel(application.CreateRibbonPanel(tabName, panelName));
-            return ribbonPanel;
+            return new RevitRibbonPanel(application.CreateRibbonPanel(tabName, panelName));
         }
 
         public IPushButtonData CreatePushButton(string name, string text, string assemblyName, string className, string availabilityClass = "")
@@ -112,14 +110,12 @@ namespace RENNETOR.LiveLink.Revit
                 pushButtonData.AvailabilityClassName = availabilityClass;
             }
 
-            IPushButtonData pushButton = new RevitPushButtonData(pushButtonData);
-            return pushButton;
+            return new RevitPushButtonData(pushButtonData);
         }
 
         public IDockablePanesRegistrator CreateDockablePanesRegistrator()
         {
-            IDockablePanesRegistrator dockablePanesRegistrator = new DockablePanesRegistrator(this.application);
-            return dockablePanesRegistrator;
+            return new DockablePanesRegistrator(this.application);
         }
     }
 

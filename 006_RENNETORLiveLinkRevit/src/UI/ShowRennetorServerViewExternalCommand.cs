@@ -21,8 +21,7 @@ namespace RENNETOR.LiveLink.Revit.UI
         public override CommandResult CommandOnExecute()
         {
             ShowRennetorServerViewCommand command = new ShowRennetorServerViewCommand(this);
-            CommandResult result = command.Execute();
-            return result;
+            return command.Execute();
         }
 
         public void ShowRennetorServerView()

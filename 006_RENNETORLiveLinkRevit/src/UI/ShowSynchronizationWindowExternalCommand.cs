@@ -44,8 +44,7 @@ namespace RENNETOR.LiveLink.Revit.UI
 
         public IModelDataProvider CreateModelDataProviderImplementer()
         {
-            var modelDataProvider = new IModelDataProviderImplementer(document);
-            return modelDataProvider;
+            return new IModelDataProviderImplementer(document);
         }
 
         public static Dictionary<Document, bool> userSetSaveSettings;
