@@ -1069,8 +1069,7 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
             byte red = (byte)(colourIndex / (256 * 256));
             byte green = (byte)((colourIndex % (256 * 256)) / 256);
             byte blue = (byte)(colourIndex % 256);
-            Autodesk.AutoCAD.Colors.Color newColour = Autodesk.AutoCAD.Colors.Color.FromRgb(red, green, blue);
-            return newColour;
+            return Autodesk.AutoCAD.Colors.Color.FromRgb(red, green, blue);
         }
 
         private void ExportTxtFile(string handle, string txtFileName, Surface surface, Matrix3d transform, string bodyMaterialName)

@@ -587,7 +587,6 @@ namespace IxteTia
                 
             var env = Environment.GetEnvironmentVariable("Path");
             var magickLoc = rootDir+"\\ext\\graphicsmagick\\win64";
-            var magickDir = magickLoc;
             var newEnv = magickLoc + ";"
                                    + libLoc + ";"
                                    + rootDir + "\\bin\\win64";
@@ -597,9 +596,9 @@ namespace IxteTia
             env = newEnv + ";" + env;
             Environment.SetEnvironmentVariable("Path", env,EnvironmentVariableTarget.Process);
     
-            Environment.SetEnvironmentVariable("MAGICK_FILTER_MODULE_PATH",magickDir);
-            Environment.SetEnvironmentVariable("MAGICK_CODER_MODULE_PATH",magickDir);
-            Environment.SetEnvironmentVariable("MAGICK_CONFIGURE_PATH",magickDir);
+            Environment.SetEnvironmentVariable("MAGICK_FILTER_MODULE_PATH",magickLoc);
+            Environment.SetEnvironmentVariable("MAGICK_CODER_MODULE_PATH",magickLoc);
+            Environment.SetEnvironmentVariable("MAGICK_CONFIGURE_PATH",magickLoc);
         }
 
         private void UnpackResources()

@@ -604,8 +604,7 @@ namespace IxteTia.Controls
 			// other layout yields null, and callers then fall back to the item itself.
 			if (header != null && VisualTreeHelper.GetChildrenCount(header) == 1)
 			{
-				UIElement child = VisualTreeHelper.GetChild(header, 0) as StackPanel;
-				return child;
+				return VisualTreeHelper.GetChild(header, 0) as StackPanel;
 			}
 			return null;
 		}

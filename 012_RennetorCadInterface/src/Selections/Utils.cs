@@ -1014,10 +1014,9 @@ namespace Rennetor.CadInterface.Selections
         public static List<SelectionEntityObject> GetUpdatedEntityDictionary(Document document, List<SelectionEntityObject> selectionEntityObjectList)
         {
             List<SelectionEntityObject> newEntityObjectList = new List<SelectionEntityObject>();
-            List<SelectionEntityObject> loopIterator = selectionEntityObjectList;
             // Each stored entry is re-bound in the given document and its key regenerated, so the
             // returned list holds fresh keys for the current state.
-            foreach (SelectionEntityObject selectionEntityObject in loopIterator)
+            foreach (SelectionEntityObject selectionEntityObject in selectionEntityObjectList)
             {
                 byte[] contextData = selectionEntityObject.ContextData;
                 object objInDictionary = null;
