@@ -592,7 +592,7 @@ namespace Rennetor.CadInterface.Selections
                 {
                     // The type of the first entity already stored under this name is compared with
                     // each loaded entity; after the first mismatch it follows the loaded type.
-                    int previousEntityType = -1;
+                    int previousEntityType = SelectionEntityObject.UNKNOWN;
                     if (newDocumentDictionary.ContainsKey(activeDocumentName) && newDocumentDictionary[activeDocumentName].ContainsKey(aSelectionName) && newDocumentDictionary[activeDocumentName][aSelectionName].Count > 0)
                     {
                         previousEntityType = newDocumentDictionary[activeDocumentName][aSelectionName][0].SelectionEntityType;
@@ -608,7 +608,7 @@ namespace Rennetor.CadInterface.Selections
                             // object.
                             seo.SelectionEntityType = Utils.GetEntityType((Inventor.ObjectTypeEnum)seo.entity.GetType().InvokeMember("Type", System.Reflection.BindingFlags.GetProperty, null, seo.entity, null), seo.entity);
                         }
-                        if (previousEntityType != -1 && previousEntityType != seo.SelectionEntityType)
+                        if (previousEntityType != SelectionEntityObject.UNKNOWN && previousEntityType != seo.SelectionEntityType)
                         {
                             previousEntityType = seo.SelectionEntityType;
                             string entityType = string.Empty;

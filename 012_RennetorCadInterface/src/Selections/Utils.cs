@@ -1002,7 +1002,7 @@ namespace Rennetor.CadInterface.Selections
                         return (int)SelectionEntityType.FaceSelection;
                     else if(obj is PartFeature && ((PartFeature)obj).SurfaceBodies.Count > 1)
                         return (int)SelectionEntityType.BodySelection;
-                    return -1;
+                    return (int)SelectionEntityType.UnknownSelection;
             }
         }
 
