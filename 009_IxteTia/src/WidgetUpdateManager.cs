@@ -47,7 +47,7 @@ namespace IxteTia
         /// 1. Process processCadSpecificChanges
         /// 2. Get the NWidget changes whose ViewTag is not in deadViews, also marked for GUI changes, and add them to a new list.
         /// 3. Store (push to stack) the active ribbon tab.
-        /// 4. CADINT-1535 - Fix the missing section problem. If a section was opened and then later looked up after the fact, it was going to exist in the logical tree but not visually. This fixes that bug, by identifying the sectionActions that need to be displayed. If they are not, then we create/modify the existing action and add it to the list.
+        /// 4. Fix the missing section problem. If a section was opened and then later looked up after the fact, it was going to exist in the logical tree but not visually. This fixes that bug, by identifying the sectionActions that need to be displayed. If they are not, then we create/modify the existing action and add it to the list.
         /// 5. Process updateFormChanges, new card Actions and card changes.
         /// 6. Restore (pop from stack) the active ribbon tab.
         /// </summary>
@@ -68,7 +68,7 @@ namespace IxteTia
             //2. Store the ribbon tab 
             mainWindow.MainView.StoreCurrentRibbonTab();
 
-            //3 Looks to see if there are any currently - closed - but visually - opened views that need to be visible (CADINT-1535        
+            //3 Looks to see if there are any currently - closed - but visually - opened views that need to be visible
             diff = GetNewSections(diff);
 
             //4. Now updates the forms and add the new card Actions.
@@ -149,7 +149,7 @@ namespace IxteTia
                     {
                         if (change.GetChangeType() == NWidgetChange.ChangeType.getwidget)
                         {
-                            // CADINT-2302 - hack - ideally update the code editors
+                            // Hack: ideally update the code editors
                             MainWindowView view = mainWindow.MainView as MainWindowView;
                             if (view != null)
                                 view.HandleOpenEditorsRequest();

@@ -422,7 +422,7 @@ namespace IxteTia.XFiles
                     // The main reason is for nightly and weekly testing when rebaselining.  It is much
                     // easier to get the files via a copy job than to have differing directory structures
                     // between daily, nightly, and weekly versions of the artifacts.  This is eased given
-                    // other issues that happen with nightly and weekly testing, see COMSOLBUG-44130.
+                    // other issues that happen with nightly and weekly testing.
                     sb.Append(SystemUtil.GetTempDir()).Append(fs).Append("docxml");
                     String locale = FlLocale.getLocale();
                     // The locale folder is added only for locales other than en_US, and is skipped
