@@ -45,7 +45,7 @@ namespace Rennetor.LiveLink.Excel.Core
 		{
 			ParamBase item;
 			string[] varnames;
-			string[,] strArrays;
+			string[,] table;
 			int i;
 			ParamBase paramBase;
 			if (!this.IsResultsParameters)
@@ -74,50 +74,50 @@ namespace Rennetor.LiveLink.Excel.Core
 			}
 			if (!splitunit)
 			{
-				strArrays = new string[length, 4];
+				table = new string[length, 4];
 				int j = 0;
-				foreach (string str in varnames)
+				foreach (string varname in varnames)
 				{
-					if (onlyextern && !str.StartsWith("extern"))
+					if (onlyextern && !varname.StartsWith("extern"))
 					{
 						continue;
 					}
-					strArrays[j, 0] = str;
-					strArrays[j, 1] = ((ExpressionBase)item).get(str);
-					string[] valueAndUnit = this._Formatter.GetValueAndUnit(strArrays[j, 1]);
+					table[j, 0] = varname;
+					table[j, 1] = ((ExpressionBase)item).get(varname);
+					string[] valueAndUnit = this._Formatter.GetValueAndUnit(table[j, 1]);
 					// Only feeds debug output; the four-column row keeps the unsplit expression.
 					Debug.WriteLine(string.Format("{0} : {1}", valueAndUnit[0], valueAndUnit[1]));
-					strArrays[j, 2] = ((ExpressionBase)item).descr(str);
-					double num = item.evaluate(str);
+					table[j, 2] = ((ExpressionBase)item).descr(varname);
+					double value = item.evaluate(varname);
 					// Invariant culture keeps the decimal point fixed whatever the Excel locale
 					// is.
-					string str1 = num.ToString(CultureInfo.InvariantCulture);
-					string str2 = item.evaluateUnit(str);
-					strArrays[j, 3] = string.Format("{0}{1}", str1, (string.IsNullOrWhiteSpace(str2) ? "" : string.Format("[{0}]", str2)));
+					string valueText = value.ToString(CultureInfo.InvariantCulture);
+					string unit = item.evaluateUnit(varname);
+					table[j, 3] = string.Format("{0}{1}", valueText, (string.IsNullOrWhiteSpace(unit) ? "" : string.Format("[{0}]", unit)));
 					j++;
 				}
 			}
 			else
 			{
-				strArrays = new string[length, 6];
+				table = new string[length, 6];
 				int k = 0;
-				foreach (string str3 in varnames)
+				foreach (string varname in varnames)
 				{
-					if (onlyextern && !str3.StartsWith("extern"))
+					if (onlyextern && !varname.StartsWith("extern"))
 					{
 						continue;
 					}
-					strArrays[k, 0] = str3;
-					string[] strArrays1 = this._Formatter.GetValueAndUnit(((ExpressionBase)item).get(str3));
-					strArrays[k, 1] = strArrays1[0];
-					strArrays[k, 2] = strArrays1[1];
-					strArrays[k, 3] = ((ExpressionBase)item).descr(str3);
-					strArrays[k, 4] = item.evaluate(str3).ToString(CultureInfo.InvariantCulture);
-					strArrays[k, 5] = item.evaluateUnit(str3);
+					table[k, 0] = varname;
+					string[] valueAndUnit = this._Formatter.GetValueAndUnit(((ExpressionBase)item).get(varname));
+					table[k, 1] = valueAndUnit[0];
+					table[k, 2] = valueAndUnit[1];
+					table[k, 3] = ((ExpressionBase)item).descr(varname);
+					table[k, 4] = item.evaluate(varname).ToString(CultureInfo.InvariantCulture);
+					table[k, 5] = item.evaluateUnit(varname);
 					k++;
 				}
 			}
-			return strArrays;
+			return table;
 		}
 
 		/// <summary>
@@ -125,22 +125,20 @@ namespace Rennetor.LiveLink.Excel.Core
 		/// </summary>
 		public ParameterHeaderAndComment GetHeaderAndComment(ILocalisationResolver _Localisation, bool splitValue, bool isExtern = false)
 		{
-			IEnumerable<string> strs;
-			string format = string.Empty;
-			IEnumerable<string> strs1 = null;
+			IEnumerable<string> header;
+			string comment = string.Empty;
 			if (!splitValue)
 			{
-				strs = new string[4] { "Parameter", "Expressions", "Description", "Value" }.Select<string, string>((string s) => _Localisation.Localize(s));
+				header = new string[4] { "Parameter", "Expressions", "Description", "Value" }.Select<string, string>((string s) => _Localisation.Localize(s));
 			}
 			else
 			{
-				strs = new string[6] { "Parameter", "Expressions", "Unit", "Description", "Value", "Unit" }.Select<string, string>((string s) => _Localisation.Localize(s));
+				header = new string[6] { "Parameter", "Expressions", "Unit", "Description", "Value", "Unit" }.Select<string, string>((string s) => _Localisation.Localize(s));
 			}
-			strs1 = strs;
 			// The comment records type, split and results so the table can later be recognised and
 			// rebuilt with the same options.
-			format = string.Format("RENNETOR Parameters\ntype={0}\nsplit={1}\nresults={2}", (isExtern ? "extern" : "all"), (splitValue ? "on" : "off"), this.IsResultsParameters ? "true" : "false");
-			return new ParameterHeaderAndComment(strs1.ToArray<string>(), format);
+			comment = string.Format("RENNETOR Parameters\ntype={0}\nsplit={1}\nresults={2}", (isExtern ? "extern" : "all"), (splitValue ? "on" : "off"), this.IsResultsParameters ? "true" : "false");
+			return new ParameterHeaderAndComment(header.ToArray<string>(), comment);
 		}
 	}
 }
