@@ -50,25 +50,24 @@ namespace Rennetor.LiveLink.Excel.Core
 		public void GetSweepInfo(string dataset)
 		{
 			this.Dataset = dataset;
-			string type = ((PropFeature)this._RennetorModelService.Model.result().dataset(dataset)).getString("solution");
-			string item = this._RennetorModelService.Model.sol(type).getType();
-			Debug.WriteLine(string.Format("type: {0}", item));
-			string[] strArrays = null;
-			string[] strArrays1 = this._RennetorModelService.Model.batch().tags();
+			string solutionTag = ((PropFeature)this._RennetorModelService.Model.result().dataset(dataset)).getString("solution");
+			string solutionType = this._RennetorModelService.Model.sol(solutionTag).getType();
+			Debug.WriteLine(string.Format("type: {0}", solutionType));
+			string[] featureTags = null;
+			string[] batchTags = this._RennetorModelService.Model.batch().tags();
 			this.Sol = null;
-			string[] strArrays2 = strArrays1;
-			for (int i = 0; i < (int)strArrays2.Length; i++)
+			for (int i = 0; i < (int)batchTags.Length; i++)
 			{
-				string str = strArrays2[i];
-				if (!(((PropFeature)this._RennetorModelService.Model.batch(str)).getType() != "Parametric"))
+				string batchTag = batchTags[i];
+				if (!(((PropFeature)this._RennetorModelService.Model.batch(batchTag)).getType() != "Parametric"))
 				{
-					strArrays = ((ModelEntityList<PropFeature>)this._RennetorModelService.Model.batch(str).feature()).tags();
-					if ((int)strArrays.Length != 0 && ((PropFeature)this._RennetorModelService.Model.batch(str).feature(strArrays[0])).hasProperty("psol"))
+					featureTags = ((ModelEntityList<PropFeature>)this._RennetorModelService.Model.batch(batchTag).feature()).tags();
+					if ((int)featureTags.Length != 0 && ((PropFeature)this._RennetorModelService.Model.batch(batchTag).feature(featureTags[0])).hasProperty("psol"))
 					{
-						string str1 = ((PropFeature)this._RennetorModelService.Model.batch(str).feature(strArrays[0])).getString("psol");
-						if (str1 == type)
+						string psol = ((PropFeature)this._RennetorModelService.Model.batch(batchTag).feature(featureTags[0])).getString("psol");
+						if (psol == solutionTag)
 						{
-							this.Sol = ((PropFeature)this._RennetorModelService.Model.batch(str).feature(strArrays[0])).getStringArray("sol");
+							this.Sol = ((PropFeature)this._RennetorModelService.Model.batch(batchTag).feature(featureTags[0])).getStringArray("sol");
 						}
 					}
 				}
@@ -78,12 +77,12 @@ namespace Rennetor.LiveLink.Excel.Core
 			this.ParamStrings = null;
 			if (this.Sol != null)
 			{
-				List<string> strs = new List<string>();
+				List<string> paramStrings = new List<string>();
 				string[] sol = this.Sol;
 				for (int j = 0; j < (int)sol.Length; j++)
 				{
-					string str2 = sol[j];
-					SolverSequence solverSequence = this._RennetorModelService.Model.sol(str2);
+					string solTag = sol[j];
+					SolverSequence solverSequence = this._RennetorModelService.Model.sol(solTag);
 					string[] paramNames = solverSequence.getParamNames();
 					double[] paramVals = solverSequence.getParamVals();
 					StringBuilder stringBuilder = new StringBuilder();
@@ -93,12 +92,12 @@ namespace Rennetor.LiveLink.Excel.Core
 						// the current culture, e.g. "p = 1.5 q = 2".
 						stringBuilder.Append(string.Format("{0} = {1} ", paramNames[k], paramVals[k]));
 					}
-					strs.Add(stringBuilder.ToString().Trim());
+					paramStrings.Add(stringBuilder.ToString().Trim());
 				}
-				this.ParamStrings = strs.ToArray();
+				this.ParamStrings = paramStrings.ToArray();
 				return;
 			}
-			this.Sol = new string[] { type };
+			this.Sol = new string[] { solutionTag };
 		}
 	}
 }
