@@ -50,15 +50,14 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				string type = ((PropFeature)this._Function).getType();
 				Debug.WriteLine(string.Format("type: {0}", type));
-				string str = type;
-				if (str != null)
+				if (type != null)
 				{
-					if (str == "Interpolation")
+					if (type == "Interpolation")
 					{
-						string str1 = ((PropFeature)this._Function).getString("source");
-						Debug.WriteLine(string.Format("source: {0}", str1));
+						string source = ((PropFeature)this._Function).getString("source");
+						Debug.WriteLine(string.Format("source: {0}", source));
 						// Interpolation functions not backed by a table write nothing.
-						if (!(str1 == "table"))
+						if (!(source == "table"))
 						{
 							return;
 						}
@@ -79,27 +78,27 @@ namespace Rennetor.LiveLink.Excel.Core
 							return;
 						}
 					}
-					else if (str == "Step")
+					else if (type == "Step")
 					{
-						string[][] strArrays = new string[][] { new string[] { "Location", ((PropFeature)this._Function).getString("location") }, new string[] { "From", ((PropFeature)this._Function).getString("from") }, new string[] { "To", ((PropFeature)this._Function).getString("to") }, new string[] { "SmoothActive", ((PropFeature)this._Function).getString("smoothactive") }, new string[] { "Smooth", ((PropFeature)this._Function).getString("smooth") }, new string[] { "Continuous Derivatives", ((PropFeature)this._Function).getString("ncontder") } };
-						this._ExcelUtil.SetCells(new string[] { this._Localisation.Localize("Step_function_parameter"), this._Localisation.Localize("Value") }, strArrays, string.Format("RENNETOR Function\ntag=\"{0}\"\ntype=\"{1}\"", this._Tag, type), true);
+						string[][] stepRows = new string[][] { new string[] { "Location", ((PropFeature)this._Function).getString("location") }, new string[] { "From", ((PropFeature)this._Function).getString("from") }, new string[] { "To", ((PropFeature)this._Function).getString("to") }, new string[] { "SmoothActive", ((PropFeature)this._Function).getString("smoothactive") }, new string[] { "Smooth", ((PropFeature)this._Function).getString("smooth") }, new string[] { "Continuous Derivatives", ((PropFeature)this._Function).getString("ncontder") } };
+						this._ExcelUtil.SetCells(new string[] { this._Localisation.Localize("Step_function_parameter"), this._Localisation.Localize("Value") }, stepRows, string.Format("RENNETOR Function\ntag=\"{0}\"\ntype=\"{1}\"", this._Tag, type), true);
 					}
-					else if (str == "Random")
+					else if (type == "Random")
 					{
-						string str2 = ((PropFeature)this._Function).getString("type");
+						string distribution = ((PropFeature)this._Function).getString("type");
 						// The third row depends on the distribution: a normal distribution gives
 						// its sigma, and any other gives the uniform range.
-						string str3 = (str2 == "normal" ? "Std.dev." : "Range");
-						string str4 = (str2 == "normal" ? "normalsigma" : "uniformrange");
-						string[][] strArrays1 = new string[][] { new string[] { "Distribution", str2 }, new string[] { "Mean", ((PropFeature)this._Function).getString("mean") }, new string[] { str3, ((PropFeature)this._Function).getString(str4) } };
-						this._ExcelUtil.SetCells(new string[] { this._Localisation.Localize("Random_function_parameter"), this._Localisation.Localize("Value") }, strArrays1, string.Format("RENNETOR Function\ntag=\"{0}\"\ntype=\"{1}\"", this._Tag, type), true);
+						string spreadLabel = (distribution == "normal" ? "Std.dev." : "Range");
+						string spreadProperty = (distribution == "normal" ? "normalsigma" : "uniformrange");
+						string[][] randomRows = new string[][] { new string[] { "Distribution", distribution }, new string[] { "Mean", ((PropFeature)this._Function).getString("mean") }, new string[] { spreadLabel, ((PropFeature)this._Function).getString(spreadProperty) } };
+						this._ExcelUtil.SetCells(new string[] { this._Localisation.Localize("Random_function_parameter"), this._Localisation.Localize("Value") }, randomRows, string.Format("RENNETOR Function\ntag=\"{0}\"\ntype=\"{1}\"", this._Tag, type), true);
 					}
-					else if (str == "Analytic")
+					else if (type == "Analytic")
 					{
-						string str5 = ((PropFeature)this._Function).getString("expr");
-						Debug.WriteLine("expr: {0}", new object[] { str5 });
+						string expression = ((PropFeature)this._Function).getString("expr");
+						Debug.WriteLine("expr: {0}", new object[] { expression });
 						// Analytic writes one header pair with no data rows.
-						this._ExcelUtil.SetCells(new string[] { this._Localisation.Localize("Expression"), str5 }, string.Format("RENNETOR Function\ntag=\"{0}\"\ntype=\"{1}\"", this._Tag, type), true);
+						this._ExcelUtil.SetCells(new string[] { this._Localisation.Localize("Expression"), expression }, string.Format("RENNETOR Function\ntag=\"{0}\"\ntype=\"{1}\"", this._Tag, type), true);
 					}
 				}
 			}
