@@ -60,33 +60,33 @@ namespace Rennetor.LiveLink.Excel.Core
 
 		public StringDictionary ExtractValues(string str)
 		{
-			StringDictionary stringDictionaries = new StringDictionary();
+			StringDictionary values = new StringDictionary();
 			if (str == null)
 			{
-				return stringDictionaries;
+				return values;
 			}
 			// Needs two words and whitespace before the values. Values are single words or quoted
 			// strings; quotes are removed, and a repeated key keeps the last value.
 			Match match = Regex.Match(str, "(\\w+) (\\w+)\\s(.*)", RegexOptions.Singleline);
 			if (!match.Success)
 			{
-				return stringDictionaries;
+				return values;
 			}
-			string value = match.Groups[3].Value;
-			foreach (Match match1 in Regex.Matches(value, "(\\w+)=(\\w+|\".*?\")"))
+			string valuesText = match.Groups[3].Value;
+			foreach (Match pair in Regex.Matches(valuesText, "(\\w+)=(\\w+|\".*?\")"))
 			{
-				string value1 = match1.Groups[1].Value;
-				string str1 = match1.Groups[2].Value;
-				if (str1.StartsWith("\""))
+				string key = pair.Groups[1].Value;
+				string text = pair.Groups[2].Value;
+				if (text.StartsWith("\""))
 				{
-					stringDictionaries[value1] = str1.Substring(1, str1.Length - 2);
+					values[key] = text.Substring(1, text.Length - 2);
 				}
 				else
 				{
-					stringDictionaries[value1] = str1;
+					values[key] = text;
 				}
 			}
-			return stringDictionaries;
+			return values;
 		}
 
 		public string Get(string key)
