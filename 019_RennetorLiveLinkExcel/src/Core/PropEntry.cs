@@ -40,9 +40,9 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				return new double[0][];
 			}
-			string[] strArrays = this.PropValue.Split(new char[] { ':' });
+			string[] parts = this.PropValue.Split(new char[] { ':' });
 			return (
-				from i in strArrays
+				from i in parts
 				select (string.IsNullOrWhiteSpace(i) ? new double[0] : (
 					from d in i.Split(new char[] { ';' })
 					select double.Parse(d)).ToArray())).ToArray();
@@ -66,13 +66,13 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				return new int[0];
 			}
-			string[] strArrays = this.PropValue.Split(new char[] { ',' });
-			int[] numArray = new int[(int)strArrays.Length];
-			for (int i = 0; i < (int)strArrays.Length; i++)
+			string[] parts = this.PropValue.Split(new char[] { ',' });
+			int[] values = new int[(int)parts.Length];
+			for (int i = 0; i < (int)parts.Length; i++)
 			{
-				numArray[i] = int.Parse(strArrays[i]);
+				values[i] = int.Parse(parts[i]);
 			}
-			return numArray;
+			return values;
 		}
 
 		/// <summary>
@@ -84,13 +84,13 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				return new int[0];
 			}
-			string[] strArrays = this.PropValue.Split(new char[] { ',' });
-			int[] numArray = new int[(int)strArrays.Length];
-			for (int i = 0; i < (int)strArrays.Length; i++)
+			string[] parts = this.PropValue.Split(new char[] { ',' });
+			int[] values = new int[(int)parts.Length];
+			for (int i = 0; i < (int)parts.Length; i++)
 			{
-				numArray[i] = int.Parse(strArrays[i]) + offset;
+				values[i] = int.Parse(parts[i]) + offset;
 			}
-			return numArray;
+			return values;
 		}
 
 		public string GetString()
