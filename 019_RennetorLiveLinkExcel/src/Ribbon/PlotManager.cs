@@ -66,27 +66,27 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 			CsException exception;
 			try
 			{
-				string[] strArrays = this._RennetorModelService.Model.result().tags();
+				string[] resultTags = this._RennetorModelService.Model.result().tags();
 				// Falls back to geometry when no result exists or no solution data is present; if
 				// there is no geometry either, PlotGroupTag is left unchanged.
-				if (strArrays.Length <= 0 || !this._RennetorModelService.AnySolutionData(true))
+				if (resultTags.Length <= 0 || !this._RennetorModelService.AnySolutionData(true))
 				{
-					string[] strArrays1 = ((AbstractModel)this._RennetorModelService.Model).geom().tags();
-					if (strArrays1.Length > 0)
+					string[] geomTags = ((AbstractModel)this._RennetorModelService.Model).geom().tags();
+					if (geomTags.Length > 0)
 					{
-						this._GeometryPlotter = new GeometryPlotter(this._Builder, this._RennetorModelService, strArrays1[0], this._ShowProgress, this._GeometryDetail);
+						this._GeometryPlotter = new GeometryPlotter(this._Builder, this._RennetorModelService, geomTags[0], this._ShowProgress, this._GeometryDetail);
 						this._GeometryPlotter.Execute();
 						this.PlotGroupTag = this._GeometryPlotter.PlotGeomTag;
 					}
 				}
 				else
 				{
-					((PropFeature)this._RennetorModelService.Model.result(strArrays[0])).set("window", "window1");
-					((PropFeature)this._RennetorModelService.Model.result(strArrays[0])).set("windowtitle", ((PropFeature)this._RennetorModelService.Model.result(strArrays[0])).getString("title"));
+					((PropFeature)this._RennetorModelService.Model.result(resultTags[0])).set("window", "window1");
+					((PropFeature)this._RennetorModelService.Model.result(resultTags[0])).set("windowtitle", ((PropFeature)this._RennetorModelService.Model.result(resultTags[0])).getString("title"));
 					// The window and windowtitle properties are set before run() so the plot opens
 					// in window1 under its own title.
-					this._RennetorModelService.Model.result(strArrays[0]).run();
-					this.PlotGroupTag = strArrays[0];
+					this._RennetorModelService.Model.result(resultTags[0]).run();
+					this.PlotGroupTag = resultTags[0];
 				}
 			}
 			catch (CsServerException csServerException)
@@ -109,9 +109,9 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 					throw;
 				}
 			}
-			catch (UnexpectedServerException unexpectedServerException1)
+			catch (UnexpectedServerException unexpectedServerException)
 			{
-				exception = unexpectedServerException1;
+				exception = unexpectedServerException;
 				Debug.WriteLine(exception);
 				// Logged only and rethrown to the caller.
 				throw;
