@@ -37,32 +37,32 @@ namespace Rennetor.LiveLink.Excel.Ribbon
     {
       // The command is assumed to be a MaterialBatch; any other ICommand gives null here and the
       // first property read throws.
-      var list = _Command as MaterialBatch;
-      _View.Title = list.Title;
-      _View.AppendRadioButton = list.AppendRadioButton;
-      _View.CloseButton = list.CloseButton;
-      _View.DirectoryLabel = list.DirectoryLabel;
-      _View.FilesLabel = list.FilesLabel;
-      _View.FormIcon = list.FormIcon;
-      _View.KeepDataGridViewColumnHeader = list.KeepDataGridViewColumnHeader;
-      _View.NameDataGridViewColumnHeader = list.NameDataGridViewColumnHeader;
-      _View.NewRadioButton = list.NewRadioButton;
-      _View.OpenButton = list.OpenButton;
-      _View.OutputGroupBox = list.OutputGroupBox;
-      _View.PropertiesLabel = list.PropertiesLabel;
-      _View.RangeDataGridViewColumnHeader = list.RangeDataGridViewColumnHeader;
-      _View.RunButton = list.RunButton;
-      _View.SheetLabel = list.SheetLabel;
-      _View.SubdirectoryCheckBox = list.SubdirectoryCheckBox;
-      _View.TemplateGroupBox = list.TemplateGroupBox;
-      _View.UpdateFilesButton = list.UpdateFilesButton;
-      _View.WorkBookLabel = list.WorkBookLabel;
-      _View.FilesList = list.FilesList;
-      _View.FilesListSelected = list.FilesListSelected;
-      _View.SourceGroupBox = list.SourceGroupBox;
-      _View.DataGridRows = list.DataGridRows;
-      _View.TemplateTextBox = list.TemplateTextBox;
-      _View.SheetTextBox = list.SheetTextBox;
+      var materialBatch = _Command as MaterialBatch;
+      _View.Title = materialBatch.Title;
+      _View.AppendRadioButton = materialBatch.AppendRadioButton;
+      _View.CloseButton = materialBatch.CloseButton;
+      _View.DirectoryLabel = materialBatch.DirectoryLabel;
+      _View.FilesLabel = materialBatch.FilesLabel;
+      _View.FormIcon = materialBatch.FormIcon;
+      _View.KeepDataGridViewColumnHeader = materialBatch.KeepDataGridViewColumnHeader;
+      _View.NameDataGridViewColumnHeader = materialBatch.NameDataGridViewColumnHeader;
+      _View.NewRadioButton = materialBatch.NewRadioButton;
+      _View.OpenButton = materialBatch.OpenButton;
+      _View.OutputGroupBox = materialBatch.OutputGroupBox;
+      _View.PropertiesLabel = materialBatch.PropertiesLabel;
+      _View.RangeDataGridViewColumnHeader = materialBatch.RangeDataGridViewColumnHeader;
+      _View.RunButton = materialBatch.RunButton;
+      _View.SheetLabel = materialBatch.SheetLabel;
+      _View.SubdirectoryCheckBox = materialBatch.SubdirectoryCheckBox;
+      _View.TemplateGroupBox = materialBatch.TemplateGroupBox;
+      _View.UpdateFilesButton = materialBatch.UpdateFilesButton;
+      _View.WorkBookLabel = materialBatch.WorkBookLabel;
+      _View.FilesList = materialBatch.FilesList;
+      _View.FilesListSelected = materialBatch.FilesListSelected;
+      _View.SourceGroupBox = materialBatch.SourceGroupBox;
+      _View.DataGridRows = materialBatch.DataGridRows;
+      _View.TemplateTextBox = materialBatch.TemplateTextBox;
+      _View.SheetTextBox = materialBatch.SheetTextBox;
     }
 
     public void OnOpenButtonClick()
@@ -71,8 +71,8 @@ namespace Rennetor.LiveLink.Excel.Ribbon
       // nothing to open.
       if (_View.FilesListSelected < 0) return;
 
-      var list = _Command as MaterialBatch;
-      var filename = list.FilesList[_View.FilesListSelected];
+      var materialBatch = _Command as MaterialBatch;
+      var filename = materialBatch.FilesList[_View.FilesListSelected];
       Debug.WriteLine(filename);
       // The list can hold a path that has since been moved or deleted; opening a missing file
       // would raise an Excel error.
@@ -87,19 +87,19 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
     public void OnBrowseButtonClick()
     {
-      var list = _Command as MaterialBatch;
+      var materialBatch = _Command as MaterialBatch;
       // The current text is pushed to the batch first so Browse starts from it, and it is written
       // back only when the batch asks for that.
-      list.DirectoryTextBox = _View.DirectoryTextBox;
-      list.Browse();
-      if (list.UpdateDirectoryTextBox)
-        _View.DirectoryTextBox = list.DirectoryTextBox;
+      materialBatch.DirectoryTextBox = _View.DirectoryTextBox;
+      materialBatch.Browse();
+      if (materialBatch.UpdateDirectoryTextBox)
+        _View.DirectoryTextBox = materialBatch.DirectoryTextBox;
     }
 
     public void OnNewButtonClick()
     {
-      var list = _Command as MaterialBatch;
-      list.MaterialMultiCreate();
+      var materialBatch = _Command as MaterialBatch;
+      materialBatch.MaterialMultiCreate();
     }
 
     public void OnDirectoryTextBoxTextChanged()
@@ -122,12 +122,12 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         // A protected folder in the tree stops the scan; the file list stays as it was.
         return;
       }
-      var list = _Command as MaterialBatch;
+      var materialBatch = _Command as MaterialBatch;
       // The old list is cleared before the new array is set, so files from the previous folder
       // never linger in it.
-      list.ClearFilesList();
-      list.FilesList = files;
-      _View.FilesListClear = list.FilesList;
+      materialBatch.ClearFilesList();
+      materialBatch.FilesList = files;
+      _View.FilesListClear = materialBatch.FilesList;
     }
   }
 }
