@@ -56,13 +56,13 @@ namespace Rennetor.LiveLink.Excel.Core
 			string[] featureTags = null;
 			string[] batchTags = this._RennetorModelService.Model.batch().tags();
 			this.Sol = null;
-			for (int i = 0; i < (int)batchTags.Length; i++)
+			for (int i = 0; i < batchTags.Length; i++)
 			{
 				string batchTag = batchTags[i];
 				if (!(((PropFeature)this._RennetorModelService.Model.batch(batchTag)).getType() != "Parametric"))
 				{
 					featureTags = ((ModelEntityList<PropFeature>)this._RennetorModelService.Model.batch(batchTag).feature()).tags();
-					if ((int)featureTags.Length != 0 && ((PropFeature)this._RennetorModelService.Model.batch(batchTag).feature(featureTags[0])).hasProperty("psol"))
+					if (featureTags.Length != 0 && ((PropFeature)this._RennetorModelService.Model.batch(batchTag).feature(featureTags[0])).hasProperty("psol"))
 					{
 						string psol = ((PropFeature)this._RennetorModelService.Model.batch(batchTag).feature(featureTags[0])).getString("psol");
 						if (psol == solutionTag)
@@ -79,14 +79,14 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				List<string> paramStrings = new List<string>();
 				string[] sol = this.Sol;
-				for (int j = 0; j < (int)sol.Length; j++)
+				for (int j = 0; j < sol.Length; j++)
 				{
 					string solTag = sol[j];
 					SolverSequence solverSequence = this._RennetorModelService.Model.sol(solTag);
 					string[] paramNames = solverSequence.getParamNames();
 					double[] paramVals = solverSequence.getParamVals();
 					StringBuilder stringBuilder = new StringBuilder();
-					for (int k = 0; k < (int)paramNames.Length; k++)
+					for (int k = 0; k < paramNames.Length; k++)
 					{
 						// Assumes paramVals has at least as many entries as paramNames. Values use
 						// the current culture, e.g. "p = 1.5 q = 2".

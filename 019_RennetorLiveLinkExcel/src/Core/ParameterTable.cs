@@ -64,7 +64,7 @@ namespace Rennetor.LiveLink.Excel.Core
 			if (onlyextern)
 			{
 				length = 0;
-				for (i = 0; i < (int)varnames.Length; i++)
+				for (i = 0; i < varnames.Length; i++)
 				{
 					if (varnames[i].StartsWith("extern"))
 					{

@@ -67,8 +67,8 @@ namespace Rennetor.LiveLink.Excel.Core
 				return new int[0];
 			}
 			string[] parts = this.PropValue.Split(new char[] { ',' });
-			int[] values = new int[(int)parts.Length];
-			for (int i = 0; i < (int)parts.Length; i++)
+			int[] values = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
 				values[i] = int.Parse(parts[i]);
 			}
@@ -85,8 +85,8 @@ namespace Rennetor.LiveLink.Excel.Core
 				return new int[0];
 			}
 			string[] parts = this.PropValue.Split(new char[] { ',' });
-			int[] values = new int[(int)parts.Length];
-			for (int i = 0; i < (int)parts.Length; i++)
+			int[] values = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
 				values[i] = int.Parse(parts[i]) + offset;
 			}

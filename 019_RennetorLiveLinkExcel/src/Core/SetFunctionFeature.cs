@@ -65,7 +65,7 @@ namespace Rennetor.LiveLink.Excel.Core
 						{
 							string[][] stringMatrix = ((PropFeature)this._Function).getStringMatrix("table");
 							Debug.WriteLine("has table");
-							if ((int)stringMatrix.Length == 0)
+							if (stringMatrix.Length == 0)
 							{
 								// The "#" in the localized message stands for the quoted function
 								// name.
