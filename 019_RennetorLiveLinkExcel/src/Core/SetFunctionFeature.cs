@@ -106,7 +106,7 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				if (this._ExcelUtil != null)
 				{
-					((IDisposable)this._ExcelUtil).Dispose();
+					this._ExcelUtil.Dispose();
 					this._ExcelUtil = null;
 				}
 			}

@@ -314,7 +314,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 // only works while Execute is still running, before this point.
                 if (_ExcelUtil != null)
                 {
-                    ((IDisposable)_ExcelUtil).Dispose();
+                    _ExcelUtil.Dispose();
                     _ExcelUtil = null;
                 }
             }

@@ -197,7 +197,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         {
             if (_ExcelUtil != null)
             {
-                ((IDisposable)_ExcelUtil).Dispose();
+                _ExcelUtil.Dispose();
                 _ExcelUtil = null;
             }
         }

@@ -737,17 +737,17 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         {
             if (_Dialog != null)
             {
-                ((IDisposable)_Dialog).Dispose();
+                _Dialog.Dispose();
                 _Dialog = null;
             }
             if (_ExcelUtil != null)
             {
-                ((IDisposable)_ExcelUtil).Dispose();
+                _ExcelUtil.Dispose();
                 _ExcelUtil = null;
             }
             if (_RennetorServer != null)
             {
-                ((IDisposable)_RennetorServer).Dispose();
+                _RennetorServer.Dispose();
                 _RennetorServer = null;
             }
             if (_ConnectionService != null)

@@ -97,7 +97,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 // errors, so it must be called only while the form is open.
                 if (_dialog != null)
                 {
-                    ((IDisposable)_dialog).Dispose();
+                    _dialog.Dispose();
                     _dialog = null;
                 }
             }

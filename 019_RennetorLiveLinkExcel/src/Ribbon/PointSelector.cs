@@ -413,12 +413,12 @@ namespace Rennetor.LiveLink.Excel.Ribbon
 
                 if (_Dialog != null)
                 {
-                    ((IDisposable)_Dialog).Dispose();
+                    _Dialog.Dispose();
                     _Dialog = null;
                 }
                 if (_ExcelUtil != null)
                 {
-                    ((IDisposable)_ExcelUtil).Dispose();
+                    _ExcelUtil.Dispose();
                     _ExcelUtil = null;
                 }
                 if (_EvaluationWindow != null)

@@ -117,12 +117,12 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 // Setting them to null keeps a repeated cleanup from disposing them twice.
                 if (_Dialog != null)
                 {
-                    ((IDisposable)_Dialog).Dispose();
+                    _Dialog.Dispose();
                     _Dialog = null;
                 }
                 if (_ExcelUtil != null)
                 {
-                    ((IDisposable)_ExcelUtil).Dispose();
+                    _ExcelUtil.Dispose();
                     _ExcelUtil = null;
                 }
             }

@@ -237,13 +237,13 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         // here.
         if (_ExcelUtil != null)
         {
-          ((IDisposable)_ExcelUtil).Dispose();
+          _ExcelUtil.Dispose();
           _ExcelUtil = null;
         }
 
         if (_ResultAction != null)
         {
-          ((IDisposable)_ResultAction).Dispose();
+          _ResultAction.Dispose();
           _ResultAction = null;
         }
       }

@@ -917,7 +917,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon {
 
                 if (dialogService != null)
                 {
-                    ((IDisposable)dialogService).Dispose();
+                    dialogService.Dispose();
                     dialogService = null;
                 }
             }
