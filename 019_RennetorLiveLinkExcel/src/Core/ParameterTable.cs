@@ -43,7 +43,6 @@ namespace Rennetor.LiveLink.Excel.Core
 		/// </summary>
 		public string[,] GetParamTable(IRennetorModelService rennetorModelService, bool onlyextern = false, bool splitunit = false)
 		{
-			ParamBase item;
 			string[] varnames;
 			string[,] table;
 			int i;
@@ -56,8 +55,7 @@ namespace Rennetor.LiveLink.Excel.Core
 			{
 				paramBase = rennetorModelService.Model.result().param();
 			}
-			item = paramBase;
-			varnames = ((ExpressionBase)item).varnames();
+			varnames = paramBase.varnames();
 			int length = varnames.Length;
 			// The row count must match the filter below, or rows go missing or the array
 			// overflows; both use the same "extern" prefix test.
@@ -83,16 +81,16 @@ namespace Rennetor.LiveLink.Excel.Core
 						continue;
 					}
 					table[j, 0] = varname;
-					table[j, 1] = ((ExpressionBase)item).get(varname);
+					table[j, 1] = paramBase.get(varname);
 					string[] valueAndUnit = this._Formatter.GetValueAndUnit(table[j, 1]);
 					// Only feeds debug output; the four-column row keeps the unsplit expression.
 					Debug.WriteLine(string.Format("{0} : {1}", valueAndUnit[0], valueAndUnit[1]));
-					table[j, 2] = ((ExpressionBase)item).descr(varname);
-					double value = item.evaluate(varname);
+					table[j, 2] = paramBase.descr(varname);
+					double value = paramBase.evaluate(varname);
 					// Invariant culture keeps the decimal point fixed whatever the Excel locale
 					// is.
 					string valueText = value.ToString(CultureInfo.InvariantCulture);
-					string unit = item.evaluateUnit(varname);
+					string unit = paramBase.evaluateUnit(varname);
 					table[j, 3] = string.Format("{0}{1}", valueText, (string.IsNullOrWhiteSpace(unit) ? "" : string.Format("[{0}]", unit)));
 					j++;
 				}
@@ -108,12 +106,12 @@ namespace Rennetor.LiveLink.Excel.Core
 						continue;
 					}
 					table[k, 0] = varname;
-					string[] valueAndUnit = this._Formatter.GetValueAndUnit(((ExpressionBase)item).get(varname));
+					string[] valueAndUnit = this._Formatter.GetValueAndUnit(paramBase.get(varname));
 					table[k, 1] = valueAndUnit[0];
 					table[k, 2] = valueAndUnit[1];
-					table[k, 3] = ((ExpressionBase)item).descr(varname);
-					table[k, 4] = item.evaluate(varname).ToString(CultureInfo.InvariantCulture);
-					table[k, 5] = item.evaluateUnit(varname);
+					table[k, 3] = paramBase.descr(varname);
+					table[k, 4] = paramBase.evaluate(varname).ToString(CultureInfo.InvariantCulture);
+					table[k, 5] = paramBase.evaluateUnit(varname);
 					k++;
 				}
 			}
