@@ -749,23 +749,21 @@ namespace Rennetor.LiveLink.Excel.Core
 
         public String[] GetSupportedFeatures(List<String> supportedtags)
         {
-            List<String> supportedtags2 = supportedtags;
-
             // Names
-            String[] functionnames = new String[supportedtags2.Count];
+            String[] functionnames = new String[supportedtags.Count];
 
-            for (int i = 0; i < supportedtags2.Count; i++)
+            for (int i = 0; i < supportedtags.Count; i++)
             {
                 // A dot marks a "switch.sub" tag from GetSupportedTags. The part before the first
                 // dot is the function and the rest is the feature.
-                if (supportedtags2[i].Contains("."))
+                if (supportedtags[i].Contains("."))
                 {
-                    var dotIndex = supportedtags2[i].IndexOf('.');
-                    functionnames[i] = String.Format("{0}.{1} ({2})", Model.func(supportedtags2[i].Substring(0, dotIndex)).name(), Model.func(supportedtags2[i].Substring(0, dotIndex)).feature(supportedtags2[i].Substring(dotIndex + 1)).name(), supportedtags2[i]);
+                    var dotIndex = supportedtags[i].IndexOf('.');
+                    functionnames[i] = String.Format("{0}.{1} ({2})", Model.func(supportedtags[i].Substring(0, dotIndex)).name(), Model.func(supportedtags[i].Substring(0, dotIndex)).feature(supportedtags[i].Substring(dotIndex + 1)).name(), supportedtags[i]);
                 }
                 else
                 {
-                    functionnames[i] = String.Format("{0} ({1})", Model.func(supportedtags2[i]).name(), supportedtags2[i]);
+                    functionnames[i] = String.Format("{0} ({1})", Model.func(supportedtags[i]).name(), supportedtags[i]);
                 }
             }
 
