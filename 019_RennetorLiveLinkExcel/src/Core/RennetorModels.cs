@@ -89,8 +89,7 @@ namespace Rennetor.LiveLink.Excel.Core
                 {
                     // The property value is returned as text through ToString, whatever type it
                     // was stored as.
-                    string value = current.Value.ToString();
-                    return value;
+                    return current.Value.ToString();
                 }
             }
             return null;

@@ -13,8 +13,7 @@ namespace Rennetor.LiveLink.Excel.Core
         {
             const string subKey = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion";
             const string valueName = "BuildLabEx";
-            var result = Registry.GetValue(subKey, valueName, "") as string;
-            return result;
+            return Registry.GetValue(subKey, valueName, "") as string;
         }
         public bool Is64bit()
         {

@@ -40,8 +40,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             // count minus one.
             var cols = data.GetLength(1) - 1;
             Excel.Range offsetRange = range.Offset[rows, cols];
-            var result =  offsetRange.Address[XlReferenceStyle.xlA1];
-            return result;
+            return offsetRange.Address[XlReferenceStyle.xlA1];
         }
 
         /// <summary>
@@ -130,8 +129,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
                 //User clicked cancel
                 return null;
             }
-            var range = (Excel.Range)selection;
-            return range;
+            return (Excel.Range)selection;
         }
 
 

@@ -649,8 +649,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             var userprofilepath = System.Environment.GetEnvironmentVariable("USERPROFILE");
             // The per user materials folder sits under USERPROFILE and is keyed by the version
             // constant. It is only used as a dialog start location.
-            var path = Path.Combine(userprofilepath, ".rennetor", _Constants.RennetorV, "materials");
-            return path;
+            return Path.Combine(userprofilepath, ".rennetor", _Constants.RennetorV, "materials");
         }
 
         public void SetCommentName(Range r, string val, string name)

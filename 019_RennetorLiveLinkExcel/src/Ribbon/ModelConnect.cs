@@ -345,8 +345,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             this._defaultPortString = this._Localisation.Localize("Default");
             this.ManualPortString = this._Localisation.Localize("Manual");
 
-            IEnumerable<string> ret = new string[] { this.DefaultPortString, this.ManualPortString };
-            return ret;
+            return new string[] { this.DefaultPortString, this.ManualPortString };
         }
 
         public string GetDefaultUser()
@@ -366,8 +365,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
             if (this._fileUserManager.UserToPassword.ContainsKey(username))
             {
                 var userToPassword = this._fileUserManager.UserToPassword;
-                var text = userToPassword[username];
-                return text;
+                return userToPassword[username];
             }
 
             return string.Empty;
@@ -377,8 +375,7 @@ namespace Rennetor.LiveLink.Excel.Ribbon
         public int GetAvailablePort()
         {
             // Searches for a free port starting from 2036.
-            var availablePort = ServerLaunchUtil.GetNextAvailablePortNumber(2036);
-            return availablePort;
+            return ServerLaunchUtil.GetNextAvailablePortNumber(2036);
         }
 
         /// <summary>
