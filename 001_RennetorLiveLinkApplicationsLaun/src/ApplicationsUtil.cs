@@ -218,8 +218,7 @@ namespace Rennetor.LiveLink.ApplicationsLaunching
                 browserControl.AddToolbar();
             }
 
-            var panelHost = CreateApplicationViewPanelHosted(browserControl);
-            return panelHost;
+            return CreateApplicationViewPanelHosted(browserControl);
         }
 
         public System.Windows.Controls.UserControl ConnectToServerBrowserEmbedded(bool addToolbar)

@@ -17,14 +17,12 @@ namespace Rennetor.LiveLink.ApplicationsLaunching
                 return ApplicationsUtil.OverrideForLocalization;
             }
 
-            ILocalization loc = new Localization();
-            return loc;
+            return new Localization();
         }
 
         public IDialogService CreateDialogService()
         {
-            IDialogService ds = new DialogService();
-            return ds;
+            return new DialogService();
         }
     }
 }

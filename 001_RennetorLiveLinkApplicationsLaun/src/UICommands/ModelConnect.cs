@@ -382,8 +382,7 @@ namespace Rennetor.LiveLink.ApplicationsLaunching.UICommands
             // Unlike the label properties, this has no null check on Localization.
             _defaultPortString = Localization.Localize("Default");
             ManualPortString = Localization.Localize("Manual");
-            IEnumerable<string> portNumberSettings = new string[] { DefaultPortString, ManualPortString };
-            return portNumberSettings;
+            return new string[] { DefaultPortString, ManualPortString };
         }
 
         /// <summary>
@@ -393,8 +392,7 @@ namespace Rennetor.LiveLink.ApplicationsLaunching.UICommands
         public int GetAvailablePort()
         {
             // Returns whatever port the helper finds from the given starting number.
-            int result = ServerLaunchUtil.GetNextAvailablePortNumber(2036);
-            return result;
+            return ServerLaunchUtil.GetNextAvailablePortNumber(2036);
         }
 
         /// <summary>
