@@ -141,7 +141,6 @@ namespace MineLia
             /// </summary>
             public void Run(object starter)
             {
-                var rendererThreadStarter = (ThreadStarter)starter;
                 thread.managedThread.attachThread();
                 try
                 {
