@@ -27,7 +27,7 @@ namespace VelteLix
       public AbstractModel baseSystem(string name)
       {
           return (AbstractModel)VelteLix.Engine.APIEngine.
-              RunMethod(this, "baseSystem", 0, name);
+              RunMethod(this, "baseSystem", (int)VelteLix.Engine.APIConstants.PLString, name);
       }
 
       /// <summary>
@@ -47,7 +47,7 @@ namespace VelteLix
       public Coordsys coordSystem(string tag)
       {
           return (Coordsys)VelteLix.Engine.APIEngine.
-              RunMethod(this, "coordSystem", 0, tag);
+              RunMethod(this, "coordSystem", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public CplList cpl()
@@ -59,7 +59,7 @@ namespace VelteLix
       public Cpl cpl(string tag)
       {
           return (Cpl)VelteLix.Engine.APIEngine.
-              RunMethod(this, "cpl", 0, tag);
+              RunMethod(this, "cpl", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public ExtraDimList extraDim()
@@ -71,7 +71,7 @@ namespace VelteLix
       public ExtraDimFeature extraDim(string tag)
       {
           return (ExtraDimFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "extraDim", 0, tag);
+              RunMethod(this, "extraDim", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public FunctionFeatureList func()
@@ -83,7 +83,7 @@ namespace VelteLix
       public FunctionFeature func(string tag)
       {
           return (FunctionFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "func", 0, tag);
+              RunMethod(this, "func", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       /// <summary>
@@ -99,7 +99,7 @@ namespace VelteLix
       public GeomSequence geom(string tag)
       {
           return (GeomSequence)VelteLix.Engine.APIEngine.
-              RunMethod(this, "geom", 0, tag);
+              RunMethod(this, "geom", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       /// <summary>
@@ -115,7 +115,7 @@ namespace VelteLix
       public ProbeFeature massProp(string tag)
       {
           return (ProbeFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "massProp", 0, tag);
+              RunMethod(this, "massProp", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public MaterialList material()
@@ -127,7 +127,7 @@ namespace VelteLix
       public Material material(string tag)
       {
           return (Material)VelteLix.Engine.APIEngine.
-              RunMethod(this, "material", 0, tag);
+              RunMethod(this, "material", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public MeshList mesh()
@@ -139,7 +139,7 @@ namespace VelteLix
       public MeshSequence mesh(string tag)
       {
           return (MeshSequence)VelteLix.Engine.APIEngine.
-              RunMethod(this, "mesh", 0, tag);
+              RunMethod(this, "mesh", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       /// <summary>
@@ -155,7 +155,7 @@ namespace VelteLix
       public PhysicsPkg.MultiphysicsCoupling multiphysics(string tag)
       {
           return (PhysicsPkg.MultiphysicsCoupling)VelteLix.Engine.APIEngine.
-              RunMethod(this, "multiphysics", 0, tag);
+              RunMethod(this, "multiphysics", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public PairList pair()
@@ -167,7 +167,7 @@ namespace VelteLix
       public Pair pair(string tag)
       {
           return (Pair)VelteLix.Engine.APIEngine.
-              RunMethod(this, "pair", 0, tag);
+              RunMethod(this, "pair", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public PhysicsList physics()
@@ -183,7 +183,7 @@ namespace VelteLix
       public PhysicsPkg.Physics physics(string tag)
       {
           return (PhysicsPkg.Physics)VelteLix.Engine.APIEngine.
-              RunMethod(this, "physics", 0, tag);
+              RunMethod(this, "physics", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public ProbeFeatureList probe()
@@ -195,7 +195,7 @@ namespace VelteLix
       public ProbeFeature probe(string tag)
       {
           return (ProbeFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "probe", 0, tag);
+              RunMethod(this, "probe", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public SelectionList selection()
@@ -207,7 +207,7 @@ namespace VelteLix
       public SelectionFeature selection(string tag)
       {
           return (SelectionFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "selection", 0, tag);
+              RunMethod(this, "selection", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public ExprList variable()
@@ -223,7 +223,7 @@ namespace VelteLix
       public Expr variable(string tag)
       {
           return (Expr)VelteLix.Engine.APIEngine.
-              RunMethod(this, "variable", 0, tag);
+              RunMethod(this, "variable", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public ViewList view()
@@ -235,7 +235,7 @@ namespace VelteLix
       public View view(string tag)
       {
           return (View)VelteLix.Engine.APIEngine.
-              RunMethod(this, "view", 0, tag);
+              RunMethod(this, "view", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
   }
 }

@@ -22,7 +22,7 @@ namespace VelteLix
       public int[] entities(int dim)
       {
           return (int[])VelteLix.Engine.APIEngine.
-              RunMethod(this, "entities", 5, dim);
+              RunMethod(this, "entities", (int)VelteLix.Engine.APIConstants.PLInt, dim);
       }
 
       /// <summary>
@@ -32,7 +32,7 @@ namespace VelteLix
       public int[] entities(string oname, int dim)
       {
           return (int[])VelteLix.Engine.APIEngine.
-              RunMethod(this, "entities", 0, oname, 5, dim);
+              RunMethod(this, "entities", (int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLInt, dim);
       }
 
       public string geom()
@@ -44,7 +44,7 @@ namespace VelteLix
       public int[] interiorEntities(int dim)
       {
           return (int[])VelteLix.Engine.APIEngine.
-              RunMethod(this, "interiorEntities", 5, dim);
+              RunMethod(this, "interiorEntities", (int)VelteLix.Engine.APIConstants.PLInt, dim);
       }
 
       /// <summary>

@@ -15,7 +15,7 @@ namespace VelteLix
       public LocalSelection selection(string name)
       {
           return (LocalSelection)VelteLix.Engine.APIEngine.
-              RunMethod(this, "selection", 0, name);
+              RunMethod(this, "selection", (int)VelteLix.Engine.APIConstants.PLString, name);
       }
   }
 }

@@ -15,7 +15,7 @@ namespace VelteLix
       public BEMFeature create(string tag, string type)
       {
           return (BEMFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, type);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type);
       }
   }
 }

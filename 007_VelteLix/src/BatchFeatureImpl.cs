@@ -12,7 +12,7 @@ namespace VelteLix
       public void attach(string study)
       {
           VelteLix.Engine.APIEngine.
-              RunMethod(this, "attach", 0, study);
+              RunMethod(this, "attach", (int)VelteLix.Engine.APIConstants.PLString, study);
       }
 
       /// <summary>
@@ -30,7 +30,7 @@ namespace VelteLix
       public BatchFeature create(string tag, string oper)
       {
           return (BatchFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, oper);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, oper);
       }
 
       public void detach()
@@ -48,7 +48,7 @@ namespace VelteLix
       public BatchFeature feature(string tag)
       {
           return (BatchFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "feature", 0, tag);
+              RunMethod(this, "feature", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public void getInitialValue()
@@ -81,7 +81,7 @@ namespace VelteLix
       public void study(string tag)
       {
           VelteLix.Engine.APIEngine.
-              RunMethod(this, "study", 0, tag);
+              RunMethod(this, "study", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
   }
 }

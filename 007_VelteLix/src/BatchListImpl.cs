@@ -22,7 +22,7 @@ namespace VelteLix
       public BatchFeature create(string tag, string type)
       {
           return (BatchFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, type);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type);
       }
 
       public BatchFeatureList feature()
@@ -34,13 +34,13 @@ namespace VelteLix
       public BatchFeature get(string tag)
       {
           return (BatchFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "get", 0, tag);
+              RunMethod(this, "get", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       public void remove(string tag)
       {
           VelteLix.Engine.APIEngine.
-              RunMethod(this, "remove", 0, tag);
+              RunMethod(this, "remove", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       /// <summary>

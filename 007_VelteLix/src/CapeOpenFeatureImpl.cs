@@ -17,7 +17,7 @@ namespace VelteLix
       public CapeOpenFeature create(string tag, string oper)
       {
           return (CapeOpenFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, oper);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, oper);
       }
 
       public CapeOpenFeatureList feature()
@@ -29,7 +29,7 @@ namespace VelteLix
       public CapeOpenFeature feature(string tag)
       {
           return (CapeOpenFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "feature", 0, tag);
+              RunMethod(this, "feature", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       /// <summary>

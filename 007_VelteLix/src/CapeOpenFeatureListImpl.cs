@@ -15,7 +15,7 @@ namespace VelteLix
       public CapeOpenFeature create(string tag, string oper)
       {
           return (CapeOpenFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, oper);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, oper);
       }
   }
 }

@@ -10,11 +10,11 @@ namespace VelteLix {
     }
     
     public DatasetFeature create(string tag, string oper) {
-      return (DatasetFeature) APIEngine.RunMethod(this, "create", (Object) 0, (Object) tag, (Object) 0, (Object) oper);
+      return (DatasetFeature) APIEngine.RunMethod(this, "create", (Object) (int)APIConstants.PLString, (Object) tag, (Object) (int)APIConstants.PLString, (Object) oper);
     }
     
     public void createDeformedConfig(string gtag, string mtag) {
-      APIEngine.RunMethod(this, "createDeformedConfig", (Object) 0, (Object) gtag, (Object) 0, (Object) mtag);
+      APIEngine.RunMethod(this, "createDeformedConfig", (Object) (int)APIConstants.PLString, (Object) gtag, (Object) (int)APIConstants.PLString, (Object) mtag);
     }
     
     public DatasetFeatureList feature() {
@@ -22,7 +22,7 @@ namespace VelteLix {
     }
     
     public DatasetFeature feature(string tag) {
-      return (DatasetFeature) APIEngine.RunMethod(this, "feature", (Object) 0, (Object) tag);
+      return (DatasetFeature) APIEngine.RunMethod(this, "feature", (Object) (int)APIConstants.PLString, (Object) tag);
     }
     
     public void run() {

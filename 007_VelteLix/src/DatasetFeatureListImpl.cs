@@ -10,11 +10,11 @@ namespace VelteLix {
     }
     
     public DatasetFeature create(string tag, string oper) {
-      return (DatasetFeature) APIEngine.RunMethod(this, "create", (Object) 0, (Object) tag, (Object) 0, (Object) oper);
+      return (DatasetFeature) APIEngine.RunMethod(this, "create", (Object) (int)APIConstants.PLString, (Object) tag, (Object) (int)APIConstants.PLString, (Object) oper);
     }
     
     public void move(string tag, int newPosition) {
-      APIEngine.RunMethod(this, "move", (Object) 0, (Object) tag, (Object) 5, (Object) newPosition);
+      APIEngine.RunMethod(this, "move", (Object) (int)APIConstants.PLString, (Object) tag, (Object) (int)APIConstants.PLInt, (Object) newPosition);
     }
   }
 }

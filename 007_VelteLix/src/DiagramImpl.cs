@@ -10,7 +10,7 @@ namespace VelteLix {
     }
     
     public DiagramFeature create(string tag, string oper) {
-      return (DiagramFeature) APIEngine.RunMethod(this, "create", (Object) 0, (Object) tag, (Object) 0, (Object) oper);
+      return (DiagramFeature) APIEngine.RunMethod(this, "create", (Object) (int)APIConstants.PLString, (Object) tag, (Object) (int)APIConstants.PLString, (Object) oper);
     }
     
     public DiagramFeatureList feature() {
@@ -18,7 +18,7 @@ namespace VelteLix {
     }
     
     public DiagramFeature feature(string tag) {
-      return (DiagramFeature) APIEngine.RunMethod(this, "feature", (Object) 0, (Object) tag);
+      return (DiagramFeature) APIEngine.RunMethod(this, "feature", (Object) (int)APIConstants.PLString, (Object) tag);
     }
     
     public View view() {

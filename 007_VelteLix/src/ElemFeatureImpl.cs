@@ -14,7 +14,7 @@ namespace VelteLix {
     }
     
     public ElemFeature field(string name) {
-      return (ElemFeature) APIEngine.RunMethod(this, "field", (Object) 0, (Object) name);
+      return (ElemFeature) APIEngine.RunMethod(this, "field", (Object) (int)APIConstants.PLString, (Object) name);
     }
     
     public ElemFeatureList pos() {
@@ -22,19 +22,19 @@ namespace VelteLix {
     }
     
     public ElemFeature pos(int index) {
-      return (ElemFeature) APIEngine.RunMethod(this, "pos", (Object) 5, (Object) index);
+      return (ElemFeature) APIEngine.RunMethod(this, "pos", (Object) (int)APIConstants.PLInt, (Object) index);
     }
     
     public ElemFeature set(string name, string value) {
-      return (ElemFeature) APIEngine.RunMethod(this, "set", (Object) 0, (Object) name, (Object) 0, (Object) value);
+      return (ElemFeature) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLString, (Object) name, (Object) (int)APIConstants.PLString, (Object) value);
     }
     
     public ElemFeature set(string name, string[] value) {
-      return (ElemFeature) APIEngine.RunMethod(this, "set", (Object) 0, (Object) name, (Object) 1, (Object) value);
+      return (ElemFeature) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLString, (Object) name, (Object) (int)APIConstants.PLStringVector, (Object) value);
     }
     
     public ElemFeature set(string name, string[][] value) {
-      return (ElemFeature) APIEngine.RunMethod(this, "set", (Object) 0, (Object) name, (Object) 2, (Object) value);
+      return (ElemFeature) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLString, (Object) name, (Object) (int)APIConstants.PLStringMatrix, (Object) value);
     }
     
     public string value() {
@@ -42,7 +42,7 @@ namespace VelteLix {
     }
     
     public ElemFeature value(string value) {
-      return (ElemFeature) APIEngine.RunMethod(this, "value", (Object) 0, (Object) value);
+      return (ElemFeature) APIEngine.RunMethod(this, "value", (Object) (int)APIConstants.PLString, (Object) value);
     }
   }
 }

@@ -10,11 +10,11 @@ namespace VelteLix {
     }
     
     public ElemFeature create(string type) {
-      return (ElemFeature) APIEngine.RunMethod(this, "create", (Object) 0, (Object) type);
+      return (ElemFeature) APIEngine.RunMethod(this, "create", (Object) (int)APIConstants.PLString, (Object) type);
     }
     
     public ElemFeature create(string tag, string type) {
-      return (ElemFeature) APIEngine.RunMethod(this, "create", (Object) 0, (Object) tag, (Object) 0, (Object) type);
+      return (ElemFeature) APIEngine.RunMethod(this, "create", (Object) (int)APIConstants.PLString, (Object) tag, (Object) (int)APIConstants.PLString, (Object) type);
     }
   }
 }

@@ -14,7 +14,7 @@ namespace VelteLix {
     }
     
     public ElemFeature geomdim(string prefix) {
-      return (ElemFeature) APIEngine.RunMethod(this, "geomdim", (Object) 0, (Object) prefix);
+      return (ElemFeature) APIEngine.RunMethod(this, "geomdim", (Object) (int)APIConstants.PLString, (Object) prefix);
     }
     
     public ElemFeatureList src() {
@@ -22,7 +22,7 @@ namespace VelteLix {
     }
     
     public ElemFeature src(string prefix) {
-      return (ElemFeature) APIEngine.RunMethod(this, "src", (Object) 0, (Object) prefix);
+      return (ElemFeature) APIEngine.RunMethod(this, "src", (Object) (int)APIConstants.PLString, (Object) prefix);
     }
   }
 }

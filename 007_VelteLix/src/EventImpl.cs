@@ -14,7 +14,7 @@ namespace VelteLix {
     }
     
     public Event condition(string expr) {
-      return (Event) APIEngine.RunMethod(this, "condition", (Object) 0, (Object) expr);
+      return (Event) APIEngine.RunMethod(this, "condition", (Object) (int)APIConstants.PLString, (Object) expr);
     }
     
     public string period() {
@@ -22,7 +22,7 @@ namespace VelteLix {
     }
     
     public Event period(string expr) {
-      return (Event) APIEngine.RunMethod(this, "period", (Object) 0, (Object) expr);
+      return (Event) APIEngine.RunMethod(this, "period", (Object) (int)APIConstants.PLString, (Object) expr);
     }
     
     public InitList reinit() {
@@ -30,7 +30,7 @@ namespace VelteLix {
     }
     
     public Init reinit(string tag) {
-      return (Init) APIEngine.RunMethod(this, "reinit", (Object) 0, (Object) tag);
+      return (Init) APIEngine.RunMethod(this, "reinit", (Object) (int)APIConstants.PLString, (Object) tag);
     }
     
     public string start() {
@@ -38,7 +38,7 @@ namespace VelteLix {
     }
     
     public Event start(string expr) {
-      return (Event) APIEngine.RunMethod(this, "start", (Object) 0, (Object) expr);
+      return (Event) APIEngine.RunMethod(this, "start", (Object) (int)APIConstants.PLString, (Object) expr);
     }
   }
 }

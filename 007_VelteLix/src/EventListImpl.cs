@@ -10,7 +10,7 @@ namespace VelteLix {
     }
     
     public Event create(string tag, string type) {
-      return (Event) APIEngine.RunMethod(this, "create", (Object) 0, (Object) tag, (Object) 0, (Object) type);
+      return (Event) APIEngine.RunMethod(this, "create", (Object) (int)APIConstants.PLString, (Object) tag, (Object) (int)APIConstants.PLString, (Object) type);
     }
   }
 }

@@ -16,7 +16,7 @@ namespace VelteLix
 			public ExportFeature create(string tag, string oper)
 			{
                 // Each string argument is sent with type code 0.
-                return (ExportFeature)APIEngine.RunMethod(this,"create", 0, tag, 0, oper);
+                return (ExportFeature)APIEngine.RunMethod(this,"create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper);
 			}
 			
 
@@ -30,7 +30,7 @@ namespace VelteLix
 
 			public ExportFeature feature(string tag)
 			{
-                return (ExportFeature)APIEngine.RunMethod(this, "feature", 0, tag);
+                return (ExportFeature)APIEngine.RunMethod(this, "feature", (int)APIConstants.PLString, tag);
 			}
 			
 

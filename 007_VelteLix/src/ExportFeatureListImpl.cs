@@ -15,7 +15,7 @@ namespace VelteLix
 			
 			public ExportFeature create(string tag, string oper)
 			{
-                return (ExportFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, oper);
+                return (ExportFeature)APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper);
 			}
 			
 
@@ -23,14 +23,14 @@ namespace VelteLix
 			{
                 // Argument order on the wire is tag, plot group tag, export type; the engine
                 // matches by position.
-                return (ExportFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, plotGroupTag, 0, exportType);
+                return (ExportFeature)APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, plotGroupTag, (int)APIConstants.PLString, exportType);
 			}
 			
 
 			public ExportFeature create(string tag, string plotGroupTag, string plotName, string exportType)
 			{
                 // The plot name goes between the plot group tag and the export type.
-                return (ExportFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, plotGroupTag, 0, plotName, 0, exportType);
+                return (ExportFeature)APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, plotGroupTag, (int)APIConstants.PLString, plotName, (int)APIConstants.PLString, exportType);
 			}
 			
 
@@ -43,7 +43,7 @@ namespace VelteLix
 			public void move(string tag, int newPosition)
 			{
                 // The position is an int, so it is sent with type code 5, not the string code 0.
-                APIEngine.RunMethod(this, "move", 0, tag, 5, newPosition);
+                APIEngine.RunMethod(this, "move", (int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition);
 			}
 			
 		}

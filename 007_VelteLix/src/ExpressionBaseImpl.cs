@@ -26,37 +26,37 @@ namespace VelteLix
 			/// </summary>
 			public String descr(String var)
 			{
-                return (String)APIEngine.RunMethod(this, "descr", 0, var);
+                return (String)APIEngine.RunMethod(this, "descr", (int)APIConstants.PLString, var);
 			}
 			
 
 			public ExpressionBase descr(String var, String descr)
 			{
-                return (ExpressionBase)APIEngine.RunMethod(this, "descr", 0, var, 0, descr);
+                return (ExpressionBase)APIEngine.RunMethod(this, "descr", (int)APIConstants.PLString, var, (int)APIConstants.PLString, descr);
 			}
 			
 
 			public String get(String var)
 			{
-                return (String)APIEngine.RunMethod(this, "get", 0, var);
+                return (String)APIEngine.RunMethod(this, "get", (int)APIConstants.PLString, var);
 			}
 			
 
 			public ExpressionBase remove(String var)
 			{
-                return (ExpressionBase)APIEngine.RunMethod(this, "remove", 0, var);
+                return (ExpressionBase)APIEngine.RunMethod(this, "remove", (int)APIConstants.PLString, var);
 			}
 			
 
 			public ExpressionBase rename(String oldName, String newName)
 			{
-                return (ExpressionBase)APIEngine.RunMethod(this, "rename", 0, oldName, 0, newName);
+                return (ExpressionBase)APIEngine.RunMethod(this, "rename", (int)APIConstants.PLString, oldName, (int)APIConstants.PLString, newName);
 			}
 			
 
 			public ExpressionBase set(String var, String expr)
 			{
-                return (ExpressionBase)APIEngine.RunMethod(this, "set", 0, var, 0, expr);
+                return (ExpressionBase)APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, var, (int)APIConstants.PLString, expr);
 			}
 			
 
@@ -64,20 +64,20 @@ namespace VelteLix
 			{
                 // A Double expression goes out with type code 12, while the string overload at the
                 // same position uses 0, so the engine can tell the overloads apart.
-                return (ExpressionBase)APIEngine.RunMethod(this, "set", 0, var, 12, expr);
+                return (ExpressionBase)APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, var, (int)APIConstants.PLDouble, expr);
 			}
 			
 
 			public ExpressionBase set(String var, String expr, String descr)
 			{
-                return (ExpressionBase)APIEngine.RunMethod(this, "set", 0, var, 0, expr, 0, descr);
+                return (ExpressionBase)APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, var, (int)APIConstants.PLString, expr, (int)APIConstants.PLString, descr);
 			}
 			
 
 			public ExpressionBase set(String var, Double expr, String descr)
 			{
                 // Same as the plain Double setter, plus a description string with code 0.
-                return (ExpressionBase)APIEngine.RunMethod(this, "set", 0, var, 12, expr, 0, descr);
+                return (ExpressionBase)APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, var, (int)APIConstants.PLDouble, expr, (int)APIConstants.PLString, descr);
 			}
 			
 

@@ -18,7 +18,7 @@ namespace VelteLix
 			{
                 // The name is sent as a string with code 0, and the result is cast to
                 // LocalSelection.
-                return (LocalSelection)APIEngine.RunMethod(this, "selection", 0, name);
+                return (LocalSelection)APIEngine.RunMethod(this, "selection", (int)APIConstants.PLString, name);
 			}
 			
 		}

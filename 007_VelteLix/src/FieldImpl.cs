@@ -23,7 +23,7 @@ namespace VelteLix
 
 			public Field field(String fname)
 			{
-                return (Field)APIEngine.RunMethod(this, "field", 0, fname);
+                return (Field)APIEngine.RunMethod(this, "field", (int)APIConstants.PLString, fname);
 			}
 			
 
@@ -42,7 +42,7 @@ namespace VelteLix
 			public Field shape(String[] shlist)
 			{
                 // A string array is tagged with code 1, unlike a single string, which uses 0.
-                return (Field)APIEngine.RunMethod(this, "shape", 1, shlist);
+                return (Field)APIEngine.RunMethod(this, "shape", (int)APIConstants.PLStringVector, shlist);
 			}
 			
 
@@ -56,7 +56,7 @@ namespace VelteLix
 			{
                 // Although the parameter is named shlist, it is a single string and goes with code
                 // 0.
-                return (Field)APIEngine.RunMethod(this, "type", 0, shlist);
+                return (Field)APIEngine.RunMethod(this, "type", (int)APIConstants.PLString, shlist);
 			}
 			
 		}

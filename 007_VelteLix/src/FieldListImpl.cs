@@ -17,7 +17,7 @@ namespace VelteLix
 			public Field create(String tag, String fieldname)
 			{
                 // Both strings go with code 0 in the order tag, then field name.
-                return (Field)APIEngine.RunMethod(this, "create", 0, tag, 0, fieldname);
+                return (Field)APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, fieldname);
 			}
 			
 		}

@@ -23,7 +23,7 @@ namespace VelteLix
 			public void archive(String name)
 			{
                 // The single name is sent with code 0.
-                APIEngine.RunMethod(this, "archive", 0, name);
+                APIEngine.RunMethod(this, "archive", (int)APIConstants.PLString, name);
 			}
 			
 
@@ -36,7 +36,7 @@ namespace VelteLix
 			public void resource(String name)
 			{
                 // Same convention as archive: one string, code 0.
-                APIEngine.RunMethod(this, "resource", 0, name);
+                APIEngine.RunMethod(this, "resource", (int)APIConstants.PLString, name);
 			}
 			
 		}

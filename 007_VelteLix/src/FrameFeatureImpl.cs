@@ -23,14 +23,14 @@ namespace VelteLix
 
 			public FrameFeature coorddof(String[] dofs)
 			{
-                return (FrameFeature)APIEngine.RunMethod(this, "coorddof", 1, dofs);
+                return (FrameFeature)APIEngine.RunMethod(this, "coorddof", (int)APIConstants.PLStringVector, dofs);
 			}
 			
 
 			public FrameFeature coorddof(int pos, String dof)
 			{
                 // The index goes first with int code 5, then the value with string code 0.
-                return (FrameFeature)APIEngine.RunMethod(this, "coorddof", 5, pos, 0, dof);
+                return (FrameFeature)APIEngine.RunMethod(this, "coorddof", (int)APIConstants.PLInt, pos, (int)APIConstants.PLString, dof);
 			}
 			
 
@@ -42,14 +42,14 @@ namespace VelteLix
 
 			public FrameFeature coordexpr(String[] expr)
 			{
-                return (FrameFeature)APIEngine.RunMethod(this, "coordexpr", 1, expr);
+                return (FrameFeature)APIEngine.RunMethod(this, "coordexpr", (int)APIConstants.PLStringVector, expr);
 			}
 			
 
 			public FrameFeature coordexpr(int pos, String expr)
 			{
                 // Same index-then-value pattern as coorddof.
-                return (FrameFeature)APIEngine.RunMethod(this, "coordexpr", 5, pos, 0, expr);
+                return (FrameFeature)APIEngine.RunMethod(this, "coordexpr", (int)APIConstants.PLInt, pos, (int)APIConstants.PLString, expr);
 			}
 			
 
@@ -61,7 +61,7 @@ namespace VelteLix
 
 			public FrameFeature refframe(String frameTag)
 			{
-                return (FrameFeature)APIEngine.RunMethod(this, "refframe", 0, frameTag);
+                return (FrameFeature)APIEngine.RunMethod(this, "refframe", (int)APIConstants.PLString, frameTag);
 			}
 			
 
@@ -76,7 +76,7 @@ namespace VelteLix
 			public FrameFeature sorder(int order)
 			{
                 // The order is an int, so it is sent with code 5.
-                return (FrameFeature)APIEngine.RunMethod(this, "sorder", 5, order);
+                return (FrameFeature)APIEngine.RunMethod(this, "sorder", (int)APIConstants.PLInt, order);
 			}
 			
 
@@ -88,7 +88,7 @@ namespace VelteLix
 
 			public FrameFeature type(String type)
 			{
-                return (FrameFeature)APIEngine.RunMethod(this, "type", 0, type);
+                return (FrameFeature)APIEngine.RunMethod(this, "type", (int)APIConstants.PLString, type);
 			}
 			
 		}

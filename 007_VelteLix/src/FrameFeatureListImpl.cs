@@ -16,7 +16,7 @@ namespace VelteLix
 			
 			public FrameFeature create(String tag, String type)
 			{
-                return (FrameFeature)APIEngine.RunMethod(this, "create", 0, tag, 0, type);
+                return (FrameFeature)APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, type);
 			}
 			
 		}

@@ -23,14 +23,14 @@ namespace VelteLix
 
 			public Frame coord(String[] coordlist)
 			{
-                return (Frame)APIEngine.RunMethod(this, "coord", 1, coordlist);
+                return (Frame)APIEngine.RunMethod(this, "coord", (int)APIConstants.PLStringVector, coordlist);
 			}
 			
 
 			public Frame coord(int pos, String coord)
 			{
                 // The position is sent with code 5 ahead of the coordinate string with code 0.
-                return (Frame)APIEngine.RunMethod(this, "coord", 5, pos, 0, coord);
+                return (Frame)APIEngine.RunMethod(this, "coord", (int)APIConstants.PLInt, pos, (int)APIConstants.PLString, coord);
 			}
 			
 
@@ -42,7 +42,7 @@ namespace VelteLix
 
 			public Frame geom(String gtag)
 			{
-                return (Frame)APIEngine.RunMethod(this, "geom", 0, gtag);
+                return (Frame)APIEngine.RunMethod(this, "geom", (int)APIConstants.PLString, gtag);
 			}
 			
 
@@ -110,7 +110,7 @@ namespace VelteLix
 
 			public Frame sorder(int order)
 			{
-                return (Frame)APIEngine.RunMethod(this, "sorder", 5, order);
+                return (Frame)APIEngine.RunMethod(this, "sorder", (int)APIConstants.PLInt, order);
 			}
 			
 
@@ -130,7 +130,7 @@ namespace VelteLix
 
 			public FrameFeature sshape(String tag)
 			{
-                return (FrameFeature)APIEngine.RunMethod(this, "sshape", 0, tag);
+                return (FrameFeature)APIEngine.RunMethod(this, "sshape", (int)APIConstants.PLString, tag);
 			}
 			
 

@@ -16,7 +16,7 @@ namespace VelteLix
 			
 			public Frame create(String tag, String geom)
 			{
-                return (Frame)APIEngine.RunMethod(this, "create", 0, tag, 0, geom);
+                return (Frame)APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, geom);
 			}
 			
 		}

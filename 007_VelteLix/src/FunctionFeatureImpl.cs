@@ -12,7 +12,7 @@ namespace VelteLix
       public FunctionFeature create(string tag, string oper)
       {
           return (FunctionFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, oper);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, oper);
       }
 
       public void discardData()
@@ -27,7 +27,7 @@ namespace VelteLix
       public void exportData(string filename)
       {
           VelteLix.Engine.APIEngine.
-              RunMethod(this, "exportData", 0, filename);
+              RunMethod(this, "exportData", (int)VelteLix.Engine.APIConstants.PLString, filename);
       }
 
       public FunctionFeatureList feature()
@@ -39,7 +39,7 @@ namespace VelteLix
       public FunctionFeature feature(string tag)
       {
           return (FunctionFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "feature", 0, tag);
+              RunMethod(this, "feature", (int)VelteLix.Engine.APIConstants.PLString, tag);
       }
 
       /// <summary>
@@ -63,7 +63,7 @@ namespace VelteLix
       public FunctionFeature model(string model)
       {
           return (FunctionFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "model", 0, model);
+              RunMethod(this, "model", (int)VelteLix.Engine.APIConstants.PLString, model);
       }
   }
 }

@@ -12,7 +12,7 @@ namespace VelteLix
       public FunctionFeature create(string tag, string oper)
       {
           return (FunctionFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, oper);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, oper);
       }
 
       /// <summary>
@@ -21,7 +21,7 @@ namespace VelteLix
       public void move(string tag, int newPosition)
       {
           VelteLix.Engine.APIEngine.
-              RunMethod(this, "move", 0, tag, 5, newPosition);
+              RunMethod(this, "move", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, newPosition);
       }
   }
 }

@@ -30,19 +30,19 @@ public GeomObjectSelection selection() {
 /// The string is passed through unchecked. Any validation happens in the engine.
 /// </summary>
 public void setAcisVersion(string version) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "setAcisVersion", new object[]{0, version});
+      VelteLix.Engine.APIEngine.RunMethod(this, "setAcisVersion", new object[]{(int)VelteLix.Engine.APIConstants.PLString, version});
    }
 
 public void setCompat(string value) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "setCompat", new object[]{0, value});
+      VelteLix.Engine.APIEngine.RunMethod(this, "setCompat", new object[]{(int)VelteLix.Engine.APIConstants.PLString, value});
    }
 
 public void setLengthUnit(string value) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "setLengthUnit", new object[]{0, value});
+      VelteLix.Engine.APIEngine.RunMethod(this, "setLengthUnit", new object[]{(int)VelteLix.Engine.APIConstants.PLString, value});
    }
 
 public void setSTLFormat(string value) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "setSTLFormat", new object[]{0, value});
+      VelteLix.Engine.APIEngine.RunMethod(this, "setSTLFormat", new object[]{(int)VelteLix.Engine.APIConstants.PLString, value});
    }
 }
 }

@@ -11,7 +11,7 @@ public class GeomFeatureImpl : GeomMeshFeatureImpl, GeomFeature
 /// GeomFeature.
 /// </summary>
 public GeomFeature create(string featureTag, string featureType) {
-      return (GeomFeature) VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, featureTag, 0, featureType});
+      return (GeomFeature) VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, featureTag, (int)VelteLix.Engine.APIConstants.PLString, featureType});
    }
 
    public GeomObjectGroupSelection detail() {
@@ -23,7 +23,7 @@ public GeomFeature create(string featureTag, string featureType) {
 /// numbering.
 /// </summary>
 public void edgeDelete(int edge) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "edgeDelete", new object[]{5, edge});
+      VelteLix.Engine.APIEngine.RunMethod(this, "edgeDelete", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge});
    }
 
    public int edgeNew() {
@@ -31,7 +31,7 @@ public void edgeDelete(int edge) {
    }
 
 public void endVertexDisconnect(int edge) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "endVertexDisconnect", new object[]{5, edge});
+      VelteLix.Engine.APIEngine.RunMethod(this, "endVertexDisconnect", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge});
    }
 
 public GeomFeatureList feature() {
@@ -43,7 +43,7 @@ public GeomFeatureList feature() {
 /// instead.
 /// </summary>
 public GeomFeature feature(string tag) {
-      return (GeomFeature) VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[]{0, tag});
+      return (GeomFeature) VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
    }
 
 public GeomFeature find() {
@@ -75,26 +75,26 @@ public GeomProblemFeatureList problem() {
    }
 
 public GeomProblemFeature problem(string fTag) {
-      return (GeomProblemFeature) VelteLix.Engine.APIEngine.RunMethod(this, "problem", new object[]{0, fTag});
+      return (GeomProblemFeature) VelteLix.Engine.APIEngine.RunMethod(this, "problem", new object[]{(int)VelteLix.Engine.APIConstants.PLString, fTag});
    }
 
 public GeomObjectSelection selection(string name) {
-      return (GeomObjectSelection) VelteLix.Engine.APIEngine.RunMethod(this, "selection", new object[]{0, name});
+      return (GeomObjectSelection) VelteLix.Engine.APIEngine.RunMethod(this, "selection", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name});
    }
 
 public void startVertexDisconnect(int edge) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "startVertexDisconnect", new object[]{5, edge});
+      VelteLix.Engine.APIEngine.RunMethod(this, "startVertexDisconnect", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge});
    }
 
 /// <summary>
 /// Tag 3 marks a bool. The two flags travel in the order addParameters, overwriteValues.
 /// </summary>
 public void updateCadParamTable(bool addParameters, bool overwriteValues) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "updateCadParamTable", new object[]{3, addParameters, 3, overwriteValues});
+      VelteLix.Engine.APIEngine.RunMethod(this, "updateCadParamTable", new object[]{(int)VelteLix.Engine.APIConstants.PLBoolean, addParameters, (int)VelteLix.Engine.APIConstants.PLBoolean, overwriteValues});
    }
 
 public void vertexDelete(int vertex) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "vertexDelete", new object[]{5, vertex});
+      VelteLix.Engine.APIEngine.RunMethod(this, "vertexDelete", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, vertex});
    }
 
    public int vertexNew() {
@@ -102,7 +102,7 @@ public void vertexDelete(int vertex) {
    }
 
 public void vertexSnap(int vertex) {
-      VelteLix.Engine.APIEngine.RunMethod(this, "vertexSnap", new object[]{5, vertex});
+      VelteLix.Engine.APIEngine.RunMethod(this, "vertexSnap", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, vertex});
    }
 }
 }

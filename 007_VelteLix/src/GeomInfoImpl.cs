@@ -20,7 +20,7 @@ public class GeomInfoImpl : ModelEntityImpl, GeomInfo {
 /// parameter values this sends {5, edge, 13, s}, with s holding the three values.
 /// </summary>
 public double[] edgeCurvature(int edge, double[]  s) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeCurvature", new object[]{5, edge, 13, s});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeCurvature", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, s});
    }
 
 /// <summary>
@@ -28,15 +28,15 @@ public double[] edgeCurvature(int edge, double[]  s) {
 /// must not assume a rectangular shape.
 /// </summary>
 public double[][] edgeDDDX(int edge, double[]  s) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeDDDX", new object[]{5, edge, 13, s});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeDDDX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, s});
    }
 
 public double[][] edgeDDX(int edge, double[]  s) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeDDX", new object[]{5, edge, 13, s});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeDDX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, s});
    }
 
 public double[][] edgeDX(int edge, double[]  s) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeDX", new object[]{5, edge, 13, s});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeDX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, s});
    }
 
 /// <summary>
@@ -44,11 +44,11 @@ public double[][] edgeDX(int edge, double[]  s) {
 /// face2.
 /// </summary>
 public double[] edgeMaxFaceAngle(int[] edge, int[]  face1, int[]  face2) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeMaxFaceAngle", new object[]{6, edge, 6, face1, 6, face2});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeMaxFaceAngle", new object[]{(int)VelteLix.Engine.APIConstants.PLIntVector, edge, (int)VelteLix.Engine.APIConstants.PLIntVector, face1, (int)VelteLix.Engine.APIConstants.PLIntVector, face2});
    }
 
 public double[][] edgeNormal(int edge, double[]  s) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeNormal", new object[]{5, edge, 13, s});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeNormal", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, s});
    }
 
 /// <summary>
@@ -56,11 +56,11 @@ public double[][] edgeNormal(int edge, double[]  s) {
 /// evaluators above.
 /// </summary>
 public double[] edgeParamRange(int edge) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeParamRange", new object[]{5, edge});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeParamRange", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge});
    }
 
 public double[] edgeTorsion(int edge, double[]  s) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeTorsion", new object[]{5, edge, 13, s});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeTorsion", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, s});
    }
 
 /// <summary>
@@ -68,7 +68,7 @@ public double[] edgeTorsion(int edge, double[]  s) {
 /// whatever its name.
 /// </summary>
 public double[][] edgeX(int edge, double[]  featureTag) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeX", new object[]{5, edge, 13, featureTag});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "edgeX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, edge, (int)VelteLix.Engine.APIConstants.PLDoubleVector, featureTag});
    }
 
    /// <summary>
@@ -84,31 +84,31 @@ public double[][] edgeX(int edge, double[]  featureTag) {
 /// result adds one nesting level per point over faceDX.
 /// </summary>
 public double[][][][] faceDDX(int face, double[][]  param) {
-      return (double[][][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceDDX", new object[]{5, face, 14, param});
+      return (double[][][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceDDX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 public double[][][] faceDX(int face, double[][]  param) {
-      return (double[][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceDX", new object[]{5, face, 14, param});
+      return (double[][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceDX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 public double[][][] faceFF1(int face, double[][]  param) {
-      return (double[][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceFF1", new object[]{5, face, 14, param});
+      return (double[][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceFF1", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 public double[][][] faceFF2(int face, double[][]  param) {
-      return (double[][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceFF2", new object[]{5, face, 14, param});
+      return (double[][][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceFF2", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 public double[] faceGaussCurvature(int face, double[][]  param) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "faceGaussCurvature", new object[]{5, face, 14, param});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "faceGaussCurvature", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 public double[] faceMeanCurvature(int face, double[][]  param) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "faceMeanCurvature", new object[]{5, face, 14, param});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "faceMeanCurvature", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 public double[][] faceNormal(int face, double[][]  param) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceNormal", new object[]{5, face, 14, param});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceNormal", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
 /// <summary>
@@ -116,11 +116,11 @@ public double[][] faceNormal(int face, double[][]  param) {
 /// evaluators.
 /// </summary>
 public double[] faceParamRange(int face) {
-      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "faceParamRange", new object[]{5, face});
+      return (double[]) VelteLix.Engine.APIEngine.RunMethod(this, "faceParamRange", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face});
    }
 
 public double[][] faceX(int face, double[][]  param) {
-      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceX", new object[]{5, face, 14, param});
+      return (double[][]) VelteLix.Engine.APIEngine.RunMethod(this, "faceX", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, face, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, param});
    }
 
    /// <summary>
@@ -128,7 +128,7 @@ public double[][] faceX(int face, double[][]  param) {
    /// fromIdx as a third int and return a single row.
    /// </summary>
    public int[][] getAdj(int fromDim, int toDim) {
-      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdj", new object[]{5, fromDim, 5, toDim});
+      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdj", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim});
    }
 
    /// <summary>
@@ -136,38 +136,38 @@ public double[][] faceX(int face, double[][]  param) {
    /// wrong remote parameters.
    /// </summary>
    public int[] getAdj(int fromDim, int toDim, int fromIdx) {
-      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdj", new object[]{5, fromDim, 5, toDim, 5, fromIdx});
+      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdj", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim, (int)VelteLix.Engine.APIConstants.PLInt, fromIdx});
    }
 
    public int[][] getAdjExt(int fromDim, int toDim) {
-      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExt", new object[]{5, fromDim, 5, toDim});
+      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExt", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim});
    }
 
    public int[] getAdjExt(int fromDim, int toDim, int fromIdx) {
-      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExt", new object[]{5, fromDim, 5, toDim, 5, fromIdx});
+      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExt", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim, (int)VelteLix.Engine.APIConstants.PLInt, fromIdx});
    }
 
    public int[][] getAdjExtOrient(int fromDim, int toDim) {
-      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExtOrient", new object[]{5, fromDim, 5, toDim});
+      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExtOrient", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim});
    }
 
    public int[] getAdjExtOrient(int fromDim, int toDim, int fromIdx) {
-      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExtOrient", new object[]{5, fromDim, 5, toDim, 5, fromIdx});
+      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjExtOrient", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim, (int)VelteLix.Engine.APIConstants.PLInt, fromIdx});
    }
 
    public int[][] getAdjOrient(int fromDim, int toDim) {
-      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjOrient", new object[]{5, fromDim, 5, toDim});
+      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjOrient", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim});
    }
 
    public int[] getAdjOrient(int fromDim, int toDim, int fromIdx) {
-      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjOrient", new object[]{5, fromDim, 5, toDim, 5, fromIdx});
+      return (int[]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjOrient", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim, (int)VelteLix.Engine.APIConstants.PLInt, fromIdx});
    }
 
    /// <summary>
    /// Only the whole-table form exists for the sparse variant.
    /// </summary>
    public int[][] getAdjSparse(int fromDim, int toDim) {
-      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjSparse", new object[]{5, fromDim, 5, toDim});
+      return (int[][]) VelteLix.Engine.APIEngine.RunMethod(this, "getAdjSparse", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, fromDim, (int)VelteLix.Engine.APIConstants.PLInt, toDim});
    }
 
 public double[] getBoundingBox() {

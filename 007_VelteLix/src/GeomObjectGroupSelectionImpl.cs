@@ -17,7 +17,7 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "add";
-						object[] _parameters = new object[] {1, oname};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, oname};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -28,7 +28,7 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "add";
-						object[] _parameters = new object[] {0, oname, 6, entities};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLIntVector, entities};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -39,7 +39,7 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "add";
-						object[] _parameters = new object[] {0, oname, 5, entity, 6, entities};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLInt, entity, (int)VelteLix.Engine.APIConstants.PLIntVector, entities};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -49,21 +49,21 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "addGroup";
-						object[] _parameters = new object[] {6, details};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLIntVector, details};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection all(string oname)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "all";
-						object[] _parameters = new object[] {0, oname};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection clear(string oname)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "clear";
-						object[] _parameters = new object[] {0, oname};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -81,7 +81,7 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "groupEntities";
-						object[] _parameters = new object[] {5, detail};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLInt, detail};
 						return (int[])Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string[] groupNames()
@@ -92,7 +92,7 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "groupObject";
-						object[] _parameters = new object[] {5, detail};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLInt, detail};
 						return (string)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -107,21 +107,21 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "init";
-						object[] _parameters = new object[] {5, dim};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLInt, dim};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection remove(params string[] oname)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "remove";
-						object[] _parameters = new object[] {1, oname};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, oname};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection remove(string oname, int[] entities)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "remove";
-						object[] _parameters = new object[] {0, oname, 6, entities};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLIntVector, entities};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -132,21 +132,21 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "remove";
-						object[] _parameters = new object[] {0, oname, 5, entity, 6, entities};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLInt, entity, (int)VelteLix.Engine.APIConstants.PLIntVector, entities};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection removeGroup(params int[] details)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "removeGroup";
-						object[] _parameters = new object[] {6, details};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLIntVector, details};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection set(params string[] oname)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "set";
-						object[] _parameters = new object[] {1, oname};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, oname};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -156,28 +156,28 @@ namespace VelteLix
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "set";
-						object[] _parameters = new object[] {0, oname, 5, entity};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLInt, entity};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection set(string oname, int[] entities)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "set";
-						object[] _parameters = new object[] {0, oname, 6, entities};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLIntVector, entities};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection set(string oname, int entity, params int[] entities)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "set";
-						object[] _parameters = new object[] {0, oname, 5, entity, 6, entities};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, oname, (int)VelteLix.Engine.APIConstants.PLInt, entity, (int)VelteLix.Engine.APIConstants.PLIntVector, entities};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectGroupSelection setGroup(params int[] details)
 		{
 			    GeomObjectGroupSelectionImpl _this = this;
 						string _method = "setGroup";
-						object[] _parameters = new object[] {6, details};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLIntVector, details};
 						return (GeomObjectGroupSelection)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>

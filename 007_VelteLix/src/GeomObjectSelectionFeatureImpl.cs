@@ -14,7 +14,7 @@ namespace VelteLix {
     }
     
     public GeomObjectSelectionFeature show(bool newShow) {
-      return (GeomObjectSelectionFeature) APIEngine.RunMethod(this, "show", (Object) 3, (Object) newShow);
+      return (GeomObjectSelectionFeature) APIEngine.RunMethod(this, "show", (Object) (int)APIConstants.PLBoolean, (Object) newShow);
     }
   }
 }

@@ -16,7 +16,7 @@ namespace VelteLix
 		{
 			    GeomObjectSelectionFeatureListImpl _this = this;
 						string _method = "create";
-						object[] _parameters = new object[] {0, selectionTag, 0, selectionType};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, selectionTag, (int)VelteLix.Engine.APIConstants.PLString, selectionType};
 						return (GeomObjectSelectionFeature)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 	}

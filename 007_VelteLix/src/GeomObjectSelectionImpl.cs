@@ -10,39 +10,39 @@ namespace VelteLix {
     }
     
     public GeomObjectSelection add(params string[] onames) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) 1, (Object) onames);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) (int)APIConstants.PLStringVector, (Object) onames);
     }
     
     public GeomObjectSelection add(string oname, int[] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) 0, (Object) oname, (Object) 6, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLIntVector, (Object) entities);
     }
     
     public GeomObjectSelection add(string[] oname, int[][] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) 1, (Object) oname, (Object) 7, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) (int)APIConstants.PLStringVector, (Object) oname, (Object) (int)APIConstants.PLIntMatrix, (Object) entities);
     }
     
     public GeomObjectSelection add(string oname, int entity, params int[] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) 0, (Object) oname, (Object) 5, (Object) entity, (Object) 6, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "add", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLInt, (Object) entity, (Object) (int)APIConstants.PLIntVector, (Object) entities);
     }
     
     public GeomObjectSelection all(string oname) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "all", (Object) 0, (Object) oname);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "all", (Object) (int)APIConstants.PLString, (Object) oname);
     }
     
     public GeomObjectSelection all(string[] onames) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "all", (Object) 1, (Object) onames);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "all", (Object) (int)APIConstants.PLStringVector, (Object) onames);
     }
     
     public GeomObjectSelection clear(string oname) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "clear", (Object) 0, (Object) oname);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "clear", (Object) (int)APIConstants.PLString, (Object) oname);
     }
     
     public GeomObjectSelection clear(string[] onames) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "clear", (Object) 1, (Object) onames);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "clear", (Object) (int)APIConstants.PLStringVector, (Object) onames);
     }
     
     public int[] entities(string oname, int dim) {
-      return (int[]) APIEngine.RunMethod(this, "entities", (Object) 0, (Object) oname, (Object) 5, (Object) dim);
+      return (int[]) APIEngine.RunMethod(this, "entities", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLInt, (Object) dim);
     }
 
     public GeomObjectSelection init() {
@@ -50,7 +50,7 @@ namespace VelteLix {
     }
 
     public GeomObjectSelection init(int dim) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "init", (Object) 5, (Object) dim);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "init", (Object) (int)APIConstants.PLInt, (Object) dim);
     }
     
     public string named() {
@@ -58,7 +58,7 @@ namespace VelteLix {
     }
     
     public GeomObjectSelection named(string selTag) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "named", (Object) 0, (Object) selTag);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "named", (Object) (int)APIConstants.PLString, (Object) selTag);
     }
     
     public string[] objects() {
@@ -66,39 +66,39 @@ namespace VelteLix {
     }
     
     public GeomObjectSelection remove(params string[] onames) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) 1, (Object) onames);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) (int)APIConstants.PLStringVector, (Object) onames);
     }
     
     public GeomObjectSelection remove(string oname, int[] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) 0, (Object) oname, (Object) 6, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLIntVector, (Object) entities);
     }
     
     public GeomObjectSelection remove(string[] onames, int[][] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) 1, (Object) onames, (Object) 7, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) (int)APIConstants.PLStringVector, (Object) onames, (Object) (int)APIConstants.PLIntMatrix, (Object) entities);
     }
     
     public GeomObjectSelection remove(string oname, int entity, params int[] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) 0, (Object) oname, (Object) 5, (Object) entity, (Object) 6, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "remove", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLInt, (Object) entity, (Object) (int)APIConstants.PLIntVector, (Object) entities);
     }
     
     public GeomObjectSelection set(params string[] onames) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) 1, (Object) onames);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLStringVector, (Object) onames);
     }
     
     public GeomObjectSelection set(string oname, int entity) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) 0, (Object) oname, (Object) 5, (Object) entity);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLInt, (Object) entity);
     }
     
     public GeomObjectSelection set(string oname, int[] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) 0, (Object) oname, (Object) 6, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLIntVector, (Object) entities);
     }
     
     public GeomObjectSelection set(string[] onames, int[][] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) 1, (Object) onames, (Object) 7, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLStringVector, (Object) onames, (Object) (int)APIConstants.PLIntMatrix, (Object) entities);
     }
     
     public GeomObjectSelection set(string oname, int entity, params int[] entities) {
-      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) 0, (Object) oname, (Object) 5, (Object) entity, (Object) 6, (Object) entities);
+      return (GeomObjectSelection) APIEngine.RunMethod(this, "set", (Object) (int)APIConstants.PLString, (Object) oname, (Object) (int)APIConstants.PLInt, (Object) entity, (Object) (int)APIConstants.PLIntVector, (Object) entities);
     }
   }
 }

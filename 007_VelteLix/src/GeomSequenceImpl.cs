@@ -21,7 +21,7 @@ namespace VelteLix
 						string _method = "absRepairTol";
 						// Code 12 marks a double; the getter with the same name is told apart by
 						// its empty argument list.
-						object[] _parameters = new object[] {12, absrepairtol};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLDouble, absrepairtol};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string angularUnit()
@@ -35,7 +35,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "angularUnit";
-						object[] _parameters = new object[] {0, angularUnit};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, angularUnit};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string autoRebuild()
@@ -46,7 +46,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "autoRebuild";
-						object[] _parameters = new object[] {0, auto};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, auto};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomSequence axisymmetric(bool isaxi)
@@ -54,7 +54,7 @@ namespace VelteLix
 			    GeomSequenceImpl _this = this;
 						string _method = "axisymmetric";
 						// Code 3 marks a bool.
-						object[] _parameters = new object[] {3, isaxi};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLBoolean, isaxi};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string commentsInFile()
@@ -68,7 +68,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "create";
-						object[] _parameters = new object[] {0, tag, 0, type};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type};
 						return (GeomFeature)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string current()
@@ -83,7 +83,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "defeaturing";
-						object[] _parameters = new object[] {0, tag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag};
 						return (GeomDefeature)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -94,7 +94,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "delete";
-						object[] _parameters = new object[] {1, obj};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, obj};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomExport export()
@@ -109,14 +109,14 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "export";
-						object[] _parameters = new object[] {0, filename};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename};
 						return (string)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string exportFinal(string filename)
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "exportFinal";
-						object[] _parameters = new object[] {0, filename};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename};
 						return (string)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -131,7 +131,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "feature";
-						object[] _parameters = new object[] {0, fTag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, fTag};
 						return (GeomFeature)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string filename()
@@ -142,7 +142,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "filename";
-						object[] _parameters = new object[] {0, filename};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string geomRep()
@@ -153,7 +153,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "geomRep";
-						object[] _parameters = new object[] {0, geomrep};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, geomrep};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public double geomScaleFactor()
@@ -171,7 +171,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "insertFile";
-						object[] _parameters = new object[] {0, filename, 0, sequencename};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename, (int)VelteLix.Engine.APIConstants.PLString, sequencename};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -181,7 +181,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "insertSequence";
-						object[] _parameters = new object[] {0, modeltag, 0, sequencename};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, modeltag, (int)VelteLix.Engine.APIConstants.PLString, sequencename};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public bool isAxisymmetric()
@@ -200,7 +200,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "lengthUnit";
-						object[] _parameters = new object[] {0, lengthUnit};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, lengthUnit};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public bool linked()
@@ -230,14 +230,14 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "move";
-						object[] _parameters = new object[] {1, obj, 13, dist};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, obj, (int)VelteLix.Engine.APIConstants.PLDoubleVector, dist};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObject obj(string name)
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "obj";
-						object[] _parameters = new object[] {0, name};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, name};
 						return (GeomObject)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string[] objectNames()
@@ -252,7 +252,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "partVariant";
-						object[] _parameters = new object[] {3, isPartVariant};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLBoolean, isPartVariant};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string[] problems()
@@ -275,7 +275,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "repairTol";
-						object[] _parameters = new object[] {12, repairtol};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLDouble, repairtol};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string repairTolType()
@@ -286,7 +286,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "repairTolType";
-						object[] _parameters = new object[] {0, repairtoltype};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, repairtoltype};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -300,7 +300,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "run";
-						object[] _parameters = new object[] {0, fTag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, fTag};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomSequence runAll()
@@ -315,7 +315,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "runPre";
-						object[] _parameters = new object[] {0, fTag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, fTag};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -326,7 +326,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "scale";
-						object[] _parameters = new object[] {1, obj, 12, factor, 13, center};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, obj, (int)VelteLix.Engine.APIConstants.PLDouble, factor, (int)VelteLix.Engine.APIConstants.PLDoubleVector, center};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -336,7 +336,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "scale";
-						object[] _parameters = new object[] {1, obj, 13, factor, 13, center};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, obj, (int)VelteLix.Engine.APIConstants.PLDoubleVector, factor, (int)VelteLix.Engine.APIConstants.PLDoubleVector, center};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public bool scaleUnitValue()
@@ -350,7 +350,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "scaleUnitValue";
-						object[] _parameters = new object[] {3, scale};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLBoolean, scale};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public GeomObjectSelectionFeatureList selection()
@@ -364,14 +364,14 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "selection";
-						object[] _parameters = new object[] {0, selTag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, selTag};
 						return (GeomObjectSelectionFeature)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public void setGeom(string fileName)
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "setGeom";
-						object[] _parameters = new object[] {0, fileName};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, fileName};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -381,7 +381,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "stepInto";
-						object[] _parameters = new object[] {0, partInstanceTag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, partInstanceTag};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string tagInFile()
@@ -392,7 +392,7 @@ namespace VelteLix
 		{
 			    GeomSequenceImpl _this = this;
 						string _method = "tagInFile";
-						object[] _parameters = new object[] {0, tag};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag};
 						return (GeomSequence)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string versionInFile()

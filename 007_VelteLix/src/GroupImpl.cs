@@ -19,7 +19,7 @@ namespace VelteLix
 		{
 			    GroupImpl _this = this;
 						string _method = "paramName";
-						object[] _parameters = new object[] {0, name};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, name};
 						return (Group)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		public string type()

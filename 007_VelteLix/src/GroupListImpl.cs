@@ -15,7 +15,7 @@ namespace VelteLix
 		{
 			    GroupListImpl _this = this;
 						string _method = "create";
-						object[] _parameters = new object[] {0, tag, 0, type};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type};
 						return (Group)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 		/// <summary>
@@ -25,7 +25,7 @@ namespace VelteLix
 		{
 			    GroupListImpl _this = this;
 						string _method = "move";
-						object[] _parameters = new object[] {0, tag, 5, newPosition};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, newPosition};
 						Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 	}

@@ -15,7 +15,7 @@ namespace VelteLix
 		{
 			    HideDrawListImpl _this = this;
 						string _method = "create";
-						object[] _parameters = new object[] {0, name};
+						object[] _parameters = new object[] {(int)VelteLix.Engine.APIConstants.PLString, name};
 						return (HideDraw)Engine.APIEngine.RunMethod(_this, _method, _parameters);			
 		}
 	}

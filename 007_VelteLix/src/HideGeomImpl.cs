@@ -16,26 +16,26 @@ namespace VelteLix {
 		/// Entities go as one int array with code 6, the same way add, remove and set send them.
 		/// </summary>
 		public HideGeom addMeshControl(params int[] entities) {
-			return (HideGeom)APIEngine.RunMethod(this, "addMeshControl", new object[] { 6, entities });
+			return (HideGeom)APIEngine.RunMethod(this, "addMeshControl", new object[] { (int)APIConstants.PLIntVector, entities });
 		}
 
 		public int[] meshControlEntities(int dim) {
-			return (int[])APIEngine.RunMethod(this, "meshControlEntities", new object[] { 5, dim });
+			return (int[])APIEngine.RunMethod(this, "meshControlEntities", new object[] { (int)APIConstants.PLInt, dim });
 		}
 
 		/// <summary>
 		/// The extra string names the mesh; the dim argument always follows it with code 5.
 		/// </summary>
 		public int[] meshControlEntities(String mesh, int dim) {
-			return (int[])APIEngine.RunMethod(this, "meshControlEntities", new object[] { 0, mesh, 5, dim });
+			return (int[])APIEngine.RunMethod(this, "meshControlEntities", new object[] { (int)APIConstants.PLString, mesh, (int)APIConstants.PLInt, dim });
 		}
 
 		public HideGeom removeMeshControl(params int[] entities) {
-			return (HideGeom)APIEngine.RunMethod(this, "removeMeshControl", new object[] { 6, entities });
+			return (HideGeom)APIEngine.RunMethod(this, "removeMeshControl", new object[] { (int)APIConstants.PLIntVector, entities });
 		}
 
 		public HideGeom setMeshControl(params int[] entities) {
-			return (HideGeom)APIEngine.RunMethod(this, "setMeshControl", new object[] { 6, entities });
+			return (HideGeom)APIEngine.RunMethod(this, "setMeshControl", new object[] { (int)APIConstants.PLIntVector, entities });
 		}
 
 	}

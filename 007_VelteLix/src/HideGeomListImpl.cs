@@ -13,7 +13,7 @@ namespace VelteLix {
 		}
 
 		public HideGeom create(String tag) {
-			return (HideGeom)APIEngine.RunMethod(this, "create", new object[] { 0, tag });
+			return (HideGeom)APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 	}

@@ -20,7 +20,7 @@ namespace VelteLix {
 		/// The setter returns the object, so calls can be chained.
 		/// </summary>
 		public HideMesh mesh(String tag) {
-			return (HideMesh)APIEngine.RunMethod(this, "mesh", new object[] { 0, tag });
+			return (HideMesh)APIEngine.RunMethod(this, "mesh", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 	}

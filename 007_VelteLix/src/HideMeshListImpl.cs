@@ -13,7 +13,7 @@ namespace VelteLix {
 		}
 
 		public HideMesh create(String tag) {
-			return (HideMesh)APIEngine.RunMethod(this, "create", new object[] { 0, tag });
+			return (HideMesh)APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 	}

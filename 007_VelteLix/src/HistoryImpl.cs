@@ -14,7 +14,7 @@ namespace VelteLix {
 		/// Code 3 precedes the bool value.
 		/// </summary>
 		public void complete(bool isComplete) {
-			APIEngine.RunMethod(this, "complete", new object[] { 3, isComplete });
+			APIEngine.RunMethod(this, "complete", new object[] { (int)APIConstants.PLBoolean, isComplete });
 		}
 
 		public void disable() {

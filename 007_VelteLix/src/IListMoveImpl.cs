@@ -25,7 +25,7 @@ namespace VelteLix {
 		/// A string tag (code 0) and then an int position (code 5), in that order.
 		/// </summary>
 		public void move(String tag, int newPosition) {
-			APIEngine.RunMethod(this, "move", new object[] { 0, tag, 5, newPosition });
+			APIEngine.RunMethod(this, "move", new object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition });
 		}
 
 		/// <summary>

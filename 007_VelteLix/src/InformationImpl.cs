@@ -20,7 +20,7 @@ namespace VelteLix {
 		/// Setters share the engine name with their getters and differ only by the string argument.
 		/// </summary>
 		public Information body(String text) {
-			return (Information)APIEngine.RunMethod(this, "body", new object[] { 0, text });
+			return (Information)APIEngine.RunMethod(this, "body", new object[] { (int)APIConstants.PLString, text });
 		}
 
 		public String title() {
@@ -28,7 +28,7 @@ namespace VelteLix {
 		}
 
 		public Information title(String title) {
-			return (Information)APIEngine.RunMethod(this, "title", new object[] { 0, title });
+			return (Information)APIEngine.RunMethod(this, "title", new object[] { (int)APIConstants.PLString, title });
 		}
 
 	}

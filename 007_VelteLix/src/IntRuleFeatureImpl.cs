@@ -18,7 +18,7 @@ namespace VelteLix {
 		/// The order goes as an int with code 5; the getter sends no arguments.
 		/// </summary>
 		public void order(int gporder) {
-			APIEngine.RunMethod(this, "order", new object[] { 5, gporder });
+			APIEngine.RunMethod(this, "order", new object[] { (int)APIConstants.PLInt, gporder });
 		}
 
 	}

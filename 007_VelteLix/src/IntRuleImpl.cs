@@ -13,7 +13,7 @@ namespace VelteLix {
 		}
 
 		public IntRuleFeature create(String tag) {
-			return (IntRuleFeature)APIEngine.RunMethod(this, "create", new object[] { 0, tag });
+			return (IntRuleFeature)APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -24,7 +24,7 @@ namespace VelteLix {
 		}
 
 		public IntRuleFeature feature(String tag) {
-			return (IntRuleFeature)APIEngine.RunMethod(this, "feature", new object[] { 0, tag });
+			return (IntRuleFeature)APIEngine.RunMethod(this, "feature", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public String frame() {
@@ -35,7 +35,7 @@ namespace VelteLix {
 		/// The setter returns the rule, so calls can be chained.
 		/// </summary>
 		public IntRule frame(String frameTag) {
-			return (IntRule)APIEngine.RunMethod(this, "frame", new object[] { 0, frameTag });
+			return (IntRule)APIEngine.RunMethod(this, "frame", new object[] { (int)APIConstants.PLString, frameTag });
 		}
 
 	}

@@ -16,7 +16,7 @@ namespace VelteLix {
 		/// Two strings, each with code 0; the tag comes first, then the frame tag.
 		/// </summary>
 		public IntRule create(String tag, String frameTag) {
-			return (IntRule)APIEngine.RunMethod(this, "create", new object[] { 0, tag, 0, frameTag });
+			return (IntRule)APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, frameTag });
 		}
 
 	}

@@ -21,7 +21,7 @@ namespace VelteLix {
 		}
 
 		public LocalSelection named(String selTag) {
-			return (LocalSelection)APIEngine.RunMethod(this, "named", new object[] { 0, selTag });
+			return (LocalSelection)APIEngine.RunMethod(this, "named", new object[] { (int)APIConstants.PLString, selTag });
 		}
 
 	}

@@ -20,7 +20,7 @@ namespace VelteLix {
 		}
 
 		public Material feature(String tag) {
-			return (Material)APIEngine.RunMethod(this, "feature", new object[] { 0, tag });
+			return (Material)APIEngine.RunMethod(this, "feature", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public InformationList info() {
@@ -28,7 +28,7 @@ namespace VelteLix {
 		}
 
 		public Information info(String name) {
-			return (Information)APIEngine.RunMethod(this, "info", new object[] { 0, name });
+			return (Information)APIEngine.RunMethod(this, "info", new object[] { (int)APIConstants.PLString, name });
 		}
 
 		public String materialType() {
@@ -39,7 +39,7 @@ namespace VelteLix {
 		/// Getter and setter share the engine name "materialType" and differ only by argument.
 		/// </summary>
 		public Material materialType(String name) {
-			return (Material)APIEngine.RunMethod(this, "materialType", new object[] { 0, name });
+			return (Material)APIEngine.RunMethod(this, "materialType", new object[] { (int)APIConstants.PLString, name });
 		}
 
 		/// <summary>
@@ -50,7 +50,7 @@ namespace VelteLix {
 		}
 
 		public MaterialModel propertyGroup(String group) {
-			return (MaterialModel)APIEngine.RunMethod(this, "propertyGroup", new object[] { 0, group });
+			return (MaterialModel)APIEngine.RunMethod(this, "propertyGroup", new object[] { (int)APIConstants.PLString, group });
 		}
 
 		/// <summary>

@@ -17,7 +17,7 @@ namespace VelteLix {
 		/// same way.
 		/// </summary>
 		public MaterialModel addInput(String quantity) {
-			return (MaterialModel)APIEngine.RunMethod(this, "addInput", new object[] { 0, quantity });
+			return (MaterialModel)APIEngine.RunMethod(this, "addInput", new object[] { (int)APIConstants.PLString, quantity });
 		}
 
 		/// <summary>
@@ -25,11 +25,11 @@ namespace VelteLix {
 		/// group.
 		/// </summary>
 		public String descr(String pname) {
-			return (String)APIEngine.RunMethod(this, "descr", new object[] { 0, pname });
+			return (String)APIEngine.RunMethod(this, "descr", new object[] { (int)APIConstants.PLString, pname });
 		}
 
 		public MaterialModel descr(String pname, String descr) {
-			return (MaterialModel)APIEngine.RunMethod(this, "descr", new object[] { 0, pname, 0, descr });
+			return (MaterialModel)APIEngine.RunMethod(this, "descr", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLString, descr });
 		}
 
 		/// <summary>
@@ -40,7 +40,7 @@ namespace VelteLix {
 		}
 
 		public VelteLix.PhysicsPkg.FeatureInfo featureInfo(String tag) {
-			return (VelteLix.PhysicsPkg.FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new object[] { 0, tag });
+			return (VelteLix.PhysicsPkg.FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public FunctionFeatureList func() {
@@ -48,23 +48,23 @@ namespace VelteLix {
 		}
 
 		public FunctionFeature func(String tag) {
-			return (FunctionFeature)APIEngine.RunMethod(this, "func", new object[] { 0, tag });
+			return (FunctionFeature)APIEngine.RunMethod(this, "func", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public String getString(String pname) {
-			return (String)APIEngine.RunMethod(this, "getString", new object[] { 0, pname });
+			return (String)APIEngine.RunMethod(this, "getString", new object[] { (int)APIConstants.PLString, pname });
 		}
 
 		public String[] getStringArray(String pname) {
-			return (String[])APIEngine.RunMethod(this, "getStringArray", new object[] { 0, pname });
+			return (String[])APIEngine.RunMethod(this, "getStringArray", new object[] { (int)APIConstants.PLString, pname });
 		}
 
 		public String getValueType(String name) {
-			return (String)APIEngine.RunMethod(this, "getValueType", new object[] { 0, name });
+			return (String)APIEngine.RunMethod(this, "getValueType", new object[] { (int)APIConstants.PLString, name });
 		}
 
 		public bool hasParam(String pname) {
-			return (bool)APIEngine.RunMethod(this, "hasParam", new object[] { 0, pname });
+			return (bool)APIEngine.RunMethod(this, "hasParam", new object[] { (int)APIConstants.PLString, pname });
 		}
 
 		public InformationList info() {
@@ -72,7 +72,7 @@ namespace VelteLix {
 		}
 
 		public Information info(String name) {
-			return (Information)APIEngine.RunMethod(this, "info", new object[] { 0, name });
+			return (Information)APIEngine.RunMethod(this, "info", new object[] { (int)APIConstants.PLString, name });
 		}
 
 		public String[] input() {
@@ -80,15 +80,15 @@ namespace VelteLix {
 		}
 
 		public MaterialModel removeInput(String quantity) {
-			return (MaterialModel)APIEngine.RunMethod(this, "removeInput", new object[] { 0, quantity });
+			return (MaterialModel)APIEngine.RunMethod(this, "removeInput", new object[] { (int)APIConstants.PLString, quantity });
 		}
 
 		public MaterialModel removeOutput(String quantity) {
-			return (MaterialModel)APIEngine.RunMethod(this, "removeOutput", new object[] { 0, quantity });
+			return (MaterialModel)APIEngine.RunMethod(this, "removeOutput", new object[] { (int)APIConstants.PLString, quantity });
 		}
 
 		public MaterialModel removeParam(String property) {
-			return (MaterialModel)APIEngine.RunMethod(this, "removeParam", new object[] { 0, property });
+			return (MaterialModel)APIEngine.RunMethod(this, "removeParam", new object[] { (int)APIConstants.PLString, property });
 		}
 
 		/// <summary>
@@ -96,22 +96,22 @@ namespace VelteLix {
 		/// 12 double, 13 double array.
 		/// </summary>
 		public MaterialModel set(String pname, String value) {
-			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { 0, pname, 0, value });
+			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLString, value });
 		}
 
 		public MaterialModel set(String pname, String[] value) {
-			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { 0, pname, 1, value });
+			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLStringVector, value });
 		}
 
 		/// <summary>
 		/// A double goes with code 12; an int code here would not match the value.
 		/// </summary>
 		public MaterialModel set(String pname, double value) {
-			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { 0, pname, 12, value });
+			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLDouble, value });
 		}
 
 		public MaterialModel set(String pname, double[] value) {
-			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { 0, pname, 13, value });
+			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLDoubleVector, value });
 		}
 
 		/// <summary>
@@ -119,28 +119,28 @@ namespace VelteLix {
 		/// value.
 		/// </summary>
 		public MaterialModel set(String pname, int pos, String value) {
-			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { 0, pname, 5, pos, 0, value });
+			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLString, value });
 		}
 
 		/// <summary>
 		/// Same as the string form, but the element value goes with code 12.
 		/// </summary>
 		public MaterialModel set(String pname, int pos, double value) {
-			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { 0, pname, 5, pos, 12, value });
+			return (MaterialModel)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLDouble, value });
 		}
 
 		/// <summary>
 		/// The size comes back as an int array, one entry per dimension.
 		/// </summary>
 		public int[] size(String pname) {
-			return (int[])APIEngine.RunMethod(this, "size", new object[] { 0, pname });
+			return (int[])APIEngine.RunMethod(this, "size", new object[] { (int)APIConstants.PLString, pname });
 		}
 
 		/// <summary>
 		/// The new size goes as an int array with code 6.
 		/// </summary>
 		public MaterialModel size(String pname, int[] size) {
-			return (MaterialModel)APIEngine.RunMethod(this, "size", new object[] { 0, pname, 6, size });
+			return (MaterialModel)APIEngine.RunMethod(this, "size", new object[] { (int)APIConstants.PLString, pname, (int)APIConstants.PLIntVector, size });
 		}
 
 		public String[] param() {

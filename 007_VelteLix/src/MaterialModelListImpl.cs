@@ -16,7 +16,7 @@ namespace VelteLix {
 		/// Tag first, then description, each with code 0.
 		/// </summary>
 		public MaterialModel create(String tag, String descr) {
-			return (MaterialModel)APIEngine.RunMethod(this, "create", new object[] { 0, tag, 0, descr });
+			return (MaterialModel)APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, descr });
 		}
 
 	}

@@ -29,29 +29,29 @@ namespace VelteLix
 		{
 			// Every argument is sent as a type code followed by its value; the string code here
 			// must stay paired with the type string.
-			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)0, type});
+			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int[][] getElem(string type, int position, int number)
 		{
 			// Position and count are each preceded by their integer type code, so the argument
 			// array always holds a type code and a value in pairs.
-			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)0, type, (int)5, position, (int)5, number});
+			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, position, (int)APIConstants.PLInt, number});
 		}
 		
 		public int[] getElemEntity(string type)
 		{
-			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)0, type});
+			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int[] getElemEntity(string type, int position, int number)
 		{
-			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)0, type, (int)5, position, (int)5, number});
+			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, position, (int)APIConstants.PLInt, number});
 		}
 		
 		public int getNumElem(string type)
 		{
-			return (int)APIEngine.RunMethod(this, "getNumElem", new object[] {(int)0, type});
+			return (int)APIEngine.RunMethod(this, "getNumElem", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int getNumVertex()
@@ -71,45 +71,45 @@ namespace VelteLix
 		
 		public double[][] getVertex(int position, int number)
 		{
-			return (double[][])APIEngine.RunMethod(this, "getVertex", new object[] {(int)5, position, (int)5, number});
+			return (double[][])APIEngine.RunMethod(this, "getVertex", new object[] {(int)APIConstants.PLInt, position, (int)APIConstants.PLInt, number});
 		}
 		
 		public MeshData setElem(string type, int[][] elem)
 		{
 			// The element array is tagged with a code that differs from the one used for the flat
 			// array in setElemEntity; swapping the codes would send the wrong type.
-			return (MeshData)APIEngine.RunMethod(this, "setElem", new object[] {(int)0, type, (int)7, elem});
+			return (MeshData)APIEngine.RunMethod(this, "setElem", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLIntMatrix, elem});
 		}
 		
 		public MeshData setElem(string type, int position, int[][] elem)
 		{
-			return (MeshData)APIEngine.RunMethod(this, "setElem", new object[] {(int)0, type, (int)5, position, (int)7, elem});
+			return (MeshData)APIEngine.RunMethod(this, "setElem", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, position, (int)APIConstants.PLIntMatrix, elem});
 		}
 		
 		public MeshData setElemEntity(string type, int[] elem)
 		{
 			// Entity numbers travel as a flat int array, so they use a different code from the
 			// nested element array in setElem.
-			return (MeshData)APIEngine.RunMethod(this, "setElemEntity", new object[] {(int)0, type, (int)6, elem});
+			return (MeshData)APIEngine.RunMethod(this, "setElemEntity", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLIntVector, elem});
 		}
 		
 		public MeshData setElemEntity(string type, int position, int[] elem)
 		{
-			return (MeshData)APIEngine.RunMethod(this, "setElemEntity", new object[] {(int)0, type, (int)5, position, (int)6, elem});
+			return (MeshData)APIEngine.RunMethod(this, "setElemEntity", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, position, (int)APIConstants.PLIntVector, elem});
 		}
 		
 		public MeshData setVertex(double[][] vtx)
 		{
 			// Vertex coordinates are a nested double array with their own type code; the result is
 			// cast back to MeshData.
-			return (MeshData)APIEngine.RunMethod(this, "setVertex", new object[] {(int)14, vtx});
+			return (MeshData)APIEngine.RunMethod(this, "setVertex", new object[] {(int)APIConstants.PLDoubleMatrix, vtx});
 		}
 		
 		public MeshData setVertex(int position, double[][] vtx)
 		{
 			// The position goes before the data, so the argument array holds four entries, code
 			// and value twice.
-			return (MeshData)APIEngine.RunMethod(this, "setVertex", new object[] {(int)5, position, (int)14, vtx});
+			return (MeshData)APIEngine.RunMethod(this, "setVertex", new object[] {(int)APIConstants.PLInt, position, (int)APIConstants.PLDoubleMatrix, vtx});
 		}
 		
 		public void transferMesh()
@@ -120,7 +120,7 @@ namespace VelteLix
 		public void transferMesh(string tag)
 		{
 			// Sends the tag as a string argument; the overload without arguments sends none.
-			APIEngine.RunMethod(this, "transferMesh", new object[] {(int)0, tag});
+			APIEngine.RunMethod(this, "transferMesh", new object[] {(int)APIConstants.PLString, tag});
 		}
 	}
 }

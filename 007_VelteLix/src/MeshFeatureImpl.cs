@@ -18,7 +18,7 @@ namespace VelteLix
 		{
 			// Both the tag and the operation are sent as strings, each behind its string type
 			// code, tag first.
-			return (MeshFeature)APIEngine.RunMethod(this, "create", new object[] {(int)0, tag, (int)0, oper});
+			return (MeshFeature)APIEngine.RunMethod(this, "create", new object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
 		}
 		
 		public void expand()
@@ -35,7 +35,7 @@ namespace VelteLix
 		
 		public MeshFeature feature(string tag)
 		{
-			return (MeshFeature)APIEngine.RunMethod(this, "feature", new object[] {(int)0, tag});
+			return (MeshFeature)APIEngine.RunMethod(this, "feature", new object[] {(int)APIConstants.PLString, tag});
 		}
 		
 		public void importData()
@@ -50,7 +50,7 @@ namespace VelteLix
 		
 		public MeshProblemFeature problem(string tag)
 		{
-			return (MeshProblemFeature)APIEngine.RunMethod(this, "problem", new object[] {(int)0, tag});
+			return (MeshProblemFeature)APIEngine.RunMethod(this, "problem", new object[] {(int)APIConstants.PLString, tag});
 		}
 		
 		public MeshSelection selection()
@@ -62,7 +62,7 @@ namespace VelteLix
 		{
 			// With a name the call returns a LocalSelection rather than a MeshSelection, so the
 			// cast differs by overload.
-			return (LocalSelection)APIEngine.RunMethod(this, "selection", new object[] {(int)0, name});
+			return (LocalSelection)APIEngine.RunMethod(this, "selection", new object[] {(int)APIConstants.PLString, name});
 		}
 	}
 }

@@ -17,13 +17,13 @@ namespace VelteLix
 		
 		public MeshFeature create(string tag, string oper)
 		{
-			return (MeshFeature)APIEngine.RunMethod(this, "create", new object[] {(int)0, tag, (int)0, oper});
+			return (MeshFeature)APIEngine.RunMethod(this, "create", new object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
 		}
 		
 		public void move(string tag, int newPosition)
 		{
 			// The new position is sent as an integer behind its int code after the tag.
-			APIEngine.RunMethod(this, "move", new object[] {(int)0, tag, (int)5, newPosition});
+			APIEngine.RunMethod(this, "move", new object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace VelteLix
 		{
 			// Setting the mesh tag returns this selection type so that calls can be chained; the
 			// getter returns the tag string.
-			return (MeshSelection)APIEngine.RunMethod(this, "mesh", new object[] {(int)0, tag});
+			return (MeshSelection)APIEngine.RunMethod(this, "mesh", new object[] {(int)APIConstants.PLString, tag});
 		}
 		
 		public void remaining()

@@ -24,14 +24,14 @@ namespace VelteLix
 		{
 			// The size goes out behind the double type code; the overload without arguments reads
 			// the value back instead of setting it.
-			return (MeshSequence)APIEngine.RunMethod(this, "autoMeshSize", new object[] {(int)12, size});
+			return (MeshSequence)APIEngine.RunMethod(this, "autoMeshSize", new object[] {(int)APIConstants.PLDouble, size});
 		}
 		
 		public void automatic(bool automatic)
 		{
 			// A bool argument uses its own type code, which is different from the codes for ints
 			// and doubles.
-			APIEngine.RunMethod(this, "automatic", new object[] {(int)3, automatic});
+			APIEngine.RunMethod(this, "automatic", new object[] {(int)APIConstants.PLBoolean, automatic});
 		}
 		
 		public void clearMesh()
@@ -41,7 +41,7 @@ namespace VelteLix
 		
 		public MeshFeature create(string tag, string oper)
 		{
-			return (MeshFeature)APIEngine.RunMethod(this, "create", new object[] {(int)0, tag, (int)0, oper});
+			return (MeshFeature)APIEngine.RunMethod(this, "create", new object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
 		}
 		
 		public String current()
@@ -53,7 +53,7 @@ namespace VelteLix
 		{
 			// Sets the current feature by name and returns the sequence so that calls can be
 			// chained; without an argument the call returns the current name.
-			return (MeshSequence)APIEngine.RunMethod(this, "current", new object[] {(int)0, fname});
+			return (MeshSequence)APIEngine.RunMethod(this, "current", new object[] {(int)APIConstants.PLString, fname});
 		}
 		
 		public MeshData data()
@@ -70,7 +70,7 @@ namespace VelteLix
 		{
 			// With a file name the engine returns a string result; without one it returns the
 			// export object.
-			return (String)APIEngine.RunMethod(this, "export", new object[] {(int)0, filename});
+			return (String)APIEngine.RunMethod(this, "export", new object[] {(int)APIConstants.PLString, filename});
 		}
 		
 		public MeshFeatureList feature()
@@ -80,7 +80,7 @@ namespace VelteLix
 		
 		public MeshFeature feature(string fname)
 		{
-			return (MeshFeature)APIEngine.RunMethod(this, "feature", new object[] {(int)0, fname});
+			return (MeshFeature)APIEngine.RunMethod(this, "feature", new object[] {(int)APIConstants.PLString, fname});
 		}
 		
 		public String geom()
@@ -90,27 +90,27 @@ namespace VelteLix
 		
 		public int[][] getElem(string type)
 		{
-			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)0, type});
+			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int[][] getElem(string type, int position, int number)
 		{
-			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)0, type, (int)5, position, (int)5, number});
+			return (int[][])APIEngine.RunMethod(this, "getElem", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, position, (int)APIConstants.PLInt, number});
 		}
 		
 		public int[] getElemEntity(string type)
 		{
-			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)0, type});
+			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int[] getElemEntity(string type, int position, int number)
 		{
-			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)0, type, (int)5, position, (int)5, number});
+			return (int[])APIEngine.RunMethod(this, "getElemEntity", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, position, (int)APIConstants.PLInt, number});
 		}
 		
 		public int[] getGeomEntities(string type)
 		{
-			return (int[])APIEngine.RunMethod(this, "getGeomEntities", new object[] {(int)0, type});
+			return (int[])APIEngine.RunMethod(this, "getGeomEntities", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMaxGrowthRate()
@@ -125,7 +125,7 @@ namespace VelteLix
 		
 		public double getMaxVolume(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMaxVolume", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMaxVolume", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMeanGrowthRate()
@@ -140,7 +140,7 @@ namespace VelteLix
 		
 		public double getMeanQuality(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMeanQuality", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMeanQuality", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMinQuality()
@@ -150,7 +150,7 @@ namespace VelteLix
 		
 		public double getMinQuality(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMinQuality", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMinQuality", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMinVolume()
@@ -160,7 +160,7 @@ namespace VelteLix
 		
 		public double getMinVolume(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMinVolume", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMinVolume", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int getNumElem()
@@ -170,7 +170,7 @@ namespace VelteLix
 		
 		public int getNumElem(string type)
 		{
-			return (int)APIEngine.RunMethod(this, "getNumElem", new object[] {(int)0, type});
+			return (int)APIEngine.RunMethod(this, "getNumElem", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int getNumVertex()
@@ -182,14 +182,14 @@ namespace VelteLix
 		{
 			// The size goes out as an int behind its code; it sets the length of the distribution
 			// returned.
-			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)5, size});
+			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)APIConstants.PLInt, size});
 		}
 		
 		public int[] getQualityDistr(string type, int size)
 		{
 			// The type is sent before the size; reversing them would break the code and value
 			// pairs.
-			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)0, type, (int)5, size});
+			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, size});
 		}
 		
 		public int getSDim()
@@ -210,7 +210,7 @@ namespace VelteLix
 		public double[][] getVertex(int position, int number)
 		{
 			// Position and count select a range of vertices instead of all of them.
-			return (double[][])APIEngine.RunMethod(this, "getVertex", new object[] {(int)5, position, (int)5, number});
+			return (double[][])APIEngine.RunMethod(this, "getVertex", new object[] {(int)APIConstants.PLInt, position, (int)APIConstants.PLInt, number});
 		}
 		
 		public double getVolume()
@@ -220,7 +220,7 @@ namespace VelteLix
 		
 		public double getVolume(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getVolume", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getVolume", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public bool hasProblems()
@@ -273,7 +273,7 @@ namespace VelteLix
 		
 		public void run(string fname)
 		{
-			APIEngine.RunMethod(this, "run", new object[] {(int)0, fname});
+			APIEngine.RunMethod(this, "run", new object[] {(int)APIConstants.PLString, fname});
 		}
 		
 		public void runCurrent()

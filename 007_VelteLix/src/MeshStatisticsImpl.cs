@@ -19,7 +19,7 @@ namespace VelteLix
 		{
 			// The type string is the only argument, sent behind the string code; the result is
 			// cast to int.
-			return (int)APIEngine.RunMethod(this, "getMaxDimension", new object[] {(int)0, type});
+			return (int)APIEngine.RunMethod(this, "getMaxDimension", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMaxGrowthRate()
@@ -34,7 +34,7 @@ namespace VelteLix
 		
 		public double getMaxVolume(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMaxVolume", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMaxVolume", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMeanGrowthRate()
@@ -49,7 +49,7 @@ namespace VelteLix
 		
 		public double getMeanQuality(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMeanQuality", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMeanQuality", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMinQuality()
@@ -59,7 +59,7 @@ namespace VelteLix
 		
 		public double getMinQuality(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMinQuality", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMinQuality", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public double getMinVolume()
@@ -69,7 +69,7 @@ namespace VelteLix
 		
 		public double getMinVolume(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getMinVolume", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getMinVolume", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int getNumElem()
@@ -79,7 +79,7 @@ namespace VelteLix
 		
 		public int getNumElem(string type)
 		{
-			return (int)APIEngine.RunMethod(this, "getNumElem", new object[] {(int)0, type});
+			return (int)APIEngine.RunMethod(this, "getNumElem", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public int getNumVertex()
@@ -91,13 +91,13 @@ namespace VelteLix
 		{
 			// The size is sent as an int behind its code; the engine returns an int array of
 			// counts.
-			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)5, size});
+			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)APIConstants.PLInt, size});
 		}
 		
 		public int[] getQualityDistr(string type, int size)
 		{
 			// The type comes before the size, and each value keeps its own type code.
-			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)0, type, (int)5, size});
+			return (int[])APIEngine.RunMethod(this, "getQualityDistr", new object[] {(int)APIConstants.PLString, type, (int)APIConstants.PLInt, size});
 		}
 		
 		public String getQualityMeasure()
@@ -122,7 +122,7 @@ namespace VelteLix
 		
 		public double getVolume(string type)
 		{
-			return (double)APIEngine.RunMethod(this, "getVolume", new object[] {(int)0, type});
+			return (double)APIEngine.RunMethod(this, "getVolume", new object[] {(int)APIConstants.PLString, type});
 		}
 		
 		public bool isComplete()
@@ -139,7 +139,7 @@ namespace VelteLix
 		{
 			// Returns the statistics object so that calls can be chained; the measure is sent as a
 			// string.
-			return (MeshStatistics)APIEngine.RunMethod(this, "setQualityMeasure", new object[] {(int)0, measure});
+			return (MeshStatistics)APIEngine.RunMethod(this, "setQualityMeasure", new object[] {(int)APIConstants.PLString, measure});
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace VelteLix
     /// a string.
     /// </summary>
     public ModelEntity active(bool flag) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "active", new Object[]{3, flag});
+      	return (ModelEntity) APIEngine.RunMethod(this, "active", new Object[]{(int)APIConstants.PLBoolean, flag});
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ namespace VelteLix
     /// Setters return a ModelEntity so calls can be chained.
     /// </summary>
     public ModelEntity author(string name) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "author", new Object[]{0, name});
+      	return (ModelEntity) APIEngine.RunMethod(this, "author", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string comments() {
@@ -46,7 +46,7 @@ namespace VelteLix
     }
 
     public ModelEntity comments(string comment) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "comments", new Object[]{0, comment});
+      	return (ModelEntity) APIEngine.RunMethod(this, "comments", new Object[]{(int)APIConstants.PLString, comment});
     }
 
     public string dateCreated() {
@@ -66,7 +66,7 @@ namespace VelteLix
     /// string or the cast fails.
     /// </summary>
     public string docMarker(string name) {
-      	return (string) APIEngine.RunMethod(this, "docMarker", new Object[]{0, name});
+      	return (string) APIEngine.RunMethod(this, "docMarker", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string help() {
@@ -74,7 +74,7 @@ namespace VelteLix
     }
 
     public string help(string name) {
-      	return (string) APIEngine.RunMethod(this, "help", new Object[]{0, name});
+      	return (string) APIEngine.RunMethod(this, "help", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string icon() {
@@ -90,7 +90,7 @@ namespace VelteLix
     }
 
     public ModelEntity label(string label) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "label", new Object[]{0, label});
+      	return (ModelEntity) APIEngine.RunMethod(this, "label", new Object[]{(int)APIConstants.PLString, label});
     }
 
     public string lastModifiedBy() {
@@ -102,7 +102,7 @@ namespace VelteLix
     }
 
     public ModelEntity model(string modelTag) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "model", new Object[]{0, modelTag});
+      	return (ModelEntity) APIEngine.RunMethod(this, "model", new Object[]{(int)APIConstants.PLString, modelTag});
     }
 
     public string name() {
@@ -110,11 +110,11 @@ namespace VelteLix
     }
 
     public ModelEntity name(string arg0) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "name", new Object[]{0, arg0});
+      	return (ModelEntity) APIEngine.RunMethod(this, "name", new Object[]{(int)APIConstants.PLString, arg0});
     }
 
     public ModelEntity resetAuthor(string name) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "resetAuthor", new Object[]{0, name});
+      	return (ModelEntity) APIEngine.RunMethod(this, "resetAuthor", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string scope() {
@@ -126,7 +126,7 @@ namespace VelteLix
     }
 
     public ModelEntity tag(string tag) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "tag", new Object[]{0, tag});
+      	return (ModelEntity) APIEngine.RunMethod(this, "tag", new Object[]{(int)APIConstants.PLString, tag});
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ namespace VelteLix
     }
 
     public ModelEntity version(string version) {
-      	return (ModelEntity) APIEngine.RunMethod(this, "version", new Object[]{0, version});
+      	return (ModelEntity) APIEngine.RunMethod(this, "version", new Object[]{(int)APIConstants.PLString, version});
     }
     }
 }

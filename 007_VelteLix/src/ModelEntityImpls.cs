@@ -18,15 +18,15 @@ namespace VelteLix {
 		// The engine picks the overload from the number and tags of the arguments, so this
 		// one-string call differs from the two- and three-string forms only by how many tagged
 		// pairs it sends.
-		return (Material) APIEngine.RunMethod(this, "create", new Object[] {0, tag});
+		return (Material) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public Material create(string tag, string type) {
-		return (Material) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type});
+		return (Material) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type});
 	}
 
 	public Material create(string tag, string type, string component) {
-		return (Material) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type, 0, component});
+		return (Material) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type, (int)APIConstants.PLString, component});
 	}
 
 	public void move(string tag, int newPosition) {
@@ -34,7 +34,7 @@ namespace VelteLix {
 		// precedes an int, so {0, tag, 5, newPosition} sends one string then one int. Keep each
 		// tag paired with the value that follows it, since a swapped or missing tag shifts every
 		// later pair.
-		APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+		APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
 	}
 
     } 
@@ -63,7 +63,7 @@ namespace VelteLix {
 	}
 
 	public MeshSequence create(string tag, string gtag) {
-		return (MeshSequence) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, gtag});
+		return (MeshSequence) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, gtag});
 	}
 
 	public void run() {
@@ -71,7 +71,7 @@ namespace VelteLix {
 	}
 
 	public void move(string tag, int newPosition) {
-		APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+		APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
 	}
 
     } 
@@ -83,7 +83,7 @@ namespace VelteLix {
         internal ComponentMeshListImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
         public MeshSequence create(string tag) {
-            return (MeshSequence) APIEngine.RunMethod(this, "create", new Object[] {0, tag});
+            return (MeshSequence) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag});
         }
 
     } 
@@ -97,17 +97,17 @@ namespace VelteLix {
         internal PairListImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
         public Pair create(string tag, string type, string geom) {
-            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type, 0, geom});
+            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type, (int)APIConstants.PLString, geom});
         }
 
         public Pair create(string tag, string type, string geom, int dim) {
             // The dim value is sent with tag 5 as an int after the three string pairs, so its
             // position after geom matters.
-            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type, 0, geom, 5, dim});
+            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type, (int)APIConstants.PLString, geom, (int)APIConstants.PLInt, dim});
         }
 
         public void move(string tag, int newPosition) {
-		    APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+		    APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
         }
 
     } 
@@ -120,11 +120,11 @@ namespace VelteLix {
         /// strings.
         /// </summary>
         public Pair create(string tag, string type) {
-            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type});
+            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type});
         }
 
         public Pair create(string tag, string type, int dim) {
-            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type, 5, dim});
+            return (Pair) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type, (int)APIConstants.PLInt, dim});
         }
 
     } 
@@ -138,27 +138,27 @@ namespace VelteLix {
         internal PhysicsListImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
         public VelteLix.PhysicsPkg.Physics create(string tag, string physIntID) {
-            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, physIntID});
+            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, physIntID});
         }
 
         public VelteLix.PhysicsPkg.Physics create(string tag, string physIntID, string geom) {
-            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, physIntID, 0, geom});
+            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, physIntID, (int)APIConstants.PLString, geom});
         }
 
         public VelteLix.PhysicsPkg.Physics create(string tag, string physIntID, string geom, string[] defaultFieldNames) {
 	    	// Tag 1 marks a one-dimensional string array, so defaultFieldNames is sent as a single
 	    	// string[] value rather than as separate tagged strings.
-	    	return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, physIntID, 0, geom, 1, defaultFieldNames});
+	    	return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, physIntID, (int)APIConstants.PLString, geom, (int)APIConstants.PLStringVector, defaultFieldNames});
         }
 
         public VelteLix.PhysicsPkg.Physics create(string tag, string physIntID, string geom, string[][] defaultFieldNames) {
             // Tag 2 marks a jagged string array, which is what separates this overload on the wire
             // from the string[] one that uses tag 1.
-            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, physIntID, 0, geom, 2, defaultFieldNames});
+            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, physIntID, (int)APIConstants.PLString, geom, (int)APIConstants.PLStringMatrix, defaultFieldNames});
         }
 
         public void move(string tag, int newPosition) {
-	    	APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+	    	APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
         }
         
     }
@@ -169,11 +169,11 @@ namespace VelteLix {
         public VelteLix.PhysicsPkg.Physics create(string tag, string physIntID, string[] defaultFieldNames) {
             // Same as the base list overloads but without geom, so the array value directly
             // follows physIntID.
-            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, physIntID, 1, defaultFieldNames});
+            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, physIntID, (int)APIConstants.PLStringVector, defaultFieldNames});
         }
 
         public VelteLix.PhysicsPkg.Physics create(string tag, string physIntID, string[][] defaultFieldNames) {
-            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, physIntID, 2, defaultFieldNames});
+            return (VelteLix.PhysicsPkg.Physics) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, physIntID, (int)APIConstants.PLStringMatrix, defaultFieldNames});
         }
 
     } 
@@ -187,11 +187,11 @@ namespace VelteLix {
         internal ProbeFeatureListImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
 	public ProbeFeature create(string tag, string oper) {
-		return (ProbeFeature) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, oper});
+		return (ProbeFeature) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
 	}
 
 	public void move(string tag, int newPosition) {
-		APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+		APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
 	}
 
     } 
@@ -223,15 +223,15 @@ namespace VelteLix {
         internal SelectionListImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
 	public SelectionFeature create(string tag) {
-		return (SelectionFeature) APIEngine.RunMethod(this, "create", new Object[] {0, tag});
+		return (SelectionFeature) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public SelectionFeature create(string tag, string featureType) {
-		return (SelectionFeature) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, featureType});
+		return (SelectionFeature) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, featureType});
 	}
 
 	public void move(string tag, int newPosition) {
-		APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+		APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
 	}
 
     } 
@@ -254,15 +254,15 @@ namespace VelteLix {
         /// geom.
         /// </summary>
         public View copyToGeometry(string newTag, string tag, string geom) {
-            return (View) APIEngine.RunMethod(this, "copyToGeometry", new Object[] {0, newTag, 0, tag, 0, geom});
+            return (View) APIEngine.RunMethod(this, "copyToGeometry", new Object[] {(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag, (int)APIConstants.PLString, geom});
         }
 
         public View copyToWorkPlane(string newTag, string tag, string geom, string workPlane) {
-            return (View) APIEngine.RunMethod(this, "copyToWorkPlane", new Object[] {0, newTag, 0, tag, 0, geom, 0, workPlane});
+            return (View) APIEngine.RunMethod(this, "copyToWorkPlane", new Object[] {(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag, (int)APIConstants.PLString, geom, (int)APIConstants.PLString, workPlane});
         }
 
         public View create(string tag, string geom) {
-            return (View) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, geom});
+            return (View) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, geom});
         }
 
         /// <summary>
@@ -270,15 +270,15 @@ namespace VelteLix {
         /// how the engine tells a view dimension from a geometry tag.
         /// </summary>
         public View create(string tag, int viewdim) {
-            return (View) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 5, viewdim});
+            return (View) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, viewdim});
         }
 
         public View create(string tag, string geom, string workPlane) {
-            return (View) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, geom, 0, workPlane});
+            return (View) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, geom, (int)APIConstants.PLString, workPlane});
         }
 
 	    public void move(string tag, int newPosition) {
-		    APIEngine.RunMethod(this, "move", new Object[] {0, tag, 5, newPosition});
+		    APIEngine.RunMethod(this, "move", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition});
 	    }
 
     } 
@@ -308,7 +308,7 @@ namespace VelteLix {
         /// tagged string.
         /// </summary>
         public XDLocalSelection selection(String name) {
-            return (XDLocalSelection) APIEngine.RunMethod(this, "selection", new Object[] {0, name});
+            return (XDLocalSelection) APIEngine.RunMethod(this, "selection", new Object[] {(int)APIConstants.PLString, name});
         }
 
     } 
@@ -326,7 +326,7 @@ namespace VelteLix {
         internal ConstrImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
 	public ConstrFeature create(string tag) {
-		return (ConstrFeature) APIEngine.RunMethod(this, "create", new Object[] {0, tag});
+		return (ConstrFeature) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public ConstrFeatureList feature() {
@@ -334,7 +334,7 @@ namespace VelteLix {
 	}
 
 	public ConstrFeature feature(string tag) {
-		return (ConstrFeature) APIEngine.RunMethod(this, "feature", new Object[] {0, tag});
+		return (ConstrFeature) APIEngine.RunMethod(this, "feature", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public int global() {
@@ -345,7 +345,7 @@ namespace VelteLix {
 
 	public Constr global(int nglobal) {
 		// The setter returns the constraint itself, so setters can be chained.
-		return (Constr) APIEngine.RunMethod(this, "global", new Object[] {5, nglobal});
+		return (Constr) APIEngine.RunMethod(this, "global", new Object[] {(int)APIConstants.PLInt, nglobal});
 	}
 
 	public string[] shape() {
@@ -354,7 +354,7 @@ namespace VelteLix {
 
 	public Constr shape(string[] shtags) {
 		// shtags goes with tag 1 as a single string array value.
-		return (Constr) APIEngine.RunMethod(this, "shape", new Object[] {1, shtags});
+		return (Constr) APIEngine.RunMethod(this, "shape", new Object[] {(int)APIConstants.PLStringVector, shtags});
 	}
 
     } 
@@ -367,11 +367,11 @@ namespace VelteLix {
         /// count of globals.
         /// </summary>
         public Constr create(string tag, string[] shtags) {
-            return (Constr) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 1, shtags});
+            return (Constr) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLStringVector, shtags});
         }
 
         public Constr create(string tag, int nglobal) {
-            return (Constr) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 5, nglobal});
+            return (Constr) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLInt, nglobal});
         }
     }
     #endregion
@@ -392,7 +392,7 @@ namespace VelteLix {
 	}
 
 	public Coordsys create(string tag, string type) {
-		return (Coordsys) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, type});
+		return (Coordsys) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, type});
 	}
 
 	public CoordsysList feature() {
@@ -400,7 +400,7 @@ namespace VelteLix {
 	}
 
 	public Coordsys feature(string tag) {
-		return (Coordsys) APIEngine.RunMethod(this, "feature", new Object[] {0, tag});
+		return (Coordsys) APIEngine.RunMethod(this, "feature", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public VelteLix.PhysicsPkg.FeatureInfoList featureInfo() {
@@ -408,7 +408,7 @@ namespace VelteLix {
 	}
 
 	public VelteLix.PhysicsPkg.FeatureInfo featureInfo(string tag) {
-		return (VelteLix.PhysicsPkg.FeatureInfo) APIEngine.RunMethod(this, "featureInfo", new Object[] {0, tag});
+		return (VelteLix.PhysicsPkg.FeatureInfo) APIEngine.RunMethod(this, "featureInfo", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public bool isLinear() {
@@ -436,7 +436,7 @@ namespace VelteLix {
         internal CplImpl(int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) {}
 
 	public Cpl create(string tag, string oper) {
-		return (Cpl) APIEngine.RunMethod(this, "create", new Object[] {0, tag, 0, oper});
+		return (Cpl) APIEngine.RunMethod(this, "create", new Object[] {(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
 	}
 
 	public CplList feature() {
@@ -444,12 +444,12 @@ namespace VelteLix {
 	}
 
 	public Cpl feature(string tag) {
-		return (Cpl) APIEngine.RunMethod(this, "feature", new Object[] {0, tag});
+		return (Cpl) APIEngine.RunMethod(this, "feature", new Object[] {(int)APIConstants.PLString, tag});
 	}
 
 	public LocalSelection selection(string name) {
 		// Unlike the work plane constraint feature, this only offers the named selection form.
-		return (LocalSelection) APIEngine.RunMethod(this, "selection", new Object[] {0, name});
+		return (LocalSelection) APIEngine.RunMethod(this, "selection", new Object[] {(int)APIConstants.PLString, name});
 	}
 
 	public string type() {

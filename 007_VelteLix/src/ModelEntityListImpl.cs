@@ -109,38 +109,38 @@ namespace VelteLix
     /// model.
     /// </summary>
     public T copy(string newTag, string tag) {
-      	return (T) APIEngine.RunMethod(this, "copy", new Object[]{0, newTag, 0, tag});
+      	return (T) APIEngine.RunMethod(this, "copy", new Object[]{(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag});
     }
 
     public T copy(string newTag, string tag, string model) {
-      	return (T) APIEngine.RunMethod(this, "copy", new Object[]{0, newTag, 0, tag, 0, model});
+      	return (T) APIEngine.RunMethod(this, "copy", new Object[]{(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag, (int)APIConstants.PLString, model});
     }
 
     /// <summary>
     /// copyTo and duplicateTo place the new item after the tag given in insertAfter.
     /// </summary>
     public T copyTo(string newTag, string tag, string insertAfter) {
-      	return (T) APIEngine.RunMethod(this, "copyTo", new Object[]{0, newTag, 0, tag, 0, insertAfter});
+      	return (T) APIEngine.RunMethod(this, "copyTo", new Object[]{(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag, (int)APIConstants.PLString, insertAfter});
     }
 
     public T duplicate(string newTag, string tag) {
-      	return (T) APIEngine.RunMethod(this, "duplicate", new Object[]{0, newTag, 0, tag});
+      	return (T) APIEngine.RunMethod(this, "duplicate", new Object[]{(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag});
     }
 
     public T duplicateTo(string newTag, string tag, string insertAfter) {
-      	return (T) APIEngine.RunMethod(this, "duplicateTo", new Object[]{0, newTag, 0, tag, 0, insertAfter});
+      	return (T) APIEngine.RunMethod(this, "duplicateTo", new Object[]{(int)APIConstants.PLString, newTag, (int)APIConstants.PLString, tag, (int)APIConstants.PLString, insertAfter});
     }
 
     public T get(string tag) {
-      	return (T) APIEngine.RunMethod(this, "get", new Object[]{0, tag});
+      	return (T) APIEngine.RunMethod(this, "get", new Object[]{(int)APIConstants.PLString, tag});
     }
 
     public int index(string tag) {
-      	return (int) APIEngine.RunMethod(this, "index", new Object[]{0, tag});
+      	return (int) APIEngine.RunMethod(this, "index", new Object[]{(int)APIConstants.PLString, tag});
     }
 
     public void remove(string tag) {
-      	APIEngine.RunMethod(this, "remove", new Object[]{0, tag});
+      	APIEngine.RunMethod(this, "remove", new Object[]{(int)APIConstants.PLString, tag});
     }
 
     public int size() {
@@ -152,7 +152,7 @@ namespace VelteLix
     }
 
     public string uniquetag(string tag) {
-      	return (string) APIEngine.RunMethod(this, "uniquetag", new Object[]{0, tag});
+      	return (string) APIEngine.RunMethod(this, "uniquetag", new Object[]{(int)APIConstants.PLString, tag});
     }
     }
 }

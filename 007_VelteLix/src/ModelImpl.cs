@@ -63,7 +63,7 @@ namespace VelteLix
 			// Code 0 always precedes a string in these files, so { 0, tag } passes one string.
 			// Adding or reordering parameters means adding or reordering whole pairs, or the
 			// engine would read a value as a type code.
-			return (AppFeature) APIEngine.RunMethod(this, "appFeature", new object[] { 0, tag });
+			return (AppFeature) APIEngine.RunMethod(this, "appFeature", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace VelteLix
 		public Model baseSystem(string name)
 		{
 			// Returns a separate Model object bound to the named base system, not this instance.
-			return (Model) APIEngine.RunMethod(this, "baseSystem", new object[] { 0, name });
+			return (Model) APIEngine.RunMethod(this, "baseSystem", new object[] { (int)APIConstants.PLString, name });
 		}
 
 		/// <summary>
@@ -105,7 +105,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>BatchFeature</code> </returns> 
 		public BatchFeature batch(string tag)
 		{
-			return (BatchFeature) APIEngine.RunMethod(this, "batch", new object[] { 0, tag });
+			return (BatchFeature) APIEngine.RunMethod(this, "batch", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace VelteLix
 		/// <returns> a <code>BEMFeature</code> object </returns> 
 		public BEMFeature bem(string tag)
 		{
-			return (BEMFeature) APIEngine.RunMethod(this, "bem", new object[] { 0, tag });
+			return (BEMFeature) APIEngine.RunMethod(this, "bem", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -164,7 +164,7 @@ namespace VelteLix
 		/// <returns> an object of type <code>Coeff</code> </returns> 
 		public Coeff coeff(string tag)
 		{
-			return (Coeff) APIEngine.RunMethod(this, "coeff", new object[] { 0, tag });
+			return (Coeff) APIEngine.RunMethod(this, "coeff", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -192,7 +192,7 @@ namespace VelteLix
 		/// <returns> a <code>ModelNode</code> object </returns>
 		public ModelNode component(string tag)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "component", new object[] { 0, tag });
+			return (ModelNode) APIEngine.RunMethod(this, "component", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -213,7 +213,7 @@ namespace VelteLix
 		/// </summary>
 		public Constr constr(string tag)
 		{
-			return (Constr) APIEngine.RunMethod(this, "constr", new object[] { 0, tag });
+			return (Constr) APIEngine.RunMethod(this, "constr", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -236,7 +236,7 @@ namespace VelteLix
 		{
 			// Code 3 goes before a bool value, as in every bool argument in these files. The
 			// engine's reply is unboxed into the returned bool.
-			return (bool) APIEngine.RunMethod(this, "disableUpdates", new object[] { 3, state });
+			return (bool) APIEngine.RunMethod(this, "disableUpdates", new object[] { (int)APIConstants.PLBoolean, state });
 		}
 
 		/// <summary>
@@ -264,7 +264,7 @@ namespace VelteLix
 		/// <returns> an element of type <code>Element</code> </returns>
 		public Element elem(string tag)
 		{
-			return (Element) APIEngine.RunMethod(this, "elem", new object[] { 0, tag });
+			return (Element) APIEngine.RunMethod(this, "elem", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -285,7 +285,7 @@ namespace VelteLix
 		/// </summary>
 		public ElementSet elementSet(string tag)
 		{
-			return (ElementSet) APIEngine.RunMethod(this, "elementSet", new object[] { 0, tag });
+			return (ElementSet) APIEngine.RunMethod(this, "elementSet", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -312,7 +312,7 @@ namespace VelteLix
 		/// <returns> an element of type <code>Field</code> with tag <code>tag</code> </returns>
 		public Field field(string tag)
 		{
-			return (Field) APIEngine.RunMethod(this, "field", new object[] { 0, tag });
+			return (Field) APIEngine.RunMethod(this, "field", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -338,7 +338,7 @@ namespace VelteLix
 		/// <returns> an element of type <code>FileResource</code> </returns>
 		public FileResource file(string tag)
 		{
-			return (FileResource) APIEngine.RunMethod(this, "file", new object[] { 0, tag });
+			return (FileResource) APIEngine.RunMethod(this, "file", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -353,7 +353,7 @@ namespace VelteLix
 		public void fontFamily(string family)
 		{
 			// Code 0 marks the family name as a string. The engine's reply is discarded.
-			APIEngine.RunMethod(this, "fontFamily", new object[] { 0, family });
+			APIEngine.RunMethod(this, "fontFamily", new object[] { (int)APIConstants.PLString, family });
 		}
 
 		public int fontSize()
@@ -367,7 +367,7 @@ namespace VelteLix
 		{
 			// Code 5 goes before an int. It must match the C# int type of size, or the engine
 			// would read the value with the wrong type.
-			APIEngine.RunMethod(this, "fontSize", new object[] { 5, size });
+			APIEngine.RunMethod(this, "fontSize", new object[] { (int)APIConstants.PLInt, size });
 		}
 
 		/// <summary>
@@ -391,7 +391,7 @@ namespace VelteLix
 		/// <returns> an element of type <code>Frame</code> </returns>
 		public Frame frame(string tag)
 		{
-			return (Frame) APIEngine.RunMethod(this, "frame", new object[] { 0, tag });
+			return (Frame) APIEngine.RunMethod(this, "frame", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -441,7 +441,7 @@ namespace VelteLix
 		{
 			// Same engine method as the parameterless overload. Passing a format string makes the
 			// engine return text rather than a number.
-			return (string) APIEngine.RunMethod(this, "getLastComputationTime", new object[] { 0, format });
+			return (string) APIEngine.RunMethod(this, "getLastComputationTime", new object[] { (int)APIConstants.PLString, format });
 		}
 
 		/// <summary>
@@ -486,7 +486,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>Group</code> </returns>
 		public Group group(string tag)
 		{
-			return (Group) APIEngine.RunMethod(this, "group", new object[] { 0, tag });
+			return (Group) APIEngine.RunMethod(this, "group", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -528,7 +528,7 @@ namespace VelteLix
 		/// <returns> an element of type <code>Init</code> </returns>
 		public Init init(string tag)
 		{
-			return (Init) APIEngine.RunMethod(this, "init", new object[] { 0, tag });
+			return (Init) APIEngine.RunMethod(this, "init", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -555,7 +555,7 @@ namespace VelteLix
 		/// <returns> an object of type <code>IntRule</code> </returns>
 		public IntRule intRule(string tag)
 		{
-			return (IntRule) APIEngine.RunMethod(this, "intRule", new object[] { 0, tag });
+			return (IntRule) APIEngine.RunMethod(this, "intRule", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -609,7 +609,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>ModelNode</code> </returns>
 		public ModelNode modelNode(string tag)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "modelNode", new object[] { 0, tag });
+			return (ModelNode) APIEngine.RunMethod(this, "modelNode", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -636,7 +636,7 @@ namespace VelteLix
 		public void modelPath(string path)
 		{
 			// The path is sent unchanged as a string. No check is made on this side.
-			APIEngine.RunMethod(this, "modelPath", new object[] { 0, path });
+			APIEngine.RunMethod(this, "modelPath", new object[] { (int)APIConstants.PLString, path });
 		}
 
 		/// <summary>
@@ -662,7 +662,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>Ode</code> </returns>
 		public Ode ode(string tag)
 		{
-			return (Ode) APIEngine.RunMethod(this, "ode", new object[] { 0, tag });
+			return (Ode) APIEngine.RunMethod(this, "ode", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -714,7 +714,7 @@ namespace VelteLix
 		/// <returns> an object of type <code>ReducedModel</code> </returns>
 		public ReducedModel reduced(string tag)
 		{
-			return (ReducedModel) APIEngine.RunMethod(this, "reduced", new object[] { 0, tag });
+			return (ReducedModel) APIEngine.RunMethod(this, "reduced", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -754,7 +754,7 @@ namespace VelteLix
 		/// <returns> a <code>ResultFeature</code> object </returns>
 		public ResultFeature result(string tag)
 		{
-			return (ResultFeature) APIEngine.RunMethod(this, "result", new object[] { 0, tag });
+			return (ResultFeature) APIEngine.RunMethod(this, "result", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -780,7 +780,7 @@ namespace VelteLix
 		public void save(string filename)
 		{
 			// One string pair. The engine's reply is discarded.
-			APIEngine.RunMethod(this, "save", new object[] { 0, filename });
+			APIEngine.RunMethod(this, "save", new object[] { (int)APIConstants.PLString, filename });
 		}
 
 		/// <summary>
@@ -796,7 +796,7 @@ namespace VelteLix
 		{
 			// Two string pairs in the order filename, then type. Swapping them would send the
 			// format as the filename.
-			APIEngine.RunMethod(this, "save", new object[] { 0, filename, 0, type });
+			APIEngine.RunMethod(this, "save", new object[] { (int)APIConstants.PLString, filename, (int)APIConstants.PLString, type });
 		}
 
 		/// <summary>
@@ -822,7 +822,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>SavePointData</code> </returns>
 		public SavePointData savePoint(string tag)
 		{
-			return (SavePointData) APIEngine.RunMethod(this, "savePoint", new object[] { 0, tag });
+			return (SavePointData) APIEngine.RunMethod(this, "savePoint", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -831,7 +831,7 @@ namespace VelteLix
 		/// <param name="text"> Expected computation time in text.  </param>
 		public void setExpectedComputationTime(string text)
 		{
-			APIEngine.RunMethod(this, "setExpectedComputationTime", new object[] { 0, text });
+			APIEngine.RunMethod(this, "setExpectedComputationTime", new object[] { (int)APIConstants.PLString, text });
 		}
 
 		/// <summary>
@@ -841,7 +841,7 @@ namespace VelteLix
 		public void setLastComputationTime(long timeInMs)
 		{
 			// Code 11 goes before a long, so timeInMs stays 64-bit on its way to the engine.
-			APIEngine.RunMethod(this, "setLastComputationTime", new object[] { 11, timeInMs });
+			APIEngine.RunMethod(this, "setLastComputationTime", new object[] { Rennetor.CommunicationUtil.DataTypeSerializer.CLASS_LONG, timeInMs });
 		}
 
 		/// <summary>
@@ -849,7 +849,7 @@ namespace VelteLix
 		/// <param name="thumbnailPath">  the path to thumbnail image       </param>
 		public void setThumbnail(string thumbnailPath)
 		{
-			APIEngine.RunMethod(this, "setThumbnail", new object[] { 0, thumbnailPath });
+			APIEngine.RunMethod(this, "setThumbnail", new object[] { (int)APIConstants.PLString, thumbnailPath });
 		}
 
 		/// <summary>
@@ -875,14 +875,14 @@ namespace VelteLix
 		/// <returns> a node of type <code>Shape</code> </returns>
 		public Shape shape(string tag)
 		{
-			return (Shape) APIEngine.RunMethod(this, "shape", new object[] { 0, tag });
+			return (Shape) APIEngine.RunMethod(this, "shape", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public object shortcutTarget(string shortcut)
 		{
 			// Returned uncast as object, since the target's type depends on the shortcut. The
 			// caller must cast it.
-			return APIEngine.RunMethod(this, "shortcutTarget", new object[] { 0, shortcut });
+			return APIEngine.RunMethod(this, "shortcutTarget", new object[] { (int)APIConstants.PLString, shortcut });
 		}
 
 		/// <summary>
@@ -902,7 +902,7 @@ namespace VelteLix
 		/// <returns> an object of type <code>SolverSequence</code> </returns>
 		public SolverSequence sol(string tag)
 		{
-			return (SolverSequence) APIEngine.RunMethod(this, "sol", new object[] { 0, tag });
+			return (SolverSequence) APIEngine.RunMethod(this, "sol", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -920,7 +920,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>Event</code> </returns>
 		public Event solverEvent(string tag)
 		{
-			return (Event) APIEngine.RunMethod(this, "solverEvent", new object[] { 0, tag });
+			return (Event) APIEngine.RunMethod(this, "solverEvent", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -946,7 +946,7 @@ namespace VelteLix
 		/// <returns> an object of type <code>Study</code> </returns>
 		public Study study(string tag)
 		{
-			return (Study) APIEngine.RunMethod(this, "study", new object[] { 0, tag });
+			return (Study) APIEngine.RunMethod(this, "study", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -972,7 +972,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>UnitSystem</code> </returns>
 		public UnitSystem unitSystem(string tag)
 		{
-			return (UnitSystem) APIEngine.RunMethod(this, "unitSystem", new object[] { 0, tag });
+			return (UnitSystem) APIEngine.RunMethod(this, "unitSystem", new object[] { (int)APIConstants.PLString, tag });
 		}
 
 		/// <summary>
@@ -998,7 +998,7 @@ namespace VelteLix
 		/// <returns> a node of type <code>Weak</code> </returns>
 		public Weak weak(string tag)
 		{
-			return (Weak) APIEngine.RunMethod(this, "weak", new object[] { 0, tag });
+			return (Weak) APIEngine.RunMethod(this, "weak", new object[] { (int)APIConstants.PLString, tag });
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace VelteLix
 		public ModelNode baseSystem(string name)
 		{
 			// Returns a new ModelNode for the named base system rather than changing this node.
-			return (ModelNode) APIEngine.RunMethod(this, "baseSystem", new object[] { 0, name });
+			return (ModelNode) APIEngine.RunMethod(this, "baseSystem", new object[] { (int)APIConstants.PLString, name });
 		}
 		public ComponentCoordsysList coordSystem()
 		{
@@ -33,7 +33,7 @@ namespace VelteLix
 		{
 			// The setter returns a ModelNode, presumably so calls can be chained. Code 3 marks the
 			// bool.
-			return (ModelNode) APIEngine.RunMethod(this, "defineAllFrames", new object[] { 3, define });
+			return (ModelNode) APIEngine.RunMethod(this, "defineAllFrames", new object[] { (int)APIConstants.PLBoolean, define });
 		}
 		public bool defineLocalCoord()
 		{
@@ -41,7 +41,7 @@ namespace VelteLix
 		}
 		public ModelNode defineLocalCoord(bool define)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "defineLocalCoord", new object[] { 3, define });
+			return (ModelNode) APIEngine.RunMethod(this, "defineLocalCoord", new object[] { (int)APIConstants.PLBoolean, define });
 		}
 		public ComponentExtraDimList extraDim()
 		{
@@ -63,7 +63,7 @@ namespace VelteLix
 		{
 			// Code 1 goes before a string array, as in every string[] argument in these files. The
 			// array is sent as one value, not expanded into pairs.
-			return (ModelNode) APIEngine.RunMethod(this, "geometryCoord", new object[] { 1, coord });
+			return (ModelNode) APIEngine.RunMethod(this, "geometryCoord", new object[] { (int)APIConstants.PLStringVector, coord });
 		}
 		public ComponentProbeFeatureList massProp()
 		{
@@ -81,7 +81,7 @@ namespace VelteLix
 		}
 		public ModelNode materialCoord(string[] coord)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "materialCoord", new object[] { 1, coord });
+			return (ModelNode) APIEngine.RunMethod(this, "materialCoord", new object[] { (int)APIConstants.PLStringVector, coord });
 		}
 		public ComponentMeshList mesh()
 		{
@@ -93,7 +93,7 @@ namespace VelteLix
 		}
 		public ModelNode meshCoord(string[] coord)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "meshCoord", new object[] { 1, coord });
+			return (ModelNode) APIEngine.RunMethod(this, "meshCoord", new object[] { (int)APIConstants.PLStringVector, coord });
 		}
 		public VelteLix.PhysicsPkg.ComponentMultiphysicsCouplingList multiphysics()
 		{
@@ -123,7 +123,7 @@ namespace VelteLix
 		{
 			// The parameter shares the method's name. Inside the body it refers to the argument
 			// string.
-			return (ModelNode) APIEngine.RunMethod(this, "sorder", new object[] { 0, sorder });
+			return (ModelNode) APIEngine.RunMethod(this, "sorder", new object[] { (int)APIConstants.PLString, sorder });
 		}
 		public string[] spatialCoord()
 		{
@@ -131,7 +131,7 @@ namespace VelteLix
 		}
 		public ModelNode spatialCoord(string[] coord)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "spatialCoord", new object[] { 1, coord });
+			return (ModelNode) APIEngine.RunMethod(this, "spatialCoord", new object[] { (int)APIConstants.PLStringVector, coord });
 		}
 		public ComponentExprList variable()
 		{

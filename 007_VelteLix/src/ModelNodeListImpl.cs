@@ -15,23 +15,23 @@ namespace VelteLix
 		}
 		public ModelNode create(string tag)
 		{
-			return (ModelNode) APIEngine.RunMethod(this, "create", new object[] { 0, tag });
+			return (ModelNode) APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag });
 		}
 		public ModelNode create(string tag, string type)
 		{
 			// Two string pairs: tag first, then type.
-			return (ModelNode) APIEngine.RunMethod(this, "create", new object[] { 0, tag, 0, type });
+			return (ModelNode) APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, type });
 		}
 		public ModelNode create(string tag, bool defineFrames)
 		{
 			// Same engine method "create" as the other overloads. The engine tells them apart by
 			// the type codes, so here the second pair is a bool under code 3.
-			return (ModelNode) APIEngine.RunMethod(this, "create", new object[] { 0, tag, 3, defineFrames });
+			return (ModelNode) APIEngine.RunMethod(this, "create", new object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLBoolean, defineFrames });
 		}
 		public ModelNode createExtraDim(string arg0)
 		{
 			// The argument is passed as a single string pair.
-			return (ModelNode) APIEngine.RunMethod(this, "createExtraDim", new object[] { 0, arg0 });
+			return (ModelNode) APIEngine.RunMethod(this, "createExtraDim", new object[] { (int)APIConstants.PLString, arg0 });
 		}
 	}
 }

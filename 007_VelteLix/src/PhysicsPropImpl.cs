@@ -18,12 +18,12 @@
           /// </summary>
           public string[] getAllowedPropertyValues(string name)
           {
-            return (string[]) APIEngine.RunMethod(this, "getAllowedPropertyValues", 0, name);
+            return (string[]) APIEngine.RunMethod(this, "getAllowedPropertyValues", (int)APIConstants.PLString, name);
           }
 
           public bool getBoolean(string name)
           {
-            return (bool) APIEngine.RunMethod(this, "getBoolean", 0, name);
+            return (bool) APIEngine.RunMethod(this, "getBoolean", (int)APIConstants.PLString, name);
           }
 
           /// <summary>
@@ -32,42 +32,42 @@
           /// </summary>
           public string[][] getDblStringArray(string pname)
           {
-            return (string[][]) APIEngine.RunMethod(this, "getDblStringArray", 0, pname);
+            return (string[][]) APIEngine.RunMethod(this, "getDblStringArray", (int)APIConstants.PLString, pname);
           }
 
           public double[] getDoubleArray(string name)
           {
-            return (double[]) APIEngine.RunMethod(this, "getDoubleArray", 0, name);
+            return (double[]) APIEngine.RunMethod(this, "getDoubleArray", (int)APIConstants.PLString, name);
           }
 
           public double[][] getDoubleMatrix(string name)
           {
-            return (double[][]) APIEngine.RunMethod(this, "getDoubleMatrix", 0, name);
+            return (double[][]) APIEngine.RunMethod(this, "getDoubleMatrix", (int)APIConstants.PLString, name);
           }
 
           public string getString(string name)
           {
-            return (string) APIEngine.RunMethod(this, "getString", 0, name);
+            return (string) APIEngine.RunMethod(this, "getString", (int)APIConstants.PLString, name);
           }
 
           public string[] getStringArray(string pname)
           {
-            return (string[]) APIEngine.RunMethod(this, "getStringArray", 0, pname);
+            return (string[]) APIEngine.RunMethod(this, "getStringArray", (int)APIConstants.PLString, pname);
           }
 
           public string[][] getStringMatrix(string pname)
           {
-            return (string[][]) APIEngine.RunMethod(this, "getStringMatrix", 0, pname);
+            return (string[][]) APIEngine.RunMethod(this, "getStringMatrix", (int)APIConstants.PLString, pname);
           }
 
           public string getValueType(string name)
           {
-            return (string) APIEngine.RunMethod(this, "getValueType", 0, name);
+            return (string) APIEngine.RunMethod(this, "getValueType", (int)APIConstants.PLString, name);
           }
 
           public bool hasProperty(string name)
           {
-            return (bool) APIEngine.RunMethod(this, "hasProperty", 0, name);
+            return (bool) APIEngine.RunMethod(this, "hasProperty", (int)APIConstants.PLString, name);
           }
 
           /// <summary>
@@ -83,7 +83,7 @@
           /// </summary>
           public PhysicsProp set(string pname, string value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 0, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLString, value);
           }
 
           /// <summary>
@@ -91,12 +91,12 @@
           /// </summary>
           public PhysicsProp set(string pname, string[] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 1, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLStringVector, value);
           }
 
           public PhysicsProp set(string pname, string[][] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 2, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLStringMatrix, value);
           }
 
           /// <summary>
@@ -104,7 +104,7 @@
           /// </summary>
           public PhysicsProp set(string name, bool value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, name, 3, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, name, (int)APIConstants.PLBoolean, value);
           }
 
           /// <summary>
@@ -112,17 +112,17 @@
           /// </summary>
           public PhysicsProp set(string pname, double value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 12, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLDouble, value);
           }
 
           public PhysicsProp set(string pname, double[] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 13, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLDoubleVector, value);
           }
 
           public PhysicsProp set(string pname, double[][] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 14, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLDoubleMatrix, value);
           }
 
           /// <summary>
@@ -130,17 +130,17 @@
           /// </summary>
           public PhysicsProp set(string pname, int value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, value);
           }
 
           public PhysicsProp set(string pname, int[] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 6, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLIntVector, value);
           }
 
           public PhysicsProp set(string pname, int[][] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 7, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLIntMatrix, value);
           }
 
           /// <summary>
@@ -148,32 +148,32 @@
           /// </summary>
           public PhysicsProp set(string pname, int pos, string value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos, 0, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLString, value);
           }
 
           public PhysicsProp set(string pname, int pos, string[] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos, 1, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLStringVector, value);
           }
 
           public PhysicsProp set(string pname, int pos, double value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos, 12, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLDouble, value);
           }
 
           public PhysicsProp set(string pname, int pos, double[] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos, 13, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLDoubleVector, value);
           }
 
           public PhysicsProp set(string pname, int pos, int value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos, 5, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLInt, value);
           }
 
           public PhysicsProp set(string pname, int pos, int[] value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos, 6, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos, (int)APIConstants.PLIntVector, value);
           }
 
           /// <summary>
@@ -181,17 +181,17 @@
           /// </summary>
           public PhysicsProp set(string pname, int pos1, int pos2, string value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos1, 5, pos2, 0, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos1, (int)APIConstants.PLInt, pos2, (int)APIConstants.PLString, value);
           }
 
           public PhysicsProp set(string pname, int pos1, int pos2, double value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos1, 5, pos2, 12, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos1, (int)APIConstants.PLInt, pos2, (int)APIConstants.PLDouble, value);
           }
 
           public PhysicsProp set(string pname, int pos1, int pos2, int value)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "set", 0, pname, 5, pos1, 5, pos2, 5, value);
+            return (PhysicsProp) APIEngine.RunMethod(this, "set", (int)APIConstants.PLString, pname, (int)APIConstants.PLInt, pos1, (int)APIConstants.PLInt, pos2, (int)APIConstants.PLInt, value);
           }
 
           /// <summary>
@@ -199,37 +199,37 @@
           /// </summary>
           public PhysicsProp setIndex(string name, string value, int vector)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 0, value, 5, vector);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLString, value, (int)APIConstants.PLInt, vector);
           }
 
           public PhysicsProp setIndex(string name, string[] value, int index)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 1, value, 5, index);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLStringVector, value, (int)APIConstants.PLInt, index);
           }
 
           public PhysicsProp setIndex(string name, bool value, int index)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 3, value, 5, index);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLBoolean, value, (int)APIConstants.PLInt, index);
           }
 
           public PhysicsProp setIndex(string name, double value, int index)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 12, value, 5, index);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLDouble, value, (int)APIConstants.PLInt, index);
           }
 
           public PhysicsProp setIndex(string name, double[] value, int index)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 13, value, 5, index);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLDoubleVector, value, (int)APIConstants.PLInt, index);
           }
 
           public PhysicsProp setIndex(string name, int value, int index)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 5, value, 5, index);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLInt, value, (int)APIConstants.PLInt, index);
           }
 
           public PhysicsProp setIndex(string name, int[] value, int index)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 6, value, 5, index);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLIntVector, value, (int)APIConstants.PLInt, index);
           }
 
           /// <summary>
@@ -237,21 +237,21 @@
           /// </summary>
           public PhysicsProp setIndex(string name, string value, int firstIndex, int secondIndex)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 0, value, 5, firstIndex, 5, secondIndex);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLString, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex);
           }
 
           public PhysicsProp setIndex(string name, double value, int firstIndex, int secondIndex)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 12, value, 5, firstIndex, 5, secondIndex);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLDouble, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex);
           }
 
           public PhysicsProp setIndex(string name, int value, int firstIndex, int secondIndex)
           {
-            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", 0, name, 5, value, 5, firstIndex, 5, secondIndex);
+            return (PhysicsProp) APIEngine.RunMethod(this, "setIndex", (int)APIConstants.PLString, name, (int)APIConstants.PLInt, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex);
           }
           public bool hasParam(string pname)
           {
-            return (bool) APIEngine.RunMethod(this, "hasParam", 0, pname);
+            return (bool) APIEngine.RunMethod(this, "hasParam", (int)APIConstants.PLString, pname);
           }
 
           public string[] param()

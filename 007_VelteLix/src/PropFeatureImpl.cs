@@ -18,15 +18,15 @@ namespace VelteLix
     /// int, 6 int[], 7 int[][], 12 double, 13 double[], 14 double[][].
     /// </summary>
     public string[] getAllowedPropertyValues(string name) {
-      	return (string[]) APIEngine.RunMethod(this, "getAllowedPropertyValues", new Object[]{0, name});
+      	return (string[]) APIEngine.RunMethod(this, "getAllowedPropertyValues", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public bool getBoolean(string name) {
-      	return (bool) APIEngine.RunMethod(this, "getBoolean", new Object[]{0, name});
+      	return (bool) APIEngine.RunMethod(this, "getBoolean", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public bool[] getBooleanArray(string name) {
-      	return (bool[]) APIEngine.RunMethod(this, "getBooleanArray", new Object[]{0, name});
+      	return (bool[]) APIEngine.RunMethod(this, "getBooleanArray", new Object[]{(int)APIConstants.PLString, name});
     }
 
     /// <summary>
@@ -34,69 +34,69 @@ namespace VelteLix
     /// cast-compatible with the element type.
     /// </summary>
     public bool[][] getBooleanMatrix(string name) {
-      	return (bool[][]) APIEngine.RunMethod(this, "getBooleanMatrix", new Object[]{0, name});
+      	return (bool[][]) APIEngine.RunMethod(this, "getBooleanMatrix", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public double getDouble(string name) {
-      	return (double) APIEngine.RunMethod(this, "getDouble", new Object[]{0, name});
+      	return (double) APIEngine.RunMethod(this, "getDouble", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public double[] getDoubleArray(string name) {
-      	return (double[]) APIEngine.RunMethod(this, "getDoubleArray", new Object[]{0, name});
+      	return (double[]) APIEngine.RunMethod(this, "getDoubleArray", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public double[][] getDoubleMatrix(string name) {
-      	return (double[][]) APIEngine.RunMethod(this, "getDoubleMatrix", new Object[]{0, name});
+      	return (double[][]) APIEngine.RunMethod(this, "getDoubleMatrix", new Object[]{(int)APIConstants.PLString, name});
     }
 
     /// <summary>
     /// Both the property name and the entry key are sent with code 0 as strings.
     /// </summary>
     public int getEntryKeyIndex(string name, string key) {
-      	return (int) APIEngine.RunMethod(this, "getEntryKeyIndex", new Object[]{0, name, 0, key});
+      	return (int) APIEngine.RunMethod(this, "getEntryKeyIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, key});
     }
 
     public string[] getEntryKeys(string name) {
-      	return (string[]) APIEngine.RunMethod(this, "getEntryKeys", new Object[]{0, name});
+      	return (string[]) APIEngine.RunMethod(this, "getEntryKeys", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public int getInt(string name) {
-      	return (int) APIEngine.RunMethod(this, "getInt", new Object[]{0, name});
+      	return (int) APIEngine.RunMethod(this, "getInt", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public int[] getIntArray(string name) {
-      	return (int[]) APIEngine.RunMethod(this, "getIntArray", new Object[]{0, name});
+      	return (int[]) APIEngine.RunMethod(this, "getIntArray", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public int[][] getIntMatrix(string name) {
-      	return (int[][]) APIEngine.RunMethod(this, "getIntMatrix", new Object[]{0, name});
+      	return (int[][]) APIEngine.RunMethod(this, "getIntMatrix", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string getString(string name) {
-      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{0, name});
+      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string getString(string name, string key) {
-      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{0, name, 0, key});
+      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, key});
     }
 
     /// <summary>
     /// Index arguments always use code 5, the int code, whatever the property's own value type.
     /// </summary>
     public string getString(string name, int index) {
-      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{0, name, 5, index});
+      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, index});
     }
 
     public string getString(string name, int firstIndex, int secondIndex) {
-      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{0, name, 5, firstIndex, 5, secondIndex});
+      	return (string) APIEngine.RunMethod(this, "getString", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex});
     }
 
     public string[] getStringArray(string name) {
-      	return (string[]) APIEngine.RunMethod(this, "getStringArray", new Object[]{0, name});
+      	return (string[]) APIEngine.RunMethod(this, "getStringArray", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string[][] getStringMatrix(string name) {
-      	return (string[][]) APIEngine.RunMethod(this, "getStringMatrix", new Object[]{0, name});
+      	return (string[][]) APIEngine.RunMethod(this, "getStringMatrix", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public string getType() {
@@ -104,11 +104,11 @@ namespace VelteLix
     }
 
     public string getValueType(string name) {
-      	return (string) APIEngine.RunMethod(this, "getValueType", new Object[]{0, name});
+      	return (string) APIEngine.RunMethod(this, "getValueType", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public bool hasProperty(string name) {
-      	return (bool) APIEngine.RunMethod(this, "hasProperty", new Object[]{0, name});
+      	return (bool) APIEngine.RunMethod(this, "hasProperty", new Object[]{(int)APIConstants.PLString, name});
     }
 
     public bool hasSelection() {
@@ -120,7 +120,7 @@ namespace VelteLix
     /// newPosition; swapping them changes the moved range.
     /// </summary>
     public VelteLix.PropFeature move(string name, int firstIndex, int lastIndex, int newPosition) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "move", new Object[]{0, name, 5, firstIndex, 5, lastIndex, 5, newPosition});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "move", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, lastIndex, (int)APIConstants.PLInt, newPosition});
     }
 
     public string[] properties() {
@@ -128,7 +128,7 @@ namespace VelteLix
     }
 
     public VelteLix.PropFeature remove(string name, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "remove", new Object[]{0, name, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "remove", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, index});
     }
 
     /// <summary>
@@ -136,7 +136,7 @@ namespace VelteLix
     /// parameterless selection returns LocalSelection.
     /// </summary>
     public VelteLix.AbstractSelection selection(string name) {
-      	return (VelteLix.AbstractSelection) APIEngine.RunMethod(this, "selection", new Object[]{0, name});
+      	return (VelteLix.AbstractSelection) APIEngine.RunMethod(this, "selection", new Object[]{(int)APIConstants.PLString, name});
     }
 
     /// <summary>
@@ -144,108 +144,108 @@ namespace VelteLix
     /// decides how the engine reads the value; passing an int literal sends code 5, not 12.
     /// </summary>
     public VelteLix.PropFeature set(string name, string value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 0, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, value});
     }
 
     public VelteLix.PropFeature set(string name, string[] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 1, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLStringVector, value});
     }
 
     public VelteLix.PropFeature set(string name, string[][] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 2, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLStringMatrix, value});
     }
 
     public VelteLix.PropFeature set(string name, bool value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 3, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLBoolean, value});
     }
 
     public VelteLix.PropFeature set(string name, bool[] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 4, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, Rennetor.CommunicationUtil.DataTypeSerializer.CLASS_BOOLEAN_ARRAY, value});
     }
 
     /// <summary>
     /// bool[][] uses code 20, not the next number after 4; keep it in step with the engine's table.
     /// </summary>
     public VelteLix.PropFeature set(string name, bool[][] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 20, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, Rennetor.CommunicationUtil.DataTypeSerializer.CLASS_BOOLEAN_MATRIX, value});
     }
 
     public VelteLix.PropFeature set(string name, double value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 12, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLDouble, value});
     }
 
     public VelteLix.PropFeature set(string name, double[] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 13, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLDoubleVector, value});
     }
 
     public VelteLix.PropFeature set(string name, double[][] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 14, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLDoubleMatrix, value});
     }
 
     public VelteLix.PropFeature set(string name, int value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 5, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, value});
     }
 
     public VelteLix.PropFeature set(string name, int[] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 6, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLIntVector, value});
     }
 
     public VelteLix.PropFeature set(string name, int[][] value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{0, name, 7, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "set", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLIntMatrix, value});
     }
 
     /// <summary>
     /// setEntry writes one keyed entry; the value's code follows the same table as set.
     /// </summary>
     public VelteLix.PropFeature setEntry(string name, string key, string value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{0, name, 0, key, 0, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, key, (int)APIConstants.PLString, value});
     }
 
     public VelteLix.PropFeature setEntry(string name, string key, bool value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{0, name, 0, key, 3, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, key, (int)APIConstants.PLBoolean, value});
     }
 
     public VelteLix.PropFeature setEntry(string name, string key, double value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{0, name, 0, key, 12, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, key, (int)APIConstants.PLDouble, value});
     }
 
     public VelteLix.PropFeature setEntry(string name, string key, int value) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{0, name, 0, key, 5, value});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setEntry", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, key, (int)APIConstants.PLInt, value});
     }
 
     /// <summary>
     /// The value comes before the index on the wire, and the index is always code 5.
     /// </summary>
     public VelteLix.PropFeature setIndex(string name, string value, int vector) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 0, value, 5, vector});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, value, (int)APIConstants.PLInt, vector});
     }
 
     public VelteLix.PropFeature setIndex(string name, string[] value, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 1, value, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLStringVector, value, (int)APIConstants.PLInt, index});
     }
 
     public VelteLix.PropFeature setIndex(string name, bool value, int vector) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 3, value, 5, vector});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLBoolean, value, (int)APIConstants.PLInt, vector});
     }
 
     public VelteLix.PropFeature setIndex(string name, bool[] value, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 4, value, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, Rennetor.CommunicationUtil.DataTypeSerializer.CLASS_BOOLEAN_ARRAY, value, (int)APIConstants.PLInt, index});
     }
 
     public VelteLix.PropFeature setIndex(string name, double value, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 12, value, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLDouble, value, (int)APIConstants.PLInt, index});
     }
 
     public VelteLix.PropFeature setIndex(string name, double[] value, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 13, value, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLDoubleVector, value, (int)APIConstants.PLInt, index});
     }
 
     public VelteLix.PropFeature setIndex(string name, int value, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 5, value, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, value, (int)APIConstants.PLInt, index});
     }
 
     public VelteLix.PropFeature setIndex(string name, int[] value, int index) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 6, value, 5, index});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLIntVector, value, (int)APIConstants.PLInt, index});
     }
 
     /// <summary>
@@ -253,19 +253,19 @@ namespace VelteLix
     /// secondIndex.
     /// </summary>
     public VelteLix.PropFeature setIndex(string name, string value, int firstIndex, int secondIndex) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 0, value, 5, firstIndex, 5, secondIndex});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLString, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex});
     }
 
     public VelteLix.PropFeature setIndex(string name, bool value, int firstIndex, int secondIndex) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 3, value, 5, firstIndex, 5, secondIndex});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLBoolean, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex});
     }
 
     public VelteLix.PropFeature setIndex(string name, double value, int firstIndex, int secondIndex) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 12, value, 5, firstIndex, 5, secondIndex});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLDouble, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex});
     }
 
     public VelteLix.PropFeature setIndex(string name, int value, int firstIndex, int secondIndex) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{0, name, 5, value, 5, firstIndex, 5, secondIndex});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "setIndex", new Object[]{(int)APIConstants.PLString, name, (int)APIConstants.PLInt, value, (int)APIConstants.PLInt, firstIndex, (int)APIConstants.PLInt, secondIndex});
     }
     }
 }

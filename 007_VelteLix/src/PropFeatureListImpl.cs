@@ -13,7 +13,7 @@ namespace VelteLix
         { }
 
     public VelteLix.PropFeature create(string tag, string oper) {
-      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "create", new Object[]{0, tag, 0, oper});
+      	return (VelteLix.PropFeature) APIEngine.RunMethod(this, "create", new Object[]{(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
     }
     }
 }

@@ -35,7 +35,7 @@ namespace VelteLix
 		/// </summary>
 		public string[] getDescriptions(string[] names)
 		{
-			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getDescriptions", new object[]{1, names});
+			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getDescriptions", new object[]{(int)VelteLix.Engine.APIConstants.PLStringVector, names});
 		}
 
 		public string[] getInternals()
@@ -59,7 +59,7 @@ namespace VelteLix
 		/// </summary>
 		public string getMetadata(string name)
 		{
-			return (string)VelteLix.Engine.APIEngine.RunMethod(this, "getMetadata", new object[]{0, name});
+			return (string)VelteLix.Engine.APIEngine.RunMethod(this, "getMetadata", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name});
 		}
 
 		public string[] getOutputs()
@@ -78,7 +78,7 @@ namespace VelteLix
 		/// </summary>
 		public string[] getRange(string name)
 		{
-			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getRange", new object[]{0, name});
+			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getRange", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name});
 		}
 
 		public string[] getStates()
@@ -88,7 +88,7 @@ namespace VelteLix
 
 		public string[] getValues(string[] names)
 		{
-			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getValues", new object[]{1, names});
+			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getValues", new object[]{(int)VelteLix.Engine.APIConstants.PLStringVector, names});
 		}
 
 		public string[] getVectors()
@@ -102,13 +102,13 @@ namespace VelteLix
 		/// </summary>
 		public void renameControl(string currentName, string newName)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "renameControl", new object[]{0, currentName, 0, newName});
+			VelteLix.Engine.APIEngine.RunMethod(this, "renameControl", new object[]{(int)VelteLix.Engine.APIConstants.PLString, currentName, (int)VelteLix.Engine.APIConstants.PLString, newName});
 			return;
 		}
 
 		public void renameOutput(string currentName, string newName)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "renameOutput", new object[]{0, currentName, 0, newName});
+			VelteLix.Engine.APIEngine.RunMethod(this, "renameOutput", new object[]{(int)VelteLix.Engine.APIConstants.PLString, currentName, (int)VelteLix.Engine.APIConstants.PLString, newName});
 			return;
 		}
 
@@ -118,25 +118,25 @@ namespace VelteLix
 		/// </summary>
 		public void setControl(string name, string value)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "setControl", new object[]{0, name, 0, value});
+			VelteLix.Engine.APIEngine.RunMethod(this, "setControl", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name, (int)VelteLix.Engine.APIConstants.PLString, value});
 			return;
 		}
 
 		public void setOutput(string name, string value)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "setOutput", new object[]{0, name, 0, value});
+			VelteLix.Engine.APIEngine.RunMethod(this, "setOutput", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name, (int)VelteLix.Engine.APIConstants.PLString, value});
 			return;
 		}
 
 		public void setParameter(string name, string value)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "setParameter", new object[]{0, name, 0, value});
+			VelteLix.Engine.APIEngine.RunMethod(this, "setParameter", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name, (int)VelteLix.Engine.APIConstants.PLString, value});
 			return;
 		}
 
 		public void setState(string name, string value)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "setState", new object[]{0, name, 0, value});
+			VelteLix.Engine.APIEngine.RunMethod(this, "setState", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name, (int)VelteLix.Engine.APIConstants.PLString, value});
 			return;
 		}
 	}

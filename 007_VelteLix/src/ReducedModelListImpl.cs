@@ -21,7 +21,7 @@ namespace VelteLix
 		/// </summary>
 		public ReducedModel create(string tag, string file)
 		{
-			return (ReducedModel)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, tag, 0, file});
+			return (ReducedModel)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, file});
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace VelteLix
 
 		public ReportFeature create(string tag, string type)
 		{
-			return (ReportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, tag, 0, type});
+			return (ReportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
 		}
 
 		public ReportFeatureList feature()
@@ -31,7 +31,7 @@ namespace VelteLix
 		/// </summary>
 		public ReportFeature feature(string tag)
 		{
-			return (ReportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[]{0, tag});
+			return (ReportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public void run()

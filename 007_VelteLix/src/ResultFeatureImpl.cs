@@ -18,7 +18,7 @@ namespace VelteLix
 
 		public ResultFeature create(string tag, string type)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, tag, 0, type});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
 		}
 
 		public ResultFeatureList feature()
@@ -28,7 +28,7 @@ namespace VelteLix
 
 		public ResultFeature feature(string tag)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[]{0, tag});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public string[] getAxisUnits()
@@ -42,7 +42,7 @@ namespace VelteLix
 		/// </summary>
 		public int[][] getBoundaryElements(int renderIndex, int groupIndex)
 		{
-			return (int[][])VelteLix.Engine.APIEngine.RunMethod(this, "getBoundaryElements", new object[]{5, renderIndex, 5, groupIndex});
+			return (int[][])VelteLix.Engine.APIEngine.RunMethod(this, "getBoundaryElements", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex});
 		}
 
 		/// <summary>
@@ -51,22 +51,22 @@ namespace VelteLix
 		/// </summary>
 		public float[] getData(int renderIndex, int groupIndex, string dataType)
 		{
-			return (float[])VelteLix.Engine.APIEngine.RunMethod(this, "getData", new object[]{5, renderIndex, 5, groupIndex, 0, dataType});
+			return (float[])VelteLix.Engine.APIEngine.RunMethod(this, "getData", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex, (int)VelteLix.Engine.APIConstants.PLString, dataType});
 		}
 
 		public float[] getDataMinMax(int renderIndex, int groupIndex, string dataType)
 		{
-			return (float[])VelteLix.Engine.APIEngine.RunMethod(this, "getDataMinMax", new object[]{5, renderIndex, 5, groupIndex, 0, dataType});
+			return (float[])VelteLix.Engine.APIEngine.RunMethod(this, "getDataMinMax", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex, (int)VelteLix.Engine.APIConstants.PLString, dataType});
 		}
 
 		public string[] getDataTypes(int renderIndex)
 		{
-			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getDataTypes", new object[]{5, renderIndex});
+			return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getDataTypes", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex});
 		}
 
 		public int[][] getElements(int renderIndex, int groupIndex)
 		{
-			return (int[][])VelteLix.Engine.APIEngine.RunMethod(this, "getElements", new object[]{5, renderIndex, 5, groupIndex});
+			return (int[][])VelteLix.Engine.APIEngine.RunMethod(this, "getElements", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex});
 		}
 
 		/// <summary>
@@ -75,12 +75,12 @@ namespace VelteLix
 		/// </summary>
 		public int getGroups(int renderIndex)
 		{
-			return (int)VelteLix.Engine.APIEngine.RunMethod(this, "getGroups", new object[]{5, renderIndex});
+			return (int)VelteLix.Engine.APIEngine.RunMethod(this, "getGroups", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex});
 		}
 
 		public float[][] getNormals(int renderIndex, int groupIndex)
 		{
-			return (float[][])VelteLix.Engine.APIEngine.RunMethod(this, "getNormals", new object[]{5, renderIndex, 5, groupIndex});
+			return (float[][])VelteLix.Engine.APIEngine.RunMethod(this, "getNormals", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex});
 		}
 
 		public ResultFeature getPlotGroup()
@@ -103,12 +103,12 @@ namespace VelteLix
 
 		public int[] getVertexElements(int renderIndex, int groupIndex)
 		{
-			return (int[])VelteLix.Engine.APIEngine.RunMethod(this, "getVertexElements", new object[]{5, renderIndex, 5, groupIndex});
+			return (int[])VelteLix.Engine.APIEngine.RunMethod(this, "getVertexElements", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex});
 		}
 
 		public float[][] getVertices(int renderIndex, int groupIndex)
 		{
-			return (float[][])VelteLix.Engine.APIEngine.RunMethod(this, "getVertices", new object[]{5, renderIndex, 5, groupIndex});
+			return (float[][])VelteLix.Engine.APIEngine.RunMethod(this, "getVertices", new object[]{(int)VelteLix.Engine.APIConstants.PLInt, renderIndex, (int)VelteLix.Engine.APIConstants.PLInt, groupIndex});
 		}
 
 		public bool isPlotGroup()
@@ -121,7 +121,7 @@ namespace VelteLix
 		/// </summary>
 		public ViewFeature prepareView(bool create)
 		{
-			return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "prepareView", new object[]{3, create});
+			return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "prepareView", new object[]{(int)VelteLix.Engine.APIConstants.PLBoolean, create});
 		}
 
 		public void run()
@@ -135,7 +135,7 @@ namespace VelteLix
 		/// </summary>
 		public LocalSelection selection(string name)
 		{
-			return (LocalSelection)VelteLix.Engine.APIEngine.RunMethod(this, "selection", new object[]{0, name});
+			return (LocalSelection)VelteLix.Engine.APIEngine.RunMethod(this, "selection", new object[]{(int)VelteLix.Engine.APIConstants.PLString, name});
 		}
 
 		public ViewFeature axis()
@@ -155,7 +155,7 @@ namespace VelteLix
 
 		public HideGeom hideEntities(string tag)
 		{
-			return (HideGeom)VelteLix.Engine.APIEngine.RunMethod(this, "hideEntities", new object[]{0, tag});
+			return (HideGeom)VelteLix.Engine.APIEngine.RunMethod(this, "hideEntities", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public HideMeshList hideMesh()
@@ -165,7 +165,7 @@ namespace VelteLix
 
 		public HideMesh hideMesh(string tag)
 		{
-			return (HideMesh)VelteLix.Engine.APIEngine.RunMethod(this, "hideMesh", new object[]{0, tag});
+			return (HideMesh)VelteLix.Engine.APIEngine.RunMethod(this, "hideMesh", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public HideDrawList hideObjects()
@@ -175,7 +175,7 @@ namespace VelteLix
 
 		public HideDraw hideObjects(string tag)
 		{
-			return (HideDraw)VelteLix.Engine.APIEngine.RunMethod(this, "hideObjects", new object[]{0, tag});
+			return (HideDraw)VelteLix.Engine.APIEngine.RunMethod(this, "hideObjects", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public ViewFeatureList light()
@@ -185,7 +185,7 @@ namespace VelteLix
 
 		public ViewFeature light(string tag)
 		{
-			return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "light", new object[]{0, tag});
+			return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "light", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 	}
 }

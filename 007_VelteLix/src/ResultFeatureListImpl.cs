@@ -17,7 +17,7 @@ namespace VelteLix
 
 		public ResultFeature create(string tag, string type)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, tag, 0, type});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
 		}
 
 		/// <summary>
@@ -25,7 +25,7 @@ namespace VelteLix
 		/// </summary>
 		public void move(string tag, int newPosition)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[]{0, tag, 5, newPosition});
+			VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, newPosition});
 			return;
 		}
 	}

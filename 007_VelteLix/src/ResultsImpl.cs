@@ -24,7 +24,7 @@ namespace VelteLix
 
 		public ResultFeature create(string tag, string type)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, tag, 0, type});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
 		}
 
 		/// <summary>
@@ -33,7 +33,7 @@ namespace VelteLix
 		/// </summary>
 		public ResultFeature create(string tag, int dimension)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{0, tag, 5, dimension});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, dimension});
 		}
 
 		public DatasetFeatureList dataset()
@@ -43,7 +43,7 @@ namespace VelteLix
 
 		public DatasetFeature dataset(string tag)
 		{
-			return (DatasetFeature)VelteLix.Engine.APIEngine.RunMethod(this, "dataset", new object[]{0, tag});
+			return (DatasetFeature)VelteLix.Engine.APIEngine.RunMethod(this, "dataset", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		/// <summary>
@@ -52,7 +52,7 @@ namespace VelteLix
 		/// </summary>
 		public ResultFeature duplicate(string newTag, string tag)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "duplicate", new object[]{0, newTag, 0, tag});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "duplicate", new object[]{(int)VelteLix.Engine.APIConstants.PLString, newTag, (int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public ExportFeatureList export()
@@ -62,12 +62,12 @@ namespace VelteLix
 
 		public ExportFeature export(string tag)
 		{
-			return (ExportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "export", new object[]{0, tag});
+			return (ExportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "export", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public ResultFeature get(string tag)
 		{
-			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "get", new object[]{0, tag});
+			return (ResultFeature)VelteLix.Engine.APIEngine.RunMethod(this, "get", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public NumericalFeatureList numerical()
@@ -77,7 +77,7 @@ namespace VelteLix
 
 		public NumericalFeature numerical(string tag)
 		{
-			return (NumericalFeature)VelteLix.Engine.APIEngine.RunMethod(this, "numerical", new object[]{0, tag});
+			return (NumericalFeature)VelteLix.Engine.APIEngine.RunMethod(this, "numerical", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public ResultParam param()
@@ -87,7 +87,7 @@ namespace VelteLix
 
 		public void remove(string tag)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "remove", new object[]{0, tag});
+			VelteLix.Engine.APIEngine.RunMethod(this, "remove", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 			return;
 		}
 
@@ -98,7 +98,7 @@ namespace VelteLix
 
 		public ReportFeature report(string tag)
 		{
-			return (ReportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "report", new object[]{0, tag});
+			return (ReportFeature)VelteLix.Engine.APIEngine.RunMethod(this, "report", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		/// <summary>
@@ -116,7 +116,7 @@ namespace VelteLix
 
 		public TableFeature table(string tag)
 		{
-			return (TableFeature)VelteLix.Engine.APIEngine.RunMethod(this, "table", new object[]{0, tag});
+			return (TableFeature)VelteLix.Engine.APIEngine.RunMethod(this, "table", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public string[] tags()
@@ -129,12 +129,12 @@ namespace VelteLix
 		/// </summary>
 		public string uniquetag(string tag)
 		{
-			return (string)VelteLix.Engine.APIEngine.RunMethod(this, "uniquetag", new object[]{0, tag});
+			return (string)VelteLix.Engine.APIEngine.RunMethod(this, "uniquetag", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public void move(string tag, int newPosition)
 		{
-			VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[]{0, tag, 5, newPosition});
+			VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, newPosition});
 			return;
 		}
 	}

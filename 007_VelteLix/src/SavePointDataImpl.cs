@@ -25,7 +25,7 @@ namespace VelteLix
 		/// </summary>
 		public SavePointGeom geom(string tag)
 		{
-			return (SavePointGeom)VelteLix.Engine.APIEngine.RunMethod(this, "geom", new object[]{0, tag});
+			return (SavePointGeom)VelteLix.Engine.APIEngine.RunMethod(this, "geom", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 	}
 }

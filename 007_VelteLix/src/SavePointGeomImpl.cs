@@ -25,7 +25,7 @@ namespace VelteLix
 		/// </summary>
 		public SavePointSelection selection(string tag)
 		{
-			return (SavePointSelection)VelteLix.Engine.APIEngine.RunMethod(this, "selection", new object[]{0, tag});
+			return (SavePointSelection)VelteLix.Engine.APIEngine.RunMethod(this, "selection", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 
 		public SavePointViewList view()
@@ -38,7 +38,7 @@ namespace VelteLix
 		/// </summary>
 		public SavePointView view(string tag)
 		{
-			return (SavePointView)VelteLix.Engine.APIEngine.RunMethod(this, "view", new object[]{0, tag});
+			return (SavePointView)VelteLix.Engine.APIEngine.RunMethod(this, "view", new object[]{(int)VelteLix.Engine.APIConstants.PLString, tag});
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace VelteLix {
 		/// engine relies on this pairing to decode each value.
 		/// </summary>
 		public Selection add(params int[] entities) {
-			return (Selection)APIEngine.RunMethod(this, "add", new object[] { 6, entities });
+			return (Selection)APIEngine.RunMethod(this, "add", new object[] { (int)APIConstants.PLIntVector, entities });
 		}
 
 		public Selection all() {
@@ -37,7 +37,7 @@ namespace VelteLix {
 		/// Code 5 marks a single int argument.
 		/// </summary>
 		public int[] entities(int dim) {
-			return (int[])APIEngine.RunMethod(this, "entities", new object[] { 5, dim });
+			return (int[])APIEngine.RunMethod(this, "entities", new object[] { (int)APIConstants.PLInt, dim });
 		}
 
 		/// <summary>
@@ -45,15 +45,15 @@ namespace VelteLix {
 		/// dim).
 		/// </summary>
 		public Selection geom(String geom) {
-			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { 0, geom });
+			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { (int)APIConstants.PLString, geom });
 		}
 
 		public Selection geom(int dim) {
-			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { 5, dim });
+			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { (int)APIConstants.PLInt, dim });
 		}
 
 		public Selection geom(String geom, int dim) {
-			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { 0, geom, 5, dim });
+			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { (int)APIConstants.PLString, geom, (int)APIConstants.PLInt, dim });
 		}
 
 		/// <summary>
@@ -61,7 +61,7 @@ namespace VelteLix {
 		/// int, 1 string array.
 		/// </summary>
 		public Selection geom(String geom, int highdim, int lowdim, String[] typelist) {
-			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { 0, geom, 5, highdim, 5, lowdim, 1, typelist });
+			return (Selection)APIEngine.RunMethod(this, "geom", new object[] { (int)APIConstants.PLString, geom, (int)APIConstants.PLInt, highdim, (int)APIConstants.PLInt, lowdim, (int)APIConstants.PLStringVector, typelist });
 		}
 
 		public Selection global() {
@@ -72,7 +72,7 @@ namespace VelteLix {
 		/// Code 3 marks a bool argument.
 		/// </summary>
 		public Selection inherit(bool flag) {
-			return (Selection)APIEngine.RunMethod(this, "inherit", new object[] { 3, flag });
+			return (Selection)APIEngine.RunMethod(this, "inherit", new object[] { (int)APIConstants.PLBoolean, flag });
 		}
 
 		public int inputDimension() {
@@ -84,7 +84,7 @@ namespace VelteLix {
 		}
 
 		public int[] interiorEntities(int dim) {
-			return (int[])APIEngine.RunMethod(this, "interiorEntities", new object[] { 5, dim });
+			return (int[])APIEngine.RunMethod(this, "interiorEntities", new object[] { (int)APIConstants.PLInt, dim });
 		}
 
 		public bool isGeom() {
@@ -103,11 +103,11 @@ namespace VelteLix {
 		/// Modifiers return the selection itself so calls can be chained.
 		/// </summary>
 		public Selection remove(params int[] entities) {
-			return (Selection)APIEngine.RunMethod(this, "remove", new object[] { 6, entities });
+			return (Selection)APIEngine.RunMethod(this, "remove", new object[] { (int)APIConstants.PLIntVector, entities });
 		}
 
 		public Selection set(params int[] entities) {
-			return (Selection)APIEngine.RunMethod(this, "set", new object[] { 6, entities });
+			return (Selection)APIEngine.RunMethod(this, "set", new object[] { (int)APIConstants.PLIntVector, entities });
 		}
 
 	}

@@ -9,13 +9,13 @@ namespace VelteLix
     public class ShapeFeatureImpl : PropFeatureImpl, ShapeFeature, PropFeature, SelectionEntity, ModelEntity, PrimitiveModelEntity, SelectionContainer, StudyContainer
     {
         internal ShapeFeatureImpl (int ModelID, int ObjectID, int[] ObjectLocation) : base(ModelID, ObjectID, ObjectLocation) { }
-        public ShapeFeature set (string name, string value) => (ShapeFeature)APIEngine.RunMethod (this, "set", 0, name, 0, value);
-        public ShapeFeature set (string name, string[] value) => (ShapeFeature)APIEngine.RunMethod (this, "set", 0, name, 1, value);
+        public ShapeFeature set (string name, string value) => (ShapeFeature)APIEngine.RunMethod (this, "set", (int)APIConstants.PLString, name, (int)APIConstants.PLString, value);
+        public ShapeFeature set (string name, string[] value) => (ShapeFeature)APIEngine.RunMethod (this, "set", (int)APIConstants.PLString, name, (int)APIConstants.PLStringVector, value);
         /// <summary>
         /// Only string, string[] and int gain the narrower return type; other value types resolve
         /// to the inherited set.
         /// </summary>
-        public ShapeFeature set (string name, int value) => (ShapeFeature)APIEngine.RunMethod (this, "set", 0, name, 5, value);
+        public ShapeFeature set (string name, int value) => (ShapeFeature)APIEngine.RunMethod (this, "set", (int)APIConstants.PLString, name, (int)APIConstants.PLInt, value);
         public String shape () => (String)APIEngine.RunMethod (this, "shape");
     }
 }

@@ -7,6 +7,6 @@ namespace VelteLix
         /// <summary>
         /// Both tag and sfname go as strings with type code 0, in that order.
         /// </summary>
-        public ShapeFeature create (string tag, string sfname) => (ShapeFeature)APIEngine.RunMethod (this, "create", 0, tag, 0, sfname);
+        public ShapeFeature create (string tag, string sfname) => (ShapeFeature)APIEngine.RunMethod (this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, sfname);
     }
 }

@@ -17,7 +17,7 @@ namespace VelteLix
 		
 		public Shape create(string tag, string frameTag)
 		{
-			return (Shape) APIEngine.RunMethod(this, "create", 0, tag, 0, frameTag );
+			return (Shape) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, frameTag );
 		}
 	}
 }

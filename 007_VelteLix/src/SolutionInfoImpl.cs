@@ -21,7 +21,7 @@ namespace VelteLix
 		/// </summary>
 		public int getISol(int outersolnum, double t)
 		{
-			return (int) APIEngine.RunMethod(this, "getISol", 5, outersolnum, 12, t );
+			return (int) APIEngine.RunMethod(this, "getISol", (int)APIConstants.PLInt, outersolnum, (int)APIConstants.PLDouble, t );
 		}
 		/// <summary>
 		/// Returns an array here, while the time overload returns one int, so the casts must match
@@ -29,11 +29,11 @@ namespace VelteLix
 		/// </summary>
 		public int[] getISol(int outersolnum, int innersolnum)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getISol", 5, outersolnum, 5, innersolnum );
+			return (int[]) APIEngine.RunMethod(this, "getISol", (int)APIConstants.PLInt, outersolnum, (int)APIConstants.PLInt, innersolnum );
 		}
 		public int[] getIndices(int level, int[] levels)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getIndices", 5, level, 6, levels );
+			return (int[]) APIEngine.RunMethod(this, "getIndices", (int)APIConstants.PLInt, level, (int)APIConstants.PLIntVector, levels );
 		}
 		/// <summary>
 		/// Sent as "getIndicies", a separate engine method name from "getIndices"; renaming the
@@ -41,11 +41,11 @@ namespace VelteLix
 		/// </summary>
 		public int[] getIndicies(int arg0, int[] arg1)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getIndicies", 5, arg0, 6, arg1 );
+			return (int[]) APIEngine.RunMethod(this, "getIndicies", (int)APIConstants.PLInt, arg0, (int)APIConstants.PLIntVector, arg1 );
 		}
 		public string getLevelDescription(int level)
 		{
-			return (string) APIEngine.RunMethod(this, "getLevelDescription", 5, level );
+			return (string) APIEngine.RunMethod(this, "getLevelDescription", (int)APIConstants.PLInt, level );
 		}
 		public string[] getLevelNames()
 		{
@@ -57,7 +57,7 @@ namespace VelteLix
 		}
 		public int getMaxInner(int[] outersolnum)
 		{
-			return (int) APIEngine.RunMethod(this, "getMaxInner", 6, outersolnum );
+			return (int) APIEngine.RunMethod(this, "getMaxInner", (int)APIConstants.PLIntVector, outersolnum );
 		}
 		public int getMaxLevels()
 		{
@@ -65,7 +65,7 @@ namespace VelteLix
 		}
 		public string getName(int level)
 		{
-			return (string) APIEngine.RunMethod(this, "getName", 5, level );
+			return (string) APIEngine.RunMethod(this, "getName", (int)APIConstants.PLInt, level );
 		}
 		public int[] getOuterSolnum()
 		{
@@ -81,7 +81,7 @@ namespace VelteLix
 		}
 		public string getSol(int outersolnum)
 		{
-			return (string) APIEngine.RunMethod(this, "getSol", 5, outersolnum );
+			return (string) APIEngine.RunMethod(this, "getSol", (int)APIConstants.PLInt, outersolnum );
 		}
 		/// <summary>
 		/// The argument order and codes must match the engine signature: int, int array, then two
@@ -89,11 +89,11 @@ namespace VelteLix
 		/// </summary>
 		public string[] getSolDescriptions(int level, int[] levels, bool paramInclusion, bool indexInclusion)
 		{
-			return (string[]) APIEngine.RunMethod(this, "getSolDescriptions", 5, level, 6, levels, 3, paramInclusion, 3, indexInclusion );
+			return (string[]) APIEngine.RunMethod(this, "getSolDescriptions", (int)APIConstants.PLInt, level, (int)APIConstants.PLIntVector, levels, (int)APIConstants.PLBoolean, paramInclusion, (int)APIConstants.PLBoolean, indexInclusion );
 		}
 		public int[] getSolnum(int outersolnum, bool strict)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getSolnum", 5, outersolnum, 3, strict );
+			return (int[]) APIEngine.RunMethod(this, "getSolnum", (int)APIConstants.PLInt, outersolnum, (int)APIConstants.PLBoolean, strict );
 		}
 		public string[] getSplitLevelDescriptions()
 		{
@@ -109,15 +109,15 @@ namespace VelteLix
 		}
 		public string[] getSplitName(int level)
 		{
-			return (string[]) APIEngine.RunMethod(this, "getSplitName", 5, level );
+			return (string[]) APIEngine.RunMethod(this, "getSplitName", (int)APIConstants.PLInt, level );
 		}
 		public string[] getSplitUnit(int level)
 		{
-			return (string[]) APIEngine.RunMethod(this, "getSplitUnit", 5, level );
+			return (string[]) APIEngine.RunMethod(this, "getSplitUnit", (int)APIConstants.PLInt, level );
 		}
 		public string getUnit(string name)
 		{
-			return (string) APIEngine.RunMethod(this, "getUnit", 0, name );
+			return (string) APIEngine.RunMethod(this, "getUnit", (int)APIConstants.PLString, name );
 		}
 		/// <summary>
 		/// The cast assumes the engine returns a jagged double array; a different result shape
@@ -125,11 +125,11 @@ namespace VelteLix
 		/// </summary>
 		public double[][] getVals(int level, int[] levels)
 		{
-			return (double[][]) APIEngine.RunMethod(this, "getVals", 5, level, 6, levels );
+			return (double[][]) APIEngine.RunMethod(this, "getVals", (int)APIConstants.PLInt, level, (int)APIConstants.PLIntVector, levels );
 		}
 		public double[][] getValsImag(int level, int[] levels)
 		{
-			return (double[][]) APIEngine.RunMethod(this, "getValsImag", 5, level, 6, levels );
+			return (double[][]) APIEngine.RunMethod(this, "getValsImag", (int)APIConstants.PLInt, level, (int)APIConstants.PLIntVector, levels );
 		}
 		public bool isStructured()
 		{
@@ -141,7 +141,7 @@ namespace VelteLix
 		}
 		public bool isValid(bool checkNative)
 		{
-			return (bool) APIEngine.RunMethod(this, "isValid", 3, checkNative );
+			return (bool) APIEngine.RunMethod(this, "isValid", (int)APIConstants.PLBoolean, checkNative );
 		}
 		/// <summary>
 		/// The two overloads differ only by a trailing bool; the argument count sent decides which
@@ -149,18 +149,18 @@ namespace VelteLix
 		/// </summary>
 		public int[][] mapToLevel(int[] outersolnum, int[] innersolnum, bool compressedOutput)
 		{
-			return (int[][]) APIEngine.RunMethod(this, "mapToLevel", 6, outersolnum, 6, innersolnum, 3, compressedOutput );
+			return (int[][]) APIEngine.RunMethod(this, "mapToLevel", (int)APIConstants.PLIntVector, outersolnum, (int)APIConstants.PLIntVector, innersolnum, (int)APIConstants.PLBoolean, compressedOutput );
 		}
 		public int[][] mapToLevel(int[] outersolnum, int[] innersolnum, bool compressedOutput, bool checkNative)
 		{
-			return (int[][]) APIEngine.RunMethod(this, "mapToLevel", 6, outersolnum, 6, innersolnum, 3, compressedOutput, 3, checkNative );
+			return (int[][]) APIEngine.RunMethod(this, "mapToLevel", (int)APIConstants.PLIntVector, outersolnum, (int)APIConstants.PLIntVector, innersolnum, (int)APIConstants.PLBoolean, compressedOutput, (int)APIConstants.PLBoolean, checkNative );
 		}
 		/// <summary>
 		/// Code 7 marks the jagged int array, distinct from 6 used for flat int arrays.
 		/// </summary>
 		public int[][] mapToSolnum(int[][] levelSetting, bool expandInput)
 		{
-			return (int[][]) APIEngine.RunMethod(this, "mapToSolnum", 7, levelSetting, 3, expandInput );
+			return (int[][]) APIEngine.RunMethod(this, "mapToSolnum", (int)APIConstants.PLIntMatrix, levelSetting, (int)APIConstants.PLBoolean, expandInput );
 		}
 	}
 }

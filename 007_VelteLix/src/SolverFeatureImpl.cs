@@ -20,11 +20,11 @@ namespace VelteLix
 		/// </summary>
 		public void addSparseMatrixVal(string mName, int[] row, int[] col, double[] val)
 		{
-			APIEngine.RunMethod(this, "addSparseMatrixVal", 0, mName, 6, row, 6, col, 13, val );
+			APIEngine.RunMethod(this, "addSparseMatrixVal", (int)APIConstants.PLString, mName, (int)APIConstants.PLIntVector, row, (int)APIConstants.PLIntVector, col, (int)APIConstants.PLDoubleVector, val );
 		}
 		public void addSparseMatrixValImag(string mName, int[] row, int[] col, double[] val)
 		{
-			APIEngine.RunMethod(this, "addSparseMatrixValImag", 0, mName, 6, row, 6, col, 13, val );
+			APIEngine.RunMethod(this, "addSparseMatrixValImag", (int)APIConstants.PLString, mName, (int)APIConstants.PLIntVector, row, (int)APIConstants.PLIntVector, col, (int)APIConstants.PLDoubleVector, val );
 		}
 		/// <summary>
 		/// The result is cast to SolverFeature, so the engine must return a feature object.
@@ -35,7 +35,7 @@ namespace VelteLix
 		}
 		public SolverFeature create(string tag, string oper)
 		{
-			return (SolverFeature) APIEngine.RunMethod(this, "create", 0, tag, 0, oper );
+			return (SolverFeature) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper );
 		}
 		/// <summary>
 		/// Code 3 sends isReal as a bool after the three int sizes; the order must match the engine
@@ -43,11 +43,11 @@ namespace VelteLix
 		/// </summary>
 		public void createSparseMatrix(string mName, int M, int N, int Nnz, bool isReal)
 		{
-			APIEngine.RunMethod(this, "createSparseMatrix", 0, mName, 5, M, 5, N, 5, Nnz, 3, isReal );
+			APIEngine.RunMethod(this, "createSparseMatrix", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, M, (int)APIConstants.PLInt, N, (int)APIConstants.PLInt, Nnz, (int)APIConstants.PLBoolean, isReal );
 		}
 		public void createVector(string mName, int M, bool isReal)
 		{
-			APIEngine.RunMethod(this, "createVector", 0, mName, 5, M, 3, isReal );
+			APIEngine.RunMethod(this, "createVector", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, M, (int)APIConstants.PLBoolean, isReal );
 		}
 		public SolverFeatureList feature()
 		{
@@ -55,23 +55,23 @@ namespace VelteLix
 		}
 		public SolverFeature feature(string tag)
 		{
-			return (SolverFeature) APIEngine.RunMethod(this, "feature", 0, tag );
+			return (SolverFeature) APIEngine.RunMethod(this, "feature", (int)APIConstants.PLString, tag );
 		}
 		public int getM(string mName)
 		{
-			return (int) APIEngine.RunMethod(this, "getM", 0, mName );
+			return (int) APIEngine.RunMethod(this, "getM", (int)APIConstants.PLString, mName );
 		}
 		public int getN(string mName)
 		{
-			return (int) APIEngine.RunMethod(this, "getN", 0, mName );
+			return (int) APIEngine.RunMethod(this, "getN", (int)APIConstants.PLString, mName );
 		}
 		public int getNnz(string mName)
 		{
-			return (int) APIEngine.RunMethod(this, "getNnz", 0, mName );
+			return (int) APIEngine.RunMethod(this, "getNnz", (int)APIConstants.PLString, mName );
 		}
 		public int[] getSparseMatrixCol(string mName)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixCol", 0, mName );
+			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixCol", (int)APIConstants.PLString, mName );
 		}
 		/// <summary>
 		/// The block getters send start and stop as plain ints; their range is checked only by the
@@ -79,47 +79,47 @@ namespace VelteLix
 		/// </summary>
 		public int[] getSparseMatrixColBlock(string mName, int start, int stop)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixColBlock", 0, mName, 5, start, 5, stop );
+			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixColBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop );
 		}
 		public int[] getSparseMatrixRow(string mName)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixRow", 0, mName );
+			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixRow", (int)APIConstants.PLString, mName );
 		}
 		public int[] getSparseMatrixRowBlock(string mName, int start, int stop)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixRowBlock", 0, mName, 5, start, 5, stop );
+			return (int[]) APIEngine.RunMethod(this, "getSparseMatrixRowBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop );
 		}
 		public double[] getSparseMatrixVal(string mName)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixVal", 0, mName );
+			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixVal", (int)APIConstants.PLString, mName );
 		}
 		public double[] getSparseMatrixValBlock(string mName, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixValBlock", 0, mName, 5, start, 5, stop );
+			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixValBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop );
 		}
 		public double[] getSparseMatrixValImag(string mName)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixValImag", 0, mName );
+			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixValImag", (int)APIConstants.PLString, mName );
 		}
 		public double[] getSparseMatrixValImagBlock(string mName, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixValImagBlock", 0, mName, 5, start, 5, stop );
+			return (double[]) APIEngine.RunMethod(this, "getSparseMatrixValImagBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop );
 		}
 		public double[] getVector(string mName)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getVector", 0, mName );
+			return (double[]) APIEngine.RunMethod(this, "getVector", (int)APIConstants.PLString, mName );
 		}
 		public double[] getVectorBlock(string mName, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getVectorBlock", 0, mName, 5, start, 5, stop );
+			return (double[]) APIEngine.RunMethod(this, "getVectorBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop );
 		}
 		public double[] getVectorImag(string mName)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getVectorImag", 0, mName );
+			return (double[]) APIEngine.RunMethod(this, "getVectorImag", (int)APIConstants.PLString, mName );
 		}
 		public double[] getVectorImagBlock(string mName, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getVectorImagBlock", 0, mName, 5, start, 5, stop );
+			return (double[]) APIEngine.RunMethod(this, "getVectorImagBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop );
 		}
 		public bool hasError()
 		{
@@ -135,7 +135,7 @@ namespace VelteLix
 		}
 		public bool isReal(string mName)
 		{
-			return (bool) APIEngine.RunMethod(this, "isReal", 0, mName );
+			return (bool) APIEngine.RunMethod(this, "isReal", (int)APIConstants.PLString, mName );
 		}
 		public SolverProblemFeatureList problem()
 		{
@@ -143,11 +143,11 @@ namespace VelteLix
 		}
 		public SolverProblemFeature problem(string fname)
 		{
-			return (SolverProblemFeature) APIEngine.RunMethod(this, "problem", 0, fname );
+			return (SolverProblemFeature) APIEngine.RunMethod(this, "problem", (int)APIConstants.PLString, fname );
 		}
 		public void setVector(string mName, double[] val)
 		{
-			APIEngine.RunMethod(this, "setVector", 0, mName, 13, val );
+			APIEngine.RunMethod(this, "setVector", (int)APIConstants.PLString, mName, (int)APIConstants.PLDoubleVector, val );
 		}
 		/// <summary>
 		/// val goes before start here, the reverse of the getters' argument layout; swapping them
@@ -155,15 +155,15 @@ namespace VelteLix
 		/// </summary>
 		public void setVectorBlock(string mName, double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setVectorBlock", 0, mName, 13, val, 5, start );
+			APIEngine.RunMethod(this, "setVectorBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start );
 		}
 		public void setVectorImag(string mName, double[] val)
 		{
-			APIEngine.RunMethod(this, "setVectorImag", 0, mName, 13, val );
+			APIEngine.RunMethod(this, "setVectorImag", (int)APIConstants.PLString, mName, (int)APIConstants.PLDoubleVector, val );
 		}
 		public void setVectorImagBlock(string mName, double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setVectorImagBlock", 0, mName, 13, val, 5, start );
+			APIEngine.RunMethod(this, "setVectorImagBlock", (int)APIConstants.PLString, mName, (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start );
 		}
 		public XmeshInfo xmeshInfo()
 		{
@@ -171,7 +171,7 @@ namespace VelteLix
 		}
 		public XmeshInfo xmeshInfo(string meshCase)
 		{
-			return (XmeshInfo) APIEngine.RunMethod(this, "xmeshInfo", 0, meshCase );
+			return (XmeshInfo) APIEngine.RunMethod(this, "xmeshInfo", (int)APIConstants.PLString, meshCase );
 		}
 	}
 }

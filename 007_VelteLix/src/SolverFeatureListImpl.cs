@@ -17,7 +17,7 @@ namespace VelteLix
 		
 		public SolverFeature create(string tag, string type)
 		{
-			return (SolverFeature) APIEngine.RunMethod(this, "create", 0, tag, 0, type );
+			return (SolverFeature) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, type );
 		}
 		public string[] problemNames()
 		{
@@ -28,7 +28,7 @@ namespace VelteLix
 		/// </summary>
 		public void move(string tag, int newPosition)
 		{
-			APIEngine.RunMethod(this, "move", 0, tag, 5, newPosition );
+			APIEngine.RunMethod(this, "move", (int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition );
 		}
 	}
 }

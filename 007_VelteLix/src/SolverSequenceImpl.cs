@@ -11,7 +11,7 @@ namespace VelteLix
 
 		public void attach(string study)
 		{
-			APIEngine.RunMethod(this, "attach", 0, study);
+			APIEngine.RunMethod(this, "attach", (int)APIConstants.PLString, study);
 		}
 		public void clearSolution()
 		{
@@ -27,15 +27,15 @@ namespace VelteLix
 		}
 		public void copySolution(string fname)
 		{
-			APIEngine.RunMethod(this, "copySolution", 0, fname);
+			APIEngine.RunMethod(this, "copySolution", (int)APIConstants.PLString, fname);
 		}
 		public SolverFeature create(string tag, string oper)
 		{
-			return (SolverFeature) APIEngine.RunMethod(this, "create", 0, tag, 0, oper);
+			return (SolverFeature) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper);
 		}
 		public void createAutoSequence(string aSequence)
 		{
-			APIEngine.RunMethod(this, "createAutoSequence", 0, aSequence);
+			APIEngine.RunMethod(this, "createAutoSequence", (int)APIConstants.PLString, aSequence);
 		}
 		public void createSolution()
 		{
@@ -51,7 +51,7 @@ namespace VelteLix
 		}
 		public SolverFeature feature(string tag)
 		{
-			return (SolverFeature) APIEngine.RunMethod(this, "feature", 0, tag);
+			return (SolverFeature) APIEngine.RunMethod(this, "feature", (int)APIConstants.PLString, tag);
 		}
 		public int getDefaultSolnum()
 		{
@@ -63,15 +63,15 @@ namespace VelteLix
 		}
 		public string getMesh(string geom)
 		{
-			return (string) APIEngine.RunMethod(this, "getMesh", 0, geom);
+			return (string) APIEngine.RunMethod(this, "getMesh", (int)APIConstants.PLString, geom);
 		}
 		public string getMesh(string geom, int iMulti)
 		{
-			return (string) APIEngine.RunMethod(this, "getMesh", 0, geom, 5, iMulti);
+			return (string) APIEngine.RunMethod(this, "getMesh", (int)APIConstants.PLString, geom, (int)APIConstants.PLInt, iMulti);
 		}
 		public int getNU(string uType)
 		{
-			return (int) APIEngine.RunMethod(this, "getNU", 0, uType);
+			return (int) APIEngine.RunMethod(this, "getNU", (int)APIConstants.PLString, uType);
 		}
 		public string[] getPNames()
 		{
@@ -83,7 +83,7 @@ namespace VelteLix
 		}
 		public double[] getPVals(int solnum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getPVals", 5, solnum);
+			return (double[]) APIEngine.RunMethod(this, "getPVals", (int)APIConstants.PLInt, solnum);
 		}
 		public double[] getPValsImag()
 		{
@@ -91,7 +91,7 @@ namespace VelteLix
 		}
 		public double[] getPValsImag(int solnum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getPValsImag", 5, solnum);
+			return (double[]) APIEngine.RunMethod(this, "getPValsImag", (int)APIConstants.PLInt, solnum);
 		}
 		public string[] getParamNames()
 		{
@@ -111,7 +111,7 @@ namespace VelteLix
 		}
 		public int[] getSize(int iMulti)
 		{
-			return (int[]) APIEngine.RunMethod(this, "getSize", 5, iMulti);
+			return (int[]) APIEngine.RunMethod(this, "getSize", (int)APIConstants.PLInt, iMulti);
 		}
 		public int[] getSizeMulti()
 		{
@@ -131,31 +131,31 @@ namespace VelteLix
 		}
 		public double[] getU(int solnum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getU", 5, solnum);
+			return (double[]) APIEngine.RunMethod(this, "getU", (int)APIConstants.PLInt, solnum);
 		}
 		public double[] getU(int solnum, string uType)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getU", 5, solnum, 0, uType);
+			return (double[]) APIEngine.RunMethod(this, "getU", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType);
 		}
 		public double[] getU(int solnum, string uType, int uNum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getU", 5, solnum, 0, uType, 5, uNum);
+			return (double[]) APIEngine.RunMethod(this, "getU", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, uNum);
 		}
 		public double[] getUBlock(int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUBlock", 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUBlock", (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUBlock(int solnum, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUBlock", 5, solnum, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUBlock(int solnum, string uType, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUBlock", 5, solnum, 0, uType, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUBlock(int solnum, string uType, int uNum, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUBlock", 5, solnum, 0, uType, 5, uNum, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, uNum, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUDot()
 		{
@@ -163,15 +163,15 @@ namespace VelteLix
 		}
 		public double[] getUDot(int solnum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUDot", 5, solnum);
+			return (double[]) APIEngine.RunMethod(this, "getUDot", (int)APIConstants.PLInt, solnum);
 		}
 		public double[] getUDotBlock(int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUDotBlock", 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUDotBlock", (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUDotBlock(int solnum, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUDotBlock", 5, solnum, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUDotBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUDotImag()
 		{
@@ -179,15 +179,15 @@ namespace VelteLix
 		}
 		public double[] getUDotImag(int solnum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUDotImag", 5, solnum);
+			return (double[]) APIEngine.RunMethod(this, "getUDotImag", (int)APIConstants.PLInt, solnum);
 		}
 		public double[] getUDotImagBlock(int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUDotImagBlock", 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUDotImagBlock", (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUDotImagBlock(int solnum, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUDotImagBlock", 5, solnum, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUDotImagBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUImag()
 		{
@@ -195,31 +195,31 @@ namespace VelteLix
 		}
 		public double[] getUImag(int solnum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImag", 5, solnum);
+			return (double[]) APIEngine.RunMethod(this, "getUImag", (int)APIConstants.PLInt, solnum);
 		}
 		public double[] getUImag(int solnum, string uType)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImag", 5, solnum, 0, uType);
+			return (double[]) APIEngine.RunMethod(this, "getUImag", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType);
 		}
 		public double[] getUImag(int solnum, string uType, int uNum)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImag", 5, solnum, 0, uType, 5, uNum);
+			return (double[]) APIEngine.RunMethod(this, "getUImag", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, uNum);
 		}
 		public double[] getUImagBlock(int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUImagBlock(int solnum, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", 5, solnum, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUImagBlock(int solnum, string uType, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", 5, solnum, 0, uType, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public double[] getUImagBlock(int solnum, string uType, int uNum, int start, int stop)
 		{
-			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", 5, solnum, 0, uType, 5, uNum, 5, start, 5, stop);
+			return (double[]) APIEngine.RunMethod(this, "getUImagBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, uNum, (int)APIConstants.PLInt, start, (int)APIConstants.PLInt, stop);
 		}
 		public string getWarningMessage()
 		{
@@ -251,15 +251,15 @@ namespace VelteLix
 		}
 		public bool isRealU(int solnum)
 		{
-			return (bool) APIEngine.RunMethod(this, "isRealU", 5, solnum);
+			return (bool) APIEngine.RunMethod(this, "isRealU", (int)APIConstants.PLInt, solnum);
 		}
 		public bool isRealU(int solnum, string uType)
 		{
-			return (bool) APIEngine.RunMethod(this, "isRealU", 5, solnum, 0, uType);
+			return (bool) APIEngine.RunMethod(this, "isRealU", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType);
 		}
 		public bool isRealU(int solnum, string uType, int uNum)
 		{
-			return (bool) APIEngine.RunMethod(this, "isRealU", 5, solnum, 0, uType, 5, uNum);
+			return (bool) APIEngine.RunMethod(this, "isRealU", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLString, uType, (int)APIConstants.PLInt, uNum);
 		}
 		public bool isRealUDot()
 		{
@@ -267,7 +267,7 @@ namespace VelteLix
 		}
 		public bool isRealUDot(int solnum)
 		{
-			return (bool) APIEngine.RunMethod(this, "isRealUDot", 5, solnum);
+			return (bool) APIEngine.RunMethod(this, "isRealUDot", (int)APIConstants.PLInt, solnum);
 		}
 		public void run()
 		{
@@ -275,7 +275,7 @@ namespace VelteLix
 		}
 		public void run(string fname)
 		{
-			APIEngine.RunMethod(this, "run", 0, fname);
+			APIEngine.RunMethod(this, "run", (int)APIConstants.PLString, fname);
 		}
 		public void runAll()
 		{
@@ -283,95 +283,95 @@ namespace VelteLix
 		}
 		public void runFrom(string fname)
 		{
-			APIEngine.RunMethod(this, "runFrom", 0, fname);
+			APIEngine.RunMethod(this, "runFrom", (int)APIConstants.PLString, fname);
 		}
 		public void runFromTo(string fstartname, string fstopname)
 		{
-			APIEngine.RunMethod(this, "runFromTo", 0, fstartname, 0, fstopname);
+			APIEngine.RunMethod(this, "runFromTo", (int)APIConstants.PLString, fstartname, (int)APIConstants.PLString, fstopname);
 		}
 		public void setPNames(string[] names)
 		{
-			APIEngine.RunMethod(this, "setPNames", 1, names);
+			APIEngine.RunMethod(this, "setPNames", (int)APIConstants.PLStringVector, names);
 		}
 		public void setPVals(double[] val)
 		{
-			APIEngine.RunMethod(this, "setPVals", 13, val);
+			APIEngine.RunMethod(this, "setPVals", (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setPVals(int solnum, double[] val)
 		{
-			APIEngine.RunMethod(this, "setPVals", 5, solnum, 13, val);
+			APIEngine.RunMethod(this, "setPVals", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setPValsImag(double[] val)
 		{
-			APIEngine.RunMethod(this, "setPValsImag", 13, val);
+			APIEngine.RunMethod(this, "setPValsImag", (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setPValsImag(int solnum, double[] val)
 		{
-			APIEngine.RunMethod(this, "setPValsImag", 5, solnum, 13, val);
+			APIEngine.RunMethod(this, "setPValsImag", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setU(double[] val)
 		{
-			APIEngine.RunMethod(this, "setU", 13, val);
+			APIEngine.RunMethod(this, "setU", (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setU(int solnum, double[] val)
 		{
-			APIEngine.RunMethod(this, "setU", 5, solnum, 13, val);
+			APIEngine.RunMethod(this, "setU", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUBlock(double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUBlock", 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUBlock", (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUBlock(int solnum, double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUBlock", 5, solnum, 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUDot(double[] val)
 		{
-			APIEngine.RunMethod(this, "setUDot", 13, val);
+			APIEngine.RunMethod(this, "setUDot", (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUDot(int solnum, double[] val)
 		{
-			APIEngine.RunMethod(this, "setUDot", 5, solnum, 13, val);
+			APIEngine.RunMethod(this, "setUDot", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUDotBlock(double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUDotBlock", 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUDotBlock", (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUDotBlock(int solnum, double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUDotBlock", 5, solnum, 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUDotBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUDotImag(double[] val)
 		{
-			APIEngine.RunMethod(this, "setUDotImag", 13, val);
+			APIEngine.RunMethod(this, "setUDotImag", (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUDotImag(int solnum, double[] val)
 		{
-			APIEngine.RunMethod(this, "setUDotImag", 5, solnum, 13, val);
+			APIEngine.RunMethod(this, "setUDotImag", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUDotImagBlock(double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUDotImagBlock", 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUDotImagBlock", (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUDotImagBlock(int solnum, double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUDotImagBlock", 5, solnum, 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUDotImagBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUImag(double[] val)
 		{
-			APIEngine.RunMethod(this, "setUImag", 13, val);
+			APIEngine.RunMethod(this, "setUImag", (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUImag(int solnum, double[] val)
 		{
-			APIEngine.RunMethod(this, "setUImag", 5, solnum, 13, val);
+			APIEngine.RunMethod(this, "setUImag", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val);
 		}
 		public void setUImagBlock(double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUImagBlock", 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUImagBlock", (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public void setUImagBlock(int solnum, double[] val, int start)
 		{
-			APIEngine.RunMethod(this, "setUImagBlock", 5, solnum, 13, val, 5, start);
+			APIEngine.RunMethod(this, "setUImagBlock", (int)APIConstants.PLInt, solnum, (int)APIConstants.PLDoubleVector, val, (int)APIConstants.PLInt, start);
 		}
 		public string study()
 		{
@@ -379,7 +379,7 @@ namespace VelteLix
 		}
 		public void study(string tag)
 		{
-			APIEngine.RunMethod(this, "study", 0, tag);
+			APIEngine.RunMethod(this, "study", (int)APIConstants.PLString, tag);
 		}
 		public void updateSolution()
 		{
@@ -391,11 +391,11 @@ namespace VelteLix
 		}
 		public XmeshInfo xmeshInfo(string meshCase)
 		{
-			return (XmeshInfo) APIEngine.RunMethod(this, "xmeshInfo", 0, meshCase);
+			return (XmeshInfo) APIEngine.RunMethod(this, "xmeshInfo", (int)APIConstants.PLString, meshCase);
 		}
 		public XmeshInfo xmeshInfo(int iMulti)
 		{
-			return (XmeshInfo) APIEngine.RunMethod(this, "xmeshInfo", 5, iMulti);
+			return (XmeshInfo) APIEngine.RunMethod(this, "xmeshInfo", (int)APIConstants.PLInt, iMulti);
 		}
 	}
 }

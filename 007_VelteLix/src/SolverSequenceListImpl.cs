@@ -11,15 +11,15 @@ namespace VelteLix
 
 		public SolverSequence create(string tag)
 		{
-			return (SolverSequence) APIEngine.RunMethod(this, "create", 0, tag);
+			return (SolverSequence) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag);
 		}
 		public SolverSequence create(string tag, string studyTag)
 		{
-			return (SolverSequence) APIEngine.RunMethod(this, "create", 0, tag, 0, studyTag);
+			return (SolverSequence) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, studyTag);
 		}
 		public SolverSequence create(string tag, string studyTag, string variablesTag)
 		{
-			return (SolverSequence) APIEngine.RunMethod(this, "create", 0, tag, 0, studyTag, 0, variablesTag);
+			return (SolverSequence) APIEngine.RunMethod(this, "create", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, studyTag, (int)APIConstants.PLString, variablesTag);
 		}
 		public void run()
 		{

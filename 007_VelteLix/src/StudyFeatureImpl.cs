@@ -11,27 +11,27 @@ namespace VelteLix
 
 		public bool activate(string physics)
 		{
-			return (bool) APIEngine.RunMethod(this, "activate", 0, physics);
+			return (bool) APIEngine.RunMethod(this, "activate", (int)APIConstants.PLString, physics);
 		}
 		public StudyFeature activate(string physics, bool state)
 		{
-			return (StudyFeature) APIEngine.RunMethod(this, "activate", 0, physics, 3, state);
+			return (StudyFeature) APIEngine.RunMethod(this, "activate", (int)APIConstants.PLString, physics, (int)APIConstants.PLBoolean, state);
 		}
 		public string discretization(string physics)
 		{
-			return (string) APIEngine.RunMethod(this, "discretization", 0, physics);
+			return (string) APIEngine.RunMethod(this, "discretization", (int)APIConstants.PLString, physics);
 		}
 		public StudyFeature discretization(string physics, string disc)
 		{
-			return (StudyFeature) APIEngine.RunMethod(this, "discretization", 0, physics, 0, disc);
+			return (StudyFeature) APIEngine.RunMethod(this, "discretization", (int)APIConstants.PLString, physics, (int)APIConstants.PLString, disc);
 		}
 		public string mesh(string geom)
 		{
-			return (string) APIEngine.RunMethod(this, "mesh", 0, geom);
+			return (string) APIEngine.RunMethod(this, "mesh", (int)APIConstants.PLString, geom);
 		}
 		public StudyFeature mesh(string geom, string mesh)
 		{
-			return (StudyFeature) APIEngine.RunMethod(this, "mesh", 0, geom, 0, mesh);
+			return (StudyFeature) APIEngine.RunMethod(this, "mesh", (int)APIConstants.PLString, geom, (int)APIConstants.PLString, mesh);
 		}
 		public MultigridLevelList mglevel()
 		{
@@ -39,7 +39,7 @@ namespace VelteLix
 		}
 		public MultigridLevel mglevel(string level)
 		{
-			return (MultigridLevel) APIEngine.RunMethod(this, "mglevel", 0, level);
+			return (MultigridLevel) APIEngine.RunMethod(this, "mglevel", (int)APIConstants.PLString, level);
 		}
 		public string type()
 		{

@@ -13,13 +13,13 @@ namespace VelteLix
         public StudyFeature create(string tag, string type)
         {
             // Both strings go with code 0; the cast assumes the engine returns a study feature.
-            return (StudyFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {0, tag, 0, type});
+            return (StudyFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
         }
         
         public void move(string tag, int newPosition)
         {
             // The position goes with code 5, the code used for single int arguments throughout.
-            VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[] {0, tag, 5, newPosition});
+            VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, newPosition});
         }
     }
 }

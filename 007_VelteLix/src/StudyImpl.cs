@@ -19,12 +19,12 @@ namespace VelteLix
         public StudyFeature create(string tag, string type)
         {
             // The tag and type each go with code 0, the string code.
-            return (StudyFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {0, tag, 0, type});
+            return (StudyFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
         }
         
         public void createAutoSequences(string type)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "createAutoSequences", new object[] {0, type});
+            VelteLix.Engine.APIEngine.RunMethod(this, "createAutoSequences", new object[] {(int)VelteLix.Engine.APIConstants.PLString, type});
         }
         
         public StudyFeatureList feature()
@@ -36,7 +36,7 @@ namespace VelteLix
         
         public StudyFeature feature(string study)
         {
-            return (StudyFeature)VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[] {0, study});
+            return (StudyFeature)VelteLix.Engine.APIEngine.RunMethod(this, "feature", new object[] {(int)VelteLix.Engine.APIConstants.PLString, study});
         }
         
         public long getLastComputationTime()
@@ -49,12 +49,12 @@ namespace VelteLix
         {
             // Same engine name as the overload above; the extra format argument selects the string
             // result instead of the long.
-            return (string)VelteLix.Engine.APIEngine.RunMethod(this, "getLastComputationTime", new object[] {0, format});
+            return (string)VelteLix.Engine.APIEngine.RunMethod(this, "getLastComputationTime", new object[] {(int)VelteLix.Engine.APIConstants.PLString, format});
         }
         
         public string[] getSolverSequences(string type)
         {
-            return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getSolverSequences", new object[] {0, type});
+            return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getSolverSequences", new object[] {(int)VelteLix.Engine.APIConstants.PLString, type});
         }
         
         public bool isStoreSolution()
@@ -75,12 +75,12 @@ namespace VelteLix
         public void setStoreSolution(bool store)
         {
             // Code 3 marks a bool argument, as in every other bool passed in these files.
-            VelteLix.Engine.APIEngine.RunMethod(this, "setStoreSolution", new object[] {3, store});
+            VelteLix.Engine.APIEngine.RunMethod(this, "setStoreSolution", new object[] {(int)VelteLix.Engine.APIConstants.PLBoolean, store});
         }
         
         public void showAutoSequences(string type)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "showAutoSequences", new object[] {0, type});
+            VelteLix.Engine.APIEngine.RunMethod(this, "showAutoSequences", new object[] {(int)VelteLix.Engine.APIConstants.PLString, type});
         }
     }
 }

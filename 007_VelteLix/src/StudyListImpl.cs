@@ -12,7 +12,7 @@ namespace VelteLix
         public Study create(string tag)
         {
             // Only a tag is sent, with string code 0; there is no type argument here.
-            return (Study)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {0, tag});
+            return (Study)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag});
         }
     }
 }

@@ -14,26 +14,26 @@ namespace VelteLix
         {
             // Code 1 marks a string array and code 14 a two-dimensional double array; headers and
             // data travel as separate arguments.
-            VelteLix.Engine.APIEngine.RunMethod(this, "addColumns", new object[] {1, headers, 14, realData});
+            VelteLix.Engine.APIEngine.RunMethod(this, "addColumns", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, headers, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, realData});
         }
         
         public void addColumns(string[] headers, double[][] realData, double[][] imagData)
         {
             // The imaginary part is sent as its own 14-coded argument after the real part, keeping
             // the two in that order.
-            VelteLix.Engine.APIEngine.RunMethod(this, "addColumns", new object[] {1, headers, 14, realData, 14, imagData});
+            VelteLix.Engine.APIEngine.RunMethod(this, "addColumns", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, headers, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, realData, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, imagData});
         }
         
         public void addRow(double[] realData)
         {
             // Code 13 marks a one-dimensional double array, used for single rows.
-            VelteLix.Engine.APIEngine.RunMethod(this, "addRow", new object[] {13, realData});
+            VelteLix.Engine.APIEngine.RunMethod(this, "addRow", new object[] {(int)VelteLix.Engine.APIConstants.PLDoubleVector, realData});
         }
         
         public void addRow(double[] realData, double[] imagData)
         {
             // Real values go first, then imaginary, both with code 13.
-            VelteLix.Engine.APIEngine.RunMethod(this, "addRow", new object[] {13, realData, 13, imagData});
+            VelteLix.Engine.APIEngine.RunMethod(this, "addRow", new object[] {(int)VelteLix.Engine.APIConstants.PLDoubleVector, realData, (int)VelteLix.Engine.APIConstants.PLDoubleVector, imagData});
         }
         
         public void clearTableData()
@@ -72,7 +72,7 @@ namespace VelteLix
         {
             // The index goes with int code 5; how out-of-range values are handled is left to the
             // engine.
-            return (double[])VelteLix.Engine.APIEngine.RunMethod(this, "getImagRow", new object[] {5, index});
+            return (double[])VelteLix.Engine.APIEngine.RunMethod(this, "getImagRow", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, index});
         }
         
         public int getNRows()
@@ -87,24 +87,24 @@ namespace VelteLix
         
         public double[] getRealRow(int index)
         {
-            return (double[])VelteLix.Engine.APIEngine.RunMethod(this, "getRealRow", new object[] {5, index});
+            return (double[])VelteLix.Engine.APIEngine.RunMethod(this, "getRealRow", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, index});
         }
         
         public string[][] getTableData(bool fullPrecision)
         {
             // Returns text cells rather than doubles; fullPrecision goes with bool code 3.
-            return (string[][])VelteLix.Engine.APIEngine.RunMethod(this, "getTableData", new object[] {3, fullPrecision});
+            return (string[][])VelteLix.Engine.APIEngine.RunMethod(this, "getTableData", new object[] {(int)VelteLix.Engine.APIConstants.PLBoolean, fullPrecision});
         }
         
         public string[] getTableRow(int index, bool fullPrecision)
         {
             // Arguments go in order: index (code 5), then fullPrecision (code 3).
-            return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getTableRow", new object[] {5, index, 3, fullPrecision});
+            return (string[])VelteLix.Engine.APIEngine.RunMethod(this, "getTableRow", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, index, (int)VelteLix.Engine.APIConstants.PLBoolean, fullPrecision});
         }
         
         public void importData(string filename)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "importData", new object[] {0, filename});
+            VelteLix.Engine.APIEngine.RunMethod(this, "importData", new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename});
         }
         
         public bool isComplex()
@@ -114,63 +114,63 @@ namespace VelteLix
         
         public void loadFile(string path)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "loadFile", new object[] {0, path});
+            VelteLix.Engine.APIEngine.RunMethod(this, "loadFile", new object[] {(int)VelteLix.Engine.APIConstants.PLString, path});
         }
         
         public void loadFile(string path, string sheet, string range)
         {
             // Path, sheet and range are each sent as strings with code 0, in that order.
-            VelteLix.Engine.APIEngine.RunMethod(this, "loadFile", new object[] {0, path, 0, sheet, 0, range});
+            VelteLix.Engine.APIEngine.RunMethod(this, "loadFile", new object[] {(int)VelteLix.Engine.APIConstants.PLString, path, (int)VelteLix.Engine.APIConstants.PLString, sheet, (int)VelteLix.Engine.APIConstants.PLString, range});
         }
         
         public void removeColumn(int index)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "removeColumn", new object[] {5, index});
+            VelteLix.Engine.APIEngine.RunMethod(this, "removeColumn", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, index});
         }
         
         public void removeRow(int index)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "removeRow", new object[] {5, index});
+            VelteLix.Engine.APIEngine.RunMethod(this, "removeRow", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, index});
         }
         
         public void save(string filename)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "save", new object[] {0, filename});
+            VelteLix.Engine.APIEngine.RunMethod(this, "save", new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename});
         }
         
         public void save(string filename, bool fullPrecision)
         {
             // Adds the precision flag to the one-argument save; both use the engine name "save",
             // not "saveFile".
-            VelteLix.Engine.APIEngine.RunMethod(this, "save", new object[] {0, filename, 3, fullPrecision});
+            VelteLix.Engine.APIEngine.RunMethod(this, "save", new object[] {(int)VelteLix.Engine.APIConstants.PLString, filename, (int)VelteLix.Engine.APIConstants.PLBoolean, fullPrecision});
         }
         
         public void saveFile(string path)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "saveFile", new object[] {0, path});
+            VelteLix.Engine.APIEngine.RunMethod(this, "saveFile", new object[] {(int)VelteLix.Engine.APIConstants.PLString, path});
         }
         
         public void saveFile(string path, string sheet, string range, bool includeHeaders, bool overwrite)
         {
             // Five arguments: three strings with code 0, then two bools with code 3; their order
             // must match the engine's signature.
-            VelteLix.Engine.APIEngine.RunMethod(this, "saveFile", new object[] {0, path, 0, sheet, 0, range, 3, includeHeaders, 3, overwrite});
+            VelteLix.Engine.APIEngine.RunMethod(this, "saveFile", new object[] {(int)VelteLix.Engine.APIConstants.PLString, path, (int)VelteLix.Engine.APIConstants.PLString, sheet, (int)VelteLix.Engine.APIConstants.PLString, range, (int)VelteLix.Engine.APIConstants.PLBoolean, includeHeaders, (int)VelteLix.Engine.APIConstants.PLBoolean, overwrite});
         }
         
         public void setColumnHeaders(string[] value)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "setColumnHeaders", new object[] {1, value});
+            VelteLix.Engine.APIEngine.RunMethod(this, "setColumnHeaders", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, value});
         }
         
         public void setTableData(double[][] realData)
         {
             // Sends real data only; the two-argument overload adds the imaginary part.
-            VelteLix.Engine.APIEngine.RunMethod(this, "setTableData", new object[] {14, realData});
+            VelteLix.Engine.APIEngine.RunMethod(this, "setTableData", new object[] {(int)VelteLix.Engine.APIConstants.PLDoubleMatrix, realData});
         }
         
         public void setTableData(double[][] realData, double[][] imagData)
         {
-            VelteLix.Engine.APIEngine.RunMethod(this, "setTableData", new object[] {14, realData, 14, imagData});
+            VelteLix.Engine.APIEngine.RunMethod(this, "setTableData", new object[] {(int)VelteLix.Engine.APIConstants.PLDoubleMatrix, realData, (int)VelteLix.Engine.APIConstants.PLDoubleMatrix, imagData});
         }
     }
 }

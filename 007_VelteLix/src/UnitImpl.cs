@@ -18,14 +18,14 @@ namespace VelteLix
         public Unit aliases(string[] aliases)
         {
             // String array code 1; the returned Unit allows chaining.
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "aliases", new object[] {1, aliases});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "aliases", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, aliases});
         }
         
         public Unit definition(string[] units, int[] powers)
         {
             // Units go with code 1 and powers with code 6, the int array code; the two arrays are
             // matched by position.
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "definition", new object[] {1, units, 6, powers});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "definition", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, units, (int)VelteLix.Engine.APIConstants.PLIntVector, powers});
         }
         
         public int[] dimension()
@@ -42,7 +42,7 @@ namespace VelteLix
         public Unit offset(double offset)
         {
             // Code 12 marks a double argument, as in scale.
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "offset", new object[] {12, offset});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "offset", new object[] {(int)VelteLix.Engine.APIConstants.PLDouble, offset});
         }
         
         public string quantity()
@@ -52,7 +52,7 @@ namespace VelteLix
         
         public Unit quantity(string quantity)
         {
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "quantity", new object[] {0, quantity});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "quantity", new object[] {(int)VelteLix.Engine.APIConstants.PLString, quantity});
         }
         
         public double scale()
@@ -63,7 +63,7 @@ namespace VelteLix
         public Unit scale(double scale)
         {
             // Double code 12, like offset; returns the unit for chaining.
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "scale", new object[] {12, scale});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "scale", new object[] {(int)VelteLix.Engine.APIConstants.PLDouble, scale});
         }
         
         public string symbol()
@@ -73,7 +73,7 @@ namespace VelteLix
         
         public Unit symbol(string symbol)
         {
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "symbol", new object[] {0, symbol});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "symbol", new object[] {(int)VelteLix.Engine.APIConstants.PLString, symbol});
         }
     }
 }

@@ -18,7 +18,7 @@ namespace VelteLix
         public Unit additionalUnit(string name)
         {
             // Named overload: the name goes with string code 0 and a single Unit comes back.
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "additionalUnit", new object[] {0, name});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "additionalUnit", new object[] {(int)VelteLix.Engine.APIConstants.PLString, name});
         }
         
         public UnitList baseUnit()
@@ -28,7 +28,7 @@ namespace VelteLix
         
         public Unit baseUnit(string name)
         {
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "baseUnit", new object[] {0, name});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "baseUnit", new object[] {(int)VelteLix.Engine.APIConstants.PLString, name});
         }
         
         public UnitList derivedUnit()
@@ -38,7 +38,7 @@ namespace VelteLix
         
         public Unit derivedUnit(string name)
         {
-            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "derivedUnit", new object[] {0, name});
+            return (Unit)VelteLix.Engine.APIEngine.RunMethod(this, "derivedUnit", new object[] {(int)VelteLix.Engine.APIConstants.PLString, name});
         }
     }
 }

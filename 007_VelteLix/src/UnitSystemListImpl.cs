@@ -17,7 +17,7 @@ namespace VelteLix
         public UnitSystem create(string name)
         {
             // Only a name is sent, with code 0; the new system comes back from the engine.
-            return (UnitSystem)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {0, name});
+            return (UnitSystem)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {(int)VelteLix.Engine.APIConstants.PLString, name});
         }
     }
 }

@@ -29,7 +29,7 @@ namespace VelteLix
         public HideGeom hideEntities(string tag)
         {
             // The tag goes with string code 0.
-            return (HideGeom)VelteLix.Engine.APIEngine.RunMethod(this, "hideEntities", new object[] {0, tag});
+            return (HideGeom)VelteLix.Engine.APIEngine.RunMethod(this, "hideEntities", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag});
         }
         
         public HideMeshList hideMesh()
@@ -39,7 +39,7 @@ namespace VelteLix
         
         public HideMesh hideMesh(string tag)
         {
-            return (HideMesh)VelteLix.Engine.APIEngine.RunMethod(this, "hideMesh", new object[] {0, tag});
+            return (HideMesh)VelteLix.Engine.APIEngine.RunMethod(this, "hideMesh", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag});
         }
         
         public HideDrawList hideObjects()
@@ -49,7 +49,7 @@ namespace VelteLix
         
         public HideDraw hideObjects(string tag)
         {
-            return (HideDraw)VelteLix.Engine.APIEngine.RunMethod(this, "hideObjects", new object[] {0, tag});
+            return (HideDraw)VelteLix.Engine.APIEngine.RunMethod(this, "hideObjects", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag});
         }
         
         public ViewFeatureList light()
@@ -60,7 +60,7 @@ namespace VelteLix
         
         public ViewFeature light(string tag)
         {
-            return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "light", new object[] {0, tag});
+            return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "light", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag});
         }
     }
 }

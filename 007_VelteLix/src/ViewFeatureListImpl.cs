@@ -12,13 +12,13 @@ namespace VelteLix
         public ViewFeature create(string tag, string type)
         {
             // Tag and type are both string code 0.
-            return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {0, tag, 0, type});
+            return (ViewFeature)VelteLix.Engine.APIEngine.RunMethod(this, "create", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, type});
         }
         
         public void move(string tag, int newPosition)
         {
             // The new position goes with int code 5.
-            VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[] {0, tag, 5, newPosition});
+            VelteLix.Engine.APIEngine.RunMethod(this, "move", new object[] {(int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLInt, newPosition});
         }
     }
 }

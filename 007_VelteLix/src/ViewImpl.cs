@@ -22,12 +22,12 @@ namespace VelteLix
         /// The tag goes with type code 0 as a string; the same holds for hideMesh, hideObjects and
         /// light.
         /// </summary>
-        public HideGeom hideEntities (string tag) => (HideGeom)APIEngine.RunMethod (this, "hideEntities", 0, tag);
+        public HideGeom hideEntities (string tag) => (HideGeom)APIEngine.RunMethod (this, "hideEntities", (int)APIConstants.PLString, tag);
         public HideMeshList hideMesh () => (HideMeshList)APIEngine.RunMethod (this, "hideMesh");
-        public HideMesh hideMesh (string tag) => (HideMesh)APIEngine.RunMethod (this, "hideMesh", 0, tag);
+        public HideMesh hideMesh (string tag) => (HideMesh)APIEngine.RunMethod (this, "hideMesh", (int)APIConstants.PLString, tag);
         public HideDrawList hideObjects () => (HideDrawList)APIEngine.RunMethod (this, "hideObjects");
-        public HideDraw hideObjects (string tag) => (HideDraw)APIEngine.RunMethod (this, "hideObjects", 0, tag);
+        public HideDraw hideObjects (string tag) => (HideDraw)APIEngine.RunMethod (this, "hideObjects", (int)APIConstants.PLString, tag);
         public ViewFeatureList light () => (ViewFeatureList)APIEngine.RunMethod (this, "light");
-        public ViewFeature light (string tag) => (ViewFeature)APIEngine.RunMethod (this, "light", 0, tag);
+        public ViewFeature light (string tag) => (ViewFeature)APIEngine.RunMethod (this, "light", (int)APIConstants.PLString, tag);
     }
 }

@@ -17,7 +17,7 @@ namespace VelteLix
         public Weak condition(string condition)
         {
             // The condition string goes with code 0.
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "condition", new object[] {0, condition});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "condition", new object[] {(int)VelteLix.Engine.APIConstants.PLString, condition});
         }
         
         public string[] intRule()
@@ -28,18 +28,18 @@ namespace VelteLix
         public Weak intRule(string irule)
         {
             // Single rule with string code 0; the array overload below uses code 1.
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "intRule", new object[] {0, irule});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "intRule", new object[] {(int)VelteLix.Engine.APIConstants.PLString, irule});
         }
         
         public Weak intRule(string[] irlist)
         {
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "intRule", new object[] {1, irlist});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "intRule", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, irlist});
         }
         
         public Weak intRule(int pos, string irule)
         {
             // Arguments are position (code 5) then rule (code 0), setting one entry by index.
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "intRule", new object[] {5, pos, 0, irule});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "intRule", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, pos, (int)VelteLix.Engine.APIConstants.PLString, irule});
         }
         
         public XDLocalSelection selection()
@@ -55,19 +55,19 @@ namespace VelteLix
         
         public Weak weak(string wname)
         {
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "weak", new object[] {0, wname});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "weak", new object[] {(int)VelteLix.Engine.APIConstants.PLString, wname});
         }
         
         public Weak weak(string[] wlist)
         {
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "weak", new object[] {1, wlist});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "weak", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, wlist});
         }
         
         public Weak weak(int pow, string wexpr)
         {
             // Although named pow, it is sent with int code 5 and the expression with code 0, the
             // same shape as intRule(pos, irule).
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "weak", new object[] {5, pow, 0, wexpr});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "weak", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, pow, (int)VelteLix.Engine.APIConstants.PLString, wexpr});
         }
         
         public string[] xdIntRule()
@@ -78,18 +78,18 @@ namespace VelteLix
         public Weak xdIntRule(string irule)
         {
             // Same overload set as intRule, under a separate engine name.
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "xdIntRule", new object[] {0, irule});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "xdIntRule", new object[] {(int)VelteLix.Engine.APIConstants.PLString, irule});
         }
         
         public Weak xdIntRule(string[] irlist)
         {
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "xdIntRule", new object[] {1, irlist});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "xdIntRule", new object[] {(int)VelteLix.Engine.APIConstants.PLStringVector, irlist});
         }
         
         public Weak xdIntRule(int pos, string irule)
         {
             // Position with int code 5, then rule with string code 0.
-            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "xdIntRule", new object[] {5, pos, 0, irule});
+            return (Weak)VelteLix.Engine.APIEngine.RunMethod(this, "xdIntRule", new object[] {(int)VelteLix.Engine.APIConstants.PLInt, pos, (int)VelteLix.Engine.APIConstants.PLString, irule});
         }
     }
 }

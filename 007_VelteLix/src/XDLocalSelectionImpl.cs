@@ -17,7 +17,7 @@ namespace VelteLix
         public XDLocalSelection extraDim(string attachDimTag)
         {
             // Setter returns this selection type so calls can be chained.
-            return (XDLocalSelection)VelteLix.Engine.APIEngine.RunMethod(this, "extraDim", new object[] {0, attachDimTag});
+            return (XDLocalSelection)VelteLix.Engine.APIEngine.RunMethod(this, "extraDim", new object[] {(int)VelteLix.Engine.APIConstants.PLString, attachDimTag});
         }
         
         public string[] extraDimSel()
@@ -28,7 +28,7 @@ namespace VelteLix
         public LocalSelection extraDimSel(string xdgeomtag)
         {
             // Returns the base LocalSelection type, not XDLocalSelection.
-            return (LocalSelection)VelteLix.Engine.APIEngine.RunMethod(this, "extraDimSel", new object[] {0, xdgeomtag});
+            return (LocalSelection)VelteLix.Engine.APIEngine.RunMethod(this, "extraDimSel", new object[] {(int)VelteLix.Engine.APIConstants.PLString, xdgeomtag});
         }
     }
 }

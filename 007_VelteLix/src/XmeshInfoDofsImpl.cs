@@ -19,7 +19,7 @@ namespace VelteLix
         public double[][] coords(string xdGeomTag)
         {
             // The geometry tag goes with string code 0 to choose the coordinates.
-            return (double[][])VelteLix.Engine.APIEngine.RunMethod(this, "coords", new object[] {0, xdGeomTag});
+            return (double[][])VelteLix.Engine.APIEngine.RunMethod(this, "coords", new object[] {(int)VelteLix.Engine.APIConstants.PLString, xdGeomTag});
         }
         
         public string[] dofNames()

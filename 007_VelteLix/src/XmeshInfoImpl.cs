@@ -27,14 +27,14 @@ namespace VelteLix
 		{
 			// Arguments are sent as tag-value pairs; tag 0 marks a string, so the array always
 			// alternates tag then value.
-			return (XmeshInfoElements)APIEngine.RunMethod(this, "elements", new Object[] { 0, meshType });
+			return (XmeshInfoElements)APIEngine.RunMethod(this, "elements", new Object[] { (int)APIConstants.PLString, meshType });
 		}
 
 		public XmeshInfoElements elements(string meshType, string geomTag)
 		{
 			// Same pairing as the one-argument overload: two strings give four entries, 0 meshType
 			// 0 geomTag.
-			return (XmeshInfoElements)APIEngine.RunMethod(this, "elements", new Object[] { 0, meshType, 0, geomTag });
+			return (XmeshInfoElements)APIEngine.RunMethod(this, "elements", new Object[] { (int)APIConstants.PLString, meshType, (int)APIConstants.PLString, geomTag });
 		}
 
 		public int[] fieldNDofs()
@@ -66,7 +66,7 @@ namespace VelteLix
 		{
 			// The overload with a geometry tag asks the engine to narrow the result; the
 			// parameterless form sends no argument array at all.
-			return (string[])APIEngine.RunMethod(this, "meshTypes", new Object[] { 0, geomTag });
+			return (string[])APIEngine.RunMethod(this, "meshTypes", new Object[] { (int)APIConstants.PLString, geomTag });
 		}
 
 		public int nDofs()
@@ -82,7 +82,7 @@ namespace VelteLix
 
 		public XmeshInfoNodes nodes(string geomTag)
 		{
-			return (XmeshInfoNodes)APIEngine.RunMethod(this, "nodes", new Object[] { 0, geomTag });
+			return (XmeshInfoNodes)APIEngine.RunMethod(this, "nodes", new Object[] { (int)APIConstants.PLString, geomTag });
 		}
 
 

@@ -13,7 +13,7 @@ namespace VelteLix.ApplicationPkg
         { }
 
     public AppFeature create(string tag, string oper) {
-      	return (AppFeature) APIEngine.RunMethod(this, "create", new Object[]{0, tag, 0, oper});
+      	return (AppFeature) APIEngine.RunMethod(this, "create", new Object[]{(int)APIConstants.PLString, tag, (int)APIConstants.PLString, oper});
     }
 
     public AppFeatureList feature() {
@@ -21,14 +21,14 @@ namespace VelteLix.ApplicationPkg
     }
 
     public AppFeature feature(string tag) {
-      	return (AppFeature) APIEngine.RunMethod(this, "feature", new Object[]{0, tag});
+      	return (AppFeature) APIEngine.RunMethod(this, "feature", new Object[]{(int)APIConstants.PLString, tag});
     }
 
     /// <summary>
     /// The reply is discarded, so any result from the action is not returned.
     /// </summary>
     public void run(string action) {
-      	APIEngine.RunMethod(this, "run", new Object[]{0, action});
+      	APIEngine.RunMethod(this, "run", new Object[]{(int)APIConstants.PLString, action});
     }
     }
 }

@@ -17,7 +17,7 @@ namespace VelteLix.ApplicationPkg
       public AppFeature create(string tag, string oper)
       {
           return (AppFeature)VelteLix.Engine.APIEngine.
-              RunMethod(this, "create", 0, tag, 0, oper);
+              RunMethod(this, "create", (int)VelteLix.Engine.APIConstants.PLString, tag, (int)VelteLix.Engine.APIConstants.PLString, oper);
 		}
   }
 }

@@ -22,12 +22,12 @@ namespace VelteLix.PhysicsPkg
 		{
 			// Only two string pairs are sent here, so the engine call differs from the base
 			// three-string create.
-			return (MultiphysicsCoupling)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature });
+			return (MultiphysicsCoupling)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature });
 		}
 
 		public MultiphysicsCoupling create(string tag, string feature, int dim)
 		{
-			return (MultiphysicsCoupling)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature, 5, dim });
+			return (MultiphysicsCoupling)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature, (int)APIConstants.PLInt, dim });
 		}
 
 

@@ -25,50 +25,50 @@ namespace VelteLix.PhysicsPkg
 
 		public string[][] getInfoTable(string id)
 		{
-			return (string[][])APIEngine.RunMethod(this, "getInfoTable", new Object[] { 0, id });
+			return (string[][])APIEngine.RunMethod(this, "getInfoTable", new Object[] { (int)APIConstants.PLString, id });
 		}
 
 		public string[][] getInfoTable(string id, params string[] options)
 		{
 			// Tag 1 marks a string array; options travel as one array value, so an empty params
 			// call still sends the pair 1 with an empty array.
-			return (string[][])APIEngine.RunMethod(this, "getInfoTable", new Object[] { 0, id, 1, options });
+			return (string[][])APIEngine.RunMethod(this, "getInfoTable", new Object[] { (int)APIConstants.PLString, id, (int)APIConstants.PLStringVector, options });
 		}
 
 		public string[] getStringArray(string name)
 		{
-			return (string[])APIEngine.RunMethod(this, "getStringArray", new Object[] { 0, name });
+			return (string[])APIEngine.RunMethod(this, "getStringArray", new Object[] { (int)APIConstants.PLString, name });
 		}
 
 		public string[] getStringArray(string name, int sdim)
 		{
 			// sdim travels as an int pair, tag 5, between the name and any later arguments.
-			return (string[])APIEngine.RunMethod(this, "getStringArray", new Object[] { 0, name, 5, sdim });
+			return (string[])APIEngine.RunMethod(this, "getStringArray", new Object[] { (int)APIConstants.PLString, name, (int)APIConstants.PLInt, sdim });
 		}
 
 		public bool isLocked(string name)
 		{
 			// Unboxing to bool throws if the engine returns anything other than a boxed bool.
-			return (bool)APIEngine.RunMethod(this, "isLocked", new Object[] { 0, name });
+			return (bool)APIEngine.RunMethod(this, "isLocked", new Object[] { (int)APIConstants.PLString, name });
 		}
 
 		public string removeLock(string name)
 		{
-			return (string)APIEngine.RunMethod(this, "removeLock", new Object[] { 0, name });
+			return (string)APIEngine.RunMethod(this, "removeLock", new Object[] { (int)APIConstants.PLString, name });
 		}
 
 		public FeatureInfo set(string name, string[] expr)
 		{
 			// Returns this same feature type so calls can be chained; expr goes as a single
 			// string-array pair.
-			return (FeatureInfo)APIEngine.RunMethod(this, "set", new Object[] { 0, name, 1, expr });
+			return (FeatureInfo)APIEngine.RunMethod(this, "set", new Object[] { (int)APIConstants.PLString, name, (int)APIConstants.PLStringVector, expr });
 		}
 
 		public FeatureInfo set(string name, int sdim, string[] expr)
 		{
 			// Argument order on the wire is name, then sdim, then expr, matching the parameter
 			// order.
-			return (FeatureInfo)APIEngine.RunMethod(this, "set", new Object[] { 0, name, 5, sdim, 1, expr });
+			return (FeatureInfo)APIEngine.RunMethod(this, "set", new Object[] { (int)APIConstants.PLString, name, (int)APIConstants.PLInt, sdim, (int)APIConstants.PLStringVector, expr });
 		}
 
 

@@ -26,7 +26,7 @@ namespace VelteLix.PhysicsPkg
 		{
 			// The tag is sent as a string pair; lookup and any missing-tag error happen in the
 			// engine.
-			return (FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new Object[] { 0, tag });
+			return (FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new Object[] { (int)APIConstants.PLString, tag });
 		}
 
 

@@ -20,13 +20,13 @@ namespace VelteLix.PhysicsPkg
 
 		public PhysicsFeature create(string tag, string feature)
 		{
-			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature });
 		}
 
 		public PhysicsFeature create(string tag, string feature, int dim)
 		{
 			// dim follows the two strings as an int pair, 5 then dim.
-			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature, 5, dim });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature, (int)APIConstants.PLInt, dim });
 		}
 
 		public void discardData()
@@ -42,7 +42,7 @@ namespace VelteLix.PhysicsPkg
 
 		public PhysicsFeature feature(string tag)
 		{
-			return (PhysicsFeature)APIEngine.RunMethod(this, "feature", new Object[] { 0, tag });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "feature", new Object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public FeatureInfoList featureInfo()
@@ -52,7 +52,7 @@ namespace VelteLix.PhysicsPkg
 
 		public FeatureInfo featureInfo(string tag)
 		{
-			return (FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new Object[] { 0, tag });
+			return (FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new Object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public string getType()

@@ -19,18 +19,18 @@ namespace VelteLix.PhysicsPkg
 
 		public PhysicsFeature create(string tag, string feature)
 		{
-			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature });
 		}
 
 		public PhysicsFeature create(string tag, string feature, int dim)
 		{
-			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature, 5, dim });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature, (int)APIConstants.PLInt, dim });
 		}
 
 		public void move(string tag, int newPosition)
 		{
 			// Wire form is 0, tag, 5, newPosition; position validity is left to the engine.
-			APIEngine.RunMethod(this, "move", new Object[] { 0, tag, 5, newPosition });
+			APIEngine.RunMethod(this, "move", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLInt, newPosition });
 		}
 
 

@@ -27,14 +27,14 @@ namespace VelteLix.PhysicsPkg
 		{
 			// The whole names array goes as one tag-1 pair, replacing component names in a single
 			// call.
-			return (PhysicsField)APIEngine.RunMethod(this, "component", new Object[] { 1, names });
+			return (PhysicsField)APIEngine.RunMethod(this, "component", new Object[] { (int)APIConstants.PLStringVector, names });
 		}
 
 		public PhysicsField component(int pos, string name)
 		{
 			// Here the int comes first, so the pairs are 5, pos then 0, name, unlike the other
 			// overloads.
-			return (PhysicsField)APIEngine.RunMethod(this, "component", new Object[] { 5, pos, 0, name });
+			return (PhysicsField)APIEngine.RunMethod(this, "component", new Object[] { (int)APIConstants.PLInt, pos, (int)APIConstants.PLString, name });
 		}
 
 		public string field()
@@ -45,7 +45,7 @@ namespace VelteLix.PhysicsPkg
 		public PhysicsField field(string name)
 		{
 			// Returns the field itself so setters can be chained.
-			return (PhysicsField)APIEngine.RunMethod(this, "field", new Object[] { 0, name });
+			return (PhysicsField)APIEngine.RunMethod(this, "field", new Object[] { (int)APIConstants.PLString, name });
 		}
 
 

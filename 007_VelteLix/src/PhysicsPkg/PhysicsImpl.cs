@@ -19,14 +19,14 @@ namespace VelteLix.PhysicsPkg
 
 		public PhysicsFeature create(string tag, string feature)
 		{
-			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature });
 		}
 
 		public PhysicsFeature create(string tag, string feature, int dim)
 		{
 			// dim is an int pair, tag 5, after the two string pairs; without it the engine picks
 			// its own default.
-			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { 0, tag, 0, feature, 5, dim });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "create", new Object[] { (int)APIConstants.PLString, tag, (int)APIConstants.PLString, feature, (int)APIConstants.PLInt, dim });
 		}
 
 		public Diagram diagram()
@@ -43,7 +43,7 @@ namespace VelteLix.PhysicsPkg
 
 		public PhysicsFeature feature(string tag)
 		{
-			return (PhysicsFeature)APIEngine.RunMethod(this, "feature", new Object[] { 0, tag });
+			return (PhysicsFeature)APIEngine.RunMethod(this, "feature", new Object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public FeatureInfoList featureInfo()
@@ -53,7 +53,7 @@ namespace VelteLix.PhysicsPkg
 
 		public FeatureInfo featureInfo(string tag)
 		{
-			return (FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new Object[] { 0, tag });
+			return (FeatureInfo)APIEngine.RunMethod(this, "featureInfo", new Object[] { (int)APIConstants.PLString, tag });
 		}
 
 		public PhysicsFieldList field()
@@ -65,7 +65,7 @@ namespace VelteLix.PhysicsPkg
 		{
 			// The parameter name matches the method name, but the value is passed as a plain
 			// string pair.
-			return (PhysicsField)APIEngine.RunMethod(this, "field", new Object[] { 0, field });
+			return (PhysicsField)APIEngine.RunMethod(this, "field", new Object[] { (int)APIConstants.PLString, field });
 		}
 
 		public string geom()
@@ -86,7 +86,7 @@ namespace VelteLix.PhysicsPkg
 		public PhysicsProp prop(string propname)
 		{
 			// Single property lookup by name; the parameterless prop returns the whole list.
-			return (PhysicsProp)APIEngine.RunMethod(this, "prop", new Object[] { 0, propname });
+			return (PhysicsProp)APIEngine.RunMethod(this, "prop", new Object[] { (int)APIConstants.PLString, propname });
 		}
 
 

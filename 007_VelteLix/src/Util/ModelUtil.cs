@@ -28,7 +28,7 @@ namespace VelteLix.Util
         {
             // Arguments to RunUtil come in pairs of a type code and a value; 0 is used for strings
             // in this file.
-            return (Model)APIEngine.RunUtil("create", 0, tag);
+            return (Model)APIEngine.RunUtil("create", (int)APIConstants.PLString, tag);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void remove(string tag)
         {
-            APIEngine.RunUtil("remove", 0, tag);
+            APIEngine.RunUtil("remove", (int)APIConstants.PLString, tag);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace VelteLix.Util
         public static string getEntityPath(PrimitiveModelEntity entity, string divider)
         {
             // The entity is passed with type code 1000, the model entity code of the serializer.
-            return (String)APIEngine.RunUtil("getEntityPath", 1000, entity, 0, divider);
+            return (String)APIEngine.RunUtil("getEntityPath", PrimitiveDataTypeSerializer.PRIMITIVE_MODEL_ENTITY, entity, (int)APIConstants.PLString, divider);
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace VelteLix.Util
         /// </summary>
         public static Model model(string tag)
         {
-            return (Model)APIEngine.RunUtil("model", 0, tag);
+            return (Model)APIEngine.RunUtil("model", (int)APIConstants.PLString, tag);
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace VelteLix.Util
         /// </summary>
         public static Model load(string tag, String filename)
         {
-            return (Model)APIEngine.RunUtil("load", 0, tag, 0, filename);
+            return (Model)APIEngine.RunUtil("load", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, filename);
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace VelteLix.Util
         /// </summary>
         public static Model loadProtected(string tag, string filename, string password)
         {
-            return (Model)APIEngine.RunUtil("loadProtected", 0, tag, 0, filename, 0, password);
+            return (Model)APIEngine.RunUtil("loadProtected", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, filename, (int)APIConstants.PLString, password);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace VelteLix.Util
         /// </summary>
         public static Model loadCopy(string tag, String filename)
         {
-            return (Model)APIEngine.RunUtil("loadCopy", 0, tag, 0, filename);
+            return (Model)APIEngine.RunUtil("loadCopy", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, filename);
         }
 
         /// <summary>
@@ -173,7 +173,7 @@ namespace VelteLix.Util
         /// </summary>
         public static Model loadRecovery(string tag, String foldername)
         {
-            return (Model)APIEngine.RunUtil("loadRecovery", 0, tag, 0, foldername);
+            return (Model)APIEngine.RunUtil("loadRecovery", (int)APIConstants.PLString, tag, (int)APIConstants.PLString, foldername);
         }
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void closeWindow(string tag)
         {
-            APIEngine.RunUtil("closeWindow", 0, tag);
+            APIEngine.RunUtil("closeWindow", (int)APIConstants.PLString, tag);
         }
 
         /// <summary>
@@ -435,7 +435,7 @@ namespace VelteLix.Util
         public static bool showProgress(bool progress)
         {
             // Type code 3 is used for the boolean argument.
-            bool supported = (bool)APIEngine.RunUtil("showProgress", 3, progress);
+            bool supported = (bool)APIEngine.RunUtil("showProgress", (int)APIConstants.PLBoolean, progress);
             // When the server reports no support, a message is printed and false returned instead
             // of throwing.
             if (!supported)
@@ -453,7 +453,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void showProgress(string fileName)
         {
-            APIEngine.RunUtil("showProgress", 0, fileName);
+            APIEngine.RunUtil("showProgress", (int)APIConstants.PLString, fileName);
         }
 
         /// <summary>
@@ -464,7 +464,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void setOpenGeometryKernel(string openKernel)
         {
-            APIEngine.RunUtil("setOpenGeometryKernel", 0, openKernel);
+            APIEngine.RunUtil("setOpenGeometryKernel", (int)APIConstants.PLString, openKernel);
         }
 
         /// <summary>
@@ -483,7 +483,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void setDefaultGeometryKernel(string defaultKernel)
         {
-            APIEngine.RunUtil("setDefaultGeometryKernel", 0, defaultKernel);
+            APIEngine.RunUtil("setDefaultGeometryKernel", (int)APIConstants.PLString, defaultKernel);
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace VelteLix.Util
         /// </summary>
         public static string getPreference(string prefName)
         {
-            return (string)APIEngine.RunUtil("getPreference", 0, prefName);
+            return (string)APIEngine.RunUtil("getPreference", (int)APIConstants.PLString, prefName);
         }
 
         /// <summary>
@@ -545,7 +545,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void setPreference(string prefName, string value)
         {
-            APIEngine.RunUtil("setPreference", 0, prefName, 0, value);
+            APIEngine.RunUtil("setPreference", (int)APIConstants.PLString, prefName, (int)APIConstants.PLString, value);
         }
 
         /// <summary>
@@ -561,7 +561,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void serverDisplay(string message)
         {
-            APIEngine.RunUtil("serverDisplay", 0, message);
+            APIEngine.RunUtil("serverDisplay", (int)APIConstants.PLString, message);
         }
 
         /// <summary>
@@ -569,7 +569,7 @@ namespace VelteLix.Util
         /// </summary>
         public static void serverLog(string message)
         {
-            APIEngine.RunUtil("serverLog", 0, message);
+            APIEngine.RunUtil("serverLog", (int)APIConstants.PLString, message);
         }
 
         public static bool hasProduct(params string[] product)
