@@ -35,7 +35,7 @@ namespace Tests.Inventor
         }
 
         [Fact]
-        public void SaveAsCopyMovesTheListToTheCopy()
+        public void SaveAsCopyCopiesTheListToTheCopy()
         {
             Open("Bracket.ipt");
             Run("parameters:d1");
@@ -44,7 +44,7 @@ namespace Tests.Inventor
 
             var handler = InventorHost.Program.Service(App) as Rennetor.CadInterface.BidirectionalHandler;
             Assert.Equal(new[] { "d1" }, handler.ParameterUi.ParameterHandler.RetrieveParameterList(File("Copy.ipt")));
-            Assert.Empty(handler.ParameterUi.ParameterHandler.RetrieveParameterList(File("Bracket.ipt")));
+            Assert.Equal(new[] { "d1" }, handler.ParameterUi.ParameterHandler.RetrieveParameterList(File("Bracket.ipt")));
         }
 
         [Fact]

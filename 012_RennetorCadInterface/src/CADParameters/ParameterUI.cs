@@ -373,12 +373,11 @@ namespace Rennetor.CadInterface.CADParameters
                     else if (BeforeOrAfter == EventTimingEnum.kAfter)
                     {
                         string newFileName = (string) Context.Value["SaveCopyAsFileName"];
-                        // The list moves to the new name: it is copied, then the entry under the
-                        // old name is cleared. Nothing happens when the names match.
+                        // The copy gets the list too; the document stays open under its old name
+                        // and keeps its own. Nothing happens when the names match.
                         if (doc.FullFileName != newFileName)
                         {
                             this._ParameterHandler.CopyParameterList(this._oldActiveDocPathFileName, newFileName);
-                            this._ParameterHandler.ClearParameterList(this._oldActiveDocPathFileName);
                         }
                     }
                 }
