@@ -542,7 +542,7 @@ namespace RENNETOR.LiveLink.Revit.GeometryHandling
                 // Add the simplified elements to the element to export
                 var simplifiedAssocInfos = new List<ElementAssocInfo>();
                 simplifiedAssocInfos.AddRange(compiler.SimplifiedElements.Select(id => new ElementAssocInfo(document.GetElement(id))));
-                foreach (var eai in elementAssocInfos)
+                foreach (var eai in simplifiedAssocInfos)
                 {
                     if (eai.IsSymbolGeoemtetry)
                     {
