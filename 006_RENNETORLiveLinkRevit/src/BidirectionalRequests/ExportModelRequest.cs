@@ -205,6 +205,7 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
                 catch (Exception ex)
                 {
                     Logger.LogException(ex);
+                    this.LastError = ex.Message;
                     return;
                 }
 
@@ -301,6 +302,12 @@ namespace RENNETOR.LiveLink.Revit.BidirectionalRequests
                                 View view = new FilteredElementCollector(doc)
                                     .OfClass(typeof(View))
                                     .Cast<View>().Where(v => v.Name == viewInfo.Name).FirstOrDefault();
+                                if (null == view)
+                                {
+                                    this.LastError = "Cannot_find_the_selected_3D_view";
+                                    continue;
+                                }
+
                                 // Work is done on a duplicate so the user's view is not altered;
                                 // the duplicate is recorded for deletion.
                                 ElementId duplicatedViewId = view.Duplicate(ViewDuplicateOption.Duplicate);
