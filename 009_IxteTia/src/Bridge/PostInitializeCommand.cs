@@ -15,7 +15,7 @@ namespace IxteTia.Bridge {
         /// </summary>
         /// <param name="mainWindow">Main window</param>
         /// <param name="allowInitialModelWizard">allowInitialModelWizard</param>
-        public PostInitializeCommand(MainWindow mainWindow, bool allowInitialModelWizard) : base(BridgeCommand.CommandType.DESKTOP_TAG) {
+        public PostInitializeCommand(MainWindow mainWindow, bool allowInitialModelWizard) : base(BridgeCommand.CommandType.POST_INITIALIZE) {
             // Built on the basic post-initialize command, not the main window command, so only the
             // window's Tag ties it to this desktop.
             AddParameter("DesktopTag", mainWindow.Tag);
