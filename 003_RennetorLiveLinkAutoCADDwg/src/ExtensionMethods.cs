@@ -39,12 +39,15 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                }, null);
             }
             catch(System.Exception) {
+                // As in UsingTransaction, only AutoCAD runtime exceptions end in the abort above;
+                // any other failure reaches the caller.
+                throw;
             }
         }
 
         /// <summary>
         /// Same commit-or-abort pattern without the document lock or thread marshalling, so it runs
-        /// on the caller's thread and any exception other than an AutoCAD runtime exception reaches
+        /// on the caller's thread; any exception other than an AutoCAD runtime exception reaches
         /// the caller.
         /// </summary>
         public static void UsingTransaction(this Database database, Action<Transaction> action)

@@ -26,6 +26,8 @@ namespace Tests.AutoCAD
             Assert.Equal(new[] { "width", "Millimeters", "25" }, Bridge.getParameterInfo(null, ref warning));
             Assert.Equal(1, Bridge.setEquations(1, new[] { "width" }, new[] { "30.5" }));
             Assert.Equal(new[] { "width", "Millimeters", "30.5" }, Bridge.getParameterInfo(new[] { "width" }, ref warning));
+            // A value that is no number is not taken for set.
+            Assert.Throws<System.FormatException>(() => Bridge.setEquations(1, new[] { "width" }, new[] { "12+3" }));
             Assert.Equal("", warning);
 
             Assert.Empty(Bridge.getParameterInfo(new[] { "depth" }, ref warning));
