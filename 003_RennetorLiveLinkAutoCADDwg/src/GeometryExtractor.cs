@@ -223,21 +223,21 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
 
             // Only the geometry export colours sub-entities, so it queues an UNDO of one step to
             // roll back those colour changes in the drawing. The timer delay lets the command run
-            // after this call has returned.
+            // after this call has returned; the exported document is handed to the timer.
             if (!objectTypeCurve)
             {
-                _Timer = new System.Threading.Timer(ComputeBoundOperation, null, UNDO_DELAY, -1);
+                _Timer = new System.Threading.Timer(ComputeBoundOperation, Active.ActiveDocument, UNDO_DELAY, -1);
             }
             return _GeometryFiles;
         }
 
         static void ComputeBoundOperation(object state)
         {
-            Document doc = Active.ActiveDocument;
+            Document doc = (Document)state;
 
-            // Sends the UNDO command to the active document on the timer's thread and does not
-            // wait for it to finish.
-            doc.SendStringToExecute("UNDO\n1\n", false, false, false);
+            // Sends the UNDO command to the exported document on AutoCAD's main thread and does
+            // not wait for it to finish.
+            Active.SyncContext.Send(o => doc.SendStringToExecute("UNDO\n1\n", false, false, false), null);
         }
 
         public void ExportBody(Database database, ObjectId objectid, int blockReferenceLevel, Matrix3d transform, string handle, string folder, Dictionary<string, string> blockMaterialName, string blockLayerName, string txtFile, StreamWriter streamWriter, bool assocFaces, bool assocEdges, bool assocVertices, bool objectTypeSolid, bool objectTypeSurface, bool objectTypeCurve, bool objectTypePoint)

@@ -20,8 +20,12 @@ namespace Tests.AutoCAD
         public void GeometryExportWritesASatAndATxtPerVisibleBodyAndQueuesTheUndo()
         {
             Document document = ActiveDocument;
+            string other = Path.Combine(Folder, "other.dwg");
+            new Database(true, true).SaveAs(other, DwgVersion.Current);
             Bridge.setObjectTypeFilter(12);
             List<string> files = Bridge.exportModel2(SimulationPath("assoc.txt"));
+            // A drawing opened right after the export is not undone.
+            Bridge.openModel(other);
 
             // The box, the surface and the box inside the block; the box on the layer that is off
             // is left out.
@@ -29,6 +33,7 @@ namespace Tests.AutoCAD
             Assert.Equal(3, files.Count(f => f.EndsWith(".txt")));
             Assert.All(files, f => Assert.True(File.Exists(f), f));
             Assert.Equal(new[] { "UNDO\n1\n" }, WaitForCommandLine(document));
+            Assert.Empty(ActiveDocument.CommandLine);
 
             string box = File.ReadAllText(files.First(f => f.EndsWith("_0.txt")));
             Assert.Contains("LengthUnit: Millimeters", box);
