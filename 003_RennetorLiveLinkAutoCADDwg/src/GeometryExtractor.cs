@@ -985,7 +985,8 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                 {
                     // Surfaces use indexed colours, not RGB. The first face gets index 2 because
                     // the counter is raised before use. Index values must stay within the
-                    // colour-index range, so surfaces with many faces run past the valid indices.
+                    // colour-index range, so after 255 the counter starts again at 2 and surfaces
+                    // with many faces reuse colours.
                     short colourIndex;
                     colourIndex = 1;
 
@@ -995,7 +996,7 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                         {
                             // Any error while setting the colour is swallowed, so that face simply
                             // keeps its old colour.
-                            colourIndex++;
+                            colourIndex = (short)((colourIndex - 1) % 254 + 2);
                             Autodesk.AutoCAD.Colors.Color newColour = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByColor, colourIndex);
                         surface.SetSubentityColor(x, newColour);
                         }
@@ -1006,7 +1007,7 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                     colourIndex = 1;
                     allSubEntityEdgeIds.ToList().ForEach(y =>
                     {
-                            colourIndex++;
+                            colourIndex = (short)((colourIndex - 1) % 254 + 2);
                             Autodesk.AutoCAD.Colors.Color newColour = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByColor, colourIndex);
                         surface.SetSubentityColor(y, newColour);
                     });
