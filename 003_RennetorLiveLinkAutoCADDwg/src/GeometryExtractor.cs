@@ -648,16 +648,15 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                     }
                 }
                 // First visit: record persistent ids for the chosen sub-entity kinds. An entry
-                // that exists but is empty is left alone and is never filled.
+                // that exists but is empty (no kinds were chosen before) is filled now.
                 if (!hasDwgFilers)
                 {
-                    if (faceEdgeVertexDwgFilerList[_Database.Filename].ContainsKey(entityObject.Handle.Value))
+                    // The entry is added before any filer, so an entity with no chosen kinds
+                    // keeps an empty entry.
+                    if (!faceEdgeVertexDwgFilerList[_Database.Filename].ContainsKey(entityObject.Handle.Value))
                     {
-                        return;
+                        faceEdgeVertexDwgFilerList[_Database.Filename].Add(entityObject.Handle.Value, new Dictionary<Filer, IntPtr>());
                     }
-                    // The entry is added before any filer, so a later call on an entity with no
-                    // chosen kinds stops early here.
-                    faceEdgeVertexDwgFilerList[_Database.Filename].Add(entityObject.Handle.Value, new Dictionary<Filer, IntPtr>());
                     if (allSubEntityFaceIds != null)
                     {
                         if (assocFaces)

@@ -149,6 +149,9 @@ namespace Tests.AutoCAD
         public void AssocFlagsChooseTheKindsOfSubentitiesThatGetPersistentIds()
         {
             var box = ModelSpaceEntity<Solid3d>(s => s.Layer == "Parts");
+            Bridge.setAssocFlags(0);
+            Bridge.exportModel2(SimulationPath("assoc.txt"));
+            Assert.Empty(PersistentIds(box));
             Bridge.setAssocFlags(3);
             Bridge.exportModel2(SimulationPath("assoc.txt"));
             Assert.Equal(12 + 8, PersistentIds(box).Count);
