@@ -82,9 +82,9 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                 _AddedMaterialSelections = new Dictionary<string, List<int>>();
                 bool containsGeometry = false;
                 geometryfiles = ExportGeometry(txtFilePath, out containsGeometry, assocFaces, assocEdges, assocVertices, objectTypeSolid, objectTypeSurface, objectTypeCurve, objectTypePoint);
-                // In selection mode the drawing is saved with SaveAs into the temp folder, next to
-                // the selection txt file. Both paths are returned only when the drawing had
-                // objects.
+                // In selection mode a copy of the drawing is saved into the temp folder, next to
+                // the selection txt file; the drawing keeps its own file name. Both paths are
+                // returned only when the drawing had objects.
                 if (objectTypeCurve)
                 {
                     if (containsGeometry)
@@ -92,7 +92,8 @@ namespace Rennetor.LiveLink.AutoCAD.Dwg
                         ((List<string>)geometryfiles).Add(saveToDwgFilePath);
                         ((List<string>)geometryfiles).Add(txtFilePath);
 
-                        _Database.SaveAs(saveToDwgFilePath, DwgVersion.Current);
+                        using (Database copy = _Database.Wblock())
+                            copy.SaveAs(saveToDwgFilePath, DwgVersion.Current);
                     }
                 }
 

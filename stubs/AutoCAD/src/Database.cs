@@ -60,7 +60,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
     }
 
     [Serializable]
-    public class Database
+    public class Database : IDisposable
     {
         private long nextHandle = 1;
         private readonly List<DBObject> objects = new List<DBObject>();
@@ -113,6 +113,22 @@ namespace Autodesk.AutoCAD.DatabaseServices
             using (var stream = File.Create(fileName))
                 new BinaryFormatter().Serialize(stream, this);
         }
+
+        /// <summary>A new database holding the whole drawing with the same handles, and no file name.</summary>
+        public Database Wblock()
+        {
+            using (var stream = new MemoryStream())
+            {
+                var formatter = new BinaryFormatter();
+                formatter.Serialize(stream, this);
+                stream.Position = 0;
+                var copy = (Database)formatter.Deserialize(stream);
+                copy.Filename = "";
+                return copy;
+            }
+        }
+
+        public void Dispose() { }
 
         internal static Database Read(string fileName)
         {
