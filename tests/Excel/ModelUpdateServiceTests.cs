@@ -111,6 +111,7 @@ namespace Tests.Excel
 
             Assert.Equal("2[mm]", _Linked.Model.param().get("L"));
             Assert.Equal("3[mm]", _Linked.Model.param().get("w"));
+            Assert.Null(_Linked.Host.Cell("B3").Comment);
         }
 
         [Fact]

@@ -379,7 +379,7 @@ namespace Rennetor.LiveLink.Excel.Core
             var cnst = _Constants.ParameterExpressionError.Substring(0,
                                                                        _Constants.ParameterExpressionError.Count() -
                                                                        4);
-            for (var ix = 0; ix < nrows; ix++)
+            for (var ix = 1; ix <= nrows; ix++)
             {
                 var anrange = range.Offset[ix, 1];
                 if (anrange != null && anrange.Comment != null &&
