@@ -41,6 +41,26 @@ namespace Tests.Inventor
         }
 
         [Fact]
+        public void UpdatingKeepsAnObjectSelectionBesideAFace()
+        {
+            Document doc = Open("Bracket.ipt");
+            Run("select:B1F3");
+            object definition = ((PartDocument)doc).ComponentDefinition;
+            var entries = new[] { doc.SelectSet[1], definition }.Select(entity =>
+            {
+                byte[] contextData;
+                string documentGuid;
+                byte[] key = Utils.GetSelectionObjectReferenceKey(entity, doc.ReferenceKeyManager, out contextData, out documentGuid);
+                return new SelectionEntityObject(key, contextData) { entity = entity, DocumentGuid = documentGuid };
+            }).ToList();
+
+            var updated = Utils.GetUpdatedEntityDictionary(doc, entries);
+
+            Assert.Equal(2, updated.Count);
+            Assert.Contains(updated, e => e.entity == definition);
+        }
+
+        [Fact]
         public void ClearingRemovesTheStoredSelections()
         {
             Document doc = Open("Bracket.ipt");

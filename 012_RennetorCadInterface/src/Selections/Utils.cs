@@ -1014,14 +1014,20 @@ namespace Rennetor.CadInterface.Selections
         public static List<SelectionEntityObject> GetUpdatedEntityDictionary(Document document, List<SelectionEntityObject> selectionEntityObjectList)
         {
             List<SelectionEntityObject> newEntityObjectList = new List<SelectionEntityObject>();
-            // Each stored entry is re-bound in the given document and its key regenerated, so the
-            // returned list holds fresh keys for the current state.
+            // Each stored entry with a key is re-bound in the given document and its key
+            // regenerated, so the returned list holds fresh keys for the current state.
             foreach (SelectionEntityObject selectionEntityObject in selectionEntityObjectList)
             {
                 byte[] contextData = selectionEntityObject.ContextData;
                 object objInDictionary = null;
                 object context = null;
                 string documentGuid;
+                // Entries without a key, such as object selections, are carried over as they are.
+                if (contextData.Length == 0)
+                {
+                    newEntityObjectList.Add(selectionEntityObject);
+                    continue;
+                }
                 // The context is loaded outside the try, so a corrupt context throws to the caller
                 // instead of skipping the entry.
                 int convertContext = document.ReferenceKeyManager.LoadContextFromArray(ref contextData);
