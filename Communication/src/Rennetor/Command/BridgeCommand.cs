@@ -41,7 +41,6 @@ namespace Rennetor.Command
             CodeTooltipCommand,
             ConnectFinalized,
             DESKTOP,
-            DESKTOP_TAG,
             DIALOGRESPONSE,
             DISCONNECT_GRAPHICS_REQUEST,
             DISPLAYTABLEWIDGETCHANGE,
